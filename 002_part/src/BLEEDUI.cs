@@ -1,0 +1,530 @@
+using UnityEngine;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Boo.Lang.Runtime;
+using UnityScript.Lang;
+
+/// <summary>
+/// Editor overlay drawn with IMGUI. Static state is shared by every instance, and the rest of the
+/// editor reads selectedObject, ToolMode and InputMode directly.
+/// </summary>
+[Serializable]
+public class BLEEDUI : MonoBehaviour
+{
+	public Texture2D imgMove0;
+	public Texture2D imgMove1;
+	public Texture2D imgRotate0;
+	public Texture2D imgRotate1;
+	public Texture2D imgList0;
+	public Texture2D imgList1;
+	public Texture2D imgUndo0;
+	public Texture2D imgUndo1;
+	public Texture2D imgRedo0;
+	public Texture2D imgRedo1;
+	public Texture2D imgFlip0;
+	public Texture2D imgFlip1;
+	[NonSerialized]
+	private static bool bHolding;
+	[NonSerialized]
+	private static UnityScript.Lang.Array guiRects;
+	[NonSerialized]
+	public static GameObject selectedObject;
+	[NonSerialized]
+	private static bool bListView;
+	[NonSerialized]
+	public static int ToolMode;
+	[NonSerialized]
+	public static int InputMode;
+	[NonSerialized]
+	private static int BLEEDParamIdx;
+	private Vector2 scrollViewVector1;
+	private Vector2 scrollViewVector2;
+	public BLEEDUI () : base ()
+	{
+		this.scrollViewVector1 = Vector2.zero;
+		this.scrollViewVector2 = Vector2.zero;
+	}
+	
+	[NonSerialized]
+	private static string uiInputVal = string.Empty;
+	[NonSerialized]
+	private static string uiInputVal2 = string.Empty;
+	public virtual  void Start ()
+	{
+		guiRects = new UnityScript.Lang.Array();
+	}
+	
+	/// <summary>
+	/// Draws nothing itself. It records the area so clicks on it are ignored, then returns it as a
+	/// Rect for drawing.
+	/// </summary>
+	public virtual  Rect AddGuiRect (float x, float y, float w, float h)
+	{
+		RectObject rO = new RectObject(x, y, w, h);
+		guiRects.Add(rO);
+		return new Rect(rO.x, rO.y, rO.w, rO.h);
+	}
+	
+	public virtual  void OnGUI ()
+	{
+		BLEEDUndoBlock undoBlock = null;
+		// Cleared first so that panels hidden since the last pass no longer block clicks.
+		guiRects.Clear();
+		if (BLEEDLevelSaveLoad._editMode && (BLEEDLevelSaveLoad.UIState == UISTATE.EDIT))
+		{
+			Rect flipRect = new Rect();
+			flipRect = this.AddGuiRect((float)(Screen.width - 300), (float)(Screen.height - 50), (float)40, (float)40);
+			if (GUI.Button(flipRect, selectedObject ? imgFlip1 : imgFlip0))
+			{
+				ToolMode = 0;
+				InputMode = 0;
+				if (selectedObject)
+				{
+					// A flip is a 180° turn about Y plus a negated Z scale. Applying it twice
+					// restores the object.
+					selectedObject.transform.rotation = selectedObject.transform.rotation * Quaternion.Euler(0, 180, 0);
+					float localZ = -selectedObject.transform.localScale.z;
+					Vector3 t_530 = selectedObject.transform.localScale;
+					t_530.z = localZ;
+					selectedObject.transform.localScale = t_530;
+					undoBlock = new BLEEDUndoBlock();
+					// Stores no old or new data, because flipping again undoes a flip.
+					undoBlock.type = UNDOTYPE.FLIP;
+					undoBlock.obj = selectedObject;
+					BLEEDUndo.AddUndoBlock(undoBlock);
+				}
+			}
+			Rect undoRect = new Rect();
+			undoRect = this.AddGuiRect((float)(Screen.width - 250), (float)(Screen.height - 50), (float)40, (float)40);
+			if (GUI.Button(undoRect, BLEEDUndo.IsUndo() ? imgUndo1 : imgUndo0) || ((Input.GetKeyDown(KeyCode.Z) && Input.GetKey(KeyCode.LeftControl))))
+			{
+				ToolMode = 0;
+				InputMode = 0;
+				BLEEDUndo.Undo();
+			}
+			Rect redoRect = new Rect();
+			redoRect = this.AddGuiRect((float)(Screen.width - 200), (float)(Screen.height - 50), (float)40, (float)40);
+			if (GUI.Button(redoRect, BLEEDUndo.IsRedo() ? imgRedo1 : imgRedo0) || ((Input.GetKeyDown(KeyCode.Y) && Input.GetKey(KeyCode.LeftControl))))
+			{
+				ToolMode = 0;
+				InputMode = 0;
+				BLEEDUndo.Redo();
+			}
+			Rect moveRect = new Rect();
+			moveRect = this.AddGuiRect((float)(Screen.width - 100), (float)(Screen.height - 50), (float)40, (float)40);
+			if (GUI.Button(moveRect, (ToolMode == 0) ? imgMove1 : imgMove0))
+			{
+				ToolMode = 0;
+			}
+			Rect rotateRect = new Rect();
+			rotateRect = this.AddGuiRect((float)(Screen.width - 50), (float)(Screen.height - 50), (float)40, (float)40);
+			if (GUI.Button(rotateRect, (ToolMode == 0) ? imgRotate0 : imgRotate1))
+			{
+				ToolMode = 1;
+			}
+			Rect listRect = new Rect();
+			listRect = this.AddGuiRect((float)(Screen.width - 150), (float)(Screen.height - 50), (float)40, (float)40);
+			if (GUI.Button(listRect, bListView ? imgList1 : imgList0))
+			{
+				this.ToggleListView();
+			}
+			if (selectedObject)
+			{
+				// Escape leaves the edit field without applying the typed value.
+				if ((InputMode != 0) && Input.GetKeyDown(KeyCode.Escape))
+				{
+					InputMode = 0;
+				}
+				int boxWidth = 120;
+				int boxHeight = 90;
+				int rectY = Screen.height - boxHeight - 60;
+				int rectX = Screen.width - boxWidth - 10;
+				Rect paramRect = new Rect();
+				paramRect = this.AddGuiRect((float)rectX, (float)rectY, (float)boxWidth, (float)boxHeight);
+				GUI.Box(paramRect, string.Empty);
+				GUI.Box(paramRect, selectedObject.name);
+				if ((InputMode == 1))
+				{
+					// Enter commits the active field. Only one InputMode is active at a time, so
+					// only one field commits.
+					if (GUI.Button(new Rect((float)(rectX + 10), (float)(rectY + 30), (float)40, (float)20), "Scale:") || EnterKey())
+					{
+						Vector3 oldScale = selectedObject.transform.localScale;
+						// Each axis is clamped to 0.0001..100, so "0" becomes 0.0001 and "250"
+						// becomes 100. Z scale is kept, which preserves the flip sign.
+						selectedObject.transform.localScale = new Vector3(Mathf.Clamp(UnityBuiltins.parseFloat(uiInputVal), 0.0001f, (float)100), Mathf.Clamp(UnityBuiltins.parseFloat(uiInputVal2), 0.0001f, (float)100), selectedObject.transform.localScale.z);
+						InputMode = 0;
+						// Only a real change is recorded, so an unchanged commit adds no undo
+						// step.
+						if ((oldScale != selectedObject.transform.localScale))
+						{
+							undoBlock = new BLEEDUndoBlock();
+							undoBlock.type = UNDOTYPE.SCALE;
+							undoBlock.obj = selectedObject;
+							undoBlock.oldData = new Vector3Object(oldScale);
+							undoBlock.newData = new Vector3Object(selectedObject.transform.localScale);
+							BLEEDUndo.AddUndoBlock(undoBlock);
+						}
+					}
+					uiInputVal = GUI.TextField(new Rect((float)(rectX + 50), (float)(rectY + 30), ((float)(boxWidth - 60) / 2), (float)20), uiInputVal);
+					uiInputVal2 = GUI.TextField(new Rect(((float)(rectX + 50) + ((float)(boxWidth - 60) / 2)), (float)(rectY + 30), ((float)(boxWidth - 60) / 2), (float)20), uiInputVal2);
+				}
+				else
+				{
+					GUI.Label(new Rect((float)(rectX + 10), (float)(rectY + 30), ((float)boxWidth - 20), (float)20), "Scale:");
+					if (GUI.Button(new Rect((float)(rectX + 50), (float)(rectY + 30), ((float)boxWidth - 60), (float)20), selectedObject.transform.localScale.x.ToString() + " , " + selectedObject.transform.localScale.y.ToString()))
+					{
+						InputMode = 1;
+						uiInputVal = System.Convert.ToString(selectedObject.transform.localScale.x);
+						uiInputVal2 = System.Convert.ToString(selectedObject.transform.localScale.y);
+					}
+				}
+				if ((InputMode == 2))
+				{
+					if (GUI.Button(new Rect((float)(rectX + 10), (float)(rectY + 60), (float)40, (float)20), "Z:") || EnterKey())
+					{
+						InputMode = 0;
+						Vector3 oldPosition = selectedObject.transform.position;
+						// The typed depth is clamped to -1000..1000.
+						float t_2337 = Mathf.Clamp(UnityBuiltins.parseFloat(uiInputVal), -((float)1000), (float)1000);
+						Vector3 t_2338 = selectedObject.transform.position;
+						t_2338.z = t_2337;
+						selectedObject.transform.position = t_2338;
+						if ((oldPosition != selectedObject.transform.position))
+						{
+							undoBlock = new BLEEDUndoBlock();
+							undoBlock.type = UNDOTYPE.POSITION;
+							undoBlock.obj = selectedObject;
+							undoBlock.oldData = new Vector3Object(oldPosition);
+							undoBlock.newData = new Vector3Object(selectedObject.transform.position);
+							BLEEDUndo.AddUndoBlock(undoBlock);
+						}
+					}
+					uiInputVal = GUI.TextField(new Rect((float)(rectX + 50), (float)(rectY + 60), ((float)boxWidth - 60), (float)20), uiInputVal);
+				}
+				else
+				{
+					GUI.Label(new Rect((float)(rectX + 10), (float)(rectY + 60), (float)40, (float)20), "Z:");
+					if (GUI.Button(new Rect((float)(rectX + 50), (float)(rectY + 60), ((float)boxWidth - 60), (float)20), selectedObject.transform.position.z.ToString()))
+					{
+						InputMode = 2;
+						uiInputVal = System.Convert.ToString(selectedObject.transform.position.z);
+					}
+				}
+				BLEEDParam[] lastSelectedObjectParameters = BLEEDParameters.GetParameters(selectedObject);
+				if (lastSelectedObjectParameters != null)
+				{
+					//Parameters
+					float totLength = (lastSelectedObjectParameters.Length * 25);
+					int boxWidth2 = 120;
+					int boxHeight2 = 140;
+					// Stacks this box 10 px above the scale/depth box. With a height of 600, the
+					// first box starts at 450 and this one spans 300..440.
+					int rectY2 = Screen.height - boxHeight - 60 - (int)boxHeight2 - 10;
+					int rectX2 = Screen.width - boxWidth - 10;
+					Rect paramRect2 = new Rect();
+					paramRect2 = this.AddGuiRect((float)rectX2, (float)rectY2, (float)boxWidth2, (float)boxHeight2);
+					GUI.Box(paramRect2, string.Empty);
+					GUI.Box(paramRect2, selectedObject.name);
+					// Each row is 25 px, so the content height is the row count times 25.
+					this.scrollViewVector1 = GUI.BeginScrollView(new Rect((float)rectX2, (float)(rectY2 + 25), (float)boxWidth2, ((float)boxHeight2 - 25)), this.scrollViewVector1, new Rect(0, 0, ((float)boxWidth2 - 20), totLength));
+					int i1 = 0;
+					int idx = 0;
+					int t_10976 = 0;
+					BLEEDParam[] t_10973 = lastSelectedObjectParameters;
+					int t_10974 = ((System.Array)t_10973).Length;
+					for (; t_10976 < t_10974; t_10976++)
+					{
+						// BLEEDParamIdx picks the single row being edited while InputMode is 10.
+						// All other rows are drawn read-only.
+						if ((InputMode != 10) || (BLEEDParamIdx != idx))
+						{
+							GUI.Label(new Rect(5, (float)i1, ((float)boxWidth2 - 50), 22), t_10973[t_10976].name);
+							if (GUI.Button(new Rect((float)(boxWidth2 - 50), (float)i1, 40, 22), t_10973[t_10976].stringValue != string.Empty ? t_10973[t_10976].stringValue : System.Convert.ToString(t_10973[t_10976].value)))
+							{
+								InputMode = 10;
+								BLEEDParamIdx = idx;
+								// An empty stringValue marks a numeric parameter, so its number is
+								// shown instead.
+								if (t_10973[t_10976].stringValue == string.Empty)
+								{
+									uiInputVal = System.Convert.ToString(t_10973[t_10976].value);
+								}
+								else
+								{
+									uiInputVal = t_10973[t_10976].stringValue;
+								}
+							}
+						}
+						else
+						{
+							if (GUI.Button(new Rect(5, (float)i1, ((float)boxWidth2 - 60), 22), t_10973[t_10976].name) || EnterKey())
+							{
+								// Cloned before any change so the undo block keeps the prior
+								// value.
+								BLEEDParam oldParam = t_10973[t_10976].Clone();
+								try
+								{
+									t_10973[t_10976].value = UnityBuiltins.parseFloat(uiInputVal);
+									t_10973[t_10976].stringValue = string.Empty;
+								}
+								catch (System.Exception)
+								{
+									// Text that fails to parse is stored as a string parameter
+									// with value 0.
+									t_10973[t_10976].value = 0;
+									t_10973[t_10976].stringValue = uiInputVal;
+								}
+								InputMode = 0;
+								if (((oldParam.stringValue != t_10973[t_10976].stringValue) || (oldParam.value != t_10973[t_10976].value)))
+								{
+									undoBlock = new BLEEDUndoBlock();
+									undoBlock.type = UNDOTYPE.PARAM;
+									undoBlock.obj = selectedObject;
+									undoBlock.oldData = oldParam;
+									undoBlock.newData = t_10973[t_10976].Clone();
+									BLEEDUndo.AddUndoBlock(undoBlock);
+								}
+							}
+							uiInputVal = GUI.TextField(new Rect((float)(boxWidth2 - 50), (float)i1, 40, 22), uiInputVal);
+						}
+						i1 += 25;
+						idx++;
+					}
+					GUI.EndScrollView();
+				}
+			}
+			if (bListView)
+			{
+				UnityScript.Lang.Array list = BLEEDLevelSaveLoad.GetPlacedObjectArrayByRef();
+				float totLength2 = (list.Count * 25);
+				int boxWidth3 = 180;
+				int boxHeight3 = 380;
+				int rectY3 = 50;
+				int rectX3 = 10;
+				Rect paramRect3 = new Rect();
+				paramRect3 = this.AddGuiRect((float)rectX3, (float)rectY3, (float)boxWidth3, (float)boxHeight3);
+				GUI.Box(paramRect3, string.Empty);
+				GUIStyle style = new GUIStyle();
+				style.alignment = TextAnchor.UpperCenter;
+				style.fontStyle = FontStyle.Bold;
+				style.normal.textColor = Color.white;
+				GUI.Label(new Rect((float)rectX3, (float)rectY3, (float)boxWidth3, 25), "Placed Objects", style);
+				if (GUI.Button(new Rect((float)(rectX3 + boxWidth3 - 120), (float)(rectY3 + boxHeight3 - 20), 120, 20), "Delete Selected"))
+				{
+					BLEEDLevelSaveLoad.DeleteObject(selectedObject);
+				}
+				// Height leaves 25 px for the title and 25 px for the Delete button.
+				this.scrollViewVector2 = GUI.BeginScrollView(new Rect((float)rectX3, (float)(rectY3 + 25), (float)boxWidth3, ((float)boxHeight3 - 25 - 25)), this.scrollViewVector2, new Rect(0, 0, ((float)boxWidth3 - 20), totLength2));
+				int i2 = 0;
+				int idx = 0;
+				IEnumerator t_2603 = UnityRuntimeServices.GetEnumerator(list);
+				while (t_2603.MoveNext())
+				{
+					object obj = t_2603.Current;
+					GameObject obj2 = obj as GameObject;
+					UnityRuntimeServices.Update(t_2603, obj);
+					if (GUI.Button(new Rect(10, (float)i2, 140, 20), obj2.name))
+					{
+						SelectObject(obj2);
+					}
+					i2 += 25;
+					idx++;
+				}
+				GUI.EndScrollView();
+			}
+			Vector3 mousePosition = BLEEDEditorCamera.BLEEDCamera.ScreenToWorldPoint(Input.mousePosition);
+			// Rounds to two decimals, so 3.14159 shows as 3.14.
+			GUI.Box(new Rect((float)20, (float)(Screen.height - 20), (float)110, (float)20), "X:" + (Mathf.Round(mousePosition.x * 100) / 100) + " Y:" + (Mathf.Round(mousePosition.y * 100) / 100));
+		}
+		else
+		{
+			// Leaving edit mode resets to the move tool.
+			ToolMode = 0;
+		}
+	}
+	
+	public virtual  void ToggleListView ()
+	{
+		if (bListView)
+		{
+			bListView = false;
+		}
+		else
+		{
+			bListView = true;
+		}
+	}
+	
+	public virtual  void Update ()
+	{
+		int touchCount = Input.touchCount;
+		// Mouse-button handling runs only when fewer than two touches are active.
+		if ((touchCount < 2))
+		{
+			if (Input.GetKeyDown("mouse 0"))
+			{
+				OnTouchDown(Input.mousePosition);
+			}
+			else
+			if (Input.GetKeyUp("mouse 0"))
+			{
+				OnTouchUp(Input.mousePosition);
+			}
+		}
+	}
+	
+	public static  void SelectObject (GameObject obj)
+	{
+		// Re-selecting the same object must return early. Otherwise the highlight would be applied
+		// twice and darken it further.
+		if ((selectedObject == obj))
+		{
+			return;
+		}
+		DeselectSelectedObject();
+		BLEEDUI.selectedObject = obj;
+		BLEEDUI.HighlightObject(selectedObject);
+	}
+	
+	public static  void DeselectSelectedObject ()
+	{
+		if (selectedObject)
+		{
+			BLEEDUI.UnhighlightObject(selectedObject);
+			selectedObject = null;
+		}
+	}
+	
+	/// <summary>
+	/// Tints this object and, through recursion, every child. The factors must stay the exact
+	/// inverses of UnhighlightObject (0.5×2 = 1, 0.8×1.25 = 1).
+	/// </summary>
+	public static  void HighlightObject (GameObject obj)
+	{
+		Renderer r = obj.GetComponentInChildren(typeof(Renderer)) as Renderer;
+		if (r)
+		{
+			// Reading .material gives the renderer its own material instance, so other objects
+			// sharing it are not tinted.
+			Color c = r.material.color;
+			r.material.color = new Color((c.r * 0.5f), (c.g * 0.8f), c.b, c.a);
+		}
+		IEnumerator t_8844 = UnityRuntimeServices.GetEnumerator(obj.transform);
+		while (t_8844.MoveNext())
+		{
+			object t_8843 = t_8844.Current;
+			Transform t = t_8843 as Transform;
+			UnityRuntimeServices.Update(t_8844, t_8843);
+			BLEEDUI.HighlightObject(t.gameObject);
+		}
+	}
+	
+	public static  void UnhighlightObject (GameObject obj)
+	{
+		Renderer r = obj.GetComponentInChildren(typeof(Renderer)) as Renderer;
+		if (r)
+		{
+			Color c = r.material.color;
+			r.material.color = new Color((c.r * 2), (c.g * 1.25f), c.b, c.a);
+		}
+		IEnumerator t_9634 = UnityRuntimeServices.GetEnumerator(obj.transform);
+		while (t_9634.MoveNext())
+		{
+			object t_9633 = t_9634.Current;
+			Transform t = t_9633 as Transform;
+			UnityRuntimeServices.Update(t_9634, t_9633);
+			BLEEDUI.UnhighlightObject(t.gameObject);
+		}
+	}
+	
+	public static  bool EnterKey ()
+	{
+		bool key = (Input.GetKeyDown(KeyCode.Return));
+		if ((key == false))
+		{
+			key = (Input.GetKeyDown(KeyCode.KeypadEnter));
+		}
+		return key;
+	}
+	
+	public static  bool IsConsumedByGui (Vector2 pt)
+	{
+		// Mouse y counts up from the bottom and GUI y counts down from the top. With a height of
+		// 600, mouse y 30 becomes 570.
+		pt.y = Screen.height - pt.y;
+		object o;
+		RectObject o2;
+		IEnumerator t_38 = UnityRuntimeServices.GetEnumerator(guiRects);
+		while (t_38.MoveNext())
+		{
+			o = t_38.Current;
+			o2 = o as RectObject;
+			UnityRuntimeServices.Update(t_38, o);
+			// Ranges are half-open: a point on the right or bottom edge is outside.
+			if ((((((pt.x >= o2.x)) && ((pt.x < (o2.x + o2.w)))) && ((pt.y >= o2.y)) && ((pt.y < (o2.y + o2.h))))))
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+	
+	/// <summary>
+	/// Returns false when the click lands on the overlay. Otherwise it returns true.
+	/// </summary>
+	public static  bool OnTouchDown (Vector2 pt)
+	{
+		if (BLEEDLevelSaveLoad._editMode && (BLEEDLevelSaveLoad.UIState == UISTATE.EDIT))
+		{
+			if (IsConsumedByGui(pt))
+			{
+				return false;
+			}
+			Ray r = BLEEDEditorCamera.BLEEDCamera.ScreenPointToRay(pt);
+			RaycastHit hit = new RaycastHit();
+			if (Physics.Raycast(r, out hit))
+			{
+				GameObject o = hit.collider.gameObject;
+				BLEEDDragNDrop ddnd = o.GetComponentInChildren(typeof(BLEEDDragNDrop)) as BLEEDDragNDrop;
+				if (ddnd)
+				{
+					// Both drag components get the click. Either one may start a drag and select
+					// the object.
+					ddnd.OnClickDown();
+				}
+				BLEEDDragObject dObj = o.GetComponentInChildren(typeof(BLEEDDragObject)) as BLEEDDragObject;
+				if (dObj)
+				{
+					dObj.OnClickDown();
+				}
+			}
+			// Checked after the click handlers, so a click that starts a drag keeps the selection.
+			// A click on empty space or on a non-draggable object deselects.
+			if ((BLEEDDragObject.draggedObject == null))
+			{
+				DeselectSelectedObject();
+				ToolMode = 0;
+			}
+		}
+		return true;
+	}
+	
+	/// <summary>
+	/// Always returns false.
+	/// </summary>
+	public static  bool OnTouchUp (Vector2 pt)
+	{
+		if (((BLEEDLevelSaveLoad._editMode && (BLEEDLevelSaveLoad.UIState == UISTATE.EDIT)) && IsConsumedByGui(pt)))
+		{
+			return false;
+		}
+		return false;
+	}
+	
+	public virtual  void Main ()
+	{
+	}
+	
+}

@@ -1,0 +1,9 @@
+public enum TextureSetEnum 
+{
+	/// <summary>
+	/// None is zero, meaning no texture set selected by default.
+	/// </summary>
+	None,
+	FrontEndTextures,
+	InGameTextures
+}
