@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using LitJson;
 
 using WelveNix;
 using WelveNix.Api;
@@ -107,8 +108,8 @@ namespace WelveNix
 			LogUtil.Log("ALRENIA Awake");
 			
 			// Both components must exist before the api back-references below are assigned. The
-			// wiring also expects clientApi to expose liveClient and rewardsClient straight after
-			// AddComponent.
+			// wiring also expects clientApi to expose liveClient, rewardsClient and adClient straight
+			// after AddComponent.
 			this.serviceApi             = gameObject.AddComponent<BBServiceAPI>();
 			this.clientApi              = gameObject.AddComponent<BBClientAPI>();
 			
@@ -118,6 +119,7 @@ namespace WelveNix
 			this.clientApi.api          = this;
 			this.clientApi.liveClient.api   = this;
 			this.clientApi.rewardsClient.api   = this;
+			this.clientApi.adClient.api   = this;
 			
 			// important to initialize these before ALRENIA start body,
 			// so it can possibly override the class defaults given
@@ -489,7 +491,7 @@ namespace WelveNix
 			string cacheFile = BBConfig.STORAGE_BB_LOCAL_CONFIG;
 			
 			// check path exists before writing a file
-			if (Directory.Exists(BBConfig.STORAGE_DATA_BB_SHIP_CACHE_LOCAL) && Directory.Exists(BBConfig.STORAGE_BB_LOCAL)) {
+			if (Directory.Exists(BBConfig.STORAGE_BB_LOCAL)) {
 				FileSystemUtil.WriteString (cacheFile, JsonMapper.ToJson(localConfig));
 			}
 		}
@@ -714,12 +716,11 @@ namespace WelveNix
 		
 		
 		/// <summary>
-		/// Forwards with an empty id and the same pid and timeOnScreen.
+		/// Forwards to AdClient's matching overload, which takes the ad id from the placeholder's meta.
 		/// </summary>
 		public void PushProfileAdTrackingItem(int pid, float timeOnScreen)
 		{
-			string id = "";
-			clientApi.adClient.PushProfileAdTrackingItem(id, pid, timeOnScreen);
+			clientApi.adClient.PushProfileAdTrackingItem(pid, timeOnScreen);
 		}
 		
 		public void SendProfileAdTracking()

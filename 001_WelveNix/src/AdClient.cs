@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using UnityEngine;
+using LitJson;
 
 using WelveNix;
 
@@ -192,6 +193,7 @@ namespace WelveNix
             // only a starting size.
             if (File.Exists(filePathMeta)) {
                 output.meta = JsonMapper.ToObject<AdMeta>(FileSystemUtil.ReadString(filePathMeta));
+                if (!File.Exists(filePathImage)) filePathImage = BBConfig.STORAGE_BB_ADS + placeholderId.ToString() + "." + output.meta.type;
                 Texture2D texture = new Texture2D(output.meta.width, output.meta.height);
                 texture.LoadImage(FileSystemUtil.ReadAllBytes(filePathImage));
 
@@ -209,6 +211,7 @@ namespace WelveNix
 
             if (File.Exists(filePathMeta)) {
                 output.meta = JsonMapper.ToObject<AdMeta>(FileSystemUtil.ReadString(filePathMeta));
+                if (!File.Exists(filePathImage)) filePathImage = BBConfig.STORAGE_BB_ADS + placeholderId.ToString() + "." + output.meta.type;
                 output.data = FileSystemUtil.ReadAllBytes(filePathImage);
                 output.dataLength = output.data.Length;
             }

@@ -46,8 +46,9 @@ namespace WelveNix
         public ALRENIA api                           { get { return _api; } set {_api = value;} }
         public void Init() {
             LogUtil.Log("BBClientAPI Init");
-            // Added in Start, so bbServiceApi stays null through every Awake.
-            bbServiceApi = gameObject.AddComponent<BBServiceAPI>();
+            // The BBServiceAPI that ALRENIA added, looked up in Start, so bbServiceApi stays null
+            // through every Awake.
+            bbServiceApi = GetComponent<BBServiceAPI>();
         }
         #endregion
 
@@ -58,8 +59,9 @@ namespace WelveNix
             rewardsClient = gameObject.AddComponent<RewardsClient>();
             adClient = gameObject.AddComponent<AdClient>();
 
-            // Children get whatever api holds when Awake runs; assigning api later does not reach
-            // them.
+            // ALRENIA adds this component in its Awake, before it can assign api: take it from the
+            // GameObject so the children get it now. Assigning api later does not reach them.
+            api = GetComponent<ALRENIA>();
             liveClient.api = api;
             rewardsClient.api = api;
             adClient.api = api;

@@ -66,7 +66,7 @@ public class BBConfig : MonoBehaviour{
 	public static string API_LIVE_BULK_SET = API_LIVE_PATH + "live-bulk-upload/set/";
 
 	public static string API_LIVE_ACHIEVEMENT_META_GET = API_LIVE_PATH + API_LIVE_ACHIEVEMENT_META + "get/by-game-id/%40game_id/{0}/";
-	public static string API_LIVE_ACHIEVEMENT_GET = API_LIVE_PATH + API_LIVE_ACHIEVEMENT+ "get/by-game-id/%40game_id/{0}/";
+	public static string API_LIVE_ACHIEVEMENT_GET = API_LIVE_PATH + API_LIVE_ACHIEVEMENT+ "get/by-game-id/%40game_id/{0}/%40profile_id/{1}/";
 	public static string API_LIVE_STATISTIC_META_GET = API_LIVE_PATH + API_LIVE_STATISTIC_META + "get/by-game-id/%40game_id/{0}/";
 	public static string API_LIVE_LEVEL_META_GET = API_LIVE_PATH + API_LIVE_LEVEL_META + "get/by-game-id/%40game_id/{0}/";
 

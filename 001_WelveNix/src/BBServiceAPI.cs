@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Security.Cryptography;
+using LitJson;
 
 
 namespace WelveNix
@@ -817,7 +818,7 @@ namespace WelveNix
 		public void RequestAdAsTexture2D(string gameId, int placeholderId, HandleAdItemWithTextureCallback callback)
 		{
 			//representation of requesting an ad with the sdk
-			string url = string.Format(BBConfig.BBAD_AD_ITEM_PATH, new object[]{gameId, placeholderId});
+			string url = string.Format(BBConfig.BBAD_AD_ITEM_PATH, new object[]{gameId, placeholderId, 0, "png"});
 			url = AppendGeolocationParams(url);
 			LogUtil.Log("RequestAdAsTexture2D");
 			LogUtil.Log("url:" + url);

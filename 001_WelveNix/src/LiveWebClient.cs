@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using LitJson;
 
 namespace WelveNix
 {
@@ -119,6 +120,7 @@ namespace WelveNix
                 // The flag is set only on a valid response. After a failed request it stays false,
                 // because the Download call cleared it before sending.
                 api.clientApi.liveClient.apiStatisticsMetaRequestCompleted = true;
+                apiMetaRequestCompleted = apiStatisticsMetaRequestCompleted && apiAchievementsMetaRequestCompleted && apiKeysMetaRequestCompleted;
                 SaveStatisticsMeta();
                 LogUtil.Log("SUCCESS internal StatisticMeta retrieved");
             }
@@ -134,6 +136,7 @@ namespace WelveNix
             {
                 api.clientApi.liveClient.achievementsMeta = data;
                 api.clientApi.liveClient.apiAchievementsMetaRequestCompleted = true;
+                apiMetaRequestCompleted = apiStatisticsMetaRequestCompleted && apiAchievementsMetaRequestCompleted && apiKeysMetaRequestCompleted;
                 SaveAchievementsMeta();
                 LogUtil.Log("SUCCESS internal AchievementMeta retrieved");
             }
@@ -164,6 +167,7 @@ namespace WelveNix
             {
                 api.clientApi.liveClient.keysMeta = data;
                 api.clientApi.liveClient.apiKeysMetaRequestCompleted = true;
+                apiMetaRequestCompleted = apiStatisticsMetaRequestCompleted && apiAchievementsMetaRequestCompleted && apiKeysMetaRequestCompleted;
                 SaveKeysMeta();
                 LogUtil.Log("SUCCESS internal KeyMeta retrieved");
             }

@@ -196,9 +196,9 @@ UnityEngine.Application.OpenURL((string)url);
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
 // Window id 0 is the toolbar and id 1 the ticker. Ids must differ between windows drawn in the
 // same pass.
-UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, this.DoMainMenuToolbarWindow, (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
+UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, id => this.DoMainMenuToolbarWindow(), (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
 uic1 = uiComponentHash[(object)"MainMenuTickerWindow"] as UIComponent;
-UnityEngine.GUI.Window((int) 1, ((UIComponent)uic1 ).rect, this.DoMainMenuTickerWindow, (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
+UnityEngine.GUI.Window((int) 1, ((UIComponent)uic1 ).rect, id => this.DoMainMenuTickerWindow(), (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
 // The popup timer moves toward onlinePopupTime while the popup is showing and back toward 0 when
 // it is hidden. It is clamped at both ends.
 if(this.onlinePopupShowing && this.onlinePopupTimer < this.onlinePopupTime)
@@ -284,9 +284,9 @@ UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.
 uic = uiComponentHash[(object)"InfoHeaderLabel"] as UIComponent;
 UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.creditsHeaderTexture);
 uic1 = uiComponentHash[(object)"InfoWindow"] as UIComponent;
-UnityEngine.GUI.Window((int) 1, ((UIComponent)uic1 ).rect, this.DoInfoWindow, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle);
+UnityEngine.GUI.Window((int) 1, ((UIComponent)uic1 ).rect, id => this.DoInfoWindow(), (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle);
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
-UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, this.DoBackToolbarWindow, (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
+UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, id => this.DoBackToolbarWindow(), (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
 break;
 case FrontEndStateEnum.Leaderboards:
 fullScreenButtonComponent = uiComponentHash[(object)"FullScreenButton"] as UIComponent;
@@ -343,7 +343,7 @@ UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, this.ballAndCharacterGrayB
 UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, this.charButtonLockedTextureArray[(int) 5]);
 uic = uiComponentHash[(object)"StorePriceComponent1"] as UIComponent;
 // The price is drawn with a leading "$" whatever the _price string holds.
-Hud.DrawHudString((string)("$" + storeItem ._price), new UnityEngine.Vector2((float)((UIComponent)uic ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture2D[])this.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Centered, (bool)false, (bool)true);
+Hud.DrawHudString((string)("$" + storeItem ._price), new UnityEngine.Vector2((float)((UIComponent)uic ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Centered, (bool)false, (bool)true);
 }
 
 
@@ -386,7 +386,7 @@ else
 UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, this.ballAndCharacterGrayBackgroundTexture);
 UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, this.charButtonLockedTextureArray[(int) 6]);
 uic = uiComponentHash[(object)"StorePriceComponent2"] as UIComponent;
-Hud.DrawHudString((string)("$" + storeItem ._price), new UnityEngine.Vector2((float)((UIComponent)uic ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture2D[])this.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Centered, (bool)false, (bool)true);
+Hud.DrawHudString((string)("$" + storeItem ._price), new UnityEngine.Vector2((float)((UIComponent)uic ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Centered, (bool)false, (bool)true);
 }
 
 
@@ -427,7 +427,7 @@ else
 UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, this.ballAndCharacterGrayBackgroundTexture);
 UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.storeLevelsLockedTexture);
 uic = uiComponentHash[(object)"StorePriceComponent3"] as UIComponent;
-Hud.DrawHudString((string)("$" + storeItem ._price), new UnityEngine.Vector2((float)((UIComponent)uic ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture2D[])this.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Centered, (bool)false, (bool)true);
+Hud.DrawHudString((string)("$" + storeItem ._price), new UnityEngine.Vector2((float)((UIComponent)uic ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Centered, (bool)false, (bool)true);
 }
 
 
@@ -468,7 +468,7 @@ else
 UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, this.ballAndCharacterGrayBackgroundTexture);
 UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.storeEditorLockedTexture);
 uic = uiComponentHash[(object)"StorePriceComponent4"] as UIComponent;
-Hud.DrawHudString((string)("$" + storeItem ._price), new UnityEngine.Vector2((float)((UIComponent)uic ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture2D[])this.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Centered, (bool)false, (bool)true);
+Hud.DrawHudString((string)("$" + storeItem ._price), new UnityEngine.Vector2((float)((UIComponent)uic ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Centered, (bool)false, (bool)true);
 }
 
 
@@ -933,7 +933,7 @@ this.SetFrontEndState(FrontEndStateEnum.OnlineMatchmaking);
 
 
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
-UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, this.DoBackToolbarWindow, (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
+UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, id => this.DoBackToolbarWindow(), (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
 break;
 case FrontEndStateEnum.MultiplayerModeSelect:
 uic = uiComponentHash[(object)"FrontEndBackground"] as UIComponent;
@@ -979,7 +979,7 @@ this.SetFrontEndState(FrontEndStateEnum.WorldSelect);
 
 
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
-UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, this.DoBackToolbarWindow, (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
+UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, id => this.DoBackToolbarWindow(), (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
 break;
 case FrontEndStateEnum.WorldSelect:
 uic = uiComponentHash[(object)"FrontEndBackground"] as UIComponent;
@@ -1132,7 +1132,7 @@ this.world = (int) i;
 
 
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
-UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, this.DoBackToolbarWindow, (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
+UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, id => this.DoBackToolbarWindow(), (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
 break;
 case FrontEndStateEnum.LevelSelect:
 uic = uiComponentHash[(object)"FrontEndBackground"] as UIComponent;
@@ -1353,7 +1353,7 @@ UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)((UnityEngine.Rect)level
 targetReached = VeldaTro.status.worldStatusArray[(int) this.world].levelStatusArray[(int) i].highScore >= VeldaTro.info.worldInfoArray[(int) this.world].levelInfoArray[(int) i].targetScore[(int) 2];
 UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)((UnityEngine.Rect)levelButtonUVPos ).x + (float)((UnityEngine.Vector2)levelButtonBallOffset3 ).x, (float)((UnityEngine.Rect)levelButtonUVPos ).y + (float)((UnityEngine.Vector2)levelButtonBallOffset3 ).y, (float)((UnityEngine.Vector2)levelButtonBallSize ).x, (float)((UnityEngine.Vector2)levelButtonBallSize ).y), !targetReached ? this.levelButtonUnlitBallTexture : this.levelButtonLitBallTexture);
 // Level numbers are shown 1-based.
-Hud.DrawHudString((string)("" + (i + 1)), new UnityEngine.Vector2((float)((UnityEngine.Rect)levelButtonPosition ).x + (float)((UnityEngine.Vector2)levelButtonNumberOffset ).x, (float)((UnityEngine.Rect)levelButtonPosition ).y + (float)((UnityEngine.Vector2)levelButtonNumberOffset ).y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture2D[])this.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Centered, (bool)false, (bool)false);
+Hud.DrawHudString((string)("" + (i + 1)), new UnityEngine.Vector2((float)((UnityEngine.Rect)levelButtonPosition ).x + (float)((UnityEngine.Vector2)levelButtonNumberOffset ).x, (float)((UnityEngine.Rect)levelButtonPosition ).y + (float)((UnityEngine.Vector2)levelButtonNumberOffset ).y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Centered, (bool)false, (bool)false);
 if(UnityEngine.GUI.Button(levelButtonPosition, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
 {
 // A tap during a scroll is ignored. A tap on a button of another page first scrolls there. Only a
@@ -1410,7 +1410,7 @@ fifteenCounter++;
 
 
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
-UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, this.DoBackToolbarWindow, (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
+UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, id => this.DoBackToolbarWindow(), (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
 break;
 case FrontEndStateEnum.CharacterAndBallSelect:
 uic = uiComponentHash[(object)"BallAndPlayerSelectLabel"] as UIComponent;
@@ -1802,7 +1802,7 @@ this.desiredHorizScrollOffsetLower = (int) (0 - (float)this.ballTypePage * delta
 
 
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
-UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, this.DoBackToolbarWindow, (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
+UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, id => this.DoBackToolbarWindow(), (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
 break;
 case FrontEndStateEnum.InGameSinglePlayerPlaying:
 // A pending perfect-ball notice is shown on entry to play. The playing state is pushed so closing
@@ -2063,7 +2063,7 @@ this.bIsShotOverDelay = (bool) false;
 break;
 case FrontEndStateEnum.InGamePaused:
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
-UnityEngine.GUI.Window((int) 2, ((UIComponent)uic1 ).rect, this.DoPauseWindow, (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
+UnityEngine.GUI.Window((int) 2, ((UIComponent)uic1 ).rect, id => this.DoPauseWindow(), (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
 fullScreenButtonComponent = uiComponentHash[(object)"PauseWindowPlayButton"] as UIComponent;
 UIComponent retryButtonComponent = uiComponentHash[(object)"RetryButton"] as UIComponent;
 // Resume is a transparent area from the right edge of Retry to the screen edge, above the toolbar.
@@ -2564,13 +2564,13 @@ if(this.firstAttemptSinceLoad || this.oldHighScore > ScoreKeeper.shotTotal)
 {
 uic = uiComponentHash[(object)"HighScoreLabel"] as UIComponent;
 UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.startScreenOldHighScoreTexture);
-Hud.DrawHudString((string)("" + VeldaTro.status.worldStatusArray[(int) this.world].levelStatusArray[(int) this.level].highScore), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture2D[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)false, (bool)true);
+Hud.DrawHudString((string)("" + VeldaTro.status.worldStatusArray[(int) this.world].levelStatusArray[(int) this.level].highScore), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)false, (bool)true);
 }
 else
 {
 uic = uiComponentHash[(object)"NewHighScoreLabel"] as UIComponent;
 UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.startScreenNewHighScoreTexture);
-Hud.DrawHudString((string)("" + VeldaTro.status.worldStatusArray[(int) this.world].levelStatusArray[(int) this.level].highScore), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture2D[])this.hud.fontTextureArray2, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)false, (bool)true);
+Hud.DrawHudString((string)("" + VeldaTro.status.worldStatusArray[(int) this.world].levelStatusArray[(int) this.level].highScore), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.hud.fontTextureArray2, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)false, (bool)true);
 }
 
 
@@ -2578,7 +2578,7 @@ if(!this.firstAttemptSinceLoad)
 {
 uic = uiComponentHash[(object)"YourScoreLabel"] as UIComponent;
 UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.startScreenScoreTexture);
-Hud.DrawHudString((string)("" + ScoreKeeper.shotTotal), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture2D[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)false, (bool)true);
+Hud.DrawHudString((string)("" + ScoreKeeper.shotTotal), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)false, (bool)true);
 }
 
 
@@ -2647,7 +2647,7 @@ startScreenScoreFontComponent = uiComponentHash[(object)"SinglePlayerResultsScre
 
 
 UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.targetScoreTexture);
-Hud.DrawHudString((string)("" + VeldaTro.info.worldInfoArray[(int) this.world].levelInfoArray[(int) this.level].targetScore[(int) 0]), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture2D[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)false, (bool)true);
+Hud.DrawHudString((string)("" + VeldaTro.info.worldInfoArray[(int) this.world].levelInfoArray[(int) this.level].targetScore[(int) 0]), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)false, (bool)true);
 }
 else
 {
@@ -2658,7 +2658,7 @@ if(this.level < VeldaTro.info.worldInfoArray[(int) this.world].firstCustomLevel 
 uic = uiComponentHash[(object)"SinglePlayerResultsScreenNextTargetLabel"] as UIComponent;
 UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.nextTargetScoreTexture);
 startScreenScoreFontComponent = uiComponentHash[(object)"SinglePlayerResultsScreenNextTargetScore"] as UIComponent;
-Hud.DrawHudString((string)("" + VeldaTro.info.worldInfoArray[(int) this.world].levelInfoArray[(int) this.level + 1].targetScore[(int) 0]), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture2D[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)false, (bool)true);
+Hud.DrawHudString((string)("" + VeldaTro.info.worldInfoArray[(int) this.world].levelInfoArray[(int) this.level + 1].targetScore[(int) 0]), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)false, (bool)true);
 }
 else
 {
@@ -2702,7 +2702,7 @@ UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.
 
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
 // The start and results toolbar, window id 0.
-UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, this.DoSinglePlayerStartToolbarWindow, (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
+UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, id => this.DoSinglePlayerStartToolbarWindow(), (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
 break;
 case FrontEndStateEnum.InGameMultiplayerStart:
 p = ((object)ScoreKeeper.playerScoreArray[(int) 0]) as Player;
@@ -2777,7 +2777,7 @@ startScreenScoreFontTextSize = new UnityEngine.Vector2((float)((UIComponent)your
 startScreenScoreFontComponent = uiComponentHash[(object)"MultiplayerStartScreenScore"] as UIComponent;
 uic = uiComponentHash[(object)"MultiplayerPlayer1ScoreLabel"] as UIComponent;
 UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player1Texture);
-Hud.DrawHudString((string)("" + p.totalScore), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture2D[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)false, (bool)true);
+Hud.DrawHudString((string)("" + p.totalScore), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)false, (bool)true);
 uic = uiComponentHash[(object)"MultiplayerPlayer1ShotsLeftLabel"] as UIComponent;
 UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.shotsRemainingTexture);
 // Player 1's balls drawn. When player 2 is up, player 1 has already used this round's ball, so one
@@ -2801,7 +2801,7 @@ UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.
 
 uic = uiComponentHash[(object)"MultiplayerPlayer2ScoreLabel"] as UIComponent;
 UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player2Texture);
-Hud.DrawHudString((string)("" + pOne.totalScore), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture2D[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)false, (bool)true);
+Hud.DrawHudString((string)("" + pOne.totalScore), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)false, (bool)true);
 uic = uiComponentHash[(object)"MultiplayerPlayer2ShotsLeftLabel"] as UIComponent;
 UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.shotsRemainingTexture);
 for (i = (int) 0; i < 3; i++)
@@ -2870,7 +2870,7 @@ UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.
 
 
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
-UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, this.DoMultiplayerStartToolbarWindow, (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
+UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, id => this.DoMultiplayerStartToolbarWindow(), (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
 break;
 case FrontEndStateEnum.InGameMultiplayerPlaying:
 if(!ScoreKeeper.shotStarted || ScoreKeeper.shotInProgress)
@@ -3100,12 +3100,12 @@ startScreenScoreFontTextSize = new UnityEngine.Vector2((float)((UIComponent)your
 startScreenScoreFontComponent = uiComponentHash[(object)"MultiplayerHorseStartScreenScore"] as UIComponent;
 uic = uiComponentHash[(object)"MultiplayerHorsePlayer1ScoreLabel"] as UIComponent;
 UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player1Texture);
-Hud.DrawHudString((string)this.CreateHorseLettersString((int) 0), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture2D[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)true, (bool)true);
+Hud.DrawHudString((string)this.CreateHorseLettersString((int) 0), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)true, (bool)true);
 uic = uiComponentHash[(object)"MultiplayerHorsePlayer2ScoreLabel"] as UIComponent;
 UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player2Texture);
-Hud.DrawHudString((string)this.CreateHorseLettersString((int) 1), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture2D[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)true, (bool)true);
+Hud.DrawHudString((string)this.CreateHorseLettersString((int) 1), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)true, (bool)true);
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
-UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, this.DoMultiplayerHorseStartToolbarWindow, (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
+UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, id => this.DoMultiplayerHorseStartToolbarWindow(), (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
 break;
 case FrontEndStateEnum.InGameMultiplayerHorsePlaying:
 fullScreenButtonComponent = uiComponentHash[(object)"PauseButton"] as UIComponent;
@@ -3428,12 +3428,12 @@ startScreenScoreFontTextSize = new UnityEngine.Vector2((float)((UIComponent)your
 startScreenScoreFontComponent = uiComponentHash[(object)"MultiplayerHorseStartScreenScore"] as UIComponent;
 uic = uiComponentHash[(object)"MultiplayerHorsePlayer1ScoreLabel"] as UIComponent;
 UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player1Texture);
-Hud.DrawHudString((string)this.CreateHorseLettersString((int) 0), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture2D[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)true, (bool)true);
+Hud.DrawHudString((string)this.CreateHorseLettersString((int) 0), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)true, (bool)true);
 uic = uiComponentHash[(object)"MultiplayerHorsePlayer2ScoreLabel"] as UIComponent;
 UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player2Texture);
-Hud.DrawHudString((string)this.CreateHorseLettersString((int) 1), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture2D[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)true, (bool)true);
+Hud.DrawHudString((string)this.CreateHorseLettersString((int) 1), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)true, (bool)true);
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
-UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, this.DoOnlineHorseStartToolbarWindow, (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
+UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, id => this.DoOnlineHorseStartToolbarWindow(), (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
 break;
 case FrontEndStateEnum.OnlineHorseLocalPlayerPlaying:
 fullScreenButtonComponent = uiComponentHash[(object)"PauseButton"] as UIComponent;
@@ -3704,7 +3704,7 @@ startScreenScoreFontTextSize = new UnityEngine.Vector2((float)((UIComponent)your
 startScreenScoreFontComponent = uiComponentHash[(object)"MultiplayerStartScreenScore"] as UIComponent;
 uic = uiComponentHash[(object)"MultiplayerPlayer1ScoreLabel"] as UIComponent;
 UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player1Texture);
-Hud.DrawHudString((string)("" + p.totalScore), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture2D[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)false, (bool)true);
+Hud.DrawHudString((string)("" + p.totalScore), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)false, (bool)true);
 uic = uiComponentHash[(object)"MultiplayerPlayer1ShotsLeftLabel"] as UIComponent;
 UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.shotsRemainingTexture);
 // Player 1 shows one ball fewer while player 2 is up. Only the balls left are drawn.
@@ -3718,7 +3718,7 @@ UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.
 
 uic = uiComponentHash[(object)"MultiplayerPlayer2ScoreLabel"] as UIComponent;
 UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player2Texture);
-Hud.DrawHudString((string)("" + pOne.totalScore), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture2D[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)false, (bool)true);
+Hud.DrawHudString((string)("" + pOne.totalScore), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)false, (bool)true);
 uic = uiComponentHash[(object)"MultiplayerPlayer2ShotsLeftLabel"] as UIComponent;
 UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.shotsRemainingTexture);
 for (i = (int) 0; i < ScoreKeeper.shotsRemaining; i++)
@@ -3828,7 +3828,7 @@ break;
 
 
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
-UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, this.DoOnlineMultiplayerStartToolbarWindow, (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
+UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, id => this.DoOnlineMultiplayerStartToolbarWindow(), (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
 playerIndex_3 = (int) ScoreKeeper.currentPlayerIndex;
 if(this.localPlayerIsPlayer1)
 {
@@ -4091,9 +4091,9 @@ case FrontEndStateEnum.ScoreMetricsView:
 uic = uiComponentHash[(object)"FrontEndBackground"] as UIComponent;
 UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.frontEndBackgroundTexture);
 uic1 = uiComponentHash[(object)"ScoreMetricsWindow"] as UIComponent;
-UnityEngine.GUI.Window((int) 1, ((UIComponent)uic1 ).rect, this.DoScoreMetricsWindow, (string)"");
+UnityEngine.GUI.Window((int) 1, ((UIComponent)uic1 ).rect, id => this.DoScoreMetricsWindow(), (string)"");
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
-UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, this.DoBackToolbarWindow, (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
+UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, id => this.DoBackToolbarWindow(), (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
 break;
 case FrontEndStateEnum.OnlineHandShaking:
 uic = uiComponentHash[(object)"FrontEndBackground"] as UIComponent;
@@ -4437,7 +4437,7 @@ m = (int) (i / 5 % 3);
 levelButtonPosition = new UnityEngine.Rect((float)((UIComponent)levelButtonPos1Component ).rect.x + (float)(fifteenCounter * deltaXPos2) + (float)(h * deltaXPos) + (float)this.horizScrollOffset, (float)((UIComponent)levelButtonPos1Component ).rect.y + (float)(m * deltaYPos), (float)((UIComponent)levelButtonPos1Component ).rect.width, (float)((UIComponent)levelButtonPos1Component ).rect.height);
 levelButtonUVPos = new UnityEngine.Rect((float)((UIComponent)levelButtonUVPos1Component ).rect.x + (float)(fifteenCounter * deltaXPos2) + (float)(h * deltaUVXPos) + (float)this.horizScrollOffset, (float)((UIComponent)levelButtonUVPos1Component ).rect.y + (float)(m * deltaUVYPos), (float)((UIComponent)levelButtonUVPos1Component ).rect.width, (float)((UIComponent)levelButtonUVPos1Component ).rect.height);
 UnityEngine.GUI.DrawTexture(levelButtonUVPos, (UnityEngine.Texture)this.levelButtonBackgroundTexture);
-Hud.DrawHudString((string)("" + (i + 1)), new UnityEngine.Vector2((float)((UnityEngine.Rect)levelButtonPosition ).x + (float)((UnityEngine.Vector2)levelButtonNumberOffset ).x, (float)((UnityEngine.Rect)levelButtonPosition ).y + (float)((UnityEngine.Vector2)levelButtonNumberOffset ).y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture2D[])this.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Centered, (bool)false, (bool)false);
+Hud.DrawHudString((string)("" + (i + 1)), new UnityEngine.Vector2((float)((UnityEngine.Rect)levelButtonPosition ).x + (float)((UnityEngine.Vector2)levelButtonNumberOffset ).x, (float)((UnityEngine.Rect)levelButtonPosition ).y + (float)((UnityEngine.Vector2)levelButtonNumberOffset ).y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Centered, (bool)false, (bool)false);
 if(UnityEngine.GUI.Button(levelButtonPosition, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
 {
 this.PlayAudioClip(this.buttonPressClip);
@@ -4468,7 +4468,7 @@ fifteenCounter++;
 
 
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
-UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, this.DoBackToolbarWindow, (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
+UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, id => this.DoBackToolbarWindow(), (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
 break;
 }
 }

@@ -48,7 +48,7 @@ public partial class FrontEnd : MonoBehaviour {
 			GUI.DrawTexture ( buttonUIComponent.rect, storeButtonTexture );
 			if ( GUI.Button( buttonUIComponent.rect, string.Empty, transparentGUIStyle ) ) {
 				PlayAudioClip ( buttonPressClip );
-				gameMode = GameModeEnum.SinglePlayer;
+				gameMode = (int)GameModeEnum.SinglePlayer;
 				numberOfPlayers = 1;
 				PushFrontEndState ( FrontEndStateEnum.MainMenu );
 				SetFrontEndState ( FrontEndStateEnum.Store );	

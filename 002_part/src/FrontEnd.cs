@@ -217,6 +217,9 @@ public partial class FrontEnd : MonoBehaviour {
 		{
 			case FrontEndStateEnum.SplashScreen1:
 			{
+				// Entering this state played the splash movie, which returns when it ends; the
+				// second splash follows.
+				SetFrontEndState(FrontEndStateEnum.SplashScreen2);
 				break;
 			}
 			

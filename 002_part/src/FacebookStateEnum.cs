@@ -1,0 +1,10 @@
+public enum FacebookStateEnum
+{
+	/// <summary>
+	/// Idle is zero, the state of VeldaTro before any post.
+	/// </summary>
+	Idle,
+	LoggingIn,
+	RetrievingUserName,
+	SendingMessage
+}

@@ -1,0 +1,6 @@
+public enum HudStringJustificationEnum
+{
+	Left,
+	Centered,
+	Right
+}

@@ -1,0 +1,268 @@
+// Stand-in for the Unity engine (not Unity): immediate-mode GUI that draws nothing. Each OnGUI
+// pass is recorded as text, one element a line, in screen pixels with y down from the top:
+//   <Kind> <x> <y> <w> <h> <content>
+// Kind is Button, RepeatButton, Toggle, Label, Box, Texture, TextField, Window, ScrollView;
+// content is "text", [textureName], and for styled elements style=<name> / bg=[texture];
+// elements inside a window or scroll view are indented by two spaces. GUI.matrix, windows and
+// scroll views move the rects. A Button answers true in the pass where mouse button 0 is released
+// and both the press and the release fell inside its rect; the first such button takes the click.
+// Windows are on top: outside a window, no control takes a click that falls in a window drawn in
+// the last pass.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
+
+namespace UnityEngine
+{
+	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+
+	[Serializable]
+	public class GUIStyleState
+	{
+		public Texture2D background;
+		public Color textColor = Color.black;
+	}
+
+	[Serializable]
+	public class GUIStyle
+	{
+		public string name = "";
+		public GUIStyleState normal = new GUIStyleState();
+		public GUIStyleState hover = new GUIStyleState();
+		public GUIStyleState active = new GUIStyleState();
+		public GUIStyleState onNormal = new GUIStyleState();
+		public TextAnchor alignment;
+		public FontStyle fontStyle;
+		public int fontSize;
+		public bool wordWrap;
+		public float fixedWidth, fixedHeight;
+
+		public GUIStyle() { }
+		public GUIStyle(GUIStyle other)
+		{
+			name = other.name;
+			normal = new GUIStyleState { background = other.normal.background, textColor = other.normal.textColor };
+			hover = other.hover; active = other.active; onNormal = other.onNormal;
+			alignment = other.alignment; fontStyle = other.fontStyle; fontSize = other.fontSize;
+			wordWrap = other.wordWrap; fixedWidth = other.fixedWidth; fixedHeight = other.fixedHeight;
+		}
+
+		public static GUIStyle none { get { return new GUIStyle(); } }
+
+		// No fonts here: every character counts as half the font size wide (size 14 if unset).
+		public Vector2 CalcSize(GUIContent content)
+		{
+			float size = fontSize > 0 ? fontSize : 14;
+			float w = (content.text ?? "").Length * size * 0.5f, h = size * 1.2f;
+			if (content.image != null) { w += content.image.width; h = Math.Max(h, content.image.height); }
+			return new Vector2(w, h);
+		}
+	}
+
+	public class GUIContent
+	{
+		public string text = "";
+		public Texture image;
+		public string tooltip = "";
+		public GUIContent() { }
+		public GUIContent(string text) { this.text = text; }
+		public GUIContent(Texture image) { this.image = image; }
+		public GUIContent(string text, Texture image) { this.text = text; this.image = image; }
+	}
+
+	public static class GUI
+	{
+		public delegate void WindowFunction(int id);
+
+		public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
+
+		internal static List<string> lastPass = new List<string>();
+		static List<string> current = new List<string>();
+		static Stack<Vector2> offsets = new Stack<Vector2>();
+		static Vector2 offset;
+		static bool clickUsed, typedTaken;
+		static int textFieldIndex, windowDepth;
+		static List<Rect> windows = new List<Rect>(), lastWindows = new List<Rect>();
+		static string focusedField;
+
+		internal static void BeginPass()
+		{
+			current = new List<string>();
+			matrix = Matrix4x4.identity;
+			offsets.Clear();
+			offset = Vector2.zero;
+			clickUsed = typedTaken = false;
+			textFieldIndex = windowDepth = 0;
+			windows = new List<Rect>();
+		}
+
+		internal static void EndPass() { lastPass = current; lastWindows = windows; }
+
+		internal static void Reset() { lastWindows = new List<Rect>(); lastPass = new List<string>(); current = new List<string>(); focusedField = null; matrix = Matrix4x4.identity; }
+
+		// ---- helpers ----
+		static Vector2 MouseGui(Vector3 p) { return new Vector2(p.x, Screen.height - p.y); }
+
+		static Rect ScreenRect(Rect r)
+		{
+			Vector3 a = matrix.MultiplyPoint3x4(new Vector3(r.x + offset.x, r.y + offset.y, 0));
+			Vector3 b = matrix.MultiplyPoint3x4(new Vector3(r.x + offset.x + r.width, r.y + offset.y + r.height, 0));
+			return new Rect(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Abs(b.x - a.x), Math.Abs(b.y - a.y));
+		}
+
+		static void Record(string kind, Rect sr, string content)
+		{
+			current.Add(string.Format(CultureInfo.InvariantCulture, "{0}{1} {2} {3} {4} {5} {6}", new string(' ', offsets.Count * 2), kind,
+				Math.Round(sr.x), Math.Round(sr.y), Math.Round(sr.width), Math.Round(sr.height), content).TrimEnd());
+		}
+
+		static string Q(string text) { return text == null ? "" : "\"" + text.Replace("\n", "\\n") + "\""; }
+		static string T(Texture t) { return "[" + (t ? t.name : "null") + "]"; }
+		static string C(GUIContent c) { return c == null ? "" : (Q(c.text) + (c.image != null ? " " + T(c.image) : "")).Trim(); }
+
+		static string S(GUIStyle style)
+		{
+			if (style == null) return "";
+			StringBuilder b = new StringBuilder();
+			if (!string.IsNullOrEmpty(style.name)) b.Append(" style=").Append(style.name);
+			if (style.normal != null && style.normal.background) b.Append(" bg=").Append(T(style.normal.background));
+			return b.ToString();
+		}
+
+		static bool Clicked(Rect sr)
+		{
+			if (clickUsed || !Input.GetMouseButtonUp(0)) return false;
+			Vector2 at = MouseGui(Input.mousePosition);
+			if (!sr.Contains(at) || !sr.Contains(MouseGui(Input.pressPosition))) return false;
+			if (windowDepth == 0 && lastWindows.Exists(w => w.Contains(at))) return false;
+			clickUsed = true;
+			return true;
+		}
+
+		static bool DoButton(string kind, Rect r, string content, GUIStyle style)
+		{
+			Rect sr = ScreenRect(r);
+			Record(kind, sr, content + S(style));
+			return Clicked(sr);
+		}
+
+		static bool DoRepeatButton(Rect r, string content, GUIStyle style)
+		{
+			Rect sr = ScreenRect(r);
+			Record("RepeatButton", sr, content + S(style));
+			return Input.GetMouseButton(0) && sr.Contains(MouseGui(Input.mousePosition)) && sr.Contains(MouseGui(Input.pressPosition));
+		}
+
+		// ---- controls ----
+		public static bool Button(Rect r, string text) { return DoButton("Button", r, Q(text), null); }
+		public static bool Button(Rect r, string text, GUIStyle style) { return DoButton("Button", r, Q(text), style); }
+		public static bool Button(Rect r, Texture image) { return DoButton("Button", r, T(image), null); }
+		public static bool Button(Rect r, Texture image, GUIStyle style) { return DoButton("Button", r, T(image), style); }
+		public static bool Button(Rect r, GUIContent content) { return DoButton("Button", r, C(content), null); }
+		public static bool Button(Rect r, GUIContent content, GUIStyle style) { return DoButton("Button", r, C(content), style); }
+
+		public static bool RepeatButton(Rect r, string text) { return DoRepeatButton(r, Q(text), null); }
+		public static bool RepeatButton(Rect r, string text, GUIStyle style) { return DoRepeatButton(r, Q(text), style); }
+		public static bool RepeatButton(Rect r, Texture image) { return DoRepeatButton(r, T(image), null); }
+		public static bool RepeatButton(Rect r, Texture image, GUIStyle style) { return DoRepeatButton(r, T(image), style); }
+
+		public static bool Toggle(Rect r, bool value, string text) { return Toggle(r, value, text, null); }
+		public static bool Toggle(Rect r, bool value, string text, GUIStyle style)
+		{
+			return DoButton("Toggle", r, (value ? "on " : "off ") + Q(text), style) ? !value : value;
+		}
+
+		public static int SelectionGrid(Rect r, int selected, string[] texts, int xCount) { return SelectionGrid(r, selected, texts, xCount, null); }
+		public static int SelectionGrid(Rect r, int selected, string[] texts, int xCount, GUIStyle style)
+		{
+			if (texts == null || texts.Length == 0) return selected;
+			xCount = Math.Max(1, xCount);
+			int rows = (texts.Length + xCount - 1) / xCount;
+			float w = r.width / xCount, h = r.height / rows;
+			int result = selected;
+			for (int i = 0; i < texts.Length; i++)
+			{
+				Rect cell = new Rect(r.x + (i % xCount) * w, r.y + (i / xCount) * h, w, h);
+				if (DoButton("Button", cell, Q(texts[i]) + (i == selected ? " selected" : ""), style)) result = i;
+			}
+			return result;
+		}
+
+		public static void Label(Rect r, string text) { Record("Label", ScreenRect(r), Q(text)); }
+		public static void Label(Rect r, string text, GUIStyle style) { Record("Label", ScreenRect(r), Q(text) + S(style)); }
+		public static void Label(Rect r, Texture image) { Record("Label", ScreenRect(r), T(image)); }
+		public static void Label(Rect r, Texture image, GUIStyle style) { Record("Label", ScreenRect(r), T(image) + S(style)); }
+		public static void Label(Rect r, GUIContent content) { Record("Label", ScreenRect(r), C(content)); }
+		public static void Label(Rect r, GUIContent content, GUIStyle style) { Record("Label", ScreenRect(r), C(content) + S(style)); }
+
+		public static void Box(Rect r, string text) { Record("Box", ScreenRect(r), Q(text)); }
+		public static void Box(Rect r, string text, GUIStyle style) { Record("Box", ScreenRect(r), Q(text) + S(style)); }
+		public static void Box(Rect r, Texture image) { Record("Box", ScreenRect(r), T(image)); }
+		public static void Box(Rect r, GUIContent content) { Record("Box", ScreenRect(r), C(content)); }
+
+		public static void DrawTexture(Rect r, Texture image) { Record("Texture", ScreenRect(r), T(image)); }
+
+		// Clicking inside focuses the field; text the host types goes to the focused field (or, if
+		// none is focused, to the first field drawn). '\b' deletes the last character.
+		public static string TextField(Rect r, string text) { return TextField(r, text, -1, null); }
+		public static string TextField(Rect r, string text, int maxLength) { return TextField(r, text, maxLength, null); }
+		public static string TextField(Rect r, string text, GUIStyle style) { return TextField(r, text, -1, style); }
+		public static string TextField(Rect r, string text, int maxLength, GUIStyle style)
+		{
+			text = text ?? "";
+			Rect sr = ScreenRect(r);
+			string key = "field" + textFieldIndex++;
+			if (Input.GetMouseButtonDown(0))
+			{
+				if (sr.Contains(MouseGui(Input.mousePosition))) focusedField = key;
+				else if (focusedField == key) focusedField = null;
+			}
+			if (focusedField == null && Input.inputString.Length > 0 && !typedTaken) focusedField = key;
+			if (focusedField == key && !typedTaken)
+			{
+				typedTaken = true;
+				StringBuilder b = new StringBuilder(text);
+				foreach (char c in Input.inputString)
+				{
+					if (c == '\b') { if (b.Length > 0) b.Length--; }
+					else if (c != '\n' && c != '\r') b.Append(c);
+				}
+				text = b.ToString();
+				if (maxLength >= 0 && text.Length > maxLength) text = text.Substring(0, maxLength);
+			}
+			Record("TextField", sr, Q(text) + (focusedField == key ? " focused" : "") + S(style));
+			return text;
+		}
+
+		// ---- containers ----
+		static void Push(Vector2 by) { offsets.Push(offset); offset += by; }
+		static void Pop() { if (offsets.Count > 0) offset = offsets.Pop(); }
+
+		public static void BeginGroup(Rect r) { Push(new Vector2(r.x, r.y)); }
+		public static void EndGroup() { Pop(); }
+
+		// Nothing is clipped or scrolled by the stand-in: the view keeps the given scroll position.
+		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)
+		{
+			Record("ScrollView", ScreenRect(position), "");
+			Push(new Vector2(position.x - scrollPosition.x, position.y - scrollPosition.y));
+			return scrollPosition;
+		}
+		public static void EndScrollView() { Pop(); }
+
+		public static Rect Window(int id, Rect r, WindowFunction func, string title) { return Window(id, r, func, title, null); }
+		public static Rect Window(int id, Rect r, WindowFunction func, string title, GUIStyle style)
+		{
+			Rect sr = ScreenRect(r);
+			Record("Window", sr, ("id=" + id + " " + Q(title)).Trim() + S(style));
+			windows.Add(sr);
+			Push(new Vector2(r.x, r.y));
+			windowDepth++;
+			try { func(id); }
+			finally { Pop(); windowDepth--; }
+			return r;
+		}
+	}
+}
