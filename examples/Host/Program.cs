@@ -19,14 +19,12 @@ using System.IO;
 using System.Threading;
 using UnityEngine;
 
-static class Program
+public static class GameHost
 {
 	const int Fps = 30;
 
 	static int Main(string[] args)
 	{
-		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
-		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		string mode = args.Length > 0 ? args[0] : "Game";
 		string save = null;
 		for (int i = 1; i + 1 < args.Length; i++)
@@ -36,18 +34,7 @@ static class Program
 			Console.Error.WriteLine("usage: Host Game|BLEED [--save DIR]");
 			return 2;
 		}
-
-		Screen.width = 960;
-		Screen.height = 640;
-		Application.dataPath = Path.Combine(FindRepoRoot(), "002_part", "Data");
-		Application.persistentDataPath = Path.GetFullPath(save ?? Path.Combine(
-			Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Game"));
-		Directory.CreateDirectory(Application.persistentDataPath);
-		Resources.prefabTable = PrefabTable.Build();
-
-		GameObject launcherObject = new GameObject("GameLauncher");
-		GameLauncher launcher = (GameLauncher)launcherObject.AddComponent(typeof(GameLauncher));
-		launcher.launchMode = mode == "BLEED" ? LaunchModeEnum.LaunchMode_BLEED : LaunchModeEnum.LaunchMode_Game;
+		Start(mode, save);
 
 		BlockingCollection<string> lines = new BlockingCollection<string>();
 		Thread reader = new Thread(() =>
@@ -81,6 +68,47 @@ static class Program
 			if (ahead > 0) Thread.Sleep(ahead);
 		}
 		return 0;
+	}
+
+	/// <summary>
+	/// The host's part of the start: screen, paths, the prefab table, and one GameLauncher object
+	/// with the launch mode; the game's own code does the rest.
+	/// </summary>
+	public static void Start(string mode, string save)
+	{
+		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		Screen.width = 960;
+		Screen.height = 640;
+		Application.dataPath = Path.Combine(FindRepoRoot(), "002_part", "Data");
+		Application.persistentDataPath = Path.GetFullPath(save ?? Path.Combine(
+			Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Game"));
+		Directory.CreateDirectory(Application.persistentDataPath);
+		Resources.prefabTable = PrefabTable.Build();
+
+		GameObject launcherObject = new GameObject("GameLauncher");
+		GameLauncher launcher = (GameLauncher)launcherObject.AddComponent(typeof(GameLauncher));
+		launcher.launchMode = mode == "BLEED" ? LaunchModeEnum.LaunchMode_BLEED : LaunchModeEnum.LaunchMode_Game;
+	}
+
+	/// <summary>
+	/// Runs commands as typed ones, without waiting for real time, on the game already started;
+	/// returns false once the game or a command quits.
+	/// </summary>
+	public static bool Run(params string[] commands)
+	{
+		Queue<Action> frames = new Queue<Action>();
+		foreach (string line in commands)
+		{
+			if (!Command(line.Trim(), frames)) return false;
+			while (frames.Count > 0 && !Application.quitRequested)
+			{
+				frames.Dequeue()();
+				EngineLoop.Step(1f / Fps);
+			}
+			if (Application.quitRequested) return false;
+		}
+		return true;
 	}
 
 	// Turns one command into the input of the coming frames; false on quit.
