@@ -20,13 +20,16 @@ public static partial class PrefabTable
 		table.Add("CorePrefabs/BriteTraGamePrefab", BriteTraGamePrefab);
 		table.Add("GamePrefabs/StartScreen", StartScreen);
 		AddGamePrefabs(table);
+		AddLevelObjectPrefabs(table);
 		AddBLEEDPrefabs(table);
 		AddEditorPrefabs(table);
 		return table;
 	}
 
-	// Level objects, characters, balls and core prefabs; the BLEED editor's; the in-game editor's.
+	// Characters, balls, baskets and core prefabs; moving and gravity objects; the BLEED editor's;
+	// the in-game editor's.
 	static partial void AddGamePrefabs(Dictionary<string, Action<GameObject>> table);
+	static partial void AddLevelObjectPrefabs(Dictionary<string, Action<GameObject>> table);
 	static partial void AddBLEEDPrefabs(Dictionary<string, Action<GameObject>> table);
 	static partial void AddEditorPrefabs(Dictionary<string, Action<GameObject>> table);
 

@@ -6,6 +6,7 @@
 //   key NAME             a KeyCode (Escape, Return, A, ...) held for one frame
 //   type TEXT            text for the focused text field
 //   wait N               N seconds of frames
+//   alert BUTTON         the button tapped on the next native alert (e.g. Quit)
 //   screen               print what the last OnGUI pass drew
 //   prefs                print the PlayerPrefs file
 //   quit                 stop (so do the end of input and Application.Quit)
@@ -159,6 +160,10 @@ public static class GameHost
 					for (int i = 0; i < n; i++) frames.Enqueue(() => { });
 					break;
 				}
+				case "alert":
+					// The button the person taps on the next native alert (the alert stand-in shows none).
+					EtceteraAndroid.nextAlertButton = line.Substring(line.IndexOf(' ') + 1);
+					break;
 				case "screen":
 					Console.Write("--- screen ---\n" + EngineLoop.ScreenText + "--- end ---\n");
 					break;
