@@ -6,7 +6,7 @@ using UnityEngine;
 using Boo.Lang.Runtime;
 
 [System.Serializable]
-public class BLEEDLevelSaveLoad : MonoBehaviour
+public partial class BLEEDLevelSaveLoad : MonoBehaviour
 {
 	/// <summary>
 	/// All state is static and shared by every instance of this component. It is not serialized, so
@@ -195,13 +195,13 @@ public class BLEEDLevelSaveLoad : MonoBehaviour
 			// LoadInGameEditorLighting find them with GameObject.Find by name.
 			if (((((((((((((((((((((go.name != "Spawn_Character")
 						&& (go.name != "InGameEditor_SpawnCharacter"))
-						&& (go.name != "InGameEditor_SpawnCharacter_Alder"))
-						&& (go.name != "InGameEditor_SpawnCharacter_Birch"))
-						&& (go.name != "InGameEditor_SpawnCharacter_Cedar"))
-						&& (go.name != "InGameEditor_SpawnCharacter_Elm"))
-						&& (go.name != "InGameEditor_SpawnCharacter_Fir"))
+						&& (go.name != "InGameEditor_SpawnCharacter_Avery"))
+						&& (go.name != "InGameEditor_SpawnCharacter_Blake"))
+						&& (go.name != "InGameEditor_SpawnCharacter_Casey"))
+						&& (go.name != "InGameEditor_SpawnCharacter_Dana"))
+						&& (go.name != "InGameEditor_SpawnCharacter_Emery"))
 						&& (go.name != "InGameEditor_SpawnCharacter_Panda"))
-						&& (go.name != "InGameEditor_SpawnCharacter_Oak"))
+						&& (go.name != "InGameEditor_SpawnCharacter_Finley"))
 						&& (go.name != "Spawn_Character2"))
 						&& (go.name != "InGameEditor_SpawnCharacterTwin"))
 						&& (go.name != "Spawn_Character Flipped"))
@@ -231,28 +231,28 @@ public class BLEEDLevelSaveLoad : MonoBehaviour
 			pos = GameObject.Find("InGameEditor_SpawnCharacter");
 		}
 		if (pos==null) {
-			pos = GameObject.Find("InGameEditor_SpawnCharacter_Alder");
+			pos = GameObject.Find("InGameEditor_SpawnCharacter_Avery");
 		}
 		if (pos==null) {
-			pos = GameObject.Find("InGameEditor_SpawnCharacter_Birch");
+			pos = GameObject.Find("InGameEditor_SpawnCharacter_Blake");
 		}
 		if (pos==null) {
-			pos = GameObject.Find("InGameEditor_SpawnCharacter_Cedar");
+			pos = GameObject.Find("InGameEditor_SpawnCharacter_Casey");
 		}
 		if (pos==null) {
-			pos = GameObject.Find("InGameEditor_SpawnCharacter_Elm");
+			pos = GameObject.Find("InGameEditor_SpawnCharacter_Dana");
 		}
 		if (pos==null) {
-			pos = GameObject.Find("InGameEditor_SpawnCharacter_Fir");
+			pos = GameObject.Find("InGameEditor_SpawnCharacter_Emery");
 		}
 		if (pos==null) {
 			pos = GameObject.Find("InGameEditor_SpawnCharacter_Panda");
 		}
 		if (pos==null) {
-			pos = GameObject.Find("InGameEditor_SpawnCharacter_Oak");
+			pos = GameObject.Find("InGameEditor_SpawnCharacter_Finley");
 		}
 		if (pos==null) {
-			pos = GameObject.Find("InGameEditor_SpawnCharacter_Twin");
+			pos = GameObject.Find("InGameEditor_SpawnCharacterTwin");
 		}
 		if (pos==null) {
 			pos = GameObject.Find("Spawn_Character Flipped");
@@ -292,12 +292,12 @@ public class BLEEDLevelSaveLoad : MonoBehaviour
 			if (pos2 != null) VeldaTro.pauseWhileShooting = true;
 		}
 		if (pos2) {
-			if ((info.twinPrefabName==null)||(info.twinPrefabName!=String.Empty)) {
+			if ((info.twinPrefabName!=null)&&(info.twinPrefabName!=String.Empty)) {
 				float value2;
-				Vector3 vector2 = pos.transform.position;
+				Vector3 vector2 = pos2.transform.position;
 				value2 = 0.1f;
 				vector2.z = value2;
-				pos.transform.position = vector2;
+				pos2.transform.position = vector2;
 				SpawnPoint posInfo2 = (pos2.GetComponent(typeof(SpawnPoint)) as SpawnPoint);
 				GameObject c2Obj = posInfo2.CreateCharacterAndBall(info.twinPrefabName,binfo.prefabName);
 				VeldaTro.scrCharacter2 = (c2Obj.GetComponent(typeof(DudeCharacterController)) as DudeCharacterController);
@@ -530,7 +530,7 @@ public class BLEEDLevelSaveLoad : MonoBehaviour
 		// Existing placed objects are removed even when the read below fails, which leaves an
 		// empty scene and returns false.
 		DeleteAllPlacedObjects();
-		myData = (BLEEDXML.ReadObjectFromXML(myData,filepath,filename) as UserData);
+		myData = (BLEEDXML.ReadObjectFromXML(myData,filepath,filename) as UserData) ?? new UserData();
 		if ((myData != null && myData._layout != null)) {
 			PlacedPrefabData[] layout = myData._layout;
 			for (int count = 0; count < layout.Length; count++) {
@@ -774,6 +774,7 @@ public class BLEEDLevelSaveLoad : MonoBehaviour
 	}
 
 	public UnityScript.Lang.Array ListLevelFiles(string filepath){
+		if (!System.IO.Directory.Exists(filepath)) return new UnityScript.Lang.Array();
 		string[] files = System.IO.Directory.GetFiles(filepath,"*.xml");
 		UnityScript.Lang.Array retVal = new UnityScript.Lang.Array();
 		for (int count = 0; count < files.Length; count++) {
@@ -786,7 +787,7 @@ public class BLEEDLevelSaveLoad : MonoBehaviour
 	}
 
 	public string[] ListLevelFilesEmbedded(string filepath){
-		TextAsset txtAsset = (TextAsset)Resources.Load((filepath+"/filelist.txt"),typeof(TextAsset));
+		TextAsset txtAsset = (TextAsset)Resources.Load((filepath+"/filelist"),typeof(TextAsset));
 		string textContent = txtAsset.text;
 		// Splits on '\n' only. A trailing newline gives an empty last entry, and CRLF files keep a
 		// '\r' on each name.

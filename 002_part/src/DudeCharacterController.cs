@@ -132,7 +132,7 @@ public class DudeCharacterController : MonoBehaviour
 		holdingBall = false;
 		if (VeldaTro.basketball)
 		{
-			VeldaTro.basketball.SendMessage("ResetSimulation", 0);
+			VeldaTro.basketball.SendMessage("ResetSimulation", (object)0);
 		}
 	}
 

@@ -152,7 +152,7 @@ this.PlayAudioClip(this.buttonPressClip);
 this.numberOfPlayers = (int) 2;
 this.PushFrontEndState(FrontEndStateEnum.MainMenu);
 // With GameCenter signed in, the player chooses between hand-off and online play. Otherwise
-// two-player goes straight to local hand-off on world select.
+// two-player goes straight to local hand-off, where battle or HORSE is chosen.
 if(GameCenterBinding.isGameCenterAvailable() && GameCenterBinding.isPlayerAuthenticated())
 {
 this.SetFrontEndState(FrontEndStateEnum.MultiplayerTypeSelect);
@@ -167,7 +167,7 @@ this.SetLevel((int) 0);
 this.levelPage = (int) 0;
 this.horizScrollOffset = (int) 0;
 this.desiredHorizScrollOffset = (int) 0;
-this.SetFrontEndState(FrontEndStateEnum.WorldSelect);
+this.SetFrontEndState(FrontEndStateEnum.MultiplayerModeSelect);
 }
 
 
@@ -911,7 +911,7 @@ this.SetLevel((int) 0);
 this.levelPage = (int) 0;
 this.horizScrollOffset = (int) 0;
 this.desiredHorizScrollOffset = (int) 0;
-this.SetFrontEndState(FrontEndStateEnum.WorldSelect);
+this.SetFrontEndState(FrontEndStateEnum.MultiplayerModeSelect);
 }
 
 
@@ -1497,11 +1497,11 @@ if(System.Math.Abs((UnityEngine.Input.mousePosition.x - this.horizScrollPosition
 this.PlayAudioClip(this.swipeClip);
 if(this.lowerScrolling)
 {
-this.ballTypePage = (int) (-System.Math.Round((double)(this.horizScrollOffset / ((float)((UnityEngine.Rect)((UIComponent)fullScreenButtonComponent ).rect ).x - (float)startPos .x))));
+this.ballTypePage = (int) (-System.Math.Round((double)(this.horizScrollOffsetLower / ((float)((UnityEngine.Rect)((UIComponent)fullScreenButtonComponent ).rect ).x - (float)startPos .x))));
 }
 else
 {
-this.characterTypePage = (int) (-System.Math.Round((double)(this.horizScrollOffsetLower / ((float)((UnityEngine.Rect)((UIComponent)fullScreenButtonComponent ).rect ).x - (float)startPos .x))));
+this.characterTypePage = (int) (-System.Math.Round((double)(this.horizScrollOffset / ((float)((UnityEngine.Rect)((UIComponent)fullScreenButtonComponent ).rect ).x - (float)startPos .x))));
 }
 
 
@@ -1777,7 +1777,7 @@ this.SetPlayerCharacterAndBallTypes((int) ScoreKeeper.currentPlayerIndex, (int) 
 else
 {
 UnityEngine.GUI.DrawTexture(characterButtonUVPosition, (UnityEngine.Texture)this.ballAndCharacterGrayBackgroundTexture);
-if(this.charButtonTextureArray[(int) i] != null)
+if(this.ballButtonTextureArray[(int) i] != null)
 {
 UnityEngine.GUI.DrawTexture(characterButtonUVPosition, this.ballButtonLockedTextureArray[(int) i]);
 }
@@ -3008,6 +3008,7 @@ ScoreKeeper.instantReplayAvailable = (bool) false;
 
 this.firstAttemptSinceLoad = (bool) false;
 ScoreKeeper.SetInputEnabled((bool)true);
+ScoreKeeper.StartMultiplayerHorseTurn();
 this.SetFrontEndState(FrontEndStateEnum.InGameMultiplayerHorsePlaying);
 }
 else
@@ -3267,10 +3268,10 @@ this.SetFrontEndState(FrontEndStateEnum.OnlineHorseLocalPlayerPlaying);
 else
 {
 ScoreKeeper.instantReplayAvailable = (bool) false;
-ScoreKeeper.StartGame(GameModeEnum.MultiplayerHorse);
+ScoreKeeper.StartGame(GameModeEnum.OnlineHorse);
 this.RelaunchLevel(VCRINITMODE.RECORD);
 ScoreKeeper.SetInputEnabled((bool)false);
-this.SetFrontEndState(FrontEndStateEnum.InGameMultiplayerHorseStart);
+this.SetFrontEndState(FrontEndStateEnum.OnlineHorseLocalPlayerStart);
 }
 
 

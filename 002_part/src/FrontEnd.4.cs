@@ -226,7 +226,7 @@ public partial class FrontEnd : MonoBehaviour
 						frontEnd.RelaunchLevel(VCRINITMODE.PLAY);
 						PushFrontEndState(frontEndState);
 						SetFrontEndState(FrontEndStateEnum.InGameInstantReplay);
-						
+						return;
 					}
 					ScoreKeeper.ResetScore();
 					if (!firstAttemptSinceLoad)

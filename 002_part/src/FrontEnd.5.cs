@@ -141,9 +141,9 @@ public partial class FrontEnd : MonoBehaviour {
 			var player = ScoreKeeper.playerScoreArray [ScoreKeeper.currentPlayerIndex] as Player;
 			characterType = player.characterType;
 			ballType = player.ballType;
-			// Pages are found by integer division of the one-based type, at 5 balls or 7
-			// characters per page. Ball type 6 gives page 1, and character type 7 gives page 0.
-			ballTypePage = (ballType - 1) / 5;
+			// Pages are found by integer division of the one-based type, at 7 balls or 7
+			// characters per page. Type 7 gives page 0, and type 8 gives page 1.
+			ballTypePage = (ballType - 1) / 7;
 			characterTypePage = (characterType - 1) / 7;
 			horizScrollOffset = desiredHorizScrollOffset = (int)(-characterTypePage * screenSize.x);
 			horizScrollOffsetLower = desiredHorizScrollOffsetLower = (int)(-ballTypePage * screenSize.x);
@@ -246,12 +246,12 @@ public partial class FrontEnd : MonoBehaviour {
 		VeldaTro.basketball.SendMessage ("StopIdleTimer");
 		// The ball's timers are stopped before its simulation resets, and the character resets
 		// after the replay rewinds.
-		VeldaTro.basketball.SendMessage ("ResetSimulation", 0);
+		VeldaTro.basketball.SendMessage ("ResetSimulation", (object)0);
 		// Find returns null when no object of that name exists. In that case this reset is
 		// skipped.
 		GameObject globalScripts = GameObject.Find ("GlobalScripts");
 		if (globalScripts)
-			globalScripts.SendMessage ("ResetSimulation", 0);
+			globalScripts.SendMessage ("ResetSimulation", (object)0);
 		VCRManager.VCR_Rewind ();
 		VeldaTro.scrCharacter.ResetSimulation ();
 		if (VeldaTro.scrCharacter2)

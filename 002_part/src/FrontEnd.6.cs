@@ -270,6 +270,7 @@ public partial class FrontEnd
                 if (level == -1) {
                     frontEndStateStack.clear();
                     SetFrontEndState(FrontEndStateEnum.MainMenu);
+                    return;
                 }
             }
     
@@ -279,6 +280,7 @@ public partial class FrontEnd
             levelSelectMode = LevelSelectModeEnum.Game;
             self_.LaunchLevel();
             GameObject obj = GameObject.Find("BriteTraGamePrefab");
+            if (obj == null) obj = (GameObject)GameObject.Instantiate(veldaTroPrefab);
             hud = (Hud)obj.GetComponent("Hud");
     
             firstAttemptSinceLoad = true;
@@ -308,6 +310,7 @@ public partial class FrontEnd
             levelSelectMode = LevelSelectModeEnum.Game;
             self_.LaunchLevel();
             GameObject obj = GameObject.Find("BriteTraGamePrefab");
+            if (obj == null) obj = (GameObject)GameObject.Instantiate(veldaTroPrefab);
             hud = (Hud)obj.GetComponent("Hud");
             firstAttemptSinceLoad = true;
             this.remotePlayerShotState = ShotStateEnum.Aiming;

@@ -424,12 +424,13 @@ public partial class FrontEnd : MonoBehaviour
 		AddUIComponent("LevelButtonDPLogo", 58, 44, 20, 20);
 		AddUIComponent("LevelButtonNumber", 48, 56, 0, 22);
 
-		// Character row above the ball row, 80 apart; six spacings make one page, a screen width.
+		// Character row above the ball row: seven 68-wide columns a page (button 2 gives the
+		// column step); button 7 is the first column of the next page, a screen width on.
 		AddUIComponent("BallAndPlayerSelectLabel", 140, 6, 200, 30);
 		for (i = 1; i <= 7; i++)
 		{
-			AddButtonAndTexture("CharBallMenuCharButton" + i, 8 + (i - 1) * 80, 50, 64, 64);
-			AddButtonAndTexture("CharBallMenuBallButton" + i, 8 + (i - 1) * 80, 150, 64, 64);
+			AddButtonAndTexture("CharBallMenuCharButton" + i, (i < 7 ? 6 + (i - 1) * 68 : 486), 50, 60, 60);
+			AddButtonAndTexture("CharBallMenuBallButton" + i, (i < 7 ? 6 + (i - 1) * 68 : 486), 150, 60, 60);
 		}
 
 		AddUIComponent("HelpScreen", 0, 0, 480, 320);
@@ -563,11 +564,12 @@ public partial class FrontEnd : MonoBehaviour
 		AddUIComponent("ScoreMetricsClearButton", 360, 10, 110, 30);
 
 		// In-game editor: the placing area lies between the scrollbar along the top and the
-		// toolbar; the scrollbar and its items are centres in bottom-up pixels.
+		// toolbar; the scrollbar and its items are centres in bottom-up pixels. The first item sits
+		// one spacing in, as the press index (x + scroll - spacing / 2) / spacing assumes.
 		AddUIComponent("EditorEditableArea", 0, 56, 480, 214);
 		AddUIComponent("EditorScrollbar", 240, 290, 480, 60);
-		AddUIComponent("EditorScrollbarItem1", 40, 290, 64, 48);
-		AddUIComponent("EditorScrollbarItem2", 120, 290, 64, 48);
+		AddUIComponent("EditorScrollbarItem1", 80, 290, 64, 48);
+		AddUIComponent("EditorScrollbarItem2", 160, 290, 64, 48);
 	}
 
 

@@ -67,7 +67,7 @@ public partial class FrontEnd : MonoBehaviour {
 						
 			int j, k;
 			updatedGameCenterScores = true;
-			for (j=0; j<(VeldaTro.status.worldStatusArray).Length; j++)
+			for (j=0; j<(VeldaTro.status.worldStatusArray).Length && !scorePostPending; j++)
 			{
 				// The inner bound stops at Length-1, so the last level of each world is never
 				// posted here.
@@ -138,6 +138,7 @@ public partial class FrontEnd : MonoBehaviour {
 						// Blocks further scans until the pending post clears, so only one report
 						// is in flight at a time.
 						scorePostPending = true;
+						break;
 					}
 				}
 			}

@@ -186,6 +186,7 @@ public class Hud : MonoBehaviour
                 }
                 break;
             case HudStateEnum.MultiplayerHorsePlaying:
+            case HudStateEnum.OnlineHorseLocalPlayerPlaying:
                 if (!(ScoreKeeper.greatShotTimer <= 0))
                 {
                     ScoreKeeper.greatShotTimer -= Time.deltaTime;
@@ -810,13 +811,13 @@ public class Hud : MonoBehaviour
         VeldaTro.basketball.SendMessage("StopShotTimer");
         VeldaTro.basketball.SendMessage("StopInAirTimer");
         VeldaTro.basketball.SendMessage("StopIdleTimer");
-        VeldaTro.basketball.SendMessage("ResetSimulation", 0);
+        VeldaTro.basketball.SendMessage("ResetSimulation", (object)0);
         breadcrumbIntervalTimer = 0;
         // GlobalScripts is optional. Without it, only the ball's simulation is reset.
         GameObject gameObject = GameObject.Find("GlobalScripts");
         if (gameObject)
         {
-            gameObject.SendMessage("ResetSimulation", 0);
+            gameObject.SendMessage("ResetSimulation", (object)0);
         }
     }
 

@@ -141,9 +141,9 @@ public partial class InGameEditorUI : MonoBehaviour
 				{
 					placedObject.AddComponent("InGameEditorDragObject");
 					bool foundCollider = false;
-					SetScriptOnColliders(placedObject.transform, foundCollider, placedObject);
-					// If the root has no collider, a box sized from the prefab's params is added
-					// so raycasts can hit it.
+					foundCollider = SetScriptOnColliders(placedObject.transform, foundCollider, placedObject);
+					// If no collider was found, a box sized from the prefab's params is added to
+					// the root so raycasts can hit it.
 					if (!foundCollider && !(bool)(Collider)placedObject.GetComponent(typeof(Collider)))
 					{
 						placedObject.AddComponent(typeof(BoxCollider));
@@ -350,7 +350,7 @@ public partial class InGameEditorUI : MonoBehaviour
 									newObjectParams = (InGameEditorObjectParams)prefabObject.GetComponent(typeof(InGameEditorObjectParams));
 									selectedObject.AddComponent("InGameEditorDragObject");
 									bool foundCollider = false;
-									SetScriptOnColliders(selectedObject.transform, foundCollider, selectedObject);
+									foundCollider = SetScriptOnColliders(selectedObject.transform, foundCollider, selectedObject);
 									if (!foundCollider && !(bool)(Collider)selectedObject.GetComponent(typeof(Collider)))
 									{
 										selectedObject.AddComponent(typeof(BoxCollider));
@@ -459,7 +459,7 @@ public partial class InGameEditorUI : MonoBehaviour
 								{
 									StackableObject stkObj = k.Current as StackableObject;
 									GameObject stkGameObj = stkObj._object;
-									if (stkGameObj != selectedObject && (bool)(InGameEditorObjectParams)prefabObject.GetComponent(typeof(InGameEditorObjectParams)))
+									if (stkGameObj != selectedObject && (bool)(InGameEditorObjectParams)(prefabsArray[FindPrefabIndexByName(stkGameObj.name)] as GameObject).GetComponent(typeof(InGameEditorObjectParams)))
 									{
 										if (!(stkGameObj.transform.position.z >= (float)zPos))
 										{
@@ -700,6 +700,11 @@ public partial class InGameEditorUI : MonoBehaviour
 			{
 				object objectName = k.Current;
 				GameObject gameObject = objectName as GameObject;
+				// The bar's icons are placed copies too; they are no spawn of this level.
+				if (System.Array.IndexOf(scrollbarObjectArray, gameObject) > -1)
+				{
+					continue;
+				}
 				Debug.Log((RuntimeServices.op_Addition("CHARACTER=", (object)gameObject.name)));
 				if (gameObject.name == "InGameEditor_SpawnCharacter_Avery")
 				{
@@ -891,13 +896,13 @@ public partial class InGameEditorUI : MonoBehaviour
 		// Bar icons are not counted, not stacked, and spawn at z -5 rather than minZ.
 		GameObject newObject = BLEEDLevelSaveLoad.CloneObject((prefabObject.name), new Vector3((float)-7.3f, (float)newObjectSpawnY, (float)-5f), Quaternion.identity);
 		
-		self.VerifyEditorOverrideParams(newObject);
 		if ((bool)newObject)
 		{
+			self.VerifyEditorOverrideParams(newObject);
 			// This strips the gameplay components so the bar icon does not run them.
 			BLEEDLevelSaveLoad.DeleteRuntimeComponents(newObject);
 			bool foundCollider = false;
-			SetScriptOnColliders(newObject.transform, foundCollider, newObject);
+			foundCollider = SetScriptOnColliders(newObject.transform, foundCollider, newObject);
 			// Any x scale below 0.0001, including negative, is reset to 1.
 			if (!(newObject.transform.localScale.x >= (float).0001f))
 			{
@@ -928,13 +933,13 @@ public partial class InGameEditorUI : MonoBehaviour
 			newObjectSpawnY = newObjectParams.snapYOffset;
 		}
 		GameObject newObject = BLEEDLevelSaveLoad.CloneObject((prefabObject.name), new Vector3((float)-7.3f, (float)newObjectSpawnY, (float)newObjectParams.minZ), Quaternion.identity);
-		self.VerifyEditorOverrideParams(newObject);
 		prefabsCountArray[prefabIndex] = prefabsCountArray[prefabIndex] + 1;
 		if ((bool)newObject)
 		{
+			self.VerifyEditorOverrideParams(newObject);
 			BLEEDLevelSaveLoad.DeleteRuntimeComponents(newObject);
 			bool foundCollider = false;
-			SetScriptOnColliders(newObject.transform, foundCollider, newObject);
+			foundCollider = SetScriptOnColliders(newObject.transform, foundCollider, newObject);
 			if (!(newObject.transform.localScale.x >= (float).0001f))
 			{
 				newObject.transform.localScale = new Vector3((float)1, (float)1, (float)1);
@@ -1031,6 +1036,10 @@ public partial class InGameEditorUI : MonoBehaviour
 	private void VerifyEditorOverrideParams(GameObject obj)
 	{
 		var prefabIndex = FindPrefabIndexByName(obj.name);
+		if (prefabIndex < 0)
+		{
+			return;
+		}
 		GameObject prefabObject = prefabsArray[prefabIndex] as GameObject;
 		InGameEditorObjectParams prefabParams = (InGameEditorObjectParams)prefabObject.GetComponent(typeof(InGameEditorObjectParams));
 		MovingObject movingObject = (MovingObject)obj.GetComponent(typeof(MovingObject));
@@ -1192,26 +1201,27 @@ public partial class InGameEditorUI : MonoBehaviour
 	{
 		InGameEditorUI self = this;
 		var prefabIndex = FindPrefabIndexByName(selectedObject.name);
-		GameObject prefabObject = prefabsArray[prefabIndex] as GameObject;
-		InGameEditorObjectParams prefabParams = (InGameEditorObjectParams)prefabObject.GetComponent(typeof(InGameEditorObjectParams));
+		InGameEditorObjectParams prefabParams = null;
 		if (prefabIndex > -1)
 		{
+			GameObject prefabObject = prefabsArray[prefabIndex] as GameObject;
+			prefabParams = (InGameEditorObjectParams)prefabObject.GetComponent(typeof(InGameEditorObjectParams));
 			prefabsCountArray[prefabIndex] = prefabsCountArray[prefabIndex] - 1;
 		}
 		int j;
-		if (prefabParams.editorScrollbarMode == InGameEditorScrollbarModeEnum.Baskets)
+		if ((bool)prefabParams && prefabParams.editorScrollbarMode == InGameEditorScrollbarModeEnum.Baskets)
 		{
 			basketPlaced = false;
 			self.DetermineCorrectScrollbarMode();
 			self.RepopulateScrollbar();
 		}
-		else if (prefabParams.editorScrollbarMode == InGameEditorScrollbarModeEnum.Characters)
+		else if ((bool)prefabParams && prefabParams.editorScrollbarMode == InGameEditorScrollbarModeEnum.Characters)
 		{
 			characterPlaced = false;
 			self.DetermineCorrectScrollbarMode();
 			self.RepopulateScrollbar();
 		}
-		else if (prefabParams.numAllowed > 0 && prefabsCountArray[prefabIndex] < prefabParams.numAllowed)
+		else if ((bool)prefabParams && prefabParams.numAllowed > 0 && prefabsCountArray[prefabIndex] < prefabParams.numAllowed)
 		{
 			j = 0;
 			for (; j < numScrollbarObjects; j++)

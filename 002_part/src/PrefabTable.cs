@@ -46,6 +46,11 @@ public static partial class PrefabTable
 		music.transform.parent = go.transform;
 		music.AddComponent(typeof(AudioSource));
 		frontEnd.musicPlayer = music.AddComponent(typeof(MusicPlayer)) as MusicPlayer;
+		// The scene's main camera, which a level's PlayCamera replaces while it is played.
+		GameObject mainCamera = new GameObject("Main Camera");
+		mainCamera.transform.parent = go.transform;
+		mainCamera.AddComponent(typeof(Camera));
+		mainCamera.AddComponent(typeof(AudioListener));
 		frontEnd.veldaTroPrefab = Resources.Load("CorePrefabs/BriteTraGamePrefab") as GameObject;
 		frontEnd.fontTextureArray = Glyphs("font ");
 		frontEnd.randomSuccessClips = new AudioClip[] { Clip("randomSuccessClips[0]") };
@@ -54,6 +59,15 @@ public static partial class PrefabTable
 		Fill(frontEnd.charButtonLockedTextureArray, "charButtonLockedTextureArray");
 		Fill(frontEnd.ballButtonTextureArray, "ballButtonTextureArray");
 		Fill(frontEnd.ballButtonLockedTextureArray, "ballButtonLockedTextureArray");
+		// The second splash and the screen titles are art drawn as their style's background; the
+		// info window tells its headers from its lines by style.
+		foreach (string name in new string[] { "splashScreen2GUIStyle", "numberOfPlayersLabelGUIStyle", "gameTypeLabelGUIStyle",
+			"gameModeLabelGUIStyle", "chooseWorldLabelGUIStyle", "chooseLevelLabelGUIStyle", "ballAndPlayerLabelGUIStyle", "resultsLabelGUIStyle" })
+		{
+			((GUIStyle)typeof(FrontEnd).GetField(name).GetValue(frontEnd)).normal.background = (Texture2D)Placeholder(name);
+		}
+		frontEnd.headerTextGUIStyle.name = "headerTextGUIStyle";
+		frontEnd.headerTextGUIStyleSmall.name = "headerTextGUIStyleSmall";
 		FillPlaceholders(frontEnd);
 	}
 

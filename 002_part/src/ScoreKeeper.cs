@@ -326,13 +326,15 @@ public class ScoreKeeper : MonoBehaviour
         }
         else if (gameMode == GameModeEnum.MultiplayerHorse)
         {
-            // A made free shot becomes the shot to copy; a miss throws its recorded path away.
+            // A made free shot becomes the shot to copy and passes the turn; a miss throws its
+            // recorded path away.
             if (ScoreKeeper.horseState == HorseStateEnum.Free)
             {
                 if (ScoreKeeper.madeBasket)
                 {
                     ScoreKeeper.horseState = HorseStateEnum.Copy;
                     ScoreKeeper.horseReplayRequired = true;
+                    ScoreKeeper.shotsRemaining = 0;
                 }
                 else
                 {
@@ -711,8 +713,12 @@ public class ScoreKeeper : MonoBehaviour
         player.totalScore = 0;
         player2.totalScore = 0;
         player.prevArrowHeadScale = Vector3.zero;
-        player2.prevArrowHeadRotation = Quaternion.identity;
+        player.prevArrowHeadRotation = Quaternion.identity;
         player.prevArrowShaftScale = Vector3.zero;
+        player.prevArrowShaftRotation = Quaternion.identity;
+        player2.prevArrowHeadScale = Vector3.zero;
+        player2.prevArrowHeadRotation = Quaternion.identity;
+        player2.prevArrowShaftScale = Vector3.zero;
         player2.prevArrowShaftRotation = Quaternion.identity;
         ScoreKeeper.shotsRemaining = ScoreKeeper.numberOfShots;
         player.horseLetters = 0;

@@ -52,6 +52,11 @@ public class SpriteSheetManager : MonoBehaviour
         str1 = BLEEDIO.GetReadOnlyPath("SpriteSheets/");
         SpriteSheetData spriteSheetData = new SpriteSheetData();
         spriteSheetData = (SpriteSheetData)BLEEDXML.ReadObjectFromXML(spriteSheetData, str1, sheetName);
+        // No sheet file: the callers leave their object as it is.
+        if (spriteSheetData == null)
+        {
+            return null;
+        }
         // Lower-cased so later lookups in any case find it; the file and texture loads use the
         // name as given.
         spriteSheetData.name = sheetName.ToLower();

@@ -270,12 +270,12 @@ public class SpriteSheetMapAnimation : MonoBehaviour
 			animData.animFrameTime = 1.0f / animData.playbackFPS;
 			animData.animFrameTimer = animData.animFrameTime;			
 			
-			if (animData.name == defaultAnimName)
-				SetActiveAnim(animData);							
-			
 			animData.animCurLoop = animData.loopCount;
 			animData.animListFrames = listFrames.ToBuiltin(typeof(FrameData)) as FrameData[];
 			animData.frameCount = listFrames.Count;
+			
+			if (animData.name == defaultAnimName)
+				SetActiveAnim(animData);							
 		}
 		
 		MapSpriteFromFrame(frame1);

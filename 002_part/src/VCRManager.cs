@@ -57,6 +57,14 @@ public class VCRManager : MonoBehaviour
 	public static RecordingData VCR_GetRData()
 	{
 		Debug.Log( "-- VCR_GetRData" );
+		// While recording, the frames are still in listFramesSlow: copy them in, so a saved
+		// replay holds them.
+		if (bRecordMode && rdata != null && listFramesSlow != null)
+		{
+			rdata.listFramesFast = MultiDim.JaggedFrame(listFramesSlow.length);
+			for( int i=0; i<listFramesSlow.length; i++)
+				rdata.listFramesFast[i] = ((listFramesSlow[i] as Array).ToBuiltin(typeof(RecordingFrame)) as RecordingFrame[]);
+		}
 		return rdata;
 	}
 	

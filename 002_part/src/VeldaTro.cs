@@ -310,9 +310,6 @@ public class VeldaTro : MonoBehaviour
         achievementArray.push(new Achievement("City Champ", "city-champ", "Beat_City"));
         achievementArray.push(new Achievement("Star Player", "star-player", "Beat_Space"));
 
-        achievementArray.push(
-            new Achievement("Practice Makes Perfect", "practice-makes-perfect", "Play_Any_Over_10x"));
-
         achievementArray.push(new Achievement("Just a Dude Part 2", "just-a-dude_part_2", "Beat_All_Levels2"));
         achievementArray.push(new Achievement("Almost Perfect Part 2", "almost-perfect_part_2", "Earn_2_on_All_levels2"));
 
@@ -633,6 +630,9 @@ public class VeldaTro : MonoBehaviour
         status.worldStatusArray[world].levelStatusArray[level].playCount = PlayerPrefs.GetInt(
             "World" + (world + 1) + "Level" + (level + 1) + "Played",
             status.worldStatusArray[world].levelStatusArray[level].playCount);
+        status.worldStatusArray[world].levelStatusArray[level].secondsPlayed = PlayerPrefs.GetInt(
+            "World" + (world + 1) + "Level" + (level + 1) + "SecondsPlayed",
+            status.worldStatusArray[world].levelStatusArray[level].secondsPlayed);
     }
 
     public static void LoadLevelShotsMade(int world, int level)

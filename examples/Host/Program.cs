@@ -3,7 +3,7 @@
 // 30 fps while it reads commands from standard input, one a line:
 //   click X Y            press at X,Y (GUI pixels, y down from the top) for a frame, release
 //   drag X1 Y1 X2 Y2     press at the start, move in steps, release at the end
-//   key NAME             a KeyCode (Escape, Return, A, ...) held for one frame
+//   key NAME[+NAME]      KeyCodes (Escape, Return, LeftControl+Z, ...) held together for one frame
 //   type TEXT            text for the focused text field
 //   wait N               N seconds of frames
 //   alert BUTTON         the button tapped on the next native alert (e.g. Quit)
@@ -143,9 +143,10 @@ public static class GameHost
 				}
 				case "key":
 				{
-					KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), p[1], true);
-					frames.Enqueue(() => { Input.SetKey(key, true); if (key == KeyCode.Backspace) Input.TypeText("\b"); });
-					frames.Enqueue(() => Input.SetKey(key, false));
+					// NAME or NAME+NAME...: the keys held together for one frame.
+					KeyCode[] keys = Array.ConvertAll(p[1].Split('+'), k => (KeyCode)Enum.Parse(typeof(KeyCode), k, true));
+					frames.Enqueue(() => { foreach (KeyCode key in keys) { Input.SetKey(key, true); if (key == KeyCode.Backspace) Input.TypeText("\b"); } });
+					frames.Enqueue(() => { foreach (KeyCode key in keys) Input.SetKey(key, false); });
 					break;
 				}
 				case "type":

@@ -10,10 +10,14 @@ public class GameCenterMultiplayerBinding
 	// Test hook: every message sent, as { objectName, methodName, param }, oldest first.
 	public static List<string[]> sentMessages = new List<string[]>();
 
+	// Test hook: true makes the matchmaker find a match (FrontEnd.OnlineMatchmakerFoundMatch)
+	// instead of cancelling; the peer's messages are then the test's to hand over.
+	public static bool matchFound;
+
 	public static void showMatchmakerWithMinMaxPlayers(int minPlayers, int maxPlayers)
 	{
-		Debug.Log("GameCenter stand-in: matchmaker not available, cancelled");
-		PluginCallbacks.SendLater("FrontEnd", "OnlineMatchmakerCancelled");
+		Debug.Log("GameCenter stand-in: matchmaker " + (matchFound ? "found a match" : "not available, cancelled"));
+		PluginCallbacks.SendLater("FrontEnd", matchFound ? "OnlineMatchmakerFoundMatch" : "OnlineMatchmakerCancelled");
 	}
 
 	public static void sendMessageToAllPeers(string objectName, string methodName, string param, bool reliably)

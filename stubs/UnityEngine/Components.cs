@@ -2,7 +2,8 @@
 // plain: a Rigidbody moves by its velocity, gravity and forces each fixed step; colliders are
 // axis-aligned boxes from position and scale (rotation ignored); overlaps send OnTriggerEnter/
 // Stay/Exit or OnCollisionEnter/Stay/Exit; a solid contact pushes the moving body out and
-// bounces it (restitution 0.4) each fixed step while they touch. Raycast tests those boxes.
+// bounces it (restitution 0.4) and slows its sliding by a tenth (friction) each fixed step
+// while they touch, so a rolling ball comes to rest. Raycast tests those boxes.
 // Camera mapping (orthographic-like, rotation ignored): the camera looks along +z; screen pixel
 // (sx, sy) from the bottom-left maps to world (cam.x + (sx - W/2) * k, cam.y + (sy - H/2) * k)
 // with k = 2 * orthographicSize / Screen.height, and screen z is the distance cam.z + z.
@@ -95,6 +96,7 @@ namespace UnityEngine
 	{
 		public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
 		const float restitution = 0.4f;
+		const float friction = 0.1f;
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
 		internal static void Reset() { gravity = new Vector3(0, -9.81f, 0); touching.Clear(); }
@@ -169,8 +171,8 @@ namespace UnityEngine
 			Vector3 d = s.center - o.center;
 			Vector3 overlap = s.extents + o.extents - new Vector3(Math.Abs(d.x), Math.Abs(d.y), Math.Abs(d.z));
 			Vector3 push = Vector3.zero, v = mover.velocity;
-			if (overlap.x <= overlap.y) { push.x = Math.Sign(d.x == 0 ? 1 : d.x) * overlap.x; if (v.x * push.x < 0) v.x = -v.x * restitution; }
-			else { push.y = Math.Sign(d.y == 0 ? 1 : d.y) * overlap.y; if (v.y * push.y < 0) v.y = -v.y * restitution; }
+			if (overlap.x <= overlap.y) { push.x = Math.Sign(d.x == 0 ? 1 : d.x) * overlap.x; if (v.x * push.x < 0) v.x = -v.x * restitution; v.y *= 1f - friction; }
+			else { push.y = Math.Sign(d.y == 0 ? 1 : d.y) * overlap.y; if (v.y * push.y < 0) v.y = -v.y * restitution; v.x *= 1f - friction; }
 			mover.velocity = v;
 			mover.transform.position += push;
 		}
@@ -272,14 +274,15 @@ namespace UnityEngine
 		public Material sharedMaterial { get; set; }
 		[NonSerialized] Material instanceMaterial;
 
-		// As in Unity, the first read makes the renderer's own copy of the shared material.
+		// As in Unity, the first read makes the renderer's own copy of the shared material; a
+		// renderer given none (art the project doesn't ship) gets a blank one.
 		public Material material
 		{
 			get
 			{
-				if (instanceMaterial == null && sharedMaterial != null)
+				if (instanceMaterial == null)
 				{
-					instanceMaterial = new Material(sharedMaterial);
+					instanceMaterial = sharedMaterial != null ? new Material(sharedMaterial) : new Material((Shader)null);
 					sharedMaterial = instanceMaterial;
 				}
 				return instanceMaterial;

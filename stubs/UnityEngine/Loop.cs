@@ -64,7 +64,11 @@ namespace UnityEngine
 		// size and the prefab table.
 		public static void Reset()
 		{
-			foreach (GameObject go in Scene.objects.ToArray()) go.destroyed = true;
+			foreach (GameObject go in Scene.objects.ToArray())
+			{
+				go.destroyed = true;
+				foreach (Component c in go.components) c.destroyed = true;
+			}
 			Scene.objects.Clear();
 			Scene.coroutines.Clear();
 			Scene.pendingDestroys.Clear();
