@@ -7,6 +7,7 @@
 //   type TEXT            text for the focused text field
 //   wait N               N seconds of frames
 //   alert BUTTON         the button tapped on the next native alert (e.g. Quit)
+//   signin               the person is signed in to Game Center (reports still fail, no match)
 //   screen               print what the last OnGUI pass drew
 //   prefs                print the PlayerPrefs file
 //   quit                 stop (so do the end of input and Application.Quit)
@@ -164,6 +165,10 @@ public static class GameHost
 				case "alert":
 					// The button the person taps on the next native alert (the alert stand-in shows none).
 					EtceteraAndroid.nextAlertButton = line.Substring(line.IndexOf(' ') + 1);
+					break;
+				case "signin":
+					// The person is signed in to Game Center; the stand-in still reaches no one.
+					GameCenterBinding.signedIn = true;
 					break;
 				case "screen":
 					Console.Write("--- screen ---\n" + EngineLoop.ScreenText + "--- end ---\n");

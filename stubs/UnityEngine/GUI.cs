@@ -6,8 +6,8 @@
 // elements inside a window or scroll view are indented by two spaces. GUI.matrix, windows and
 // scroll views move the rects. A Button answers true in the pass where mouse button 0 is released
 // and both the press and the release fell inside its rect; the first such button takes the click.
-// Windows are on top: outside a window, no control takes a click that falls in a window drawn in
-// the last pass.
+// Windows are on top: outside a window, no control takes a click that falls on a button of a window
+// drawn in the last pass (a window of labels lets it through to what lies beneath).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -84,7 +84,7 @@ namespace UnityEngine
 		static Vector2 offset;
 		static bool clickUsed, typedTaken;
 		static int textFieldIndex, windowDepth;
-		static List<Rect> windows = new List<Rect>(), lastWindows = new List<Rect>();
+		static List<Rect> windows = new List<Rect>(), lastWindows = new List<Rect>(); // buttons in windows
 		static string focusedField;
 
 		internal static void BeginPass()
@@ -145,6 +145,7 @@ namespace UnityEngine
 		{
 			Rect sr = ScreenRect(r);
 			Record(kind, sr, content + S(style));
+			if (windowDepth > 0) windows.Add(sr);
 			return Clicked(sr);
 		}
 
@@ -257,7 +258,6 @@ namespace UnityEngine
 		{
 			Rect sr = ScreenRect(r);
 			Record("Window", sr, ("id=" + id + " " + Q(title)).Trim() + S(style));
-			windows.Add(sr);
 			Push(new Vector2(r.x, r.y));
 			windowDepth++;
 			try { func(id); }

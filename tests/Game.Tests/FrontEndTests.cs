@@ -320,7 +320,7 @@ public class FrontEndTests : IDisposable
 	}
 
 	[Fact]
-	public void Ticker_OfflineEmpty_ADownloadedFeedScrollsOnTheMainMenu()
+	public void Ticker_OfflineEmpty_ADownloadedFeedScrollsOnTheMainMenu_ATapOpensItsLink()
 	{
 		using (GameHarness game = Start())
 		{
@@ -334,6 +334,10 @@ public class FrontEndTests : IDisposable
 			game.Run("wait 1");
 			Assert.Contains("\"Big news... \"", game.Screen);
 			Assert.Equal("http://news.example/1", WebViewB.GetTickerURL(0));
+			// a tap on the ticker line opens the item's link
+			string[] window = game.Screen.Split('\n').First(l => l.StartsWith("Window") && l.Contains("id=1")).Split(' ');
+			game.Run("click " + (float.Parse(window[1]) + 10) + " " + (float.Parse(window[2]) + 10));
+			Assert.True(Logged("OpenURL: http://news.example/1"));
 		}
 	}
 

@@ -185,11 +185,11 @@ public class ReplayTests
 			GameObject ufo = GameObject.Find("UFO_2");
 			GameObject barrier = (UnityEngine.Object.FindObjectOfType(typeof(MovingObject)) as Component).gameObject;
 			game.Run(Throw(40, 11.44));
-			List<Vector3> flight = Follow(game, 1, () => true);
 			List<float> speeds = new List<float>();
-			for (int i = 0; i + 1 < flight.Count; i++)
+			for (int i = 0; i < 20; i++)
 			{
-				speeds.Add((flight[i + 1].x - flight[i].x) / 0.05f);
+				game.Run("wait 0.05");
+				speeds.Add(VeldaTro.basketball.rigidbody.velocity.x);
 			}
 			// Nothing else changes the ball's x speed before the UFO's target turns it back.
 			int hit = speeds.FindIndex(v => v < 0);

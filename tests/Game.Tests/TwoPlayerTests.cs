@@ -107,9 +107,8 @@ public class TwoPlayerTests
 	static GameHarness StartOnline(bool matchFound)
 	{
 		GameHarness game = new GameHarness();
-		GameCenterBinding.signedIn = true;
 		GameCenterMultiplayerBinding.matchFound = matchFound;
-		game.Run("wait 8", "click 480 320", "wait 1", "click 690 236", "wait 1");
+		game.Run("signin", "wait 8", "click 480 320", "wait 1", "click 690 236", "wait 1");
 		Assert.Equal(FrontEndStateEnum.MultiplayerTypeSelect, game.FrontEnd.GetFrontEndState());
 		game.Run("click 690 236", "wait 1");
 		return game;
