@@ -79,6 +79,7 @@ namespace UnityEngine
 			GUI.Reset();
 			Time.Reset();
 			Application.quitRequested = false;
+			AudioListener.volume = 1f;
 			Debug.history.Clear();
 			frameCount = 0;
 		}

@@ -1,5 +1,4 @@
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -11,15 +10,8 @@ using Xunit;
 /// </summary>
 public class BLEEDTests
 {
-	// The editor's state is static, as in the game: a new start begins in edit mode with no names.
 	static GameHarness Start(string saveDir = null)
 	{
-		BLEEDLevelSaveLoad.UIState = UISTATE.EDIT;
-		BLEEDLevelSaveLoad._editMode = true;
-		foreach (string name in new[] { "_FileName", "_NewFileName" })
-			typeof(BLEEDLevelSaveLoad).GetField(name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, string.Empty);
-		typeof(BLEEDUI).GetField("bListView", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
-		BLEEDUI.ToolMode = BLEEDUI.InputMode = 0;
 		GameHarness game = new GameHarness("BLEED", saveDir);
 		game.Run("wait 0.2");
 		return game;

@@ -10,34 +10,15 @@ using Xunit;
 /// bottom (info 60, help 180, store 300, achievements/char-ball 420, leaderboards 540, online
 /// popup 660, mute 780, quit/continue 900; y 590); main menu one player 270,236, two players 690,236.
 /// </summary>
-public class FrontEndTests : IDisposable
+public class FrontEndTests
 {
 	static readonly string[] ToMenu = { "wait 9", "click 480 320", "wait 0.5" };
 	// One player -> the centred world 1 -> level 1: the level's start panel.
 	static readonly string[] ToLevel = ToMenu.Concat(new[] { "click 270 236", "wait 0.5", "click 480 288", "wait 0.5", "click 96 148", "wait 1" }).ToArray();
 
-	// The game's statics are new in each run of the program; the tests share one process, so each
-	// start, and the end of each test, sets them as a new run finds them.
-	public void Dispose() { Fresh(); }
-
 	static GameHarness Start(string saveDir = null)
 	{
-		Fresh();
 		return new GameHarness("Game", saveDir);
-	}
-
-	static void Fresh()
-	{
-		VeldaTro.status = new GameStatus();
-		VeldaTro.isLiteVersion = false;
-		VeldaTro.achievementArray = new UnityScript.Lang.Array();
-		VeldaTro.achievementCountStatArray = new UnityScript.Lang.Array();
-		VeldaTro.achievementNotificationQueue = new UnityScript.Lang.Array();
-		VeldaTro.characterTypeOverride = VeldaTro.ballTypeOverride = -1;
-		WebViewB.ParseTickerXMLString("");
-		GameCenterBinding.signedIn = false;
-		EtceteraAndroid.nextAlertButton = null;
-		AudioListener.volume = 1;
 	}
 
 	static bool Logged(string text) { return Debug.history.Any(l => l.Contains(text)); }
