@@ -46,8 +46,8 @@ public partial class FrontEnd : MonoBehaviour
 	// One per character and per ball of the game data.
 	public Texture[] charButtonTextureArray = new Texture[7];
 	public Texture[] charButtonLockedTextureArray = new Texture[7];
-	public Texture[] ballButtonTextureArray = new Texture[7];
-	public Texture[] ballButtonLockedTextureArray = new Texture[7];
+	public Texture[] ballButtonTextureArray = new Texture[8];
+	public Texture[] ballButtonLockedTextureArray = new Texture[8];
 	// Panda, Tyreke, level unlock, editor: the store's four items.
 	public Texture[] storeDescriptionTextureArray = new Texture[4];
 	// Pages load on demand from "Tutorial/DP_ui_tut_screen_0<n>", n one digit.

@@ -4,9 +4,10 @@ using UnityEngine;
 
 /// <summary>
 /// The level objects with behaviours of their own: the Space world's gravity field, floating
-/// asteroid (GravityChangerRigidBody) and UFO; the Amusement world's moving barrier and basket, and
-/// its sprite-sheet objects (a sign shown from the "Amusement" sheet that wobbles when hit, a
-/// balloon that floats and pops). Sizes are in world units; a sprite sizes its object from the sheet.
+/// asteroid (GravityChangerRigidBody), UFO and alien ball (its levels' default ball); the Amusement
+/// world's moving barrier and basket, and its sprite-sheet objects (a sign shown from the
+/// "Amusement" sheet that wobbles when hit, a balloon that floats and pops). Sizes are in world
+/// units; a sprite sizes its object from the sheet.
 /// </summary>
 public static partial class PrefabTable
 {
@@ -18,6 +19,7 @@ public static partial class PrefabTable
 		table.Add("GamePrefabs/GravityField", GravityFieldPrefab);
 		table.Add("GamePrefabs/Asteroid", Asteroid);
 		table.Add("GamePrefabs/UFO", UFO);
+		table.Add("GamePrefabs/Ball_Alien", AlienBall);
 		table.Add("GamePrefabs/MovingBarrier", go => Moving(go, typeof(Barrier), false, 100, InGameEditorScrollbarModeEnum.Other));
 		table.Add("GamePrefabs/MovingBasket", go => Moving(go, typeof(Basket), true, 500, InGameEditorScrollbarModeEnum.Baskets));
 		table.Add("GamePrefabs/Sign", Sign);
@@ -50,6 +52,26 @@ public static partial class PrefabTable
 		CollisionAudio audio = go.AddComponent(typeof(CollisionAudio)) as CollisionAudio;
 		audio.clip = Clip(go.name);
 		LevelObjectParams(go, spaceWorld);
+	}
+
+
+	/// <summary>
+	/// A ball whose GravityChanger lifts it once thrown (rising at 9.81) for up to 0.5 s or 3 units
+	/// above where it was spawned, showing its particles child while the lift lasts.
+	/// </summary>
+	private static void AlienBall(GameObject go)
+	{
+		Ball(go);
+		GravityChanger changer = go.AddComponent(typeof(GravityChanger)) as GravityChanger;
+		changer.alienBall = true;
+		changer.gravityRemovingMultiplier = 2;
+		changer.alienGravityChangeTime = 0.5f;
+		changer.alienGravityChangeHeight = 3;
+		GameObject particles = new GameObject("Particles");
+		particles.transform.parent = go.transform;
+		particles.AddComponent(typeof(MeshRenderer));
+		particles.active = false;
+		(go.GetComponent(typeof(Basketball)) as Basketball).particles = particles;
 	}
 
 

@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine (not Unity): WWW and WWWForm over real HTTP. All requests go
 // through one HttpClient that uses the system's default proxy, so `http_proxy` can send a
 // service host to a local server. A coroutine that yields a WWW resumes when it is done; reading
-// text or bytes before that waits for the answer.
+// text or bytes before that waits for the answer. It reports done from the frame after it was
+// made, never inside the call that made it (a local answer can arrive before the constructor returns).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,6 +17,7 @@ namespace UnityEngine
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 		readonly Task task;
+		readonly int frame = Time.frameCount;
 		byte[] data = new byte[0];
 		string failure;
 		Dictionary<string, string> headers = new Dictionary<string, string>();
@@ -74,7 +76,7 @@ namespace UnityEngine
 
 		void Wait() { try { task.Wait(); } catch (AggregateException) { } }
 
-		public bool isDone { get { return task.IsCompleted; } }
+		public bool isDone { get { return task.IsCompleted && Time.frameCount != frame; } }
 		public float progress { get { return isDone ? 1f : 0f; } }
 		public string error { get { return isDone ? failure : null; } }
 		public byte[] bytes { get { Wait(); return data; } }

@@ -10,9 +10,10 @@ using Xunit;
 /// is a click on the point the ball is thrown toward: TapAimLaunch gives it speed 20 * distance /
 /// 24.5 (world units) along that line, so the click is worked out from the ball and the play camera.
 /// The same throw (40 degrees, 11.44 units/s from the ball at 0.5,1) makes the basket at 10,3 in
-/// W1L01 and W5L02 (passing W5L02's balloons at 4,3.2 and 6,3.7), and in W7L03 crosses the gravity
-/// field (4.5..7.5 x 0..10) into the UFO's target (9..10 x 3..4); W7L03's asteroid floats at 4,7 and
-/// its barrier at 18,1.5 moves up 2 in 1 s and back.
+/// W1L01 and W5L02 (passing W5L02's balloons at 4,3.2 and 6,3.7). The Space levels throw the alien
+/// ball, lifted (rising at 9.81) for 0.5 s or up to 3 units above its spawn: in W7L03 a 10 degree,
+/// 13 units/s throw crosses the gravity field (4.5..7.5 x 0..10) into the UFO's target
+/// (9..10 x 3..4); W7L03's asteroid floats at 4,7 and its barrier at 18,1.5 moves up 2 in 1 s and back.
 /// </summary>
 public class ReplayTests
 {
@@ -184,7 +185,7 @@ public class ReplayTests
 			GameObject asteroid = (UnityEngine.Object.FindObjectOfType(typeof(GravityChangerRigidBody)) as Component).gameObject;
 			GameObject ufo = GameObject.Find("UFO_2");
 			GameObject barrier = (UnityEngine.Object.FindObjectOfType(typeof(MovingObject)) as Component).gameObject;
-			game.Run(Throw(40, 11.44));
+			game.Run(Throw(10, 13));
 			List<float> speeds = new List<float>();
 			for (int i = 0; i < 20; i++)
 			{
@@ -221,6 +222,26 @@ public class ReplayTests
 			animation.textureSheetList = new Texture[] { missing, animation.textureSheetList[0] };
 			game.Run("wait 0.1");
 			AssertSpriteSize(96, 128, balloon.transform);
+		}
+	}
+
+	[Fact]
+	public void SpaceLevel_ThrowsTheAlienBall_LiftedWithItsParticlesOn_ThenFallingWithThemOff()
+	{
+		using (GameHarness game = Play(7, 1))
+		{
+			Assert.Equal("Ball_Alien(Clone)", VeldaTro.basketball.name);
+			GameObject particles = (VeldaTro.basketball.GetComponent(typeof(Basketball)) as Basketball).particles;
+			Assert.False(particles.active);
+			// Thrown up at 7.35 units/s, it rises faster while lifted, until 3 units above its spawn.
+			game.Run(Throw(40, 11.44), "wait 0.1");
+			Assert.True(particles.active);
+			Assert.True(VeldaTro.basketball.rigidbody.velocity.y > 7.8f);
+			game.Run("wait 0.3");
+			Assert.False(particles.active);
+			float rising = VeldaTro.basketball.rigidbody.velocity.y;
+			game.Run("wait 0.1");
+			Assert.True(VeldaTro.basketball.rigidbody.velocity.y < rising - 0.5f);
 		}
 	}
 }
