@@ -713,13 +713,13 @@ public class ScoreKeeper : MonoBehaviour
         player.totalScore = 0;
         player2.totalScore = 0;
         player.prevArrowHeadScale = Vector3.zero;
-        player.prevArrowHeadRotation = Quaternion.identity;
+        player2.prevArrowHeadRotation = Quaternion.identity;
         player.prevArrowShaftScale = Vector3.zero;
+        player2.prevArrowShaftRotation = Quaternion.identity;
+        player.prevArrowHeadRotation = Quaternion.identity;
         player.prevArrowShaftRotation = Quaternion.identity;
         player2.prevArrowHeadScale = Vector3.zero;
-        player2.prevArrowHeadRotation = Quaternion.identity;
         player2.prevArrowShaftScale = Vector3.zero;
-        player2.prevArrowShaftRotation = Quaternion.identity;
         ScoreKeeper.shotsRemaining = ScoreKeeper.numberOfShots;
         player.horseLetters = 0;
         player2.horseLetters = 0;

@@ -2,12 +2,10 @@
 // test builds one, state included, to call FrontEnd.OnAndroidPurchaseSuccessful itself.
 public class GooglePurchase
 {
-	// FrontEnd.OnAndroidPurchaseSuccessful ignores anything but Purchased, such as a cancelled or
-	// refunded order.
+	// FrontEnd.OnAndroidPurchaseSuccessful ignores anything but Purchased, such as a refunded order.
 	public enum GooglePurchaseState
 	{
 		Purchased,
-		Canceled,
 		Refunded
 	}
 

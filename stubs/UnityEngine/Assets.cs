@@ -10,7 +10,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, OSXWebPlayer, OSXDashboardPlayer, WindowsWebPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
+	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
 
 	public static class Application
 	{
@@ -68,14 +68,9 @@ namespace UnityEngine
 			}
 			return false;
 		}
-
-		public void Apply() { }
 	}
 
-	public class AudioClip : Object
-	{
-		public float length { get { return 0f; } }
-	}
+	public class AudioClip : Object { }
 
 	public class Shader : Object
 	{
@@ -84,17 +79,15 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		public Shader shader { get; set; }
 		public Color color { get; set; } = Color.white;
 		public Texture mainTexture { get; set; }
 		public Vector2 mainTextureOffset { get; set; }
 		public Vector2 mainTextureScale { get; set; } = Vector2.one;
 
-		public Material(Shader shader) { this.shader = shader; }
+		public Material(Shader shader) { }
 		public Material(Material source)
 		{
 			name = source.name;
-			shader = source.shader;
 			color = source.color;
 			mainTexture = source.mainTexture;
 			mainTextureOffset = source.mainTextureOffset;
@@ -105,7 +98,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public string text { get; internal set; }
-		public byte[] bytes { get { return Encoding.UTF8.GetBytes(text ?? ""); } }
 	}
 
 	public static class Resources
@@ -223,7 +215,6 @@ namespace UnityEngine
 						if (p.Length < 3) continue;
 						string key = Unescape(p[0]), v = Unescape(p[2]);
 						if (p[1] == "int") values[key] = int.Parse(v, CultureInfo.InvariantCulture);
-						else if (p[1] == "float") values[key] = float.Parse(v, CultureInfo.InvariantCulture);
 						else values[key] = v;
 					}
 				return values;
@@ -248,7 +239,7 @@ namespace UnityEngine
 			StringBuilder b = new StringBuilder();
 			foreach (KeyValuePair<string, object> kv in Values)
 			{
-				string type = kv.Value is int ? "int" : kv.Value is float ? "float" : "string";
+				string type = kv.Value is int ? "int" : "string";
 				b.Append(Escape(kv.Key)).Append('\t').Append(type).Append('\t')
 					.Append(Escape(Convert.ToString(kv.Value, CultureInfo.InvariantCulture))).Append('\n');
 			}
@@ -256,19 +247,13 @@ namespace UnityEngine
 			File.WriteAllText(FilePath, b.ToString());
 		}
 
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
-		public static void DeleteAll() { Values.Clear(); Save(); }
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { object v; return Values.TryGetValue(key, out v) && v is int i ? i : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { object v; return Values.TryGetValue(key, out v) && v is float f ? f : defaultValue; }
-		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { object v; return Values.TryGetValue(key, out v) && v is string s ? s : defaultValue; }
 
 		public static void SetInt(string key, int value) { Values[key] = value; Save(); }
-		public static void SetFloat(string key, float value) { Values[key] = value; Save(); }
 		public static void SetString(string key, string value) { Values[key] = value ?? ""; Save(); }
 	}
 }

@@ -12,14 +12,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Force, Acceleration }
 
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity { get; set; }
 		public Vector3 angularVelocity { get; set; }
 		public float mass { get; set; } = 1f;
-		public float drag { get; set; }
 		public bool useGravity { get; set; } = true;
 		public bool isKinematic { get; set; }
 		[NonSerialized] internal Vector3 pendingAcceleration;
@@ -29,23 +28,14 @@ namespace UnityEngine
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
 			sleeping = false;
-			switch (mode)
-			{
-				case ForceMode.Force: pendingAcceleration += force / mass; break;
-				case ForceMode.Acceleration: pendingAcceleration += force; break;
-				case ForceMode.Impulse: velocity += force / mass; break;
-				default: velocity += force; break;
-			}
+			pendingAcceleration += mode == ForceMode.Force ? force / mass : force;
 		}
 		public void Sleep() { sleeping = true; velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-		public void WakeUp() { sleeping = false; }
 	}
 
 	public class Collider : Component
 	{
 		public bool isTrigger { get; set; }
-		public bool enabled { get; set; } = true;
-
 		public Rigidbody attachedRigidbody
 		{
 			get
@@ -81,15 +71,12 @@ namespace UnityEngine
 		internal override Vector3 LocalSize { get { return Vector3.one * (radius * 2); } }
 	}
 
-	public class MeshCollider : Collider { }
-
 	public class Collision
 	{
 		public Collider collider { get; internal set; }
 		public Vector3 relativeVelocity { get; internal set; }
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public static class Physics
@@ -107,7 +94,7 @@ namespace UnityEngine
 			foreach (GameObject go in Scene.objects.ToArray())
 				if (go && go.active)
 					foreach (Component c in go.components)
-						if (c is Collider col && col && col.enabled) list.Add(col);
+						if (c is Collider col && col) list.Add(col);
 			return list;
 		}
 
@@ -119,7 +106,6 @@ namespace UnityEngine
 				if (!rb || rb.isKinematic || rb.sleeping) { if (rb) rb.pendingAcceleration = Vector3.zero; continue; }
 				Vector3 v = rb.velocity + rb.pendingAcceleration * dt;
 				if (rb.useGravity) v += gravity * dt;
-				if (rb.drag > 0) v *= Math.Max(0f, 1f - rb.drag * dt);
 				rb.velocity = v;
 				rb.pendingAcceleration = Vector3.zero;
 				go.transform.position += v * dt;
@@ -177,11 +163,10 @@ namespace UnityEngine
 			mover.transform.position += push;
 		}
 
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
 		{
 			hitInfo = new RaycastHit();
-			float best = distance;
+			float best = float.PositiveInfinity;
 			bool hit = false;
 			foreach (Collider c in ActiveColliders())
 			{
@@ -191,8 +176,6 @@ namespace UnityEngine
 					best = t;
 					hit = true;
 					hitInfo.collider = c;
-					hitInfo.distance = t;
-					hitInfo.point = ray.GetPoint(t);
 				}
 			}
 			return hit;
@@ -224,10 +207,8 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public bool orthographic { get; set; } = true;
 		public float orthographicSize { get; set; } = 5f;
 		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
 		public Color backgroundColor { get; set; }
 
 		public static Camera main
@@ -298,7 +279,6 @@ namespace UnityEngine
 	public class MeshFilter : Component
 	{
 		public Mesh mesh { get; set; } = new Mesh();
-		public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
 	}
 
 	// A quad by default (four vertices), as the sprite code expects.
@@ -335,7 +315,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip { get; set; }
 		public bool loop { get; set; }
-		public float volume { get; set; } = 1f;
 		public bool isPlaying { get { return false; } }
 		public void Play() { }
 		public void Stop() { }

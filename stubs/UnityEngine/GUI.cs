@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (not Unity): immediate-mode GUI that draws nothing. Each OnGUI
 // pass is recorded as text, one element a line, in screen pixels with y down from the top:
 //   <Kind> <x> <y> <w> <h> <content>
-// Kind is Button, RepeatButton, Toggle, Label, Box, Texture, TextField, Window, ScrollView;
+// Kind is Button, Label, Box, Texture, TextField, Window, ScrollView;
 // content is "text", [textureName], and for styled elements style=<name> / bg=[texture];
 // elements inside a window or scroll view are indented by two spaces. GUI.matrix, windows and
 // scroll views move the rects. A Button answers true in the pass where mouse button 0 is released
@@ -15,8 +15,8 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+	public enum TextAnchor { UpperCenter }
+	public enum FontStyle { Bold }
 
 	[Serializable]
 	public class GUIStyleState
@@ -30,46 +30,20 @@ namespace UnityEngine
 	{
 		public string name = "";
 		public GUIStyleState normal = new GUIStyleState();
-		public GUIStyleState hover = new GUIStyleState();
-		public GUIStyleState active = new GUIStyleState();
-		public GUIStyleState onNormal = new GUIStyleState();
 		public TextAnchor alignment;
 		public FontStyle fontStyle;
-		public int fontSize;
-		public bool wordWrap;
-		public float fixedWidth, fixedHeight;
 
-		public GUIStyle() { }
-		public GUIStyle(GUIStyle other)
-		{
-			name = other.name;
-			normal = new GUIStyleState { background = other.normal.background, textColor = other.normal.textColor };
-			hover = other.hover; active = other.active; onNormal = other.onNormal;
-			alignment = other.alignment; fontStyle = other.fontStyle; fontSize = other.fontSize;
-			wordWrap = other.wordWrap; fixedWidth = other.fixedWidth; fixedHeight = other.fixedHeight;
-		}
-
-		public static GUIStyle none { get { return new GUIStyle(); } }
-
-		// No fonts here: every character counts as half the font size wide (size 14 if unset).
+		// No fonts here: every character is 7 pixels wide (half the 14-pixel font size), a line 16.8 high.
 		public Vector2 CalcSize(GUIContent content)
 		{
-			float size = fontSize > 0 ? fontSize : 14;
-			float w = (content.text ?? "").Length * size * 0.5f, h = size * 1.2f;
-			if (content.image != null) { w += content.image.width; h = Math.Max(h, content.image.height); }
-			return new Vector2(w, h);
+			return new Vector2((content.text ?? "").Length * 7f, 14 * 1.2f);
 		}
 	}
 
 	public class GUIContent
 	{
 		public string text = "";
-		public Texture image;
-		public string tooltip = "";
-		public GUIContent() { }
 		public GUIContent(string text) { this.text = text; }
-		public GUIContent(Texture image) { this.image = image; }
-		public GUIContent(string text, Texture image) { this.text = text; this.image = image; }
 	}
 
 	public static class GUI
@@ -120,7 +94,6 @@ namespace UnityEngine
 
 		static string Q(string text) { return text == null ? "" : "\"" + text.Replace("\n", "\\n") + "\""; }
 		static string T(Texture t) { return "[" + (t ? t.name : "null") + "]"; }
-		static string C(GUIContent c) { return c == null ? "" : (Q(c.text) + (c.image != null ? " " + T(c.image) : "")).Trim(); }
 
 		static string S(GUIStyle style)
 		{
@@ -149,34 +122,12 @@ namespace UnityEngine
 			return Clicked(sr);
 		}
 
-		static bool DoRepeatButton(Rect r, string content, GUIStyle style)
-		{
-			Rect sr = ScreenRect(r);
-			Record("RepeatButton", sr, content + S(style));
-			return Input.GetMouseButton(0) && sr.Contains(MouseGui(Input.mousePosition)) && sr.Contains(MouseGui(Input.pressPosition));
-		}
-
 		// ---- controls ----
 		public static bool Button(Rect r, string text) { return DoButton("Button", r, Q(text), null); }
 		public static bool Button(Rect r, string text, GUIStyle style) { return DoButton("Button", r, Q(text), style); }
 		public static bool Button(Rect r, Texture image) { return DoButton("Button", r, T(image), null); }
-		public static bool Button(Rect r, Texture image, GUIStyle style) { return DoButton("Button", r, T(image), style); }
-		public static bool Button(Rect r, GUIContent content) { return DoButton("Button", r, C(content), null); }
-		public static bool Button(Rect r, GUIContent content, GUIStyle style) { return DoButton("Button", r, C(content), style); }
 
-		public static bool RepeatButton(Rect r, string text) { return DoRepeatButton(r, Q(text), null); }
-		public static bool RepeatButton(Rect r, string text, GUIStyle style) { return DoRepeatButton(r, Q(text), style); }
-		public static bool RepeatButton(Rect r, Texture image) { return DoRepeatButton(r, T(image), null); }
-		public static bool RepeatButton(Rect r, Texture image, GUIStyle style) { return DoRepeatButton(r, T(image), style); }
-
-		public static bool Toggle(Rect r, bool value, string text) { return Toggle(r, value, text, null); }
-		public static bool Toggle(Rect r, bool value, string text, GUIStyle style)
-		{
-			return DoButton("Toggle", r, (value ? "on " : "off ") + Q(text), style) ? !value : value;
-		}
-
-		public static int SelectionGrid(Rect r, int selected, string[] texts, int xCount) { return SelectionGrid(r, selected, texts, xCount, null); }
-		public static int SelectionGrid(Rect r, int selected, string[] texts, int xCount, GUIStyle style)
+		public static int SelectionGrid(Rect r, int selected, string[] texts, int xCount)
 		{
 			if (texts == null || texts.Length == 0) return selected;
 			xCount = Math.Max(1, xCount);
@@ -186,7 +137,7 @@ namespace UnityEngine
 			for (int i = 0; i < texts.Length; i++)
 			{
 				Rect cell = new Rect(r.x + (i % xCount) * w, r.y + (i / xCount) * h, w, h);
-				if (DoButton("Button", cell, Q(texts[i]) + (i == selected ? " selected" : ""), style)) result = i;
+				if (DoButton("Button", cell, Q(texts[i]) + (i == selected ? " selected" : ""), null)) result = i;
 			}
 			return result;
 		}
@@ -194,23 +145,14 @@ namespace UnityEngine
 		public static void Label(Rect r, string text) { Record("Label", ScreenRect(r), Q(text)); }
 		public static void Label(Rect r, string text, GUIStyle style) { Record("Label", ScreenRect(r), Q(text) + S(style)); }
 		public static void Label(Rect r, Texture image) { Record("Label", ScreenRect(r), T(image)); }
-		public static void Label(Rect r, Texture image, GUIStyle style) { Record("Label", ScreenRect(r), T(image) + S(style)); }
-		public static void Label(Rect r, GUIContent content) { Record("Label", ScreenRect(r), C(content)); }
-		public static void Label(Rect r, GUIContent content, GUIStyle style) { Record("Label", ScreenRect(r), C(content) + S(style)); }
 
 		public static void Box(Rect r, string text) { Record("Box", ScreenRect(r), Q(text)); }
-		public static void Box(Rect r, string text, GUIStyle style) { Record("Box", ScreenRect(r), Q(text) + S(style)); }
-		public static void Box(Rect r, Texture image) { Record("Box", ScreenRect(r), T(image)); }
-		public static void Box(Rect r, GUIContent content) { Record("Box", ScreenRect(r), C(content)); }
 
 		public static void DrawTexture(Rect r, Texture image) { Record("Texture", ScreenRect(r), T(image)); }
 
 		// Clicking inside focuses the field; text the host types goes to the focused field (or, if
 		// none is focused, to the first field drawn). '\b' deletes the last character.
-		public static string TextField(Rect r, string text) { return TextField(r, text, -1, null); }
-		public static string TextField(Rect r, string text, int maxLength) { return TextField(r, text, maxLength, null); }
-		public static string TextField(Rect r, string text, GUIStyle style) { return TextField(r, text, -1, style); }
-		public static string TextField(Rect r, string text, int maxLength, GUIStyle style)
+		public static string TextField(Rect r, string text)
 		{
 			text = text ?? "";
 			Rect sr = ScreenRect(r);
@@ -231,18 +173,14 @@ namespace UnityEngine
 					else if (c != '\n' && c != '\r') b.Append(c);
 				}
 				text = b.ToString();
-				if (maxLength >= 0 && text.Length > maxLength) text = text.Substring(0, maxLength);
 			}
-			Record("TextField", sr, Q(text) + (focusedField == key ? " focused" : "") + S(style));
+			Record("TextField", sr, Q(text) + (focusedField == key ? " focused" : ""));
 			return text;
 		}
 
 		// ---- containers ----
 		static void Push(Vector2 by) { offsets.Push(offset); offset += by; }
 		static void Pop() { if (offsets.Count > 0) offset = offsets.Pop(); }
-
-		public static void BeginGroup(Rect r) { Push(new Vector2(r.x, r.y)); }
-		public static void EndGroup() { Pop(); }
 
 		// Nothing is clipped or scrolled by the stand-in: the view keeps the given scroll position.
 		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)

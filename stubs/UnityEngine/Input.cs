@@ -7,26 +7,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum KeyCode
-	{
-		None, Backspace, Tab, Return, Escape, Space, Delete, KeypadEnter,
-		UpArrow, DownArrow, RightArrow, LeftArrow,
-		Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		RightShift, LeftShift, RightControl, LeftControl, RightAlt, LeftAlt, Menu,
-		Mouse0, Mouse1, Mouse2
-	}
-
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum KeyCode { None, Backspace, Return, Escape, KeypadEnter, Y, Z, LeftControl, Menu, Mouse0 }
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
-		public TouchPhase phase { get; set; }
 	}
 
 	public static class Input
@@ -41,7 +26,6 @@ namespace UnityEngine
 		public static string inputString { get; private set; } = "";
 		public static Touch[] touches { get { return (Touch[])touchList.Clone(); } }
 		public static int touchCount { get { return touchList.Length; } }
-		public static Touch GetTouch(int index) { return touchList[index]; }
 
 		// ---- set by the host / tests ----
 		public static void SetMousePosition(float x, float yFromBottom) { mousePosition = new Vector3(x, yFromBottom, 0); }
@@ -87,45 +71,28 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int button) { return up.Contains(KeyCode.Mouse0 + button); }
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
-		public static bool GetKey(string name) { return held.Contains(KeyFromName(name)); }
 		public static bool GetKeyDown(string name) { return down.Contains(KeyFromName(name)); }
 		public static bool GetKeyUp(string name) { return up.Contains(KeyFromName(name)); }
 		public static bool anyKey { get { return held.Count > 0; } }
 		public static bool anyKeyDown { get { return down.Count > 0; } }
 		public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
 
-		// Unity's key names: "mouse 0", "escape", "return", "enter", "left ctrl", "a", "1", ...
-		public static KeyCode KeyFromName(string name)
+		// Unity's key names: "mouse 0", "escape", "return", ...
+		static KeyCode KeyFromName(string name)
 		{
 			string n = name.Trim().ToLowerInvariant();
 			if (n.StartsWith("mouse ")) return KeyCode.Mouse0 + int.Parse(n.Substring(6));
-			if (n.Length == 1 && char.IsDigit(n[0])) return KeyCode.Alpha0 + (n[0] - '0');
-			switch (n)
-			{
-				case "enter": return KeyCode.KeypadEnter;
-				case "left ctrl": return KeyCode.LeftControl;
-				case "right ctrl": return KeyCode.RightControl;
-				case "left shift": return KeyCode.LeftShift;
-				case "right shift": return KeyCode.RightShift;
-				case "left alt": return KeyCode.LeftAlt;
-				case "right alt": return KeyCode.RightAlt;
-				case "up": return KeyCode.UpArrow;
-				case "down": return KeyCode.DownArrow;
-				case "left": return KeyCode.LeftArrow;
-				case "right": return KeyCode.RightArrow;
-			}
 			KeyCode k;
 			return Enum.TryParse(n.Replace(" ", ""), true, out k) ? k : KeyCode.None;
 		}
 	}
 
-	public enum iPhoneOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
-	public enum iPhoneScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
-	public enum iPhoneNetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaWiFiNetwork }
+	public enum iPhoneOrientation { LandscapeLeft, LandscapeRight }
+	public enum iPhoneScreenOrientation { LandscapeLeft, LandscapeRight }
+	public enum iPhoneNetworkReachability { NotReachable, ReachableViaWiFiNetwork }
 	public enum LocationServiceStatus { Stopped, Initializing, Running, Failed }
-	public enum iPhoneMovieControlMode { Full, Minimal, CancelOnTouch, Hidden }
-	public enum iPhoneMovieScalingMode { None, AspectFit, AspectFill, Fill }
+	public enum iPhoneMovieControlMode { Hidden }
+	public enum iPhoneMovieScalingMode { AspectFill }
 
 	public struct LocationInfo
 	{

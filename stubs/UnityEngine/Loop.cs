@@ -402,7 +402,6 @@ namespace UnityEngine
 			if (history.Count > 1000) history.RemoveAt(0);
 			Console.WriteLine(line);
 		}
-		public static void LogWarning(object message) { Log("Warning: " + message); }
 		public static void LogError(object message) { Log("Error: " + message); }
 		// One line: the exception and the frame it was thrown in.
 		public static void LogException(Exception e)

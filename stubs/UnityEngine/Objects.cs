@@ -9,10 +9,8 @@ using System.Reflection;
 namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-	public enum Space { World, Self }
 
 	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
 
 	public class Object
 	{
@@ -44,8 +42,6 @@ namespace UnityEngine
 			if (!obj) return;
 			Scene.pendingDestroys.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
 		}
-		public static void DestroyImmediate(Object obj) { Scene.DestroyNow(obj); }
-		public static void DontDestroyOnLoad(Object obj) { }
 
 		public static Object FindObjectOfType(Type type)
 		{
@@ -76,12 +72,7 @@ namespace UnityEngine
 		[NonSerialized] bool activeSelf = true;
 		[NonSerialized] Transform tr;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
-		public GameObject(string name, params Type[] components) : this(name, true)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
 
 		internal GameObject(string name, bool register)
 		{
@@ -95,7 +86,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return tr; } }
-		public GameObject gameObject { get { return this; } }
 		internal bool InScene { get { return !isTemplate && !destroyed; } }
 
 		public bool active
@@ -170,8 +160,6 @@ namespace UnityEngine
 		public Renderer renderer { get { return GetComponent(typeof(Renderer)) as Renderer; } }
 		public Collider collider { get { return GetComponent(typeof(Collider)) as Collider; } }
 		public Rigidbody rigidbody { get { return GetComponent(typeof(Rigidbody)) as Rigidbody; } }
-		public Camera camera { get { return GetComponent(typeof(Camera)) as Camera; } }
-		public Light light { get { return GetComponent(typeof(Light)) as Light; } }
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
@@ -185,7 +173,6 @@ namespace UnityEngine
 			if (!Broadcast(methodName, value) && options == SendMessageOptions.RequireReceiver)
 				Debug.Log("BroadcastMessage " + methodName + " has no receiver! (" + name + ")");
 		}
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
 		bool Broadcast(string methodName, object value)
 		{
 			bool any = activeSelf && Scene.Send(this, methodName, value, value != null);
@@ -227,21 +214,12 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
-		public Component GetComponent(string className) { return go.GetComponent(className); }
-		public Component[] GetComponents(Type type) { return go.GetComponents(type); }
-		public Component GetComponentInChildren(Type type) { return go.GetComponentInChildren(type); }
-		public Component[] GetComponentsInChildren(Type type) { return go.GetComponentsInChildren(type); }
 
 		public Renderer renderer { get { return go.renderer; } }
 		public Collider collider { get { return go.collider; } }
 		public Rigidbody rigidbody { get { return go.rigidbody; } }
-		public Camera camera { get { return go.camera; } }
-		public Light light { get { return go.light; } }
 
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.SendMessage(methodName, value, options); }
-		public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, null, options); }
 		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { go.BroadcastMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { go.BroadcastMessage(methodName, null, options); }
 	}
 
 	public class Behaviour : Component
@@ -250,9 +228,7 @@ namespace UnityEngine
 		public bool enabled { get { return isEnabled; } set { isEnabled = value; } }
 	}
 
-	public class YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
@@ -260,7 +236,7 @@ namespace UnityEngine
 
 	// A running coroutine: a stack of enumerators (a yielded IEnumerator runs nested) and what the
 	// top one waits for.
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
@@ -281,11 +257,6 @@ namespace UnityEngine
 			Scene.coroutines.Add(co);
 			Scene.Advance(co);
 			return co;
-		}
-
-		public void StopAllCoroutines()
-		{
-			foreach (Coroutine co in Scene.coroutines) if (co.owner == (object)this) co.done = true;
 		}
 
 		public static void print(object message) { Debug.Log(message); }
@@ -322,8 +293,6 @@ namespace UnityEngine
 		}
 
 		public Transform root { get { Transform t = this; while (t.parentTransform != null) t = t.parentTransform; return t; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 
 		public Vector3 position
 		{
@@ -336,9 +305,6 @@ namespace UnityEngine
 			get { return parentTransform == null ? localRotation : parentTransform.rotation * localRotation; }
 			set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
 		}
-
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
 		public Vector3 lossyScale
 		{
@@ -359,26 +325,8 @@ namespace UnityEngine
 		}
 		static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
 
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-
-		public void Translate(Vector3 v) { Translate(v, Space.Self); }
-		public void Translate(Vector3 v, Space relativeTo) { position += relativeTo == Space.Self ? rotation * v : v; }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-
-		public void Rotate(float x, float y, float z) { localRotation = localRotation * Quaternion.Euler(x, y, z); }
-
-		public Transform Find(string name)
-		{
-			Transform t = this;
-			foreach (string part in name.Split('/'))
-			{
-				Transform next = null;
-				foreach (Transform c in t.children) if (c.name == part) { next = c; break; }
-				if (next == null) return null;
-				t = next;
-			}
-			return t;
-		}
+		// Moves along the transform's own axes.
+		public void Translate(float x, float y, float z) { position += rotation * new Vector3(x, y, z); }
 
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 	}

@@ -44,7 +44,7 @@ namespace Boo.Lang.Runtime
 
 namespace UnityScript.Lang
 {
-	// UnityScript's growable Array: an untyped list with push/pop/shift and `length`.
+	// UnityScript's growable Array: an untyped list with push/Push/Pop/Shift and `length`.
 	public class Array : CollectionBase
 	{
 		public Array() { }
@@ -71,23 +71,21 @@ namespace UnityScript.Lang
 		public int push(object value) { InnerList.Add(value); return InnerList.Count; }
 		public int Push(object value) { return push(value); }
 
-		public object pop()
+		public object Pop()
 		{
 			if (InnerList.Count == 0) return null;
 			object v = InnerList[InnerList.Count - 1];
 			InnerList.RemoveAt(InnerList.Count - 1);
 			return v;
 		}
-		public object Pop() { return pop(); }
 
-		public object shift()
+		public object Shift()
 		{
 			if (InnerList.Count == 0) return null;
 			object v = InnerList[0];
 			InnerList.RemoveAt(0);
 			return v;
 		}
-		public object Shift() { return shift(); }
 
 		public void clear() { InnerList.Clear(); }
 
