@@ -19,6 +19,7 @@ using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Hosting.Server;
 using Microsoft.AspNetCore.Hosting.Server.Features;
 using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Http.Features;
 using Microsoft.Extensions.Hosting;
 
 namespace ServiceStandIn
@@ -94,7 +95,7 @@ namespace ServiceStandIn
 			{
 				try
 				{
-					envelope["data"] = Answer(path.Trim('/').Split('/'), form);
+					envelope["data"] = Answer(RawPath(ctx).Trim('/').Split('/').Select(WebUtility.UrlDecode).ToArray(), form);
 				}
 				catch (ServiceError e)
 				{
@@ -110,6 +111,15 @@ namespace ServiceStandIn
 			if (verbose) Console.WriteLine(ctx.Request.Method + " " + path + " -> error " + envelope["error"] + " " + envelope["message"]);
 			ctx.Response.ContentType = "application/json";
 			await ctx.Response.WriteAsync(envelope.ToJsonString());
+		}
+
+		// the request target's path, still encoded (a proxy request's target is an absolute URI), so each segment is decoded once
+		static string RawPath(HttpContext ctx)
+		{
+			string target = ctx.Features.Get<IHttpRequestFeature>().RawTarget;
+			int scheme = target.IndexOf("://");
+			if (scheme >= 0) target = target.Substring(target.IndexOf('/', scheme + 3) is int slash && slash >= 0 ? slash : target.Length);
+			return target.Split('?')[0];
 		}
 
 		// path segments: api, v1, endpoint, action, then @field, value pairs (get/by-game-id/@game_id/ID/...)
@@ -249,7 +259,6 @@ namespace ServiceStandIn
 		JsonObject FindProfile(string by, string value)
 		{
 			string field = by.TrimStart('@');
-			value = WebUtility.UrlDecode(value);
 			return profiles.Values.FirstOrDefault(p => string.Equals(Str(p, field), value, field == "username" ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal));
 		}
 

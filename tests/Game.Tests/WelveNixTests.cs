@@ -52,7 +52,8 @@ namespace Game.Tests
 		public void Profiles_SetCheckLoginPublic_AndTheLoginSurvivesARestart()
 		{
 			ALRENIA api = FreshStart();
-			string alice = Unique("alice"), bob = Unique("bob");
+			// "+", "%" and a space in a name reach the service escaped and are decoded there once
+			string alice = Unique("a+l %ice"), bob = Unique("b+o b%");
 			string aliceUuid = SetProfile(api, alice, "alice-secret");
 			string bobUuid = SetProfile(api, bob, "bob-secret");
 
