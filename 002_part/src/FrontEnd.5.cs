@@ -141,9 +141,9 @@ public partial class FrontEnd : MonoBehaviour {
 			var player = ScoreKeeper.playerScoreArray [ScoreKeeper.currentPlayerIndex] as Player;
 			characterType = player.characterType;
 			ballType = player.ballType;
-			// Pages are found by integer division of the one-based type, at 7 balls or 7
-			// characters per page. Type 7 gives page 0, and type 8 gives page 1.
-			ballTypePage = (ballType - 1) / 7;
+			// Pages are found by integer division of the one-based type, at 5 balls or 7
+			// characters per page. Ball type 6 gives page 1, and character type 7 gives page 0.
+			ballTypePage = (ballType - 1) / 5;
 			characterTypePage = (characterType - 1) / 7;
 			horizScrollOffset = desiredHorizScrollOffset = (int)(-characterTypePage * screenSize.x);
 			horizScrollOffsetLower = desiredHorizScrollOffsetLower = (int)(-ballTypePage * screenSize.x);

@@ -11,7 +11,7 @@ using UnityEngine;
 public static partial class PrefabTable
 {
 	private static string[] characterNames = { "Avery", "Blake", "Casey", "Dana", "Emery", "Panda", "Finley" };
-	private static string[] ballNames = { "Basketball", "BeachBall", "SoccerBall", "TennisBall", "BowlingBall", "Baseball", "Volleyball" };
+	private static string[] ballNames = { "Basketball", "BowlingBall", "BeachBall", "Fireball" };
 
 	static partial void AddGamePrefabs(Dictionary<string, Action<GameObject>> table)
 	{

@@ -109,12 +109,15 @@ public class FrontEndTests
 			game.Run(ToLevel);
 			game.Run("click 420 590", "wait 0.3");
 			Assert.Equal(FrontEndStateEnum.CharacterAndBallSelect, game.FrontEnd.GetFrontEndState());
-			game.Run("click 208 160", "wait 0.2", "click 888 360", "wait 0.2");
+			// the last ball of the row, left of Finley's button: the space levels' ball
+			game.Run("click 208 160", "wait 0.2", "click 616 360", "wait 0.2");
 			Assert.Equal(1, VeldaTro.characterTypeOverride);
-			Assert.Equal(6, VeldaTro.ballTypeOverride);
-			game.Run("key Escape", "wait 1", "click 420 590", "wait 0.3");
-			// The chosen ball is framed on the first ball page (balls page by 7).
-			Assert.Contains("Texture 828 300 120 120 [ballAndCharacterSelectTexture]", game.Screen);
+			Assert.Equal(4, VeldaTro.ballTypeOverride);
+			game.Run("key Escape", "wait 1");
+			Assert.Equal("Ball_Alien(Clone)", VeldaTro.basketball.name);
+			game.Run("click 420 590", "wait 0.3");
+			// The chosen ball is framed on the one ball page.
+			Assert.Contains("Texture 556 300 120 120 [ballAndCharacterSelectTexture]", game.Screen);
 			game.Run("click 752 160", "wait 0.3");
 			Assert.Equal(FrontEndStateEnum.Store, game.FrontEnd.GetFrontEndState());
 			Assert.True(VeldaTro.status.characterStatusArray[5].locked);

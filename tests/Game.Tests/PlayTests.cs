@@ -151,7 +151,7 @@ public class PlayTests
 		{
 			game.Run(ToLevel);
 			// Char/Ball, Casey, beach ball, Back: the level is rebuilt with them.
-			game.Run("click 420 592", "wait 1", "click 340 160", "wait 1", "click 200 360", "wait 1", "click 60 592", "wait 1");
+			game.Run("click 420 592", "wait 1", "click 340 160", "wait 1", "click 344 360", "wait 1", "click 60 592", "wait 1");
 			Assert.Equal("Character_Casey(Clone)", VeldaTro.scrCharacter.name);
 			Assert.Equal("Ball_BeachBall(Clone)", VeldaTro.basketball.name);
 
