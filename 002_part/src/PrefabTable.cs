@@ -42,6 +42,8 @@ public static partial class PrefabTable
 	{
 		go.AddComponent(typeof(AudioSource));
 		FrontEnd frontEnd = go.AddComponent(typeof(FrontEnd)) as FrontEnd;
+		// the billing plug-in's manager, which tells the front end once billing is up
+		go.AddComponent(typeof(GoogleIABManager));
 		GameObject music = new GameObject("MusicPlayer");
 		music.transform.parent = go.transform;
 		music.AddComponent(typeof(AudioSource));

@@ -1,4 +1,5 @@
-// Stand-in for the native Google billing plug-in: billing answers unpaid. A purchase never goes
+// Stand-in for the native Google billing plug-in: billing answers unpaid. Once up (its manager is
+// in the front end's prefab), it tells FrontEnd that billing is supported. A purchase never goes
 // through; it fails on a later frame through FrontEnd.OnPurchaseFailed, and the inventory query
 // (restore) finds no purchases. Only a test's own call of the game's success callback
 // (FrontEnd.OnAndroidPurchaseSuccessful, OnPurchaseSuccessful) unlocks an item.
@@ -25,5 +26,15 @@ public class GoogleIAB
 				frontEnd.GetComponent<FrontEnd>().OnQueryInventorySucceeded(new List<GooglePurchase>(), new List<GoogleSkuInfo>());
 			}
 		});
+	}
+}
+
+// The plug-in's manager: when it starts, the plug-in sends FrontEnd its billing-supported message,
+// as the native one does once billing is up.
+public class GoogleIABManager : MonoBehaviour
+{
+	void Start()
+	{
+		PluginCallbacks.SendLater("FrontEnd", "OnAndroidPurchaseSupportTrueEvent");
 	}
 }

@@ -218,16 +218,11 @@ public class FrontEndTests
 		using (GameHarness game = Start())
 		{
 			dir = game.saveDir;
+			// The billing plug-in has reported support since the start: the restore query found
+			// nothing; a purchase is asked for and fails.
 			game.Run(ToMenu);
-			game.Run("click 300 590", "wait 0.3", "click 364 188", "click 846 590", "wait 0.2", "click 630 590", "wait 0.3");
-			Assert.Contains("[storeFailedMessageTexture]", game.Screen);
-			Assert.True(VeldaTro.status.characterStatusArray[6].locked);
-
-			// The billing plug-in reports support: the restore query finds nothing, a purchase is
-			// asked for and fails.
-			game.FrontEnd.OnAndroidPurchaseSupportTrueEvent();
-			game.Run("click 846 590", "wait 0.2", "click 846 590", "wait 0.2", "click 630 590", "wait 0.3");
 			Assert.True(Logged("GoogleIAB stand-in: queryInventory: no purchases"));
+			game.Run("click 300 590", "wait 0.3", "click 364 188", "click 846 590", "wait 0.2", "click 630 590", "wait 0.3");
 			Assert.True(Logged("purchaseProduct(com.dalnerix.britetra.tyreke1a): not paid"));
 			Assert.Contains("[storeFailedMessageTexture]", game.Screen);
 			Assert.True(VeldaTro.status.characterStatusArray[6].locked);
