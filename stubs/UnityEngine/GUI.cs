@@ -1,13 +1,15 @@
 // Stand-in for the Unity engine (not Unity): immediate-mode GUI that draws nothing. Each OnGUI
 // pass is recorded as text, one element a line, in screen pixels with y down from the top:
 //   <Kind> <x> <y> <w> <h> <content>
-// Kind is Button, Label, Box, Texture, TextField, Window, ScrollView;
+// Kind is Button, Label, Box, Texture, TextField, Window, ScrollView, Scrollbar;
 // content is "text", [textureName], and for styled elements style=<name> / bg=[texture];
 // elements inside a window or scroll view are indented by two spaces. GUI.matrix, windows and
 // scroll views move the rects. A Button answers true in the pass where mouse button 0 is released
 // and both the press and the release fell inside its rect; the first such button takes the click.
 // Windows are on top: outside a window, no control takes a click that falls on a button of a window
 // drawn in the last pass (a window of labels lets it through to what lies beneath).
+// A scroll view clips what is drawn and clicked in it to its rect, less its scrollbar (recorded as
+// the thumb's rect), which the host drags to scroll it.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -57,7 +59,9 @@ namespace UnityEngine
 		static Stack<Vector2> offsets = new Stack<Vector2>();
 		static Vector2 offset;
 		static bool clickUsed, typedTaken;
-		static int textFieldIndex, windowDepth;
+		static int textFieldIndex, windowDepth, scrollIndex, scrollDragged = -1;
+		static float scrollDragFrom;
+		static Stack<Rect> clips = new Stack<Rect>();
 		static List<Rect> windows = new List<Rect>(), lastWindows = new List<Rect>(); // buttons in windows
 		static string focusedField;
 
@@ -68,13 +72,15 @@ namespace UnityEngine
 			offsets.Clear();
 			offset = Vector2.zero;
 			clickUsed = typedTaken = false;
-			textFieldIndex = windowDepth = 0;
+			textFieldIndex = windowDepth = scrollIndex = 0;
 			windows = new List<Rect>();
+			clips.Clear();
+			if (!Input.GetMouseButton(0)) scrollDragged = -1;
 		}
 
 		internal static void EndPass() { lastPass = current; lastWindows = windows; }
 
-		internal static void Reset() { lastWindows = new List<Rect>(); lastPass = new List<string>(); current = new List<string>(); focusedField = null; matrix = Matrix4x4.identity; }
+		internal static void Reset() { lastWindows = new List<Rect>(); lastPass = new List<string>(); current = new List<string>(); focusedField = null; scrollDragged = -1; matrix = Matrix4x4.identity; }
 
 		// ---- helpers ----
 		static Vector2 MouseGui(Vector3 p) { return new Vector2(p.x, Screen.height - p.y); }
@@ -83,11 +89,16 @@ namespace UnityEngine
 		{
 			Vector3 a = matrix.MultiplyPoint3x4(new Vector3(r.x + offset.x, r.y + offset.y, 0));
 			Vector3 b = matrix.MultiplyPoint3x4(new Vector3(r.x + offset.x + r.width, r.y + offset.y + r.height, 0));
-			return new Rect(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Abs(b.x - a.x), Math.Abs(b.y - a.y));
+			Rect sr = new Rect(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Abs(b.x - a.x), Math.Abs(b.y - a.y));
+			if (clips.Count == 0) return sr;
+			Rect c = clips.Peek();
+			float x = Math.Max(sr.x, c.x), y = Math.Max(sr.y, c.y);
+			return new Rect(x, y, Math.Max(0, Math.Min(sr.x + sr.width, c.x + c.width) - x), Math.Max(0, Math.Min(sr.y + sr.height, c.y + c.height) - y));
 		}
 
 		static void Record(string kind, Rect sr, string content)
 		{
+			if (clips.Count > 0 && (sr.width <= 0 || sr.height <= 0)) return; // clipped away
 			current.Add(string.Format(CultureInfo.InvariantCulture, "{0}{1} {2} {3} {4} {5} {6}", new string(' ', offsets.Count * 2), kind,
 				Math.Round(sr.x), Math.Round(sr.y), Math.Round(sr.width), Math.Round(sr.height), content).TrimEnd());
 		}
@@ -182,14 +193,28 @@ namespace UnityEngine
 		static void Push(Vector2 by) { offsets.Push(offset); offset += by; }
 		static void Pop() { if (offsets.Count > 0) offset = offsets.Pop(); }
 
-		// Nothing is clipped or scrolled by the stand-in: the view keeps the given scroll position.
+		// Vertical only: content taller than the view gets a 15-pixel scrollbar at the right; pressing
+		// on it and dragging moves the content as far as the thumb is dragged.
 		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)
 		{
 			Record("ScrollView", ScreenRect(position), "");
+			int id = scrollIndex++;
+			float over = Math.Max(0, viewRect.height - position.height);
+			Rect clip = ScreenRect(new Rect(position.x, position.y, position.width - (over > 0 ? 15 : 0), position.height));
+			if (over > 0)
+			{
+				Rect bar = ScreenRect(new Rect(position.x + position.width - 15, position.y, 15, position.height));
+				if (Input.GetMouseButtonDown(0) && bar.Contains(MouseGui(Input.mousePosition))) { scrollDragged = id; scrollDragFrom = scrollPosition.y; }
+				if (scrollDragged == id) scrollPosition.y = scrollDragFrom + (MouseGui(Input.mousePosition).y - MouseGui(Input.pressPosition).y) * viewRect.height / bar.height;
+				scrollPosition.y = Math.Clamp(scrollPosition.y, 0, over);
+				Record("Scrollbar", new Rect(bar.x, bar.y + bar.height * scrollPosition.y / viewRect.height, bar.width, bar.height * position.height / viewRect.height), "");
+			}
+			else scrollPosition.y = 0;
+			clips.Push(clip);
 			Push(new Vector2(position.x - scrollPosition.x, position.y - scrollPosition.y));
 			return scrollPosition;
 		}
-		public static void EndScrollView() { Pop(); }
+		public static void EndScrollView() { Pop(); if (clips.Count > 0) clips.Pop(); }
 
 		public static Rect Window(int id, Rect r, WindowFunction func, string title) { return Window(id, r, func, title, null); }
 		public static Rect Window(int id, Rect r, WindowFunction func, string title, GUIStyle style)

@@ -253,6 +253,20 @@ public class BLEEDTests
 	}
 
 	[Fact]
+	public void CameraParameters_ScrolledByTheirScrollbar_LightTypedAndSaved()
+	{
+		using (GameHarness game = Start())
+		{
+			Place(game, "Boundary_Camera", 400, 400);
+			game.Run("drag 942 380 942 450", "click 915 390");
+			Retype(game, "128");
+			game.Run("click 60 20", "click 60 85", "wait 0.1", "type light", "click 60 65", "wait 0.1");
+			string file = File.ReadAllText(Path.Combine(game.saveDir, "LevelData", "light.xml"));
+			Assert.Matches(@"<name>Light_R</name>\s*<value>128</value>", file);
+		}
+	}
+
+	[Fact]
 	public void Load_ListsNoLevelsBeforeTheFirstSave_AndNeverTheAutosave()
 	{
 		using (GameHarness game = Start())
