@@ -9,7 +9,8 @@ public class LevelStatus {
 	public bool locked;
 	public int highScore;
 	public DateTime highScoreDate;
-	public bool highScorePosted;
+	// A level never played has no score to post: posted until a new high score clears it.
+	public bool highScorePosted = true;
 	public int playCount;
 	public int secondsPlayed;
 	public int shotsMade;

@@ -281,19 +281,36 @@ public class FrontEndTests
 	[Fact]
 	public void GameCenter_NotSignedInPostsNothing_SignedInPostsOneScoreAtATime()
 	{
+		string dir;
 		using (GameHarness game = Start())
 		{
+			dir = game.saveDir;
 			game.Run(ToMenu);
 			game.Run("wait 1");
 			Assert.False(Logged("reportScore("));
 			Assert.DoesNotContain("[achievementsButtonTexture]", game.Screen);
+			// two high scores made offline, saved unposted
+			foreach (int level in new[] { 0, 1 })
+			{
+				VeldaTro.status.worldStatusArray[0].levelStatusArray[level].highScore = 900 + level;
+				VeldaTro.status.worldStatusArray[0].levelStatusArray[level].highScorePosted = false;
+				VeldaTro.SaveLevelHighscore(0, level);
+			}
 		}
 		using (GameHarness game = Start())
+		{
+			// no level played: nothing to post
+			GameCenterBinding.signedIn = true;
+			game.Run("wait 2");
+			Assert.False(Logged("reportScore("));
+		}
+		using (GameHarness game = Start(dir))
 		{
 			GameCenterBinding.signedIn = true;
 			game.Run("wait 2");
 			// The first unposted score goes out; its failure stops the scan for this run.
 			Assert.Equal(1, Debug.history.Count(l => l.Contains("stand-in: reportScore(")));
+			Assert.True(Logged("stand-in: reportScore(900,"));
 			Assert.True(Logged("GameCenter reportScore() failed."));
 		}
 	}
