@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The ball's own timers. The launch (OnTrajectoryEnd) starts the shot, in-air and idle timers;
 /// FrontEnd ends the shot once the ball has been idle (slower than idleSpeed) for 0.2 s or the shot
-/// has run 45 s. The first solid contact, or the basket, ends the flight and scores its in-air bonus.
+/// has run 45 s. A solid contact, or the basket, ends a flight and scores its in-air bonus; leaving
+/// the contact starts the next flight while the shot is in progress.
 /// </summary>
 [Serializable]
 public class Basketball : MonoBehaviour
@@ -70,6 +71,15 @@ public class Basketball : MonoBehaviour
 	public virtual void OnCollisionEnter(Collision collision)
 	{
 		StopInAirTimer();
+	}
+
+	public virtual void OnCollisionExit(Collision collision)
+	{
+		if (ScoreKeeper.shotInProgress && !inAirTimerRunning)
+		{
+			inAirTimer = 0;
+			inAirTimerRunning = true;
+		}
 	}
 
 	public virtual float GetIdleTimer()

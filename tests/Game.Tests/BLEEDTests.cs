@@ -309,6 +309,26 @@ public class BLEEDTests
 		}
 	}
 
+	// A ledge (top at 0, to x 30) over a floor 40 below, seen from 25 units: a throw at 65 degrees,
+	// 18 units/s lands on the ledge after more than 3 s, hops over its edge and falls to the floor.
+	[Fact]
+	public void TestPlay_EachFlightOfAShotIsTimed_ALedgeShotEarnsTwoInAirBonuses()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "game-test-" + System.Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Path.Combine(dir, "LevelData"));
+		string placed = "<PlacedPrefabData><name>{0}</name><pos><x>{1}</x><y>{2}</y><z>0</z></pos><rotation><x>0</x><y>0</y><z>0</z><w>1</w></rotation><scale><x>{3}</x><y>1</y><z>1</z></scale>{4}</PlacedPrefabData>";
+		File.WriteAllText(Path.Combine(dir, "LevelData", "ledge.xml"), "<UserData><_layout>"
+			+ string.Format(placed, "Boundary_Camera", 0, 0, 1, "<params><BLEEDParam><name>InitialZoom</name><value>25</value></BLEEDParam></params>")
+			+ string.Format(placed, "Boundary_Level", 12.5, -0.5, 35, "") + string.Format(placed, "Boundary_Level", 40, -40.5, 100, "")
+			+ string.Format(placed, "Spawn_Character", 0, 0, 1, "") + "</_layout></UserData>");
+		using (GameHarness game = Start(dir))
+		{
+			game.Run("click 60 20", "click 60 60", "wait 0.1", "click 100 40", "wait 0.3", "click 170 20", "wait 1");
+			game.Run("click 599 64", "wait 8");
+			Assert.Equal(2, ScoreKeeper.airBonusCounter);
+		}
+	}
+
 	[Fact]
 	public void TestPlay_StandsTheTwinOnTheSecondSpawnInFront()
 	{
