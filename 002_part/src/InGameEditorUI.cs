@@ -340,7 +340,6 @@ public partial class InGameEditorUI : MonoBehaviour
 								if (clickedScrollbarObjectIndex < scrollbarObjectPrefabIndexArray.Length)
 								{
 									self.CreateNewObject(scrollbarObjectPrefabIndexArray[clickedScrollbarObjectIndex]);
-								}
 								// CreateNewObject clears the selection before checking numAllowed,
 								// so a refused spawn leaves this null and no drag starts.
 								if ((bool)selectedObject)
@@ -377,6 +376,7 @@ public partial class InGameEditorUI : MonoBehaviour
 										self.RepopulateScrollbar();
 									}
 									isDraggingObject = true;
+								}
 								}
 							}
 							else

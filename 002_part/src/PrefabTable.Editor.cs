@@ -51,7 +51,7 @@ public static partial class PrefabTable
 		}
 		p.minZ = -0.5f;
 		p.maxZ = 0;
-		if (p.editorScrollbarMode == InGameEditorScrollbarModeEnum.Characters)
+		if (go.GetComponent(typeof(SpawnPoint)))
 		{
 			p.snapToGround = true;
 			p.snapYOffset = editorGroundY;

@@ -74,7 +74,8 @@ public static partial class PrefabTable
 
 	/// <summary>
 	/// The loader hides a spawn's renderer once the character stands on it; a spawn may name a
-	/// Parent object to ride on.
+	/// Parent object to ride on. The editor's twin spawn needs a character beside it, so the bar
+	/// offers it with the objects placed after the character step.
 	/// </summary>
 	private static void Spawn(GameObject go, bool second, bool flipped, bool editor)
 	{
@@ -86,7 +87,7 @@ public static partial class PrefabTable
 		BLEEDParameters.SetStringValueByName(go, "Parent", string.Empty);
 		if (editor)
 		{
-			EditorParams(go, InGameEditorScrollbarModeEnum.Characters, 1);
+			EditorParams(go, second ? InGameEditorScrollbarModeEnum.Other : InGameEditorScrollbarModeEnum.Characters, 1);
 		}
 	}
 

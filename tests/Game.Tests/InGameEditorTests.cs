@@ -182,7 +182,8 @@ public class InGameEditorTests
 	[Fact]
 	public void Bar_AFlickScrollsOnToTheNextWholeItem_AndAPressThenMakesTheIconShown()
 	{
-		using (GameHarness game = Unlocked())
+		// Panda unlocked: seven characters, so the bar scrolls two items.
+		using (GameHarness game = Unlocked("Character6Locked int 0"))
 		{
 			game.Run(ToSlot1);
 			game.Run(BasketOut, "wait 1", "drag 600 60 500 60");
@@ -218,6 +219,37 @@ public class InGameEditorTests
 			game.Run(ToSlot1);
 			game.Run(BasketOut, "wait 1");
 			Assert.Contains("InGameEditor_SpawnCharacter_Panda", Bar());
+		}
+	}
+
+	[Fact]
+	public void Bar_OffersTheTwinAfterACharacter_AndPlayStandsItBesideTheFirst()
+	{
+		using (GameHarness game = Unlocked())
+		{
+			game.Run(ToSlot1);
+			game.Run(BasketOut, "wait 1");
+			Assert.DoesNotContain("InGameEditor_SpawnCharacterTwin", Bar());
+			game.Run(CharacterOut, "wait 1");
+			int twin = System.Array.IndexOf(Bar(), "InGameEditor_SpawnCharacterTwin");
+			game.Run("drag " + (160 * (twin + 1)) + " 60 300 400", "wait 1");
+			Assert.Equal(-10.4f, Placed("InGameEditor_SpawnCharacterTwin").Single().transform.position.y, 3);
+			game.Run("click 900 592", "wait 1");
+			Assert.Equal(FrontEndStateEnum.InGameSinglePlayerStart, game.FrontEnd.GetFrontEndState());
+			Assert.NotNull(VeldaTro.scrCharacter2);
+		}
+	}
+
+	[Fact]
+	public void Bar_APressPastTheLastIconDraggedDown_LeavesTheSelectedCharacter()
+	{
+		using (GameHarness game = Unlocked())
+		{
+			game.Run(ToSlot1);
+			// The character just placed stays selected; the Other bar ends before 800.
+			game.Run(BasketOut, "wait 1", CharacterOut, "wait 1", "drag 800 60 800 300", "wait 1");
+			Assert.DoesNotContain(Debug.history, line => line.StartsWith("Exception"));
+			Assert.Equal(-12, Placed("InGameEditor_SpawnCharacter").Single().transform.position.x, 3);
 		}
 	}
 }
