@@ -113,12 +113,17 @@ namespace ServiceStandIn
 			await ctx.Response.WriteAsync(envelope.ToJsonString());
 		}
 
-		// the request target's path, still encoded (a proxy request's target is an absolute URI), so each segment is decoded once
+		// the request target's path, still encoded, so that each segment is decoded once; a proxy
+		// request's target is an absolute URI
 		static string RawPath(HttpContext ctx)
 		{
 			string target = ctx.Features.Get<IHttpRequestFeature>().RawTarget;
 			int scheme = target.IndexOf("://");
-			if (scheme >= 0) target = target.Substring(target.IndexOf('/', scheme + 3) is int slash && slash >= 0 ? slash : target.Length);
+			if (scheme >= 0)
+			{
+				int slash = target.IndexOf('/', scheme + 3);
+				target = slash >= 0 ? target.Substring(slash) : "/";
+			}
 			return target.Split('?')[0];
 		}
 
