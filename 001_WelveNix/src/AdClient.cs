@@ -43,6 +43,9 @@ namespace WelveNix
 
         public Dictionary<int, AdMeta> adMetaInfoItems            = new Dictionary<int, AdMeta>();
 
+        // the records of the last send, removed when the service takes them
+        public List<ProfileAdTrackingItem> profileAdTrackingSent  = new List<ProfileAdTrackingItem>();
+
         #endregion
 
         #region Properties
@@ -100,8 +103,8 @@ namespace WelveNix
         }
 
         /// <summary>
-        /// Only a valid response that reports success clears the list; otherwise every record stays
-        /// for the next send. Clearing also drops records pushed while the request was pending.
+        /// Only a valid response that reports success removes the records sent; otherwise every
+        /// record stays for the next send. Records pushed while the request was pending stay.
         /// </summary>
         public void HandleResponseBulkSetProfileAdTracking(bool successfullySet, ServiceUtil.ResponseObject responseObject) {
             if (responseObject.validResponse)
@@ -109,7 +112,7 @@ namespace WelveNix
                 if (successfullySet)
                 {
                     Debug.Log("TRACKING SUBMITTED SUCCESSFULLY");
-                    ClearProfileAdTracking();
+                    profileAdTracking.usage.RemoveAll(item => profileAdTrackingSent.Contains(item));
                 } else {
                     Debug.Log("VALID RESPONSE, BUT TRACKING NOT SUBMITTED!");
                 }
@@ -188,14 +191,14 @@ namespace WelveNix
             string filePathImage = BBConfig.STORAGE_BB_ADS + placeholderId.ToString() + "." + imageType;
             string filePathMeta = BBConfig.STORAGE_BB_ADS + placeholderId.ToString() + BBConfig.META_FILE_EXT;
 
-            // Only the meta file is checked; without it the result keeps its default meta and
-            // texture. LoadImage resizes the texture to the decoded image, so the meta size is
-            // only a starting size.
+            // Without the meta file the result keeps its default meta and texture; without the
+            // image (an empty download) the texture stays blank at the meta size. LoadImage
+            // resizes the texture to the decoded image, so the meta size is only a starting size.
             if (File.Exists(filePathMeta)) {
                 output.meta = JsonMapper.ToObject<AdMeta>(FileSystemUtil.ReadString(filePathMeta));
                 if (!File.Exists(filePathImage)) filePathImage = BBConfig.STORAGE_BB_ADS + placeholderId.ToString() + "." + output.meta.type;
                 Texture2D texture = new Texture2D(output.meta.width, output.meta.height);
-                texture.LoadImage(FileSystemUtil.ReadAllBytes(filePathImage));
+                if (File.Exists(filePathImage)) texture.LoadImage(FileSystemUtil.ReadAllBytes(filePathImage));
 
                 output.texture2D = texture;
             }
@@ -212,8 +215,10 @@ namespace WelveNix
             if (File.Exists(filePathMeta)) {
                 output.meta = JsonMapper.ToObject<AdMeta>(FileSystemUtil.ReadString(filePathMeta));
                 if (!File.Exists(filePathImage)) filePathImage = BBConfig.STORAGE_BB_ADS + placeholderId.ToString() + "." + output.meta.type;
-                output.data = FileSystemUtil.ReadAllBytes(filePathImage);
-                output.dataLength = output.data.Length;
+                if (File.Exists(filePathImage)) {
+                    output.data = FileSystemUtil.ReadAllBytes(filePathImage);
+                    output.dataLength = output.data.Length;
+                }
             }
 
             return output;
@@ -330,9 +335,9 @@ namespace WelveNix
 
             if (adMetaInfoItems.ContainsKey(pid)) {
                 adMeta = adMetaInfoItems[pid];
-            } else {
-                // A cache miss reads the meta file from disk and caches it, so later changes to
-                // that file are not seen.
+            } else if (File.Exists(BBConfig.STORAGE_BB_ADS + pid.ToString() + ".admeta")) {
+                // A cache miss reads the meta file from disk, when there is one, and caches it, so
+                // later changes to that file are not seen.
                 string jsonString = FileSystemUtil.ReadString(BBConfig.STORAGE_BB_ADS + pid.ToString() + ".admeta");
                 adMeta = JsonMapper.ToObject<AdMeta>(jsonString);
                 adMetaInfoItems.Add(pid, adMeta);
@@ -364,6 +369,7 @@ namespace WelveNix
 
         public void SendProfileAdTracking() {
             if (profileAdTracking.usage.Count > 0) {
+                profileAdTrackingSent = new List<ProfileAdTrackingItem>(profileAdTracking.usage);
                 api.serviceApi.RequestBulkSetProfileAdTracking(profileAdTracking, HandleResponseBulkSetProfileAdTracking);
             }
         }

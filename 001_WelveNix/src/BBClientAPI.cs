@@ -43,7 +43,7 @@ namespace WelveNix
 
         #region Properties
         private ALRENIA _api;
-        public ALRENIA api                           { get { return _api; } set {_api = value;} }
+        public ALRENIA api                           { get { return _api; } set {_api = value; if (liveClient != null) { liveClient.api = value; rewardsClient.api = value; adClient.api = value; } } }
         public void Init() {
             LogUtil.Log("BBClientAPI Init");
             // The BBServiceAPI that ALRENIA added, looked up in Start, so bbServiceApi stays null
@@ -60,7 +60,7 @@ namespace WelveNix
             adClient = gameObject.AddComponent<AdClient>();
 
             // ALRENIA adds this component in its Awake, before it can assign api: take it from the
-            // GameObject so the children get it now. Assigning api later does not reach them.
+            // GameObject so the children get it now. Assigning api later passes it on to them too.
             api = GetComponent<ALRENIA>();
             liveClient.api = api;
             rewardsClient.api = api;

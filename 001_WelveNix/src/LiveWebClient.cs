@@ -45,6 +45,8 @@ namespace WelveNix
         public List<Level> levelsMeta = new List<Level>();
         public List<Achievement> currentAchievementsSet = new List<Achievement>();
         public List<Statistic> currentStatKeysSet = new List<Statistic>();
+        // the entries of the last SendLiveData, removed from the queues when the service takes them
+        public BulkUploadSet bulkUploadSetSent = new BulkUploadSet();
 
         public void Init()
         {
@@ -86,17 +88,17 @@ namespace WelveNix
 
         public void HandleResponseBulkSetLiveData(bool successfullySet, ServiceUtil.ResponseObject responseObject)
         {
-            // Both queues are emptied only when the response is valid and the service reports
-            // success. On any failure they are kept, so the next SendLiveData sends the same
-            // entries again along with anything queued since.
+            // The entries sent leave both queues only when the response is valid and the service
+            // reports success; anything queued since stays. On any failure they are kept, so the
+            // next SendLiveData sends the same entries again along with anything queued since.
             if (responseObject.validResponse)
             {
                 if (successfullySet)
                 {
                     Debug.Log("STATS SUBMITTED SUCCESSFULLY");
 
-                    currentStatKeysSet.Clear();
-                    currentAchievementsSet.Clear();
+                    currentStatKeysSet.RemoveAll(statistic => bulkUploadSetSent.statistics.Contains(statistic));
+                    currentAchievementsSet.RemoveAll(achievement => bulkUploadSetSent.achievements.Contains(achievement));
                 }
                 else
                 {
@@ -735,7 +737,7 @@ namespace WelveNix
         public void SendLiveData(string profileId)
         {
             // The queued entries are copied into the upload set, and the queues themselves are
-            // left alone. They are cleared only by HandleResponseBulkSetLiveData on success.
+            // left alone. HandleResponseBulkSetLiveData removes the sent ones on success.
             BulkUploadSet bulkUploadSet = new BulkUploadSet();
             bulkUploadSet.clientId = api.channelId;
             bulkUploadSet.profileId = profileId;
@@ -753,7 +755,8 @@ namespace WelveNix
             }
 
             // The upload is asynchronous. Entries queued before the response arrives are not part
-            // of this set, yet a successful response clears them as well.
+            // of this set, and a successful response leaves them queued.
+            bulkUploadSetSent = bulkUploadSet;
             api.serviceApi.RequestBulkSetLiveData(bulkUploadSet, HandleResponseBulkSetLiveData);
         }
 

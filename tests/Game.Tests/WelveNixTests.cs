@@ -39,6 +39,10 @@ namespace Game.Tests
 			Assert.Same(api, api.clientApi.liveClient.api);
 			Assert.Same(api, api.clientApi.rewardsClient.api);
 			Assert.Same(api, api.clientApi.adClient.api);
+			BBClientAPI clients = new GameObject("clients").AddComponent<BBClientAPI>();
+			clients.api = api; // assigned after AddComponent, as a caller must
+			Assert.Same(api, clients.liveClient.api);
+			Assert.Same(api, clients.adClient.api);
 
 			EngineLoop.Step(0.02f); // every Start runs (AdClient's reads the api)
 			Assert.False(Logged("Exception"));
@@ -140,7 +144,10 @@ namespace Game.Tests
 			Assert.True(api.SetAchievementValueByCode("first-basket", true));
 			Assert.False(api.SetAchievementValueByCode("no-such", true));
 			api.SendLiveData();
+			Assert.True(api.SetAchievementValueByCode("ten-shots", true)); // queued while the upload is pending
 			Until(() => api.clientApi.liveClient.currentStatKeysSet.Count == 0, "bulk set");
+			Assert.Equal("ach-ten-shots", Assert.Single(api.clientApi.liveClient.currentAchievementsSet).key);
+			api.clientApi.liveClient.currentAchievementsSet.Clear();
 
 			var uploads = Server.liveUploads.Where(u => u["profileId"].ToString() == uuid).ToList();
 			Assert.Single(uploads); // one bulk set
@@ -199,9 +206,34 @@ namespace Game.Tests
 			Assert.Equal(ads.GetAdTextureMeta(2).adid, ads.profileAdTracking.usage[0].id);
 			int before = Server.adTracking.Count;
 			api.SendProfileAdTracking();
-			Until(() => ads.profileAdTracking.usage.Count == 0, "tracking");
+			api.PushProfileAdTrackingItem("while-sending", 1, 3f);
+			Until(() => ads.profileAdTracking.usage.Count == 1, "tracking");
 			var sent = Server.adTracking[before]["usage"].AsArray();
 			Assert.Equal(new[] { ads.GetAdTextureMeta(2).adid, "direct-id" }, sent.Select(u => u["id"].ToString()));
+			Assert.Equal("while-sending", ads.profileAdTracking.usage[0].id);
+		}
+
+		[Fact]
+		public void Ads_AnEmptyDownloadReadsBack_AnUnknownPlaceholderTracksTheDefaultId()
+		{
+			ALRENIA api = FreshStart();
+			AdClient ads = api.clientApi.adClient;
+			ads.SetPlaceholdersCacheQueue(new List<AdQueueItem>());
+			AdItem empty = null;
+			ServiceUtil.ResponseObject answer = null;
+			ads.ProcessAdRequest(GameId, 1, 0, "png", (item, response) => { empty = item; answer = response; });
+			Until(() => answer != null, "ad");
+			empty.data = new byte[0]; // the service sent the meta and no image
+			ads.currentAdQueueItem = new AdQueueItem { placeholderId = 1 };
+			ads.HandleResponseAdQueue(empty, answer);
+			Assert.True(File.Exists(BBConfig.STORAGE_BB_ADS + "1.admeta"));
+			Assert.False(File.Exists(BBConfig.STORAGE_BB_ADS + "1.png"));
+			Assert.Equal(0, ads.GetAdItem(1).dataLength);
+			Assert.Equal(empty.meta.adid, ads.GetAdTextureMeta(1).adid);
+			Assert.Equal(empty.meta.width, ads.GetAdItemTexture(1).texture2D.width);
+
+			api.PushProfileAdTrackingItem(7, 1f); // never downloaded, not in the placeholder list
+			Assert.Equal("22222222-2222-2222-2222-222222222222", ads.profileAdTracking.usage[0].id);
 		}
 
 		[Fact]
