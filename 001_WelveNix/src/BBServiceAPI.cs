@@ -487,6 +487,7 @@ namespace WelveNix
 					}
 					Texture2D texture = new Texture2D(adMeta.width, adMeta.height);
 					texture.LoadImage(imageContent);
+					Destroy(texture);
 				}
 				ad.data = imageContent;
 				ad.dataLength = imageContentLength;
@@ -772,10 +773,10 @@ namespace WelveNix
         #region " AD METHODS " 
 		public string AppendGeolocationParams(string url)
 		{
-			string latitude = System.Convert.ToString(api.clientApi.adClient.locationData.latitude);
-			string longitude = System.Convert.ToString(api.clientApi.adClient.locationData.longitude);
-			string horizontalAccuracy = System.Convert.ToString(api.clientApi.adClient.locationData.horizontalAccuracy);
-			string verticalAccuracy = System.Convert.ToString(api.clientApi.adClient.locationData.verticalAccuracy);
+			string latitude = System.Convert.ToString(api.clientApi.adClient.locationData.latitude, System.Globalization.CultureInfo.InvariantCulture);
+			string longitude = System.Convert.ToString(api.clientApi.adClient.locationData.longitude, System.Globalization.CultureInfo.InvariantCulture);
+			string horizontalAccuracy = System.Convert.ToString(api.clientApi.adClient.locationData.horizontalAccuracy, System.Globalization.CultureInfo.InvariantCulture);
+			string verticalAccuracy = System.Convert.ToString(api.clientApi.adClient.locationData.verticalAccuracy, System.Globalization.CultureInfo.InvariantCulture);
 
 			string geoParams = string.Format(BBConfig.BBAD_AD_GEO_PARAMS, new object[]{latitude,longitude,horizontalAccuracy,verticalAccuracy});
 			url += geoParams;
@@ -794,7 +795,7 @@ namespace WelveNix
 			callbackAd = callback;
 			
 			ServiceUtil.HandleResponseObjectCallback responseCallback;
-			responseCallback = BaseHandleResponseAd;
+			responseCallback = delegate(ServiceUtil.ResponseObject responseObject) { callbackAd = callback; BaseHandleResponseAd(responseObject); };
 			serviceUtil.Request(url, responseCallback);
 		}
 		
@@ -811,7 +812,7 @@ namespace WelveNix
 			callbackAd = callback;
 			
 			ServiceUtil.HandleResponseObjectCallback responseCallback;
-			responseCallback = BaseHandleResponseAd;
+			responseCallback = delegate(ServiceUtil.ResponseObject responseObject) { callbackAd = callback; BaseHandleResponseAd(responseObject); };
 			serviceUtil.Request(url, responseCallback);
 		}
 		
