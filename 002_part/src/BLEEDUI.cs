@@ -95,9 +95,11 @@ public class BLEEDUI : MonoBehaviour
 					BLEEDUndo.AddUndoBlock(undoBlock);
 				}
 			}
+			// Unity runs OnGUI several times a frame (Layout, each event, Repaint) while GetKeyDown
+			// stays true, so the keys are taken in the Repaint pass alone: one step a press.
 			Rect undoRect = new Rect();
 			undoRect = this.AddGuiRect((float)(Screen.width - 250), (float)(Screen.height - 50), (float)40, (float)40);
-			if (GUI.Button(undoRect, BLEEDUndo.IsUndo() ? imgUndo1 : imgUndo0) || ((Input.GetKeyDown(KeyCode.Z) && Input.GetKey(KeyCode.LeftControl))))
+			if (GUI.Button(undoRect, BLEEDUndo.IsUndo() ? imgUndo1 : imgUndo0) || ((Input.GetKeyDown(KeyCode.Z) && Input.GetKey(KeyCode.LeftControl)) && (Event.current.type == EventType.Repaint)))
 			{
 				ToolMode = 0;
 				InputMode = 0;
@@ -105,7 +107,7 @@ public class BLEEDUI : MonoBehaviour
 			}
 			Rect redoRect = new Rect();
 			redoRect = this.AddGuiRect((float)(Screen.width - 200), (float)(Screen.height - 50), (float)40, (float)40);
-			if (GUI.Button(redoRect, BLEEDUndo.IsRedo() ? imgRedo1 : imgRedo0) || ((Input.GetKeyDown(KeyCode.Y) && Input.GetKey(KeyCode.LeftControl))))
+			if (GUI.Button(redoRect, BLEEDUndo.IsRedo() ? imgRedo1 : imgRedo0) || ((Input.GetKeyDown(KeyCode.Y) && Input.GetKey(KeyCode.LeftControl)) && (Event.current.type == EventType.Repaint)))
 			{
 				ToolMode = 0;
 				InputMode = 0;

@@ -10,6 +10,8 @@
 // drawn in the last pass (a window of labels lets it through to what lies beneath).
 // A scroll view clips what is drawn and clicked in it to its rect, less its scrollbar (recorded as
 // the thumb's rect), which the host drags to scroll it.
+// The one pass a frame is Unity's Repaint (Event.current.type); Unity also runs OnGUI for Layout
+// and for each input event of the frame, and Input reads the same in all of them.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -42,6 +44,14 @@ namespace UnityEngine
 		}
 	}
 
+	public enum EventType { Layout, Repaint }
+
+	public class Event
+	{
+		public EventType type { get; set; }
+		public static Event current { get; set; }
+	}
+
 	public class GUIContent
 	{
 		public string text = "";
@@ -68,6 +78,7 @@ namespace UnityEngine
 		internal static void BeginPass()
 		{
 			current = new List<string>();
+			Event.current = new Event { type = EventType.Repaint };
 			matrix = Matrix4x4.identity;
 			offsets.Clear();
 			offset = Vector2.zero;

@@ -38,11 +38,17 @@ public class BLEEDTests
 		return BLEEDLevelSaveLoad._PlacedObjects.ToBuiltin(typeof(GameObject)) as GameObject[];
 	}
 
-	static void CtrlKey(GameHarness game, string key)
+	// Ctrl and the key down for a frame, whose OnGUI also runs for Layout (as Unity runs it).
+	static void CtrlKey(GameHarness game, KeyCode key)
 	{
 		Input.SetKey(KeyCode.LeftControl, true);
-		game.Run("key " + key);
+		Input.SetKey(key, true);
+		game.Run("wait 0.03");
+		Event.current = new Event { type = EventType.Layout };
+		(Object.FindObjectOfType(typeof(BLEEDUI)) as BLEEDUI).OnGUI();
+		Input.SetKey(key, false);
 		Input.SetKey(KeyCode.LeftControl, false);
+		game.Run("wait 0.1");
 	}
 
 	// Types into the field the last click opened, over its old text.
@@ -146,9 +152,13 @@ public class BLEEDTests
 		{
 			GameObject basket = Place(game, "Basket", 400, 400);
 			game.Run("drag 400 400 480 320", "wait 0.1");
-			CtrlKey(game, "Z");
+			CtrlKey(game, KeyCode.Z);
 			Assert.Equal(new Vector3(-9.5f, -9.5f, 0), basket.transform.position);
-			CtrlKey(game, "Y");
+			Assert.Same(basket, Placed()[0]);
+			game.Run("click 730 610", "wait 0.1");
+			CtrlKey(game, KeyCode.Y);
+			Assert.True(BLEEDUndo.IsRedo());
+			CtrlKey(game, KeyCode.Y);
 			Assert.Equal(new Vector3(-7, -7, 0), basket.transform.position);
 			game.Run("click 730 610", "click 730 610", "click 730 610", "wait 0.1");
 			Assert.Empty(Placed());
