@@ -405,7 +405,7 @@ public class BLEEDUI : MonoBehaviour
 	/// </summary>
 	public static  void HighlightObject (GameObject obj)
 	{
-		Renderer r = obj.GetComponentInChildren(typeof(Renderer)) as Renderer;
+		Renderer r = obj.GetComponent(typeof(Renderer)) as Renderer;
 		if (r)
 		{
 			// Reading .material gives the renderer its own material instance, so other objects
@@ -425,7 +425,7 @@ public class BLEEDUI : MonoBehaviour
 	
 	public static  void UnhighlightObject (GameObject obj)
 	{
-		Renderer r = obj.GetComponentInChildren(typeof(Renderer)) as Renderer;
+		Renderer r = obj.GetComponent(typeof(Renderer)) as Renderer;
 		if (r)
 		{
 			Color c = r.material.color;

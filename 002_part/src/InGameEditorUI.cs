@@ -957,12 +957,12 @@ public partial class InGameEditorUI : MonoBehaviour
 
 	/// <summary>
 	/// Colours are multiplied, so each extra call darkens further. UnhighlightObject walks the same
-	/// way with the inverse factors (0.5 × 2, 0.8 × 1.25), so one pair cancels. This holds even
-	/// when GetComponentInChildren reaches the same renderer from several levels.
+	/// way with the inverse factors (0.5 × 2, 0.8 × 1.25), so one pair cancels. Each object tints
+	/// only its own renderer, so a child's renderer is tinted once.
 	/// </summary>
 	public static void HighlightObject(GameObject obj)
 	{
-		Renderer renderer = (Renderer)obj.GetComponentInChildren(typeof(Renderer));
+		Renderer renderer = (Renderer)obj.GetComponent(typeof(Renderer));
 		if ((bool)renderer)
 		{
 			// Reading renderer.material gives this object its own material instance, so the shared
@@ -980,7 +980,7 @@ public partial class InGameEditorUI : MonoBehaviour
 
 	public static void UnhighlightObject(GameObject obj)
 	{
-		Renderer renderer = (Renderer)obj.GetComponentInChildren(typeof(Renderer));
+		Renderer renderer = (Renderer)obj.GetComponent(typeof(Renderer));
 		if ((bool)renderer)
 		{
 			Color color = (Color)renderer.material.color;
