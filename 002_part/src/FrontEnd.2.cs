@@ -704,9 +704,7 @@ this.characterAndBallHelpScreenTextureArray[(int) this.currentHelpScreenIndex] =
 
 
 fullScreenButtonComponent = uiComponentHash[(object)"FullScreenButton"] as UIComponent;
-// Back is also accepted here together with the button. Back is then tested again below on the
-// already-advanced index.
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle) || this.IsBackDown())
+if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
 {
 this.PlayAudioClip(this.buttonPressClip);
 this.characterAndBallHelpScreenTextureArray[(int) this.currentHelpScreenIndex] = (UnityEngine.Texture)null;
@@ -1004,9 +1002,8 @@ if(!this.horizScrolling)
 this.horizScrolling = true;
 this.horizScrollPosition = (UnityEngine.Vector2)UnityEngine.Input.mousePosition;
 this.tapDownHorizScrollOffsetX = (int) this.horizScrollOffset;
-// The time is stored as an int, so the seconds are truncated. A flick can therefore last up to
-// nearly 2 real seconds and still count as under 1.
-this.tapDownTime = (int) UnityEngine.Time.realtimeSinceStartup;
+// The time is stored as an int in milliseconds, so the flick window below is a full second.
+this.tapDownTime = (int) (UnityEngine.Time.realtimeSinceStartup * 1000);
 }
 
 
@@ -1017,7 +1014,7 @@ if(this.horizScrolling)
 {
 // A quick swipe (under 1 s) moves one world at a time if it travelled more than 10% of the screen
 // width. At 480 wide that is 48 px, right for the previous world and left for the next.
-if(UnityEngine.Time.realtimeSinceStartup - this.tapDownTime < 1)
+if(UnityEngine.Time.realtimeSinceStartup * 1000 - this.tapDownTime < 1000)
 {
 if(UnityEngine.Input.mousePosition.x - this.horizScrollPosition.x > this.screenSize.x * 0.1f)
 {
@@ -1157,7 +1154,7 @@ this.PlayAudioClip(this.swipeClip);
 this.horizScrolling = true;
 this.horizScrollPosition = (UnityEngine.Vector2)UnityEngine.Input.mousePosition;
 this.tapDownHorizScrollOffsetX = (int) this.horizScrollOffset;
-this.tapDownTime = (int) UnityEngine.Time.realtimeSinceStartup;
+this.tapDownTime = (int) (UnityEngine.Time.realtimeSinceStartup * 1000);
 }
 
 
@@ -1168,7 +1165,7 @@ if(this.horizScrolling)
 {
 // The same flick rule as world select: more than 10% of the screen width within 1 s moves one
 // page.
-if(UnityEngine.Time.realtimeSinceStartup - this.tapDownTime < 1)
+if(UnityEngine.Time.realtimeSinceStartup * 1000 - this.tapDownTime < 1000)
 {
 if(UnityEngine.Input.mousePosition.x - this.horizScrollPosition.x > this.screenSize.x * 0.1f)
 {
@@ -1360,12 +1357,10 @@ if(UnityEngine.GUI.Button(levelButtonPosition, (string)"", (UnityEngine.GUIStyle
 // tap on the current page opens the level.
 if(this.horizScrollOffset == this.desiredHorizScrollOffset)
 {
-if(fifteenCounter != i / 15)
+if(this.levelPage != i / 15)
 {
-fifteenCounter = (int) (i / 15);
-// The page target here is positive fifteenCounter·spacing, unlike the negative offsets used for
-// swipes.
-this.desiredHorizScrollOffset = (int) ((float)fifteenCounter * deltaXPos2);
+this.levelPage = (int) (i / 15);
+this.desiredHorizScrollOffset = (int) (0 - (float)(this.levelPage * deltaXPos2));
 }
 else
 {
@@ -1438,8 +1433,8 @@ if(!this.lowerScrolling && (VeldaTro.info.characterInfoArray.Length - 1) / 7 > 0
 this.PlayAudioClip(this.swipeClip);
 this.horizScrolling = true;
 this.horizScrollPosition = (UnityEngine.Vector2)UnityEngine.Input.mousePosition;
-this.tapDownHorizScrollOffsetX = (int) this.horizScrollOffset;
-this.tapDownTime = (int) UnityEngine.Time.realtimeSinceStartup;
+this.tapDownHorizScrollOffsetX = (int) (this.lowerScrolling ? this.horizScrollOffsetLower : this.horizScrollOffset);
+this.tapDownTime = (int) (UnityEngine.Time.realtimeSinceStartup * 1000);
 }
 
 
@@ -1451,7 +1446,7 @@ else
 {
 if(this.horizScrolling)
 {
-if(UnityEngine.Time.realtimeSinceStartup - this.tapDownTime < 1)
+if(UnityEngine.Time.realtimeSinceStartup * 1000 - this.tapDownTime < 1000)
 {
 // A quick flick of more than 10% of the screen width moves the touched row by one page.
 if(UnityEngine.Input.mousePosition.x - this.horizScrollPosition.x > this.screenSize.x * 0.1)
@@ -1677,7 +1672,7 @@ UnityEngine.GUI.DrawTexture(characterButtonUVPosition, this.charButtonLockedText
 }
 
 
-if(UnityEngine.GUI.Button(characterButtonPosition, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle) && this.horizScrollOffsetLower == this.desiredHorizScrollOffsetLower)
+if(UnityEngine.GUI.Button(characterButtonPosition, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle) && this.horizScrollOffset == this.desiredHorizScrollOffset)
 {
 if(this.characterTypePage != i / 7)
 {
@@ -1690,7 +1685,7 @@ else
 // blocked in online play and in the lite build.
 if(i == (int) 5 || i == (int) 6)
 {
-if(ScoreKeeper.gameMode != GameModeEnum.OnlineMultiplayer && VeldaTro.isLiteVersion == (bool) false)
+if(ScoreKeeper.gameMode != GameModeEnum.OnlineMultiplayer && ScoreKeeper.gameMode != GameModeEnum.OnlineHorse && VeldaTro.isLiteVersion == (bool) false)
 {
 // The paused state is pushed, so leaving the store pops back to the paused game.
 this.PushFrontEndState(FrontEndStateEnum.InGamePaused);
@@ -1746,10 +1741,10 @@ UnityEngine.GUI.DrawTexture(characterButtonUVPosition, this.ballAndCharacterBack
 UnityEngine.GUI.DrawTexture(characterButtonUVPosition, this.ballButtonTextureArray[(int) i]);
 if(UnityEngine.GUI.Button(characterButtonPosition, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
 {
-// Ball pages here use (i - 1) / 7, so ball 0 and balls 1..7 share page 0.
-if(this.ballTypePage != (i - 1) / 7)
+// A ball's page is i / 7, the page it is drawn on.
+if(this.ballTypePage != i / 7)
 {
-this.ballTypePage = (int) ((i - 1) / 7);
+this.ballTypePage = (int) (i / 7);
 this.desiredHorizScrollOffsetLower = (int) (0 - (float)this.ballTypePage * deltaBallXPos);
 }
 else
@@ -1785,9 +1780,9 @@ UnityEngine.GUI.DrawTexture(characterButtonUVPosition, this.ballButtonLockedText
 
 if(UnityEngine.GUI.Button(characterButtonPosition, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
 {
-if(this.ballTypePage != (i - 1) / 7)
+if(this.ballTypePage != i / 7)
 {
-this.ballTypePage = (int) ((i - 1) / 7);
+this.ballTypePage = (int) (i / 7);
 this.desiredHorizScrollOffsetLower = (int) (0 - (float)this.ballTypePage * deltaBallXPos);
 }
 
@@ -3507,11 +3502,13 @@ shotPlayer_3 = (int) 1;
 
 if(playerIndex_3 == shotPlayer_3)
 {
-// On timeout the local shot is ended by force. The end-of-shot check below then sends the result.
+// On timeout the local shot is marked started and ended by force. The end-of-shot check below then
+// sends the result.
 if(UnityEngine.Time.realtimeSinceStartup - VeldaTro.onlineTurnStartTime > VeldaTro.onlineMaxTurnTime)
 {
 this.bIsShotOverDelay = (bool) false;
 this.shotOverDelayTimer = (int) 0;
+ScoreKeeper.shotStarted = (bool) true;
 ScoreKeeper.shotInProgress = (bool) false;
 this.SetBallActive((bool) false);
 UnityEngine.Debug.Log((object)"ONLINE TIMEOUT");

@@ -125,6 +125,34 @@ public class FrontEndTests
 	}
 
 	[Fact]
+	public void CharacterAndBallHelp_BackStepsBackAPage_AndLeavesFromTheFirst()
+	{
+		using (GameHarness game = Start())
+		{
+			game.Run(ToLevel);
+			game.Run("click 420 590", "wait 0.3", "click 180 590", "wait 0.3", "click 480 320", "wait 0.3");
+			Assert.Contains("[DP_ui_help_screen_athlete2]", game.Screen);
+			game.Run("key Escape", "wait 0.3");
+			Assert.Contains("[DP_ui_help_screen_athlete1]", game.Screen);
+			game.Run("key Escape", "wait 0.3");
+			Assert.Equal(FrontEndStateEnum.CharacterAndBallSelect, game.FrontEnd.GetFrontEndState());
+		}
+	}
+
+	[Fact]
+	public void WorldSelect_AQuickSwipeLateInASecondMovesOneWorld()
+	{
+		using (GameHarness game = Start())
+		{
+			game.Run(ToMenu);
+			game.Run("click 270 236", "wait 0.3");
+			// pressed 0.8 s into a second, released 0.4 s later
+			game.Run("wait " + (1.8f - Time.realtimeSinceStartup % 1f), "drag 600 300 480 300", "wait 1");
+			Assert.Equal(1, game.FrontEnd.GetWorld());
+		}
+	}
+
+	[Fact]
 	public void Options_MuteSilencesTheListenerAndRestoresIt()
 	{
 		using (GameHarness game = Start())

@@ -256,4 +256,18 @@ public class TwoPlayerTests
 			Assert.Equal(0, Player(0).horseLetters);
 		}
 	}
+
+	[Fact]
+	public void OnlineHorse_NoShotWithinTheTurnTime_EndsTheTurnAsAMiss()
+	{
+		UnityEngine.Random.InitState(7);
+		using (GameHarness player1 = StartOnline(true))
+		{
+			player1.FrontEnd.OnlineHandleHandShakeMessage("0");
+			SwitchToOnlineHorse(player1);
+			player1.Run("click 900 592", "wait " + (VeldaTro.onlineMaxTurnTime + 1));
+			Assert.Equal(FrontEndStateEnum.OnlineHorseLocalPlayerStart, player1.FrontEnd.GetFrontEndState());
+			Assert.Contains("<shotMade>false</shotMade>", Sent("OnlineHorseHandleEndTurnMessage"));
+		}
+	}
 }
