@@ -1002,8 +1002,7 @@ if(!this.horizScrolling)
 this.horizScrolling = true;
 this.horizScrollPosition = (UnityEngine.Vector2)UnityEngine.Input.mousePosition;
 this.tapDownHorizScrollOffsetX = (int) this.horizScrollOffset;
-// The time is stored as an int in milliseconds, so the flick window below is a full second.
-this.tapDownTime = (int) (UnityEngine.Time.realtimeSinceStartup * 1000);
+this.tapDownTime = UnityEngine.Time.realtimeSinceStartup;
 }
 
 
@@ -1014,7 +1013,7 @@ if(this.horizScrolling)
 {
 // A quick swipe (under 1 s) moves one world at a time if it travelled more than 10% of the screen
 // width. At 480 wide that is 48 px, right for the previous world and left for the next.
-if(UnityEngine.Time.realtimeSinceStartup * 1000 - this.tapDownTime < 1000)
+if(UnityEngine.Time.realtimeSinceStartup - this.tapDownTime < 1)
 {
 if(UnityEngine.Input.mousePosition.x - this.horizScrollPosition.x > this.screenSize.x * 0.1f)
 {
@@ -1154,7 +1153,7 @@ this.PlayAudioClip(this.swipeClip);
 this.horizScrolling = true;
 this.horizScrollPosition = (UnityEngine.Vector2)UnityEngine.Input.mousePosition;
 this.tapDownHorizScrollOffsetX = (int) this.horizScrollOffset;
-this.tapDownTime = (int) (UnityEngine.Time.realtimeSinceStartup * 1000);
+this.tapDownTime = UnityEngine.Time.realtimeSinceStartup;
 }
 
 
@@ -1165,7 +1164,7 @@ if(this.horizScrolling)
 {
 // The same flick rule as world select: more than 10% of the screen width within 1 s moves one
 // page.
-if(UnityEngine.Time.realtimeSinceStartup * 1000 - this.tapDownTime < 1000)
+if(UnityEngine.Time.realtimeSinceStartup - this.tapDownTime < 1)
 {
 if(UnityEngine.Input.mousePosition.x - this.horizScrollPosition.x > this.screenSize.x * 0.1f)
 {
@@ -1434,7 +1433,7 @@ this.PlayAudioClip(this.swipeClip);
 this.horizScrolling = true;
 this.horizScrollPosition = (UnityEngine.Vector2)UnityEngine.Input.mousePosition;
 this.tapDownHorizScrollOffsetX = (int) (this.lowerScrolling ? this.horizScrollOffsetLower : this.horizScrollOffset);
-this.tapDownTime = (int) (UnityEngine.Time.realtimeSinceStartup * 1000);
+this.tapDownTime = UnityEngine.Time.realtimeSinceStartup;
 }
 
 
@@ -1446,7 +1445,7 @@ else
 {
 if(this.horizScrolling)
 {
-if(UnityEngine.Time.realtimeSinceStartup * 1000 - this.tapDownTime < 1000)
+if(UnityEngine.Time.realtimeSinceStartup - this.tapDownTime < 1)
 {
 // A quick flick of more than 10% of the screen width moves the touched row by one page.
 if(UnityEngine.Input.mousePosition.x - this.horizScrollPosition.x > this.screenSize.x * 0.1)

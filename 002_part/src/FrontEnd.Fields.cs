@@ -221,7 +221,7 @@ public partial class FrontEnd : MonoBehaviour
 	private bool lowerScrolling;
 	private Vector2 horizScrollPosition;
 	private int tapDownHorizScrollOffsetX;
-	private int tapDownTime;
+	private float tapDownTime;
 
 	private float splashScreenTimer;
 	private float titleScreenStartButtonTimer;
