@@ -86,7 +86,7 @@ public partial class FrontEnd : MonoBehaviour {
 		case FrontEndStateEnum.TitleScreen:
 			titleStartScreen = UnityEngine.Object.Instantiate (UnityEngine.Resources.Load ("GamePrefabs/StartScreen")) as GameObject;
 			titleStartScreen.transform.position = new Vector3 (0, 1.415844f, -24.5f);
-			double num2 = 1.333333f / (Screen.width / Screen.height);
+			double num2 = 1.333333f / ((float)Screen.width / Screen.height);
 			titleStartScreen.transform.localScale = new Vector3 ((float)num2, 1.07f, 1);
 					musicPlayer.PlayStinger ();
 			break;

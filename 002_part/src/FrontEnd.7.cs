@@ -63,6 +63,7 @@ public partial class FrontEnd : MonoBehaviour
 				storeDescriptionTextureArray[0] = null;
 				storeDescriptionTextureArray[1] = null;
 				storeDescriptionTextureArray[2] = null;
+				storeDescriptionTextureArray[3] = null;
 				
 				realRewardsButtonTexture = null;
 			}
@@ -93,7 +94,6 @@ public partial class FrontEnd : MonoBehaviour
 					multiplayerOnlineButtonTexture = Resources.Load("UI/DP_ui_online") as Texture;
 				
 				
-				// Four slots are filled here, but only the first three are cleared on unload.
 				storeDescriptionTextureArray[0] = Resources.Load("UI/DP_ui_store_description_panda") as Texture;
 				storeDescriptionTextureArray[1] = Resources.Load("UI/DP_ui_store_description_tyreke") as Texture;
 				storeDescriptionTextureArray[2] = Resources.Load("UI/DP_ui_store_description_levelunlock") as Texture;

@@ -69,9 +69,7 @@ public partial class FrontEnd : MonoBehaviour {
 			updatedGameCenterScores = true;
 			for (j=0; j<(VeldaTro.status.worldStatusArray).Length && !scorePostPending; j++)
 			{
-				// The inner bound stops at Length-1, so the last level of each world is never
-				// posted here.
-				for (k=0; k<(VeldaTro.status.worldStatusArray[j].levelStatusArray).Length-1; k++)
+				for (k=0; k<(VeldaTro.status.worldStatusArray[j].levelStatusArray).Length; k++)
 				{
 					if (!VeldaTro.status.worldStatusArray[j].levelStatusArray[k].highScorePosted)
 					{
@@ -108,9 +106,8 @@ public partial class FrontEnd : MonoBehaviour {
 						{
 							if (VeldaTro.GetCurrentResolution() == ResolutionsEnum.e1024x768)
 							{
-								// Indices below 10 give levels 1 to 10, so "_Level_0" + 10 yields
-								// "_Level_010" while index 10 gives "_Level_11".
-								if (scorePostLevel < 10)
+								// Indices below 9 give levels 1 to 9, zero-padded to two digits.
+								if (scorePostLevel < 9)
 								{
 									cat = "DPHD_" + VeldaTro.info.worldInfoArray[scorePostWorld].displayName + "_Level_0" + (scorePostLevel + 1);
 								}
@@ -121,7 +118,7 @@ public partial class FrontEnd : MonoBehaviour {
 							}
 							else
 							{
-								if (scorePostLevel < 10)
+								if (scorePostLevel < 9)
 								{
 									cat = "DP_" + VeldaTro.info.worldInfoArray[scorePostWorld].displayName + "_Level_0" + (scorePostLevel + 1);
 								}

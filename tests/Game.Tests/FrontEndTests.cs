@@ -38,6 +38,8 @@ public class FrontEndTests
 			Assert.Contains("bg=[splashScreen2GUIStyle]", game.Screen);
 			game.Run("wait 3");
 			Assert.Equal(FrontEndStateEnum.TitleScreen, game.FrontEnd.GetFrontEndState());
+			// 4:3 art on the 3:2 screen
+			Assert.Equal(1.333333f / 1.5f, GameObject.Find("StartScreen(Clone)").transform.localScale.x, 4);
 			game.Run("wait 4.5");
 			Assert.Contains("[frontEndStartButtonTexture]", game.Screen);
 			game.Run("click 480 320", "wait 0.3", "click 60 590", "wait 0.3");
@@ -312,6 +314,24 @@ public class FrontEndTests
 			Assert.Equal(1, Debug.history.Count(l => l.Contains("stand-in: reportScore(")));
 			Assert.True(Logged("stand-in: reportScore(900,"));
 			Assert.True(Logged("GameCenter reportScore() failed."));
+		}
+	}
+
+	[Fact]
+	public void GameCenter_PostsAWorldsLastLevel_AndLevel10UnderItsTwoDigitName()
+	{
+		foreach ((int level, ResolutionsEnum resolution, string category) in new[] { (17, ResolutionsEnum.e960x640, "DP_Basics_Level_18"), (9, ResolutionsEnum.e960x640, "DP_Basics_Level_10"), (9, ResolutionsEnum.e1024x768, "DPHD_Basics_Level_10") })
+		{
+			using (GameHarness game = Start())
+			{
+				game.Run("wait 1");
+				VeldaTro.SetCurrentResolution(resolution);
+				VeldaTro.status.worldStatusArray[0].levelStatusArray[level].highScore = 950;
+				VeldaTro.status.worldStatusArray[0].levelStatusArray[level].highScorePosted = false;
+				GameCenterBinding.signedIn = true;
+				game.Run("wait 2");
+				Assert.True(Logged("stand-in: reportScore(950, " + category + ")"), category);
+			}
 		}
 	}
 
