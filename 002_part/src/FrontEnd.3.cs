@@ -546,7 +546,7 @@ public partial class FrontEnd : MonoBehaviour {
 				ScoreKeeper.viewingInstantReplay = true;
 				ScoreKeeper.SetInputEnabled (false);
 				BLEEDLevelSaveLoad.DumpLevel(true);
-				BLEEDLevelSaveLoad.PlaySavedLevel( VeldaTro.info.worldInfoArray[ world ].levelInfoArray[ level ].fileName, BLEEDIO.GetReadOnlyPath( "LevelData/" ), VCRINITMODE.PLAY );
+				BLEEDLevelSaveLoad.PlaySavedLevel( VeldaTro.info.worldInfoArray[ world ].levelInfoArray[ level ].fileName, VeldaTro.info.worldInfoArray[ world ].levelInfoArray[ level ].custom ? BLEEDIO.GetReadWritePath( "LevelData/" ) : BLEEDIO.GetReadOnlyPath( "LevelData/" ), VCRINITMODE.PLAY );
 				PushFrontEndState( frontEndState );
 				SetFrontEndState ( FrontEndStateEnum.InGameInstantReplay );
 			}
@@ -615,7 +615,7 @@ public partial class FrontEnd : MonoBehaviour {
 					ScoreKeeper.SetInputEnabled (false);
 					ScoreKeeper.ResetScore();
 					BLEEDLevelSaveLoad.DumpLevel(true);
-					BLEEDLevelSaveLoad.PlaySavedLevel( VeldaTro.info.worldInfoArray[ world ].levelInfoArray[ level ].fileName, BLEEDIO.GetReadOnlyPath( "LevelData/" ), VCRINITMODE.PLAY );
+					BLEEDLevelSaveLoad.PlaySavedLevel( VeldaTro.info.worldInfoArray[ world ].levelInfoArray[ level ].fileName, VeldaTro.info.worldInfoArray[ world ].levelInfoArray[ level ].custom ? BLEEDIO.GetReadWritePath( "LevelData/" ) : BLEEDIO.GetReadOnlyPath( "LevelData/" ), VCRINITMODE.PLAY );
 					PushFrontEndState( frontEndState );
 					SetFrontEndState ( FrontEndStateEnum.InGameInstantReplay );
 				}

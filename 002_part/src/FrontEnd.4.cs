@@ -138,9 +138,9 @@ public partial class FrontEnd : MonoBehaviour
 				ScoreKeeper.SetInputEnabled(false);
 				ScoreKeeper.ResetScore();
 				BLEEDLevelSaveLoad.DumpLevel(true);
-				// The replay is played from the level file in the read-only LevelData folder, in
-				// PLAY mode.
-				BLEEDLevelSaveLoad.PlaySavedLevel((string)VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, BLEEDIO.GetReadOnlyPath("LevelData/"), VCRINITMODE.PLAY);
+				// The replay is played from the level file, a custom one from the read-write LevelData
+				// folder and a built-in one from the read-only folder, in PLAY mode.
+				BLEEDLevelSaveLoad.PlaySavedLevel((string)VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, VeldaTro.info.worldInfoArray[world].levelInfoArray[level].custom ? BLEEDIO.GetReadWritePath("LevelData/") : BLEEDIO.GetReadOnlyPath("LevelData/"), VCRINITMODE.PLAY);
 				PushFrontEndState(frontEndState);
 				SetFrontEndState(FrontEndStateEnum.InGameInstantReplay);
 			}
@@ -309,7 +309,7 @@ public partial class FrontEnd : MonoBehaviour
 						ScoreKeeper.SetInputEnabled(false);
 						ScoreKeeper.ResetScore();
 						BLEEDLevelSaveLoad.DumpLevel(true);
-						BLEEDLevelSaveLoad.PlaySavedLevel((string)VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, BLEEDIO.GetReadOnlyPath("LevelData/"), VCRINITMODE.PLAY);
+						BLEEDLevelSaveLoad.PlaySavedLevel((string)VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, VeldaTro.info.worldInfoArray[world].levelInfoArray[level].custom ? BLEEDIO.GetReadWritePath("LevelData/") : BLEEDIO.GetReadOnlyPath("LevelData/"), VCRINITMODE.PLAY);
 						PushFrontEndState(frontEndState);
 						SetFrontEndState(FrontEndStateEnum.InGameInstantReplay);
 					}
@@ -447,7 +447,7 @@ public partial class FrontEnd : MonoBehaviour
 					ScoreKeeper.SetInputEnabled(false);
 					ScoreKeeper.ResetScore();
 					BLEEDLevelSaveLoad.DumpLevel(true);
-					BLEEDLevelSaveLoad.PlaySavedLevel((string)VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, BLEEDIO.GetReadOnlyPath("LevelData/"), VCRINITMODE.PLAY);
+					BLEEDLevelSaveLoad.PlaySavedLevel((string)VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, VeldaTro.info.worldInfoArray[world].levelInfoArray[level].custom ? BLEEDIO.GetReadWritePath("LevelData/") : BLEEDIO.GetReadOnlyPath("LevelData/"), VCRINITMODE.PLAY);
 					PushFrontEndState(frontEndState);
 					SetFrontEndState(FrontEndStateEnum.InGameInstantReplay);
 				}
