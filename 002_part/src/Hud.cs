@@ -306,7 +306,7 @@ public class Hud : MonoBehaviour
                 {
                     FloatingScore floatingScore = ScoreKeeper.floatingScoreArray[num] as FloatingScore;
                     FloatingScoreGui floatingScoreGui2 = new FloatingScoreGui();
-                    floatingScoreGui2.initialCameraPosition = (Vector3)camera.cameraToWorldMatrix.GetRow(3);
+                    floatingScoreGui2.initialCameraPosition = (Vector3)camera.cameraToWorldMatrix.GetColumn(3);
                     floatingScoreGui2.pos = floatingScore.collisionPos;
                     floatingScoreGui2.timer = 1;
                     if (floatingScore.isMultiply)
@@ -337,7 +337,7 @@ public class Hud : MonoBehaviour
                 floatingScoreGui.timer = floatingScoreGui.timer - Time.deltaTime;
                 if (!(floatingScoreGui.timer <= 0))
                 {
-                    vector2 = (Vector3)(camera.cameraToWorldMatrix.GetRow(3) - (Vector4)floatingScoreGui.initialCameraPosition);
+                    vector2 = (Vector3)(camera.cameraToWorldMatrix.GetColumn(3) - (Vector4)floatingScoreGui.initialCameraPosition);
                     vector = camera.WorldToScreenPoint(floatingScoreGui.pos - vector2);
                     num4 = Screen.width;
                     num5 = Screen.height;
@@ -663,7 +663,7 @@ public class Hud : MonoBehaviour
                 uIComponent = uiComponentHash["HudGreatShotLabel"] as UIComponent;
                 vector2 = new Vector2(((Rect)uIComponent.rect).width * num4, ((Rect)uIComponent.rect).height * num4);
                 texture = greatShotTexture;
-                GUI.DrawTexture(new Rect(((Rect)uIComponent.rect).x - vector2.x * 0.5f - ((Rect)uIComponent3.rect).x * num4, ((Rect)uIComponent.rect).y - num7, ((Rect)uIComponent.rect).width * num4, ((Rect)uIComponent.rect).height * num4), texture);
+                GUI.DrawTexture(new Rect(((Rect)uIComponent.rect).x - vector2.x * 0.5f, ((Rect)uIComponent.rect).y - num7, ((Rect)uIComponent.rect).width * num4, ((Rect)uIComponent.rect).height * num4), texture);
             }
             DrawFloatingScores();
         }

@@ -278,7 +278,7 @@ public class SpriteSheetMapAnimation : MonoBehaviour
 				SetActiveAnim(animData);							
 		}
 		
-		MapSpriteFromFrame(frame1);
+		if (frame1 != null) MapSpriteFromFrame(frame1);
 
 		return;
 	}
@@ -388,10 +388,10 @@ public class SpriteSheetMapAnimation : MonoBehaviour
 			
 		// When attachedGameObject is set, origPos was just replaced by its position, so
 		// SetPosition has no lasting effect. Offsets are taken relative to frame1, so frame1 sits
-		// exactly at origPos. flipX subtracts the whole difference, including y.
+		// exactly at origPos. flipX mirrors only the x part of the difference.
 		if (flipX)
 		{
-			xform.position = origPos-(frameData.v3PosOffset-frame1.v3PosOffset);
+			xform.position = origPos+Vector3.Scale(frameData.v3PosOffset-frame1.v3PosOffset, new Vector3(-1, 1, 1));
 		}
 		else
 		{

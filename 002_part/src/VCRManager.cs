@@ -442,9 +442,9 @@ public class VCRManager : MonoBehaviour
 				}
 				else
 				{
-					// Needs the VCRPlaybackController added in VCR_Init_Finished on every object
-					// with an id of 1 or more.
-					script.UpdateFrame(currentFrame,nextFrame);
+					// An object destroyed during playback has no controller left; its frames are
+					// passed over, so playback still completes.
+					if ((bool)script) script.UpdateFrame(currentFrame,nextFrame);
 				}
 				
 				//

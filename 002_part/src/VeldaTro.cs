@@ -763,7 +763,7 @@ public class VeldaTro : MonoBehaviour
     }
 
     /// <summary>
-    /// Deletes the log keys for scores 0 to 9999 in every level and then starts an empty list.
+    /// Deletes the log keys for scores 0 to 24999 in every level and then starts an empty list.
     /// </summary>
     public static void ClearScoreMetrics()
     {
@@ -774,7 +774,7 @@ public class VeldaTro : MonoBehaviour
         var num4 = default(int);
         for (num = 0; num < info.worldInfoArray.get_length(); num++)
             for (num2 = 0; num2 < info.worldInfoArray[num].levelInfoArray.get_length(); num2++)
-                for (num3 = 0; num3 < 10000; num3++)
+                for (num3 = 0; num3 < 25000; num3++)
                 {
                     var key = string.Concat("Log-W" + (num + 1), "-L" + (num2 + 1), "-S", num3);
                     PlayerPrefs.DeleteKey(key);

@@ -195,6 +195,7 @@ namespace UnityEngine
 		}
 
 		public Vector4 GetRow(int r) { return new Vector4(this[r, 0], this[r, 1], this[r, 2], this[r, 3]); }
+		public Vector4 GetColumn(int c) { return new Vector4(this[0, c], this[1, c], this[2, c], this[3, c]); }
 
 		public Vector3 MultiplyPoint3x4(Vector3 p)
 		{

@@ -104,6 +104,30 @@ public class ReplayTests
 	}
 
 	[Fact]
+	public void InstantReplay_ABodyDestroyedDuringIt_IsPassedOver_AndTheReplayStillEnds()
+	{
+		using (GameHarness game = Play(7, 3))
+		{
+			// A lob over the asteroid and the UFO into W7L03's basket, then on to the results.
+			game.Run(Throw(65, 10.5), "wait 4");
+			Assert.True(ScoreKeeper.madeBasket);
+			for (int i = 0; i < 40 && !game.Screen.Contains("[replayButtonTexture]"); i++)
+			{
+				game.Run("click 900 592", "wait 0.2");
+			}
+			game.Run("click 540 592", "wait 0.5");
+			Assert.Equal(FrontEndStateEnum.InGameInstantReplay, game.FrontEnd.GetFrontEndState());
+			// The asteroid is a recorded body (a Rigidbody); something in the level destroys it.
+			UnityEngine.Object.Destroy((UnityEngine.Object.FindObjectOfType(typeof(GravityChangerRigidBody)) as Component).gameObject);
+			for (int i = 0; i < 40 && game.FrontEnd.GetFrontEndState() == FrontEndStateEnum.InGameInstantReplay; i++)
+			{
+				game.Run("wait 1");
+			}
+			Assert.Equal(FrontEndStateEnum.InGameSinglePlayerStart, game.FrontEnd.GetFrontEndState());
+		}
+	}
+
+	[Fact]
 	public void MadeShot_IsSavedUnderReplays_WithTheBallsFrames()
 	{
 		using (GameHarness game = Play(1, 1))
@@ -222,6 +246,24 @@ public class ReplayTests
 			animation.textureSheetList = new Texture[] { missing, animation.textureSheetList[0] };
 			game.Run("wait 0.1");
 			AssertSpriteSize(96, 128, balloon.transform);
+		}
+	}
+
+	[Fact]
+	public void SpriteAnimation_FlippedHorizontally_KeepsTheFramesVerticalOffset()
+	{
+		using (GameHarness game = new GameHarness())
+		{
+			game.Run("wait 1");
+			GameObject balloon = UnityEngine.Object.Instantiate(Resources.Load("GamePrefabs/Balloon", typeof(GameObject))) as GameObject;
+			(balloon.GetComponent(typeof(SpriteSheetMapAnimation)) as SpriteSheetMapAnimation).flipX = true;
+			game.Run("wait 0.1");
+			Vector3 first = balloon.transform.position;
+			// The float animation's second frame (4 a second) sits 4 sheet pixels higher, and a
+			// frame's y offset counts twice.
+			game.Run("wait 0.2");
+			Assert.Equal(first.y + 4 * 0.008203125f * 2, balloon.transform.position.y, 4);
+			Assert.Equal(first.x, balloon.transform.position.x, 4);
 		}
 	}
 
