@@ -1,9 +1,9 @@
-// Runs every job of the 001_WelveNix services library against the service stand-in:
+// Runs every job of the WelveNix services library against the service stand-in:
 //   dotnet run --project stubs/Server -- 8790 &
 //   http_proxy=http://127.0.0.1:8790 dotnet run --project examples/Services [-- PERSISTENT_FOLDER]
 // The library's .example hosts reach the stand-in through http_proxy. Input: two profiles, a wrong
 // password once, two stats, two achievements, two ads (the placeholder list shipped in
-// 001_WelveNix/Data). It prints what each job gives back.
+// WelveNix/Data). It prints what each job gives back.
 using System;
 using System.IO;
 using System.Linq;
@@ -24,7 +24,7 @@ static class Program
 			Console.Error.WriteLine("set http_proxy to stubs/Server, e.g. http_proxy=http://127.0.0.1:8790");
 			return 2;
 		}
-		Application.dataPath = Path.Combine(RepoRoot(), "001_WelveNix", "Data");
+		Application.dataPath = Path.Combine(RepoRoot(), "WelveNix", "Data");
 		Application.persistentDataPath = args.Length > 0 ? args[0] : Path.Combine(Path.GetTempPath(), "welvenix-" + Guid.NewGuid().ToString("N"));
 		LogUtil.logEnabled = false;
 

@@ -1,4 +1,4 @@
-// Stand-in of the game's HTTP service that 001_WelveNix calls; it is not the real service.
+// Stand-in of the game's HTTP service that WelveNix calls; it is not the real service.
 // It keeps in memory the profiles, live uploads and ad tracking it is sent, and answers from them
 // and from the meta data in data/meta.json, in the envelope the library parses:
 // {"error": 0 for success, "message": "...", "data": ...}. The ad endpoint answers the ad's meta

@@ -13,7 +13,7 @@ namespace Game.Tests
 {
 	/// <summary>
 	/// What the WelveNix tests share: one service stand-in on 127.0.0.1 that the library's .example
-	/// hosts reach as the HTTP proxy, the library's folders (shipped seeds in 001_WelveNix/Data, a
+	/// hosts reach as the HTTP proxy, the library's folders (shipped seeds in WelveNix/Data, a
 	/// fresh persistence folder per test) and the frame loop.
 	/// </summary>
 	public static class WelveNixHarness
@@ -80,7 +80,7 @@ namespace Game.Tests
 		{
 			string dir = AppContext.BaseDirectory;
 			while (!File.Exists(Path.Combine(dir, "Game.slnx"))) dir = Path.GetDirectoryName(dir);
-			Application.dataPath = Path.Combine(dir, "001_WelveNix", "Data");
+			Application.dataPath = Path.Combine(dir, "WelveNix", "Data");
 			Application.persistentDataPath = persistent;
 			Application.platform = RuntimePlatform.LinuxPlayer;
 			LogUtil.logEnabled = false;

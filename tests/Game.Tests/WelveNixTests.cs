@@ -9,7 +9,7 @@ using static Game.Tests.WelveNixHarness;
 
 namespace Game.Tests
 {
-	// The jobs of 001_WelveNix (issue 3) against stubs/Server. They share the frame loop with
+	// The jobs of WelveNix (issue 3) against stubs/Server. They share the frame loop with
 	// every other engine test, so they run in one collection.
 	[Collection("EngineLoop")]
 	public class WelveNixTests
