@@ -82,7 +82,7 @@ public static class GameHost
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Screen.width = 960;
 		Screen.height = 640;
-		Application.dataPath = Path.Combine(FindRepoRoot(), "002_part", "Data");
+		Application.dataPath = Path.Combine(FindRepoRoot(), "Game", "Data");
 		Application.persistentDataPath = Path.GetFullPath(save ?? Path.Combine(
 			Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Game"));
 		Directory.CreateDirectory(Application.persistentDataPath);
@@ -192,12 +192,12 @@ public static class GameHost
 
 	static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
-	// The folder holding 002_part/Data, looked for upwards from here and from the program.
+	// The folder holding Game/Data, looked for upwards from here and from the program.
 	static string FindRepoRoot()
 	{
 		foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
 			for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
-				if (Directory.Exists(Path.Combine(d.FullName, "002_part", "Data"))) return d.FullName;
+				if (Directory.Exists(Path.Combine(d.FullName, "Game", "Data"))) return d.FullName;
 		return Directory.GetCurrentDirectory();
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for the native part of the game's WebViewB bridge (its ticker part is the game's own,
-// 002_part/src/WebViewB.cs): there is no web view, rating prompt or purchase prompt. Pages and
+// Game/src/WebViewB.cs): there is no web view, rating prompt or purchase prompt. Pages and
 // messages are logged, not shown; the web view is never on; no rating is asked for; no prompt is
 // answered with "buy", so the purchase prompt state stays 0 unless a test sets it (2 takes
 // FrontEnd to the store).
