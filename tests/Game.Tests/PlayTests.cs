@@ -163,7 +163,7 @@ public class PlayTests
 			Assert.Equal(FrontEndStateEnum.InGameSinglePlayerPlaying, game.FrontEnd.GetFrontEndState());
 			Assert.Equal(1f, Time.timeScale);
 
-			// The tap on Pause threw a ball (see the report); Reset restarts the level with three.
+			// The tap on Pause threw a ball; Reset restarts the level with three.
 			game.Run("wait 4", "click 60 56", "wait 1", "click 60 168", "wait 1");
 			Assert.Equal(FrontEndStateEnum.InGameSinglePlayerPlaying, game.FrontEnd.GetFrontEndState());
 			Assert.Equal(3, ScoreKeeper.shotsRemaining);

@@ -189,7 +189,7 @@ public class TwoPlayerTests
 		}
 	}
 
-	// Online HORSE is started by nothing (see the issue note); the test switches the online match
+	// Online HORSE is started by nothing in the game; the test switches the online match
 	// to it as a join would.
 	static void SwitchToOnlineHorse(GameHarness game)
 	{
