@@ -392,7 +392,7 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		// The last lines logged, for a host's `log` command and for tests.
+		// The last lines logged, for tests.
 		public static readonly List<string> history = new List<string>();
 
 		public static void Log(object message)
