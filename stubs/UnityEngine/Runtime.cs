@@ -1,13 +1,13 @@
-// Stand-in for the UnityScript and Boo runtime libraries that the decompiled game code calls
+// Stand-in for the UnityScript and Boo runtime libraries that the game code calls
 // (not Unity's or Boo's own code): the UnityScript Array, length helpers, parse helpers and the
-// few dynamic-operation helpers the decompiler emitted.
+// few dynamic-operation helpers that compiled UnityScript calls.
 using System;
 using System.Collections;
 using System.Globalization;
 
 namespace Boo.Lang
 {
-	// The decompiled files say `using Boo.Lang;`; nothing in it is used.
+	// The game's files say `using Boo.Lang;`; nothing in it is used.
 	internal static class NamespaceAnchor { }
 }
 
