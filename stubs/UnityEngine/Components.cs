@@ -117,13 +117,13 @@ namespace UnityEngine
 				for (int j = i + 1; j < cols.Count; j++)
 				{
 					Collider a = cols[i], b = cols[j];
-					Rigidbody ra = a.attachedRigidbody, rbb = b.attachedRigidbody;
-					if ((!ra && !rbb) || (ra && ra == rbb)) continue;
+					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+					if ((!ra && !rb) || (ra && ra == rb)) continue;
 					if (!a.bounds.Intersects(b.bounds)) continue;
 					now.Add((a, b));
 					bool trigger = a.isTrigger || b.isTrigger;
 					bool first = !touching.Contains((a, b));
-					if (!trigger) Separate(a, b, ra, rbb);
+					if (!trigger) Separate(a, b, ra, rb);
 					Notify(a, b, trigger, first ? "Enter" : "Stay");
 				}
 			foreach ((Collider, Collider) p in touching)

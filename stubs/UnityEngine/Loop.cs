@@ -147,7 +147,7 @@ namespace UnityEngine
 				Debug.LogException(e.InnerException);
 				return true;
 			}
-			if (result is IEnumerator e2 && c is MonoBehaviour mb) mb.StartCoroutine(e2);
+			if (result is IEnumerator routine && c is MonoBehaviour mb) mb.StartCoroutine(routine);
 			return true;
 		}
 
