@@ -147,7 +147,7 @@ namespace UnityEngine
 				Debug.LogException(e.InnerException);
 				return true;
 			}
-			if (result is IEnumerator e2 && c is MonoBehaviour mb) mb.StartCoroutine(e2);
+			if (result is IEnumerator routine && c is MonoBehaviour mb) mb.StartCoroutine(routine);
 			return true;
 		}
 
@@ -392,7 +392,7 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		// The last lines logged, for a host's `log` command and for tests.
+		// The last lines logged, for tests.
 		public static readonly List<string> history = new List<string>();
 
 		public static void Log(object message)
