@@ -235,9 +235,9 @@ public class Hud : MonoBehaviour
                         // In other states, crumbs are shaded by elapsed trail time. 4 materials at
                         // 60% of horseMaxBreadcrumbTime gives 2.4, cast to 2; at the maximum, Min
                         // caps it at 3.
-                        num = (int)Math.Min((float)(breadcrumbMaterialArray.Length - 1), breadcrumbMaterialArray.Length * (ScoreKeeper.horseBreadcrumbTimer / ScoreKeeper.horseMaxBreadcrumbTime));
+                        num = (int)Math.Min(breadcrumbMaterialArray.Length - 1, breadcrumbMaterialArray.Length * (ScoreKeeper.horseBreadcrumbTimer / ScoreKeeper.horseMaxBreadcrumbTime));
                     }
-                    Material material = breadcrumbMaterialArray[num] as Material;
+                    Material material = breadcrumbMaterialArray[num];
                     horseBreadcrumbGui.quad = PrimitiveHelpers.CreateQuad(material, new Vector3(0, -0.5f, 0));
                     horseBreadcrumbGuiArray.push(horseBreadcrumbGui);
                     // A quad is positioned only once, when it is created, at its crumb's position.
@@ -313,14 +313,14 @@ public class Hud : MonoBehaviour
                     {
                         // Multipliers use the same truncated one-decimal form. Additive scores are
                         // floored instead, so 37.9 shows "+37".
-                        int num2 = (int)Math.Floor((double)floatingScore.score);
+                        int num2 = (int)Math.Floor(floatingScore.score);
                         int num3 = (int)((floatingScore.score - num2 * 1f) * 10);
                         string text = "x" + num2 + "." + num3;
                         floatingScoreGui2.text = text;
                     }
                     else
                     {
-                        int num3 = (int)Math.Floor((double)floatingScore.score);
+                        int num3 = (int)Math.Floor(floatingScore.score);
                         floatingScoreGui2.text = "+" + num3;
                     }
                     floatingScoreGuiArray.push(floatingScoreGui2);
@@ -376,7 +376,7 @@ public class Hud : MonoBehaviour
                 {
                     SimulatedTrajectoryGui simulatedTrajectoryGui = new SimulatedTrajectoryGui();
                     int num2 = Math.Min(breadcrumbMaterialArray.Length - 1, breadcrumbMaterialArray.Length * num / RubberBandLaunch.sim_trajectory.Length);
-                    Material material = breadcrumbMaterialArray[num2] as Material;
+                    Material material = breadcrumbMaterialArray[num2];
                     simulatedTrajectoryGui.quad = PrimitiveHelpers.CreateQuad(material, new Vector3(0, -0.5f, 0));
                     simulatedTrajectoryGuiArray.push(simulatedTrajectoryGui);
                 }
@@ -414,7 +414,7 @@ public class Hud : MonoBehaviour
         UIComponent uIComponent3 = null;
         UIComponent uIComponent4 = null;
         uIComponent = uiComponentHash["HudFontDigit"] as UIComponent;
-        size = new Vector2(((Rect)uIComponent.rect).width, ((Rect)uIComponent.rect).height);
+        size = new Vector2(uIComponent.rect.width, uIComponent.rect.height);
         int num5;
         if (ScoreKeeper.gameMode == GameModeEnum.OnlineMultiplayer || ScoreKeeper.gameMode == GameModeEnum.OnlineHorse)
         {
@@ -424,9 +424,9 @@ public class Hud : MonoBehaviour
             if (num5 > 0)
             {
                 uIComponent3 = uiComponentHash["HudFontDigitText"] as UIComponent;
-                vector = new Vector2(((Rect)uIComponent3.rect).width, ((Rect)uIComponent3.rect).height);
+                vector = new Vector2(uIComponent3.rect.width, uIComponent3.rect.height);
                 uIComponent = uiComponentHash["HudOnlineTimer"] as UIComponent;
-                DrawHudString(string.Empty + num5, new Vector2(((Rect)uIComponent.rect).x, ((Rect)uIComponent.rect).y), size, vector, fontTextureArray, HudStringJustificationEnum.Centered, false, true);
+                DrawHudString(string.Empty + num5, new Vector2(uIComponent.rect.x, uIComponent.rect.y), size, vector, fontTextureArray, HudStringJustificationEnum.Centered, false, true);
             }
         }
         if (ScoreKeeper.shotInProgress)
@@ -440,7 +440,7 @@ public class Hud : MonoBehaviour
             if (!(vector4.y >= 0))
             {
                 vector4.y = 0;
-                GUI.DrawTexture(new Rect(vector4.x - ((Rect)uIComponent.rect).width / 2, vector4.y, ((Rect)uIComponent.rect).width, ((Rect)uIComponent.rect).height), offScreenArrowTexture);
+                GUI.DrawTexture(new Rect(vector4.x - uIComponent.rect.width / 2, vector4.y, uIComponent.rect.width, uIComponent.rect.height), offScreenArrowTexture);
             }
         }
         HudStateEnum switchValue = hudState;
@@ -449,20 +449,20 @@ public class Hud : MonoBehaviour
         if (switchValue == HudStateEnum.TestPlaying || switchValue == HudStateEnum.SinglePlayerPlaying)
         {
             uIComponent3 = uiComponentHash["HudFontDigitText"] as UIComponent;
-            vector = new Vector2(((Rect)uIComponent3.rect).width, ((Rect)uIComponent3.rect).height);
+            vector = new Vector2(uIComponent3.rect.width, uIComponent3.rect.height);
             uIComponent = uiComponentHash["HudScoreLabel"] as UIComponent;
-            GUI.DrawTexture((Rect)uIComponent.rect, scoreTexture);
+            GUI.DrawTexture(uIComponent.rect, scoreTexture);
             uIComponent2 = uiComponentHash["HudScore"] as UIComponent;
-            DrawHudString(string.Empty + ScoreKeeper.shotTotal, new Vector2(((Rect)uIComponent2.rect).x, ((Rect)uIComponent2.rect).y), size, vector, fontTextureArray, HudStringJustificationEnum.Right, false, true);
+            DrawHudString(string.Empty + ScoreKeeper.shotTotal, new Vector2(uIComponent2.rect.x, uIComponent2.rect.y), size, vector, fontTextureArray, HudStringJustificationEnum.Right, false, true);
             if (!(ScoreKeeper.multiplier <= 1))
             {
                 // One decimal place, truncated rather than rounded: a multiplier of 1.75 shows
                 // "x1.7". It is drawn only when the multiplier is above 1.
-                num = (int)Math.Floor((double)ScoreKeeper.multiplier);
+                num = (int)Math.Floor(ScoreKeeper.multiplier);
                 num2 = (int)((ScoreKeeper.multiplier - num * 1f) * 10);
                 text = "x" + num + "." + num2;
                 uIComponent = uiComponentHash["HudMultiplier"] as UIComponent;
-                DrawHudString(text, new Vector2(((Rect)uIComponent.rect).x, ((Rect)uIComponent.rect).y), size, vector, fontTextureArray2, HudStringJustificationEnum.Right, false, true);
+                DrawHudString(text, new Vector2(uIComponent.rect.x, uIComponent.rect.y), size, vector, fontTextureArray2, HudStringJustificationEnum.Right, false, true);
             }
             // HudBall1 is the rightmost icon. An icon is lit while shotsRemaining exceeds its
             // index, so with 2 balls left HudBall1 and HudBall2 are lit and HudBall3 is dark.
@@ -474,16 +474,16 @@ public class Hud : MonoBehaviour
                     // Perfect ball index 0 maps to HudBall3 and index 2 maps to HudBall1.
                     if (2 - ScoreKeeper.GetPerfectBallIndex() == num3)
                     {
-                        GUI.DrawTexture((Rect)uIComponent.rect, perfectBallTexture);
+                        GUI.DrawTexture(uIComponent.rect, perfectBallTexture);
                     }
                     else
                     {
-                        GUI.DrawTexture((Rect)uIComponent.rect, ballLitTexture);
+                        GUI.DrawTexture(uIComponent.rect, ballLitTexture);
                     }
                 }
                 else
                 {
-                    GUI.DrawTexture((Rect)uIComponent.rect, ballUnlitTexture);
+                    GUI.DrawTexture(uIComponent.rect, ballUnlitTexture);
                 }
             }
             num6 = default(float);
@@ -515,7 +515,7 @@ public class Hud : MonoBehaviour
                 {
                     uIComponent = uiComponentHash["HudPerfectAirLabel"] as UIComponent;
                     uIComponent3 = uiComponentHash["HudPerfectAirText"] as UIComponent;
-                    vector2 = new Vector2(((Rect)uIComponent3.rect).width * num4, ((Rect)uIComponent.rect).height * num4);
+                    vector2 = new Vector2(uIComponent3.rect.width * num4, uIComponent.rect.height * num4);
                     vector2.x = vector2.x + text.Length * vector.x * num4;
                     texture = perfectAirTexture;
                 }
@@ -523,7 +523,7 @@ public class Hud : MonoBehaviour
                 {
                     uIComponent = uiComponentHash["HudGreatAirLabel"] as UIComponent;
                     uIComponent3 = uiComponentHash["HudGreatAirText"] as UIComponent;
-                    vector2 = new Vector2(((Rect)uIComponent3.rect).width * num4, ((Rect)uIComponent.rect).height * num4);
+                    vector2 = new Vector2(uIComponent3.rect.width * num4, uIComponent.rect.height * num4);
                     vector2.x = vector2.x + text.Length * vector.x * num4;
                     texture = greatAirTexture;
                 }
@@ -531,7 +531,7 @@ public class Hud : MonoBehaviour
                 {
                     uIComponent = uiComponentHash["HudGoodAirLabel"] as UIComponent;
                     uIComponent3 = uiComponentHash["HudGoodAirText"] as UIComponent;
-                    vector2 = new Vector2(((Rect)uIComponent3.rect).width * num4, ((Rect)uIComponent.rect).height * num4);
+                    vector2 = new Vector2(uIComponent3.rect.width * num4, uIComponent.rect.height * num4);
                     vector2.x = vector2.x + text.Length * vector.x * num4;
                     texture = goodAirTexture;
                 }
@@ -541,8 +541,8 @@ public class Hud : MonoBehaviour
                 // rect's x. Example at 960x640, scale 1, "+250": the width is 75 + 4·15 = 135. The
                 // texture starts at 240 - 67.5 - 53 = 119.5, the word at 172.5, and the digits at
                 // 247.5, ending at 307.5.
-                GUI.DrawTexture(new Rect(((Rect)uIComponent.rect).x - vector2.x * 0.5f - ((Rect)uIComponent3.rect).x * num4, ((Rect)uIComponent.rect).y - num7, ((Rect)uIComponent.rect).width * num4, ((Rect)uIComponent.rect).height * num4), texture);
-                DrawHudString(text, new Vector2(((Rect)uIComponent.rect).x - vector2.x * 0.5f + ((Rect)uIComponent3.rect).width * num4, ((Rect)uIComponent.rect).y - num7), size * num4, vector * num4, fontTextureArray, HudStringJustificationEnum.Left, false, true);
+                GUI.DrawTexture(new Rect(uIComponent.rect.x - vector2.x * 0.5f - uIComponent3.rect.x * num4, uIComponent.rect.y - num7, uIComponent.rect.width * num4, uIComponent.rect.height * num4), texture);
+                DrawHudString(text, new Vector2(uIComponent.rect.x - vector2.x * 0.5f + uIComponent3.rect.width * num4, uIComponent.rect.y - num7), size * num4, vector * num4, fontTextureArray, HudStringJustificationEnum.Left, false, true);
             }
             if (!(ScoreKeeper.greatShotTimer <= 0))
             {
@@ -550,9 +550,9 @@ public class Hud : MonoBehaviour
                 num4 = (1 + 2 * num6 - 1 * num6 * num6) * 0.5f;
                 num7 = (int)(size.y * 2 * num6 - 0.5f * (size.y * 2) * num6 * num6);
                 uIComponent = uiComponentHash["HudGreatShotLabel"] as UIComponent;
-                vector2 = new Vector2(((Rect)uIComponent.rect).width * num4, ((Rect)uIComponent.rect).height * num4);
+                vector2 = new Vector2(uIComponent.rect.width * num4, uIComponent.rect.height * num4);
                 texture = greatShotTexture;
-                GUI.DrawTexture(new Rect(((Rect)uIComponent.rect).x - vector2.x * 0.5f, ((Rect)uIComponent.rect).y - num7, ((Rect)uIComponent.rect).width * num4, ((Rect)uIComponent.rect).height * num4), texture);
+                GUI.DrawTexture(new Rect(uIComponent.rect.x - vector2.x * 0.5f, uIComponent.rect.y - num7, uIComponent.rect.width * num4, uIComponent.rect.height * num4), texture);
             }
             if (!(ScoreKeeper.twinBonusTimer <= 0))
             {
@@ -560,9 +560,9 @@ public class Hud : MonoBehaviour
                 num4 = (1 + 2 * num6 - 1 * num6 * num6) * 0.5f;
                 num7 = (int)(size.y * 2 * num6 - 0.5f * (size.y * 2) * num6 * num6);
                 uIComponent = uiComponentHash["HudTwinBonusLabel"] as UIComponent;
-                vector2 = new Vector2(((Rect)uIComponent.rect).width * num4, ((Rect)uIComponent.rect).height * num4);
+                vector2 = new Vector2(uIComponent.rect.width * num4, uIComponent.rect.height * num4);
                 texture = twinBonusTexture;
-                GUI.DrawTexture(new Rect(((Rect)uIComponent.rect).x - vector2.x * 0.5f, ((Rect)uIComponent.rect).y - num7, ((Rect)uIComponent.rect).width * num4, ((Rect)uIComponent.rect).height * num4), texture);
+                GUI.DrawTexture(new Rect(uIComponent.rect.x - vector2.x * 0.5f, uIComponent.rect.y - num7, uIComponent.rect.width * num4, uIComponent.rect.height * num4), texture);
             }
             if (!(ScoreKeeper.ballBonusTimer <= 0))
             {
@@ -570,39 +570,39 @@ public class Hud : MonoBehaviour
                 num4 = (1 + 2 * num6 - 1 * num6 * num6) * 0.5f;
                 num7 = (int)(size.y * 2 * num6 - 0.5f * (size.y * 2) * num6 * num6);
                 uIComponent = uiComponentHash["HudBallBonusLabel"] as UIComponent;
-                vector2 = new Vector2(((Rect)uIComponent.rect).width * num4, ((Rect)uIComponent.rect).height * num4);
+                vector2 = new Vector2(uIComponent.rect.width * num4, uIComponent.rect.height * num4);
                 if (ScoreKeeper.shotsRemaining > 0)
                 {
                     texture = ((ScoreKeeper.shotsRemaining <= 1) ? ballBonus1Texture : ballBonus2Texture);
                 }
-                GUI.DrawTexture(new Rect(((Rect)uIComponent.rect).x - vector2.x * 0.5f, ((Rect)uIComponent.rect).y - num7, ((Rect)uIComponent.rect).width * num4, ((Rect)uIComponent.rect).height * num4), texture);
+                GUI.DrawTexture(new Rect(uIComponent.rect.x - vector2.x * 0.5f, uIComponent.rect.y - num7, uIComponent.rect.width * num4, uIComponent.rect.height * num4), texture);
             }
             DrawFloatingScores();
         }
         else if (switchValue == HudStateEnum.MultiplayerPlaying || switchValue == HudStateEnum.OnlineLocalPlayerPlaying)
         {
             uIComponent3 = uiComponentHash["HudFontDigitText"] as UIComponent;
-            vector = new Vector2(((Rect)uIComponent3.rect).width, ((Rect)uIComponent3.rect).height);
+            vector = new Vector2(uIComponent3.rect.width, uIComponent3.rect.height);
             uIComponent = uiComponentHash["HudPlayer1ScoreLabel"] as UIComponent;
-            GUI.DrawTexture((Rect)uIComponent.rect, ScoreKeeper.currentPlayerIndex != 0 ? player1UnlitTexture : player1LitTexture);
+            GUI.DrawTexture(uIComponent.rect, ScoreKeeper.currentPlayerIndex != 0 ? player1UnlitTexture : player1LitTexture);
             uIComponent = uiComponentHash["HudPlayer2ScoreLabel"] as UIComponent;
-            GUI.DrawTexture((Rect)uIComponent.rect, ScoreKeeper.currentPlayerIndex != 1 ? player2UnlitTexture : player2LitTexture);
+            GUI.DrawTexture(uIComponent.rect, ScoreKeeper.currentPlayerIndex != 1 ? player2UnlitTexture : player2LitTexture);
             Player player = ScoreKeeper.playerScoreArray[0] as Player;
             Player player2 = ScoreKeeper.playerScoreArray[1] as Player;
             uIComponent = uiComponentHash["HudPlayer1ScoreLabel"] as UIComponent;
-            GUI.DrawTexture((Rect)uIComponent.rect, ScoreKeeper.currentPlayerIndex != 0 ? player1UnlitTexture : player1LitTexture);
+            GUI.DrawTexture(uIComponent.rect, ScoreKeeper.currentPlayerIndex != 0 ? player1UnlitTexture : player1LitTexture);
             uIComponent2 = uiComponentHash["HudPlayer1Score"] as UIComponent;
             if (ScoreKeeper.currentPlayerIndex == 0)
             {
                 uIComponent4 = uiComponentHash["HudPlayer1ScoreArrow"] as UIComponent;
-                GUI.DrawTexture((Rect)uIComponent4.rect, player1ScoreArrowTexture);
+                GUI.DrawTexture(uIComponent4.rect, player1ScoreArrowTexture);
                 // The current player's figure adds the shot in progress (shotTotal) to their
                 // banked total. The other player shows only their banked total.
-                DrawHudString(string.Empty + (ScoreKeeper.shotTotal + player.totalScore), new Vector2(((Rect)uIComponent2.rect).x, ((Rect)uIComponent2.rect).y), size, vector, fontTextureArray, HudStringJustificationEnum.Right, false, true);
+                DrawHudString(string.Empty + (ScoreKeeper.shotTotal + player.totalScore), new Vector2(uIComponent2.rect.x, uIComponent2.rect.y), size, vector, fontTextureArray, HudStringJustificationEnum.Right, false, true);
             }
             else
             {
-                DrawHudString(string.Empty + player.totalScore, new Vector2(((Rect)uIComponent2.rect).x, ((Rect)uIComponent2.rect).y), size, vector, fontTextureArray, HudStringJustificationEnum.Right, false, true);
+                DrawHudString(string.Empty + player.totalScore, new Vector2(uIComponent2.rect.x, uIComponent2.rect.y), size, vector, fontTextureArray, HudStringJustificationEnum.Right, false, true);
 
             }
             uIComponent = uiComponentHash["HudPlayer2ScoreLabel"] as UIComponent;
@@ -610,12 +610,12 @@ public class Hud : MonoBehaviour
             if (ScoreKeeper.currentPlayerIndex == 1)
             {
                 uIComponent4 = uiComponentHash["HudPlayer2ScoreArrow"] as UIComponent;
-                GUI.DrawTexture((Rect)uIComponent4.rect, player2ScoreArrowTexture);
-                DrawHudString(string.Empty + (ScoreKeeper.shotTotal + player2.totalScore), new Vector2(((Rect)uIComponent2.rect).x, ((Rect)uIComponent2.rect).y), size, vector, fontTextureArray, HudStringJustificationEnum.Right, false, true);
+                GUI.DrawTexture(uIComponent4.rect, player2ScoreArrowTexture);
+                DrawHudString(string.Empty + (ScoreKeeper.shotTotal + player2.totalScore), new Vector2(uIComponent2.rect.x, uIComponent2.rect.y), size, vector, fontTextureArray, HudStringJustificationEnum.Right, false, true);
             }
             else
             {
-                DrawHudString(string.Empty + player2.totalScore, new Vector2(((Rect)uIComponent2.rect).x, ((Rect)uIComponent2.rect).y), size, vector, fontTextureArray, HudStringJustificationEnum.Right, false, true);
+                DrawHudString(string.Empty + player2.totalScore, new Vector2(uIComponent2.rect.x, uIComponent2.rect.y), size, vector, fontTextureArray, HudStringJustificationEnum.Right, false, true);
             }
             if (!(ScoreKeeper.inAirBonusTimer <= 0))
             {
@@ -632,7 +632,7 @@ public class Hud : MonoBehaviour
                 {
                     uIComponent = uiComponentHash["HudPerfectAirLabel"] as UIComponent;
                     uIComponent3 = uiComponentHash["HudPerfectAirText"] as UIComponent;
-                    vector2 = new Vector2(((Rect)uIComponent3.rect).width * num4, ((Rect)uIComponent.rect).height * num4);
+                    vector2 = new Vector2(uIComponent3.rect.width * num4, uIComponent.rect.height * num4);
                     vector2.x = vector2.x + text.Length * vector.x * num4;
                     texture = perfectAirTexture;
                 }
@@ -640,7 +640,7 @@ public class Hud : MonoBehaviour
                 {
                     uIComponent = uiComponentHash["HudGreatAirLabel"] as UIComponent;
                     uIComponent3 = uiComponentHash["HudGreatAirText"] as UIComponent;
-                    vector2 = new Vector2(((Rect)uIComponent3.rect).width * num4, ((Rect)uIComponent.rect).height * num4);
+                    vector2 = new Vector2(uIComponent3.rect.width * num4, uIComponent.rect.height * num4);
                     vector2.x = vector2.x + text.Length * vector.x * num4;
                     texture = greatAirTexture;
                 }
@@ -648,12 +648,12 @@ public class Hud : MonoBehaviour
                 {
                     uIComponent = uiComponentHash["HudGoodAirLabel"] as UIComponent;
                     uIComponent3 = uiComponentHash["HudGoodAirText"] as UIComponent;
-                    vector2 = new Vector2(((Rect)uIComponent3.rect).width * num4, ((Rect)uIComponent.rect).height * num4);
+                    vector2 = new Vector2(uIComponent3.rect.width * num4, uIComponent.rect.height * num4);
                     vector2.x = vector2.x + text.Length * vector.x * num4;
                     texture = goodAirTexture;
                 }
-                GUI.DrawTexture(new Rect(((Rect)uIComponent.rect).x - vector2.x * 0.5f - ((Rect)uIComponent3.rect).x * num4, ((Rect)uIComponent.rect).y - num7, ((Rect)uIComponent.rect).width * num4, ((Rect)uIComponent.rect).height * num4), texture);
-                DrawHudString(text, new Vector2(((Rect)uIComponent.rect).x - vector2.x * 0.5f + ((Rect)uIComponent3.rect).width * num4, ((Rect)uIComponent.rect).y - num7), size * num4, vector * num4, fontTextureArray, HudStringJustificationEnum.Left, false, true);
+                GUI.DrawTexture(new Rect(uIComponent.rect.x - vector2.x * 0.5f - uIComponent3.rect.x * num4, uIComponent.rect.y - num7, uIComponent.rect.width * num4, uIComponent.rect.height * num4), texture);
+                DrawHudString(text, new Vector2(uIComponent.rect.x - vector2.x * 0.5f + uIComponent3.rect.width * num4, uIComponent.rect.y - num7), size * num4, vector * num4, fontTextureArray, HudStringJustificationEnum.Left, false, true);
             }
             if (!(ScoreKeeper.greatShotTimer <= 0))
             {
@@ -661,34 +661,34 @@ public class Hud : MonoBehaviour
                 num4 = (1 + 2 * num6 - 1 * num6 * num6) * 0.5f;
                 num7 = (int)(size.y * 2 * num6 - 0.5f * (size.y * 2) * num6 * num6);
                 uIComponent = uiComponentHash["HudGreatShotLabel"] as UIComponent;
-                vector2 = new Vector2(((Rect)uIComponent.rect).width * num4, ((Rect)uIComponent.rect).height * num4);
+                vector2 = new Vector2(uIComponent.rect.width * num4, uIComponent.rect.height * num4);
                 texture = greatShotTexture;
-                GUI.DrawTexture(new Rect(((Rect)uIComponent.rect).x - vector2.x * 0.5f, ((Rect)uIComponent.rect).y - num7, ((Rect)uIComponent.rect).width * num4, ((Rect)uIComponent.rect).height * num4), texture);
+                GUI.DrawTexture(new Rect(uIComponent.rect.x - vector2.x * 0.5f, uIComponent.rect.y - num7, uIComponent.rect.width * num4, uIComponent.rect.height * num4), texture);
             }
             DrawFloatingScores();
         }
         else if (switchValue == HudStateEnum.MultiplayerHorsePlaying || switchValue == HudStateEnum.OnlineHorseLocalPlayerPlaying)
         {
             uIComponent3 = uiComponentHash["HudHorseFontDigitText"] as UIComponent;
-            vector = new Vector2(((Rect)uIComponent3.rect).width, ((Rect)uIComponent3.rect).height);
+            vector = new Vector2(uIComponent3.rect.width, uIComponent3.rect.height);
             float num8 = vector.x * 4;
             uIComponent = uiComponentHash["HudHorseScoreLabel"] as UIComponent;
             // In horse modes, a single label slot shows the current player's lit label and that
             // player's letters.
-            GUI.DrawTexture((Rect)uIComponent.rect, ScoreKeeper.currentPlayerIndex != 0 ? player2LitTexture : player1LitTexture);
+            GUI.DrawTexture(uIComponent.rect, ScoreKeeper.currentPlayerIndex != 0 ? player2LitTexture : player1LitTexture);
             uIComponent2 = uiComponentHash["HudHorseScore"] as UIComponent;
             // Letters are right-aligned at the slot's x and drawn last glyph first.
-            DrawHudString(ScoreKeeper.currentPlayerIndex != 0 ? player2HorseLetters : player1HorseLetters, new Vector2(((Rect)uIComponent2.rect).x, ((Rect)uIComponent2.rect).y), size, vector, fontTextureArray, HudStringJustificationEnum.Right, true, true);
+            DrawHudString(ScoreKeeper.currentPlayerIndex != 0 ? player2HorseLetters : player1HorseLetters, new Vector2(uIComponent2.rect.x, uIComponent2.rect.y), size, vector, fontTextureArray, HudStringJustificationEnum.Right, true, true);
             for (num3 = 0; num3 < 3; num3++)
             {
                 uIComponent = uiComponentHash["HudBall" + (num3 + 1)] as UIComponent;
                 if (ScoreKeeper.shotsRemaining > num3)
                 {
-                    GUI.DrawTexture((Rect)uIComponent.rect, ballLitTexture);
+                    GUI.DrawTexture(uIComponent.rect, ballLitTexture);
                 }
                 else
                 {
-                    GUI.DrawTexture((Rect)uIComponent.rect, ballUnlitTexture);
+                    GUI.DrawTexture(uIComponent.rect, ballUnlitTexture);
                 }
             }
             DrawHorseCollisions();
@@ -698,8 +698,8 @@ public class Hud : MonoBehaviour
                 num4 = (1 + 2 * num6 - 1 * num6 * num6) * 0.5f;
                 num7 = (int)(size.y * 2 * num6 - 0.5f * (size.y * 2) * num6 * num6);
                 uIComponent = uiComponentHash["HudHorseFailedLabel"] as UIComponent;
-                vector2 = new Vector2(((Rect)uIComponent.rect).width * num4, ((Rect)uIComponent.rect).height * num4);
-                GUI.DrawTexture(new Rect(((Rect)uIComponent.rect).x - vector2.x * 0.5f, ((Rect)uIComponent.rect).y - num7, ((Rect)uIComponent.rect).width * num4, ((Rect)uIComponent.rect).height * num4), horseFailedTexture);
+                vector2 = new Vector2(uIComponent.rect.width * num4, uIComponent.rect.height * num4);
+                GUI.DrawTexture(new Rect(uIComponent.rect.x - vector2.x * 0.5f, uIComponent.rect.y - num7, uIComponent.rect.width * num4, uIComponent.rect.height * num4), horseFailedTexture);
             }
             if (!(ScoreKeeper.greatShotTimer <= 0))
             {
@@ -707,9 +707,9 @@ public class Hud : MonoBehaviour
                 num4 = (1 + 2 * num6 - 1 * num6 * num6) * 0.5f;
                 num7 = (int)(size.y * 2 * num6 - 0.5f * (size.y * 2) * num6 * num6);
                 uIComponent = uiComponentHash["HudGreatShotLabel"] as UIComponent;
-                vector2 = new Vector2(((Rect)uIComponent.rect).width * num4, ((Rect)uIComponent.rect).height * num4);
+                vector2 = new Vector2(uIComponent.rect.width * num4, uIComponent.rect.height * num4);
                 texture = greatShotTexture;
-                GUI.DrawTexture(new Rect(((Rect)uIComponent.rect).x - vector2.x * 0.5f, ((Rect)uIComponent.rect).y - num7, ((Rect)uIComponent.rect).width * num4, ((Rect)uIComponent.rect).height * num4), texture);
+                GUI.DrawTexture(new Rect(uIComponent.rect.x - vector2.x * 0.5f, uIComponent.rect.y - num7, uIComponent.rect.width * num4, uIComponent.rect.height * num4), texture);
             }
         }
         if (ScoreKeeper.gameMode == GameModeEnum.Test)
@@ -1045,10 +1045,10 @@ public class Hud : MonoBehaviour
                 int num4 = (int)(Screen.height * 0.25f * num2 - 0.5f * (Screen.height * 0.25f) * num2 * num2);
                 Vector2 zero = default(Vector2);
                 Vector2 zero2 = default(Vector2);
-                zero = new Vector2(((Rect)uIComponent.rect).width * 0.5f, ((Rect)uIComponent.rect).height * 0.5f);
+                zero = new Vector2(uIComponent.rect.width * 0.5f, uIComponent.rect.height * 0.5f);
                 // Both parts of zero2 come from the width. Its y value only feeds the vertical
                 // clamp.
-                zero2 = new Vector2(((Rect)uIComponent2.rect).width * 0.5f, ((Rect)uIComponent2.rect).width * 0.5f);
+                zero2 = new Vector2(uIComponent2.rect.width * 0.5f, uIComponent2.rect.width * 0.5f);
                 if (!(ScoreKeeper.multiplier <= 1))
                 {
                     DrawHudString(floatingScoreGui.text, new Vector2(floatingScoreGui.screenPos.x, floatingScoreGui.screenPos.y - num4), zero * num3, zero2 * num3, fontTextureArray2, HudStringJustificationEnum.Centered, false, true);
@@ -1072,8 +1072,8 @@ public class Hud : MonoBehaviour
             HorseCollisionGui horseCollisionGui = horseCollisionGuiArray[num] as HorseCollisionGui;
             Vector2 zero = default(Vector2);
             Vector2 zero2 = default(Vector2);
-            zero = new Vector2(((Rect)uIComponent.rect).width * 0.5f, ((Rect)uIComponent.rect).height * 0.5f);
-            zero2 = new Vector2(((Rect)uIComponent2.rect).width * 0.5f, ((Rect)uIComponent2.rect).width * 0.5f);
+            zero = new Vector2(uIComponent.rect.width * 0.5f, uIComponent.rect.height * 0.5f);
+            zero2 = new Vector2(uIComponent2.rect.width * 0.5f, uIComponent2.rect.width * 0.5f);
             DrawHudString(horseCollisionGui.text, horseCollisionGui.screenPos, zero, zero2, fontTextureArray, HudStringJustificationEnum.Centered, false, false);
         }
     }
