@@ -399,80 +399,79 @@ public class Hud : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        int num = default(int);
-        int num2 = default(int);
-        int num3 = default(int);
+        int multiplierWhole = default(int);
+        int multiplierTenths = default(int);
+        int ballIndex = default(int);
         string text = null;
-        Vector2 size = default(Vector2);
-        Vector2 vector = default(Vector2);
-        float num4 = 1;
-        Vector2 vector2 = default(Vector2);
+        Vector2 digitSize = default(Vector2);
+        Vector2 digitTextSize = default(Vector2);
+        float popScale = 1;
+        Vector2 labelSize = default(Vector2);
         Texture texture = null;
-        Vector2 vector3 = default(Vector2);
         UIComponent uIComponent = null;
-        UIComponent uIComponent2 = null;
-        UIComponent uIComponent3 = null;
-        UIComponent uIComponent4 = null;
+        UIComponent scoreComponent = null;
+        UIComponent textComponent = null;
+        UIComponent arrowComponent = null;
         uIComponent = uiComponentHash["HudFontDigit"] as UIComponent;
-        size = new Vector2(uIComponent.rect.width, uIComponent.rect.height);
-        int num5;
+        digitSize = new Vector2(uIComponent.rect.width, uIComponent.rect.height);
+        int turnSecondsLeft;
         if (ScoreKeeper.gameMode == GameModeEnum.OnlineMultiplayer || ScoreKeeper.gameMode == GameModeEnum.OnlineHorse)
         {
             // Whole seconds left in the online turn, truncated. For example, a 30 s limit started
             // at 100 with the clock at 112.4 gives 17. Nothing is drawn at 0 or below.
-            num5 = (int)(VeldaTro.onlineMaxTurnTime + VeldaTro.onlineTurnStartTime - Time.realtimeSinceStartup);
-            if (num5 > 0)
+            turnSecondsLeft = (int)(VeldaTro.onlineMaxTurnTime + VeldaTro.onlineTurnStartTime - Time.realtimeSinceStartup);
+            if (turnSecondsLeft > 0)
             {
-                uIComponent3 = uiComponentHash["HudFontDigitText"] as UIComponent;
-                vector = new Vector2(uIComponent3.rect.width, uIComponent3.rect.height);
+                textComponent = uiComponentHash["HudFontDigitText"] as UIComponent;
+                digitTextSize = new Vector2(textComponent.rect.width, textComponent.rect.height);
                 uIComponent = uiComponentHash["HudOnlineTimer"] as UIComponent;
-                DrawHudString(string.Empty + num5, new Vector2(uIComponent.rect.x, uIComponent.rect.y), size, vector, fontTextureArray, HudStringJustificationEnum.Centered, false, true);
+                DrawHudString(string.Empty + turnSecondsLeft, new Vector2(uIComponent.rect.x, uIComponent.rect.y), digitSize, digitTextSize, fontTextureArray, HudStringJustificationEnum.Centered, false, true);
             }
         }
         if (ScoreKeeper.shotInProgress)
         {
             Camera camera = Camera.allCameras[0];
             uIComponent = uiComponentHash["HudOffScreenArrow"] as UIComponent;
-            Vector3 vector4 = camera.WorldToScreenPoint(VeldaTro.basketball.transform.position);
+            Vector3 ballScreenPos = camera.WorldToScreenPoint(VeldaTro.basketball.transform.position);
             // Same flip. A negative y now means the ball is above the top edge, so the arrow is
             // pinned to y 0 and centred on the ball's x.
-            vector4.y = Screen.height - vector4.y;
-            if (!(vector4.y >= 0))
+            ballScreenPos.y = Screen.height - ballScreenPos.y;
+            if (!(ballScreenPos.y >= 0))
             {
-                vector4.y = 0;
-                GUI.DrawTexture(new Rect(vector4.x - uIComponent.rect.width / 2, vector4.y, uIComponent.rect.width, uIComponent.rect.height), offScreenArrowTexture);
+                ballScreenPos.y = 0;
+                GUI.DrawTexture(new Rect(ballScreenPos.x - uIComponent.rect.width / 2, ballScreenPos.y, uIComponent.rect.width, uIComponent.rect.height), offScreenArrowTexture);
             }
         }
         HudStateEnum switchValue = hudState;
-        float num6;
-        int num7;
+        float popProgress;
+        int popRise;
         if (switchValue == HudStateEnum.TestPlaying || switchValue == HudStateEnum.SinglePlayerPlaying)
         {
-            uIComponent3 = uiComponentHash["HudFontDigitText"] as UIComponent;
-            vector = new Vector2(uIComponent3.rect.width, uIComponent3.rect.height);
+            textComponent = uiComponentHash["HudFontDigitText"] as UIComponent;
+            digitTextSize = new Vector2(textComponent.rect.width, textComponent.rect.height);
             uIComponent = uiComponentHash["HudScoreLabel"] as UIComponent;
             GUI.DrawTexture(uIComponent.rect, scoreTexture);
-            uIComponent2 = uiComponentHash["HudScore"] as UIComponent;
-            DrawHudString(string.Empty + ScoreKeeper.shotTotal, new Vector2(uIComponent2.rect.x, uIComponent2.rect.y), size, vector, fontTextureArray, HudStringJustificationEnum.Right, false, true);
+            scoreComponent = uiComponentHash["HudScore"] as UIComponent;
+            DrawHudString(string.Empty + ScoreKeeper.shotTotal, new Vector2(scoreComponent.rect.x, scoreComponent.rect.y), digitSize, digitTextSize, fontTextureArray, HudStringJustificationEnum.Right, false, true);
             if (!(ScoreKeeper.multiplier <= 1))
             {
                 // One decimal place, truncated rather than rounded: a multiplier of 1.75 shows
                 // "x1.7". It is drawn only when the multiplier is above 1.
-                num = (int)Math.Floor(ScoreKeeper.multiplier);
-                num2 = (int)((ScoreKeeper.multiplier - num * 1f) * 10);
-                text = "x" + num + "." + num2;
+                multiplierWhole = (int)Math.Floor(ScoreKeeper.multiplier);
+                multiplierTenths = (int)((ScoreKeeper.multiplier - multiplierWhole * 1f) * 10);
+                text = "x" + multiplierWhole + "." + multiplierTenths;
                 uIComponent = uiComponentHash["HudMultiplier"] as UIComponent;
-                DrawHudString(text, new Vector2(uIComponent.rect.x, uIComponent.rect.y), size, vector, fontTextureArray2, HudStringJustificationEnum.Right, false, true);
+                DrawHudString(text, new Vector2(uIComponent.rect.x, uIComponent.rect.y), digitSize, digitTextSize, fontTextureArray2, HudStringJustificationEnum.Right, false, true);
             }
             // HudBall1 is the rightmost icon. An icon is lit while shotsRemaining exceeds its
             // index, so with 2 balls left HudBall1 and HudBall2 are lit and HudBall3 is dark.
-            for (num3 = 0; num3 < 3; num3++)
+            for (ballIndex = 0; ballIndex < 3; ballIndex++)
             {
-                uIComponent = uiComponentHash["HudBall" + (num3 + 1)] as UIComponent;
-                if (ScoreKeeper.shotsRemaining > num3)
+                uIComponent = uiComponentHash["HudBall" + (ballIndex + 1)] as UIComponent;
+                if (ScoreKeeper.shotsRemaining > ballIndex)
                 {
                     // Perfect ball index 0 maps to HudBall3 and index 2 maps to HudBall1.
-                    if (2 - ScoreKeeper.GetPerfectBallIndex() == num3)
+                    if (2 - ScoreKeeper.GetPerfectBallIndex() == ballIndex)
                     {
                         GUI.DrawTexture(uIComponent.rect, perfectBallTexture);
                     }
@@ -486,8 +485,8 @@ public class Hud : MonoBehaviour
                     GUI.DrawTexture(uIComponent.rect, ballUnlitTexture);
                 }
             }
-            num6 = default(float);
-            num7 = default(int);
+            popProgress = default(float);
+            popRise = default(int);
             if (!(ScoreKeeper.inAirBonusTimer <= 0))
             {
                 // The clip plays only when the timer went up since the last pass, which is when a
@@ -502,87 +501,87 @@ public class Hud : MonoBehaviour
                 oldInAirBonusTimer = ScoreKeeper.inAirBonusTimer;
                 // This easing is shared by every bonus pop-up. s is 2 - timer while the timer is 1
                 // or more, and holds at 1 below that. Scale is (1 + 2s - s²)/2 and the rise is
-                // size.y·(2s - s²). For example, timer 1.5 with size.y 22 gives s 0.5, scale 0.875
-                // and a rise of 16 pixels. From timer 1 down to 0, the label stays at full size,
+                // digitSize.y·(2s - s²). For example, timer 1.5 with digitSize.y 22 gives s 0.5, scale 0.875
+                // and a rise of 16 pixels. From timer 1 down to 0, the label stays at full digitSize,
                 // 22 pixels up.
-                num6 = ((!(ScoreKeeper.inAirBonusTimer >= 1)) ? 1 : (2 - ScoreKeeper.inAirBonusTimer));
-                num4 = (1 + 2 * num6 - 1 * num6 * num6) * 0.5f;
-                num7 = (int)(size.y * 2 * num6 - 0.5f * (size.y * 2) * num6 * num6);
+                popProgress = ((!(ScoreKeeper.inAirBonusTimer >= 1)) ? 1 : (2 - ScoreKeeper.inAirBonusTimer));
+                popScale = (1 + 2 * popProgress - 1 * popProgress * popProgress) * 0.5f;
+                popRise = (int)(digitSize.y * 2 * popProgress - 0.5f * (digitSize.y * 2) * popProgress * popProgress);
                 text = "+" + ScoreKeeper.inAirBonus;
                 // 425 or more picks the perfect label, exactly 325 picks the great label, and
                 // every other value picks the good label.
                 if (ScoreKeeper.inAirBonus >= 425)
                 {
                     uIComponent = uiComponentHash["HudPerfectAirLabel"] as UIComponent;
-                    uIComponent3 = uiComponentHash["HudPerfectAirText"] as UIComponent;
-                    vector2 = new Vector2(uIComponent3.rect.width * num4, uIComponent.rect.height * num4);
-                    vector2.x = vector2.x + text.Length * vector.x * num4;
+                    textComponent = uiComponentHash["HudPerfectAirText"] as UIComponent;
+                    labelSize = new Vector2(textComponent.rect.width * popScale, uIComponent.rect.height * popScale);
+                    labelSize.x = labelSize.x + text.Length * digitTextSize.x * popScale;
                     texture = perfectAirTexture;
                 }
                 else if (ScoreKeeper.inAirBonus == 325)
                 {
                     uIComponent = uiComponentHash["HudGreatAirLabel"] as UIComponent;
-                    uIComponent3 = uiComponentHash["HudGreatAirText"] as UIComponent;
-                    vector2 = new Vector2(uIComponent3.rect.width * num4, uIComponent.rect.height * num4);
-                    vector2.x = vector2.x + text.Length * vector.x * num4;
+                    textComponent = uiComponentHash["HudGreatAirText"] as UIComponent;
+                    labelSize = new Vector2(textComponent.rect.width * popScale, uIComponent.rect.height * popScale);
+                    labelSize.x = labelSize.x + text.Length * digitTextSize.x * popScale;
                     texture = greatAirTexture;
                 }
                 else
                 {
                     uIComponent = uiComponentHash["HudGoodAirLabel"] as UIComponent;
-                    uIComponent3 = uiComponentHash["HudGoodAirText"] as UIComponent;
-                    vector2 = new Vector2(uIComponent3.rect.width * num4, uIComponent.rect.height * num4);
-                    vector2.x = vector2.x + text.Length * vector.x * num4;
+                    textComponent = uiComponentHash["HudGoodAirText"] as UIComponent;
+                    labelSize = new Vector2(textComponent.rect.width * popScale, uIComponent.rect.height * popScale);
+                    labelSize.x = labelSize.x + text.Length * digitTextSize.x * popScale;
                     texture = goodAirTexture;
                 }
                 // The label texture and the bonus digits are centred together on the label's x.
-                // vector2.x is the width of the word part of the texture plus the digits. The
+                // labelSize.x is the width of the word part of the texture plus the digits. The
                 // texture is also moved left by the blank part before the word, which is the text
                 // rect's x. Example at 960x640, scale 1, "+250": the width is 75 + 4·15 = 135. The
                 // texture starts at 240 - 67.5 - 53 = 119.5, the word at 172.5, and the digits at
                 // 247.5, ending at 307.5.
-                GUI.DrawTexture(new Rect(uIComponent.rect.x - vector2.x * 0.5f - uIComponent3.rect.x * num4, uIComponent.rect.y - num7, uIComponent.rect.width * num4, uIComponent.rect.height * num4), texture);
-                DrawHudString(text, new Vector2(uIComponent.rect.x - vector2.x * 0.5f + uIComponent3.rect.width * num4, uIComponent.rect.y - num7), size * num4, vector * num4, fontTextureArray, HudStringJustificationEnum.Left, false, true);
+                GUI.DrawTexture(new Rect(uIComponent.rect.x - labelSize.x * 0.5f - textComponent.rect.x * popScale, uIComponent.rect.y - popRise, uIComponent.rect.width * popScale, uIComponent.rect.height * popScale), texture);
+                DrawHudString(text, new Vector2(uIComponent.rect.x - labelSize.x * 0.5f + textComponent.rect.width * popScale, uIComponent.rect.y - popRise), digitSize * popScale, digitTextSize * popScale, fontTextureArray, HudStringJustificationEnum.Left, false, true);
             }
             if (!(ScoreKeeper.greatShotTimer <= 0))
             {
-                num6 = ((!(ScoreKeeper.greatShotTimer >= 1)) ? 1 : (2 - ScoreKeeper.greatShotTimer));
-                num4 = (1 + 2 * num6 - 1 * num6 * num6) * 0.5f;
-                num7 = (int)(size.y * 2 * num6 - 0.5f * (size.y * 2) * num6 * num6);
+                popProgress = ((!(ScoreKeeper.greatShotTimer >= 1)) ? 1 : (2 - ScoreKeeper.greatShotTimer));
+                popScale = (1 + 2 * popProgress - 1 * popProgress * popProgress) * 0.5f;
+                popRise = (int)(digitSize.y * 2 * popProgress - 0.5f * (digitSize.y * 2) * popProgress * popProgress);
                 uIComponent = uiComponentHash["HudGreatShotLabel"] as UIComponent;
-                vector2 = new Vector2(uIComponent.rect.width * num4, uIComponent.rect.height * num4);
+                labelSize = new Vector2(uIComponent.rect.width * popScale, uIComponent.rect.height * popScale);
                 texture = greatShotTexture;
-                GUI.DrawTexture(new Rect(uIComponent.rect.x - vector2.x * 0.5f, uIComponent.rect.y - num7, uIComponent.rect.width * num4, uIComponent.rect.height * num4), texture);
+                GUI.DrawTexture(new Rect(uIComponent.rect.x - labelSize.x * 0.5f, uIComponent.rect.y - popRise, uIComponent.rect.width * popScale, uIComponent.rect.height * popScale), texture);
             }
             if (!(ScoreKeeper.twinBonusTimer <= 0))
             {
-                num6 = ((!(ScoreKeeper.twinBonusTimer >= 1)) ? 1 : (2 - ScoreKeeper.twinBonusTimer));
-                num4 = (1 + 2 * num6 - 1 * num6 * num6) * 0.5f;
-                num7 = (int)(size.y * 2 * num6 - 0.5f * (size.y * 2) * num6 * num6);
+                popProgress = ((!(ScoreKeeper.twinBonusTimer >= 1)) ? 1 : (2 - ScoreKeeper.twinBonusTimer));
+                popScale = (1 + 2 * popProgress - 1 * popProgress * popProgress) * 0.5f;
+                popRise = (int)(digitSize.y * 2 * popProgress - 0.5f * (digitSize.y * 2) * popProgress * popProgress);
                 uIComponent = uiComponentHash["HudTwinBonusLabel"] as UIComponent;
-                vector2 = new Vector2(uIComponent.rect.width * num4, uIComponent.rect.height * num4);
+                labelSize = new Vector2(uIComponent.rect.width * popScale, uIComponent.rect.height * popScale);
                 texture = twinBonusTexture;
-                GUI.DrawTexture(new Rect(uIComponent.rect.x - vector2.x * 0.5f, uIComponent.rect.y - num7, uIComponent.rect.width * num4, uIComponent.rect.height * num4), texture);
+                GUI.DrawTexture(new Rect(uIComponent.rect.x - labelSize.x * 0.5f, uIComponent.rect.y - popRise, uIComponent.rect.width * popScale, uIComponent.rect.height * popScale), texture);
             }
             if (!(ScoreKeeper.ballBonusTimer <= 0))
             {
-                num6 = ((!(ScoreKeeper.ballBonusTimer >= 1)) ? 1 : (2 - ScoreKeeper.ballBonusTimer));
-                num4 = (1 + 2 * num6 - 1 * num6 * num6) * 0.5f;
-                num7 = (int)(size.y * 2 * num6 - 0.5f * (size.y * 2) * num6 * num6);
+                popProgress = ((!(ScoreKeeper.ballBonusTimer >= 1)) ? 1 : (2 - ScoreKeeper.ballBonusTimer));
+                popScale = (1 + 2 * popProgress - 1 * popProgress * popProgress) * 0.5f;
+                popRise = (int)(digitSize.y * 2 * popProgress - 0.5f * (digitSize.y * 2) * popProgress * popProgress);
                 uIComponent = uiComponentHash["HudBallBonusLabel"] as UIComponent;
-                vector2 = new Vector2(uIComponent.rect.width * num4, uIComponent.rect.height * num4);
+                labelSize = new Vector2(uIComponent.rect.width * popScale, uIComponent.rect.height * popScale);
                 if (ScoreKeeper.shotsRemaining > 0)
                 {
                     texture = ((ScoreKeeper.shotsRemaining <= 1) ? ballBonus1Texture : ballBonus2Texture);
                 }
-                GUI.DrawTexture(new Rect(uIComponent.rect.x - vector2.x * 0.5f, uIComponent.rect.y - num7, uIComponent.rect.width * num4, uIComponent.rect.height * num4), texture);
+                GUI.DrawTexture(new Rect(uIComponent.rect.x - labelSize.x * 0.5f, uIComponent.rect.y - popRise, uIComponent.rect.width * popScale, uIComponent.rect.height * popScale), texture);
             }
             DrawFloatingScores();
         }
         else if (switchValue == HudStateEnum.MultiplayerPlaying || switchValue == HudStateEnum.OnlineLocalPlayerPlaying)
         {
-            uIComponent3 = uiComponentHash["HudFontDigitText"] as UIComponent;
-            vector = new Vector2(uIComponent3.rect.width, uIComponent3.rect.height);
+            textComponent = uiComponentHash["HudFontDigitText"] as UIComponent;
+            digitTextSize = new Vector2(textComponent.rect.width, textComponent.rect.height);
             uIComponent = uiComponentHash["HudPlayer1ScoreLabel"] as UIComponent;
             GUI.DrawTexture(uIComponent.rect, ScoreKeeper.currentPlayerIndex != 0 ? player1UnlitTexture : player1LitTexture);
             uIComponent = uiComponentHash["HudPlayer2ScoreLabel"] as UIComponent;
@@ -591,31 +590,31 @@ public class Hud : MonoBehaviour
             Player player2 = ScoreKeeper.playerScoreArray[1] as Player;
             uIComponent = uiComponentHash["HudPlayer1ScoreLabel"] as UIComponent;
             GUI.DrawTexture(uIComponent.rect, ScoreKeeper.currentPlayerIndex != 0 ? player1UnlitTexture : player1LitTexture);
-            uIComponent2 = uiComponentHash["HudPlayer1Score"] as UIComponent;
+            scoreComponent = uiComponentHash["HudPlayer1Score"] as UIComponent;
             if (ScoreKeeper.currentPlayerIndex == 0)
             {
-                uIComponent4 = uiComponentHash["HudPlayer1ScoreArrow"] as UIComponent;
-                GUI.DrawTexture(uIComponent4.rect, player1ScoreArrowTexture);
+                arrowComponent = uiComponentHash["HudPlayer1ScoreArrow"] as UIComponent;
+                GUI.DrawTexture(arrowComponent.rect, player1ScoreArrowTexture);
                 // The current player's figure adds the shot in progress (shotTotal) to their
                 // banked total. The other player shows only their banked total.
-                DrawHudString(string.Empty + (ScoreKeeper.shotTotal + player.totalScore), new Vector2(uIComponent2.rect.x, uIComponent2.rect.y), size, vector, fontTextureArray, HudStringJustificationEnum.Right, false, true);
+                DrawHudString(string.Empty + (ScoreKeeper.shotTotal + player.totalScore), new Vector2(scoreComponent.rect.x, scoreComponent.rect.y), digitSize, digitTextSize, fontTextureArray, HudStringJustificationEnum.Right, false, true);
             }
             else
             {
-                DrawHudString(string.Empty + player.totalScore, new Vector2(uIComponent2.rect.x, uIComponent2.rect.y), size, vector, fontTextureArray, HudStringJustificationEnum.Right, false, true);
+                DrawHudString(string.Empty + player.totalScore, new Vector2(scoreComponent.rect.x, scoreComponent.rect.y), digitSize, digitTextSize, fontTextureArray, HudStringJustificationEnum.Right, false, true);
 
             }
             uIComponent = uiComponentHash["HudPlayer2ScoreLabel"] as UIComponent;
-            uIComponent2 = uiComponentHash["HudPlayer2Score"] as UIComponent;
+            scoreComponent = uiComponentHash["HudPlayer2Score"] as UIComponent;
             if (ScoreKeeper.currentPlayerIndex == 1)
             {
-                uIComponent4 = uiComponentHash["HudPlayer2ScoreArrow"] as UIComponent;
-                GUI.DrawTexture(uIComponent4.rect, player2ScoreArrowTexture);
-                DrawHudString(string.Empty + (ScoreKeeper.shotTotal + player2.totalScore), new Vector2(uIComponent2.rect.x, uIComponent2.rect.y), size, vector, fontTextureArray, HudStringJustificationEnum.Right, false, true);
+                arrowComponent = uiComponentHash["HudPlayer2ScoreArrow"] as UIComponent;
+                GUI.DrawTexture(arrowComponent.rect, player2ScoreArrowTexture);
+                DrawHudString(string.Empty + (ScoreKeeper.shotTotal + player2.totalScore), new Vector2(scoreComponent.rect.x, scoreComponent.rect.y), digitSize, digitTextSize, fontTextureArray, HudStringJustificationEnum.Right, false, true);
             }
             else
             {
-                DrawHudString(string.Empty + player2.totalScore, new Vector2(uIComponent2.rect.x, uIComponent2.rect.y), size, vector, fontTextureArray, HudStringJustificationEnum.Right, false, true);
+                DrawHudString(string.Empty + player2.totalScore, new Vector2(scoreComponent.rect.x, scoreComponent.rect.y), digitSize, digitTextSize, fontTextureArray, HudStringJustificationEnum.Right, false, true);
             }
             if (!(ScoreKeeper.inAirBonusTimer <= 0))
             {
@@ -624,65 +623,64 @@ public class Hud : MonoBehaviour
                     this.PlayAudioClip(bigAirClip);
                 }
                 oldInAirBonusTimer = ScoreKeeper.inAirBonusTimer;
-                num6 = ((!(ScoreKeeper.inAirBonusTimer >= 1)) ? 1 : (2 - ScoreKeeper.inAirBonusTimer));
-                num4 = (1 + 2 * num6 - 1 * num6 * num6) * 0.5f;
-                num7 = (int)(size.y * 2 * num6 - 0.5f * (size.y * 2) * num6 * num6);
+                popProgress = ((!(ScoreKeeper.inAirBonusTimer >= 1)) ? 1 : (2 - ScoreKeeper.inAirBonusTimer));
+                popScale = (1 + 2 * popProgress - 1 * popProgress * popProgress) * 0.5f;
+                popRise = (int)(digitSize.y * 2 * popProgress - 0.5f * (digitSize.y * 2) * popProgress * popProgress);
                 text = "+" + ScoreKeeper.inAirBonus;
                 if (ScoreKeeper.inAirBonus >= 425)
                 {
                     uIComponent = uiComponentHash["HudPerfectAirLabel"] as UIComponent;
-                    uIComponent3 = uiComponentHash["HudPerfectAirText"] as UIComponent;
-                    vector2 = new Vector2(uIComponent3.rect.width * num4, uIComponent.rect.height * num4);
-                    vector2.x = vector2.x + text.Length * vector.x * num4;
+                    textComponent = uiComponentHash["HudPerfectAirText"] as UIComponent;
+                    labelSize = new Vector2(textComponent.rect.width * popScale, uIComponent.rect.height * popScale);
+                    labelSize.x = labelSize.x + text.Length * digitTextSize.x * popScale;
                     texture = perfectAirTexture;
                 }
                 else if (ScoreKeeper.inAirBonus == 325)
                 {
                     uIComponent = uiComponentHash["HudGreatAirLabel"] as UIComponent;
-                    uIComponent3 = uiComponentHash["HudGreatAirText"] as UIComponent;
-                    vector2 = new Vector2(uIComponent3.rect.width * num4, uIComponent.rect.height * num4);
-                    vector2.x = vector2.x + text.Length * vector.x * num4;
+                    textComponent = uiComponentHash["HudGreatAirText"] as UIComponent;
+                    labelSize = new Vector2(textComponent.rect.width * popScale, uIComponent.rect.height * popScale);
+                    labelSize.x = labelSize.x + text.Length * digitTextSize.x * popScale;
                     texture = greatAirTexture;
                 }
                 else
                 {
                     uIComponent = uiComponentHash["HudGoodAirLabel"] as UIComponent;
-                    uIComponent3 = uiComponentHash["HudGoodAirText"] as UIComponent;
-                    vector2 = new Vector2(uIComponent3.rect.width * num4, uIComponent.rect.height * num4);
-                    vector2.x = vector2.x + text.Length * vector.x * num4;
+                    textComponent = uiComponentHash["HudGoodAirText"] as UIComponent;
+                    labelSize = new Vector2(textComponent.rect.width * popScale, uIComponent.rect.height * popScale);
+                    labelSize.x = labelSize.x + text.Length * digitTextSize.x * popScale;
                     texture = goodAirTexture;
                 }
-                GUI.DrawTexture(new Rect(uIComponent.rect.x - vector2.x * 0.5f - uIComponent3.rect.x * num4, uIComponent.rect.y - num7, uIComponent.rect.width * num4, uIComponent.rect.height * num4), texture);
-                DrawHudString(text, new Vector2(uIComponent.rect.x - vector2.x * 0.5f + uIComponent3.rect.width * num4, uIComponent.rect.y - num7), size * num4, vector * num4, fontTextureArray, HudStringJustificationEnum.Left, false, true);
+                GUI.DrawTexture(new Rect(uIComponent.rect.x - labelSize.x * 0.5f - textComponent.rect.x * popScale, uIComponent.rect.y - popRise, uIComponent.rect.width * popScale, uIComponent.rect.height * popScale), texture);
+                DrawHudString(text, new Vector2(uIComponent.rect.x - labelSize.x * 0.5f + textComponent.rect.width * popScale, uIComponent.rect.y - popRise), digitSize * popScale, digitTextSize * popScale, fontTextureArray, HudStringJustificationEnum.Left, false, true);
             }
             if (!(ScoreKeeper.greatShotTimer <= 0))
             {
-                num6 = ((!(ScoreKeeper.greatShotTimer >= 1)) ? 1 : (2 - ScoreKeeper.greatShotTimer));
-                num4 = (1 + 2 * num6 - 1 * num6 * num6) * 0.5f;
-                num7 = (int)(size.y * 2 * num6 - 0.5f * (size.y * 2) * num6 * num6);
+                popProgress = ((!(ScoreKeeper.greatShotTimer >= 1)) ? 1 : (2 - ScoreKeeper.greatShotTimer));
+                popScale = (1 + 2 * popProgress - 1 * popProgress * popProgress) * 0.5f;
+                popRise = (int)(digitSize.y * 2 * popProgress - 0.5f * (digitSize.y * 2) * popProgress * popProgress);
                 uIComponent = uiComponentHash["HudGreatShotLabel"] as UIComponent;
-                vector2 = new Vector2(uIComponent.rect.width * num4, uIComponent.rect.height * num4);
+                labelSize = new Vector2(uIComponent.rect.width * popScale, uIComponent.rect.height * popScale);
                 texture = greatShotTexture;
-                GUI.DrawTexture(new Rect(uIComponent.rect.x - vector2.x * 0.5f, uIComponent.rect.y - num7, uIComponent.rect.width * num4, uIComponent.rect.height * num4), texture);
+                GUI.DrawTexture(new Rect(uIComponent.rect.x - labelSize.x * 0.5f, uIComponent.rect.y - popRise, uIComponent.rect.width * popScale, uIComponent.rect.height * popScale), texture);
             }
             DrawFloatingScores();
         }
         else if (switchValue == HudStateEnum.MultiplayerHorsePlaying || switchValue == HudStateEnum.OnlineHorseLocalPlayerPlaying)
         {
-            uIComponent3 = uiComponentHash["HudHorseFontDigitText"] as UIComponent;
-            vector = new Vector2(uIComponent3.rect.width, uIComponent3.rect.height);
-            float num8 = vector.x * 4;
+            textComponent = uiComponentHash["HudHorseFontDigitText"] as UIComponent;
+            digitTextSize = new Vector2(textComponent.rect.width, textComponent.rect.height);
             uIComponent = uiComponentHash["HudHorseScoreLabel"] as UIComponent;
             // In horse modes, a single label slot shows the current player's lit label and that
             // player's letters.
             GUI.DrawTexture(uIComponent.rect, ScoreKeeper.currentPlayerIndex != 0 ? player2LitTexture : player1LitTexture);
-            uIComponent2 = uiComponentHash["HudHorseScore"] as UIComponent;
+            scoreComponent = uiComponentHash["HudHorseScore"] as UIComponent;
             // Letters are right-aligned at the slot's x and drawn last glyph first.
-            DrawHudString(ScoreKeeper.currentPlayerIndex != 0 ? player2HorseLetters : player1HorseLetters, new Vector2(uIComponent2.rect.x, uIComponent2.rect.y), size, vector, fontTextureArray, HudStringJustificationEnum.Right, true, true);
-            for (num3 = 0; num3 < 3; num3++)
+            DrawHudString(ScoreKeeper.currentPlayerIndex != 0 ? player2HorseLetters : player1HorseLetters, new Vector2(scoreComponent.rect.x, scoreComponent.rect.y), digitSize, digitTextSize, fontTextureArray, HudStringJustificationEnum.Right, true, true);
+            for (ballIndex = 0; ballIndex < 3; ballIndex++)
             {
-                uIComponent = uiComponentHash["HudBall" + (num3 + 1)] as UIComponent;
-                if (ScoreKeeper.shotsRemaining > num3)
+                uIComponent = uiComponentHash["HudBall" + (ballIndex + 1)] as UIComponent;
+                if (ScoreKeeper.shotsRemaining > ballIndex)
                 {
                     GUI.DrawTexture(uIComponent.rect, ballLitTexture);
                 }
@@ -694,22 +692,22 @@ public class Hud : MonoBehaviour
             DrawHorseCollisions();
             if (!(ScoreKeeper.horseFailedTimer <= 0))
             {
-                num6 = ((!(ScoreKeeper.horseFailedTimer >= 1)) ? 1 : (2 - ScoreKeeper.horseFailedTimer));
-                num4 = (1 + 2 * num6 - 1 * num6 * num6) * 0.5f;
-                num7 = (int)(size.y * 2 * num6 - 0.5f * (size.y * 2) * num6 * num6);
+                popProgress = ((!(ScoreKeeper.horseFailedTimer >= 1)) ? 1 : (2 - ScoreKeeper.horseFailedTimer));
+                popScale = (1 + 2 * popProgress - 1 * popProgress * popProgress) * 0.5f;
+                popRise = (int)(digitSize.y * 2 * popProgress - 0.5f * (digitSize.y * 2) * popProgress * popProgress);
                 uIComponent = uiComponentHash["HudHorseFailedLabel"] as UIComponent;
-                vector2 = new Vector2(uIComponent.rect.width * num4, uIComponent.rect.height * num4);
-                GUI.DrawTexture(new Rect(uIComponent.rect.x - vector2.x * 0.5f, uIComponent.rect.y - num7, uIComponent.rect.width * num4, uIComponent.rect.height * num4), horseFailedTexture);
+                labelSize = new Vector2(uIComponent.rect.width * popScale, uIComponent.rect.height * popScale);
+                GUI.DrawTexture(new Rect(uIComponent.rect.x - labelSize.x * 0.5f, uIComponent.rect.y - popRise, uIComponent.rect.width * popScale, uIComponent.rect.height * popScale), horseFailedTexture);
             }
             if (!(ScoreKeeper.greatShotTimer <= 0))
             {
-                num6 = ((!(ScoreKeeper.greatShotTimer >= 1)) ? 1 : (2 - ScoreKeeper.greatShotTimer));
-                num4 = (1 + 2 * num6 - 1 * num6 * num6) * 0.5f;
-                num7 = (int)(size.y * 2 * num6 - 0.5f * (size.y * 2) * num6 * num6);
+                popProgress = ((!(ScoreKeeper.greatShotTimer >= 1)) ? 1 : (2 - ScoreKeeper.greatShotTimer));
+                popScale = (1 + 2 * popProgress - 1 * popProgress * popProgress) * 0.5f;
+                popRise = (int)(digitSize.y * 2 * popProgress - 0.5f * (digitSize.y * 2) * popProgress * popProgress);
                 uIComponent = uiComponentHash["HudGreatShotLabel"] as UIComponent;
-                vector2 = new Vector2(uIComponent.rect.width * num4, uIComponent.rect.height * num4);
+                labelSize = new Vector2(uIComponent.rect.width * popScale, uIComponent.rect.height * popScale);
                 texture = greatShotTexture;
-                GUI.DrawTexture(new Rect(uIComponent.rect.x - vector2.x * 0.5f, uIComponent.rect.y - num7, uIComponent.rect.width * num4, uIComponent.rect.height * num4), texture);
+                GUI.DrawTexture(new Rect(uIComponent.rect.x - labelSize.x * 0.5f, uIComponent.rect.y - popRise, uIComponent.rect.width * popScale, uIComponent.rect.height * popScale), texture);
             }
         }
         if (ScoreKeeper.gameMode == GameModeEnum.Test)
