@@ -953,32 +953,32 @@ public class Hud : MonoBehaviour
     /// </summary>
     public static int DrawHudString(string hudString, Vector2 screenPos, Vector2 digitSize, Vector2 digitTextSize, Texture[] textureArray, HudStringJustificationEnum justification, bool drawRightToLeft, bool clamp)
     {
-        int num = (int)(hudString.Length * digitTextSize.x);
-        int num2 = 0;
-        int num3 = 0;
-        int num4 = 0;
+        int width = (int)(hudString.Length * digitTextSize.x);
+        int glyphOffsetX = 0;
+        int clampOffsetX = 0;
+        int clampOffsetY = 0;
         if (clamp)
         {
             // Vertical clamp offset: y = -10 gives +10. With Screen.height 320, glyph height 22
             // and y 310, it gives -12. Inside the screen it is 0.
-            num4 = (int)((!(screenPos.y >= 0)) ? (-screenPos.y) : ((screenPos.y + digitTextSize.y <= Screen.height) ? 0 : (Screen.height - (screenPos.y + digitTextSize.y))));
+            clampOffsetY = (int)((!(screenPos.y >= 0)) ? (-screenPos.y) : ((screenPos.y + digitTextSize.y <= Screen.height) ? 0 : (Screen.height - (screenPos.y + digitTextSize.y))));
             switch (justification)
             {
                 case HudStringJustificationEnum.Left:
                     {
-                        num3 = (int)((!(screenPos.x >= 0)) ? (-screenPos.x) : ((screenPos.x + num <= Screen.width) ? 0 : (Screen.width - (screenPos.x + num))));
+                        clampOffsetX = (int)((!(screenPos.x >= 0)) ? (-screenPos.x) : ((screenPos.x + width <= Screen.width) ? 0 : (Screen.width - (screenPos.x + width))));
                         break;
                     }
                 case HudStringJustificationEnum.Right:
                     {
                         // A right-justified string spans x - width to x. So the left check uses x
-                        // - num and the right check uses x itself.
-                        num3 = (int)((!(screenPos.x - num >= 0)) ? (-(screenPos.x - num)) : ((screenPos.x <= Screen.width) ? 0 : (Screen.width - screenPos.x)));
+                        // - width and the right check uses x itself.
+                        clampOffsetX = (int)((!(screenPos.x - width >= 0)) ? (-(screenPos.x - width)) : ((screenPos.x <= Screen.width) ? 0 : (Screen.width - screenPos.x)));
                         break;
                     }
                 case HudStringJustificationEnum.Centered:
                     {
-                        num3 = (int)((!(screenPos.x - num / 2 >= 0)) ? (-(screenPos.x - num / 2)) : ((screenPos.x + num / 2 <= Screen.width) ? 0 : (Screen.width - (screenPos.x + num / 2))));
+                        clampOffsetX = (int)((!(screenPos.x - width / 2 >= 0)) ? (-(screenPos.x - width / 2)) : ((screenPos.x + width / 2 <= Screen.width) ? 0 : (Screen.width - (screenPos.x + width / 2))));
                         break;
                     }
             }
@@ -989,71 +989,68 @@ public class Hud : MonoBehaviour
             // from drawIndex, so the layout is unchanged; only which glyph covers the shared
             // overlap changes.
             int drawIndex = (!drawRightToLeft) ? i : (hudString.Length - 1 - i);
-            int num5 = 0;
-            num2 = 0;
+            int textureIndex = 0;
+            glyphOffsetX = 0;
             switch (justification)
             {
                 case HudStringJustificationEnum.Left:
                     {
-                        num2 = (int)(drawIndex * digitTextSize.x);
+                        glyphOffsetX = (int)(drawIndex * digitTextSize.x);
                         break;
                     }
                 case HudStringJustificationEnum.Right:
                     {
                         // Right justification makes screenPos.x the right edge. For example, "123"
                         // with glyphs 15 apart at x 470 puts the glyphs at 425, 440 and 455.
-                        num2 = (int)(-(hudString.Length - drawIndex) * digitTextSize.x);
+                        glyphOffsetX = (int)(-(hudString.Length - drawIndex) * digitTextSize.x);
                         break;
                     }
                 case HudStringJustificationEnum.Centered:
                     {
                         // Centered places the middle of the string at screenPos.x. For example, 3
                         // glyphs 15 apart start at x - 22.5.
-                        num2 = (int)(-num * 0.5f + drawIndex * digitTextSize.x);
+                        glyphOffsetX = (int)(-width * 0.5f + drawIndex * digitTextSize.x);
                         break;
                     }
             }
             // The character's index in charToTextureIndexMap selects the texture. Only characters
             // in that map can be drawn.
-            num5 = charToTextureIndexMap.IndexOf(hudString[drawIndex]);
-            GUI.DrawTexture(new Rect(screenPos.x + num2 + num3, screenPos.y + num4, digitSize.x, digitSize.y), textureArray[num5]);
+            textureIndex = charToTextureIndexMap.IndexOf(hudString[drawIndex]);
+            GUI.DrawTexture(new Rect(screenPos.x + glyphOffsetX + clampOffsetX, screenPos.y + clampOffsetY, digitSize.x, digitSize.y), textureArray[textureIndex]);
         }
-        return num;
+        return width;
     }
 
 
     public virtual void DrawFloatingScores()
     {
         int num = default(int);
-        UIComponent uIComponent = uiComponentHash["HudFontDigit"] as UIComponent;
-        UIComponent uIComponent2 = uiComponentHash["HudFontDigitText"] as UIComponent;
+        UIComponent digitComponent = uiComponentHash["HudFontDigit"] as UIComponent;
+        UIComponent digitTextComponent = uiComponentHash["HudFontDigitText"] as UIComponent;
         for (num = 0; num < floatingScoreGuiArray.length; num++)
         {
             // This skips GUI entries that have no matching score entry.
             if (num < ScoreKeeper.floatingScoreArray.length)
             {
                 FloatingScoreGui floatingScoreGui = floatingScoreGuiArray[num] as FloatingScoreGui;
-                FloatingScore floatingScore = ScoreKeeper.floatingScoreArray[num] as FloatingScore;
                 // s = 1 - timer runs from 0 to 1 as the one-second timer set at creation runs out.
                 // The glyph scale 1 + 2s - s² grows from 1x to 2x the half-size glyph, so at
                 // 960x640 glyphs grow from 9x11 to 18x22. The rise is Screen.height·0.25·(s -
                 // s²/2). At Screen.height 320 that is 30 pixels at s 0.5 and 40 pixels at s 1.
-                float num2 = 1 - floatingScoreGui.timer;
-                float num3 = 1 + 2 * num2 - 1 * num2 * num2;
-                int num4 = (int)(Screen.height * 0.25f * num2 - 0.5f * (Screen.height * 0.25f) * num2 * num2);
-                Vector2 zero = default(Vector2);
-                Vector2 zero2 = default(Vector2);
-                zero = new Vector2(uIComponent.rect.width * 0.5f, uIComponent.rect.height * 0.5f);
-                // Both parts of zero2 come from the width. Its y value only feeds the vertical
+                float progress = 1 - floatingScoreGui.timer;
+                float scale = 1 + 2 * progress - 1 * progress * progress;
+                int rise = (int)(Screen.height * 0.25f * progress - 0.5f * (Screen.height * 0.25f) * progress * progress);
+                Vector2 digitSize = new Vector2(digitComponent.rect.width * 0.5f, digitComponent.rect.height * 0.5f);
+                // Both parts of digitTextSize come from the width. Its y value only feeds the vertical
                 // clamp.
-                zero2 = new Vector2(uIComponent2.rect.width * 0.5f, uIComponent2.rect.width * 0.5f);
+                Vector2 digitTextSize = new Vector2(digitTextComponent.rect.width * 0.5f, digitTextComponent.rect.width * 0.5f);
                 if (!(ScoreKeeper.multiplier <= 1))
                 {
-                    DrawHudString(floatingScoreGui.text, new Vector2(floatingScoreGui.screenPos.x, floatingScoreGui.screenPos.y - num4), zero * num3, zero2 * num3, fontTextureArray2, HudStringJustificationEnum.Centered, false, true);
+                    DrawHudString(floatingScoreGui.text, new Vector2(floatingScoreGui.screenPos.x, floatingScoreGui.screenPos.y - rise), digitSize * scale, digitTextSize * scale, fontTextureArray2, HudStringJustificationEnum.Centered, false, true);
                 }
                 else
                 {
-                    DrawHudString(floatingScoreGui.text, new Vector2(floatingScoreGui.screenPos.x, floatingScoreGui.screenPos.y - num4), zero * num3, zero2 * num3, fontTextureArray, HudStringJustificationEnum.Centered, false, true);
+                    DrawHudString(floatingScoreGui.text, new Vector2(floatingScoreGui.screenPos.x, floatingScoreGui.screenPos.y - rise), digitSize * scale, digitTextSize * scale, fontTextureArray, HudStringJustificationEnum.Centered, false, true);
                 }
             }
         }
@@ -1063,16 +1060,14 @@ public class Hud : MonoBehaviour
     public virtual void DrawHorseCollisions()
     {
         int num = default(int);
-        UIComponent uIComponent = uiComponentHash["HudFontDigit"] as UIComponent;
-        UIComponent uIComponent2 = uiComponentHash["HudFontDigitText"] as UIComponent;
+        UIComponent digitComponent = uiComponentHash["HudFontDigit"] as UIComponent;
+        UIComponent digitTextComponent = uiComponentHash["HudFontDigitText"] as UIComponent;
         for (num = 0; num < horseCollisionGuiArray.length; num++)
         {
             HorseCollisionGui horseCollisionGui = horseCollisionGuiArray[num] as HorseCollisionGui;
-            Vector2 zero = default(Vector2);
-            Vector2 zero2 = default(Vector2);
-            zero = new Vector2(uIComponent.rect.width * 0.5f, uIComponent.rect.height * 0.5f);
-            zero2 = new Vector2(uIComponent2.rect.width * 0.5f, uIComponent2.rect.width * 0.5f);
-            DrawHudString(horseCollisionGui.text, horseCollisionGui.screenPos, zero, zero2, fontTextureArray, HudStringJustificationEnum.Centered, false, false);
+            Vector2 digitSize = new Vector2(digitComponent.rect.width * 0.5f, digitComponent.rect.height * 0.5f);
+            Vector2 digitTextSize = new Vector2(digitTextComponent.rect.width * 0.5f, digitTextComponent.rect.width * 0.5f);
+            DrawHudString(horseCollisionGui.text, horseCollisionGui.screenPos, digitSize, digitTextSize, fontTextureArray, HudStringJustificationEnum.Centered, false, false);
         }
     }
 
