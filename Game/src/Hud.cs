@@ -313,15 +313,14 @@ public class Hud : MonoBehaviour
                     {
                         // Multipliers use the same truncated one-decimal form. Additive scores are
                         // floored instead, so 37.9 shows "+37".
-                        int num2 = (int)Math.Floor(floatingScore.score);
-                        int num3 = (int)((floatingScore.score - num2 * 1f) * 10);
-                        string text = "x" + num2 + "." + num3;
-                        floatingScoreGui2.text = text;
+                        int whole = (int)Math.Floor(floatingScore.score);
+                        int tenths = (int)((floatingScore.score - whole * 1f) * 10);
+                        floatingScoreGui2.text = "x" + whole + "." + tenths;
                     }
                     else
                     {
-                        int num3 = (int)Math.Floor(floatingScore.score);
-                        floatingScoreGui2.text = "+" + num3;
+                        int whole = (int)Math.Floor(floatingScore.score);
+                        floatingScoreGui2.text = "+" + whole;
                     }
                     floatingScoreGuiArray.push(floatingScoreGui2);
                 }
@@ -329,22 +328,15 @@ public class Hud : MonoBehaviour
             for (num = 0; num < floatingScoreGuiArray.length; num++)
             {
                 floatingScoreGui = floatingScoreGuiArray[num] as FloatingScoreGui;
-                Vector3 vector = default(Vector3);
-                float num4 = default(float);
-                float num5 = default(float);
-                Vector2 zero = default(Vector2);
-                Vector3 vector2 = default(Vector3);
                 floatingScoreGui.timer = floatingScoreGui.timer - Time.deltaTime;
                 if (!(floatingScoreGui.timer <= 0))
                 {
-                    vector2 = (Vector3)(camera.cameraToWorldMatrix.GetColumn(3) - (Vector4)floatingScoreGui.initialCameraPosition);
-                    vector = camera.WorldToScreenPoint(floatingScoreGui.pos - vector2);
-                    num4 = Screen.width;
-                    num5 = Screen.height;
-                    floatingScoreGui.screenPos.x = vector.x;
+                    Vector3 cameraShift = (Vector3)(camera.cameraToWorldMatrix.GetColumn(3) - (Vector4)floatingScoreGui.initialCameraPosition);
+                    Vector3 screenPoint = camera.WorldToScreenPoint(floatingScoreGui.pos - cameraShift);
+                    floatingScoreGui.screenPos.x = screenPoint.x;
                     // WorldToScreenPoint measures y up from the bottom, while GUI measures y down
                     // from the top, so y is flipped.
-                    floatingScoreGui.screenPos.y = num5 - vector.y;
+                    floatingScoreGui.screenPos.y = Screen.height - screenPoint.y;
                 }
             }
             // The loop runs backwards so RemoveAt does not shift entries that have not been
