@@ -69,9 +69,8 @@ public class Hud : MonoBehaviour
 
     public virtual void Awake()
     {
-        Hud hud = this;
         audioSource = (AudioSource)this.GetComponent(typeof(AudioSource));
-        hud.CreateUIComponents(VeldaTro.GetCurrentResolution());
+        CreateUIComponents(VeldaTro.GetCurrentResolution());
         if (hudState == HudStateEnum.Undefined && ScoreKeeper.gameMode == GameModeEnum.Test)
         {
             ScoreKeeper.SetInputEnabled(true);
@@ -102,14 +101,14 @@ public class Hud : MonoBehaviour
         UpdateScoreGui();
         // A characterType of -1 means the level's default character is used.
         Player player = ScoreKeeper.playerScoreArray[ScoreKeeper.currentPlayerIndex] as Player;
-        int num = player.characterType;
+        int characterType = player.characterType;
         if (player.characterType == -1)
         {
-            num = VeldaTro.currentLevelInfo.defaultCharacterType;
+            characterType = VeldaTro.currentLevelInfo.defaultCharacterType;
         }
         // The trajectory preview is shown only for characters that simulate one. Otherwise any
         // preview quads are destroyed.
-        if (VeldaTro.info.characterInfoArray[num].simulateTrajectory)
+        if (VeldaTro.info.characterInfoArray[characterType].simulateTrajectory)
         {
             UpdateSimulatedTrajectoryGui();
         }
@@ -222,22 +221,22 @@ public class Hud : MonoBehaviour
                 if (horseBreadcrumbGuiArray.length <= i)
                 {
                     HorseBreadcrumbGui horseBreadcrumbGui = new HorseBreadcrumbGui();
-                    int num = 0;
+                    int materialIndex = 0;
                     if (ScoreKeeper.horseState == HorseStateEnum.Copy)
                     {
                         // In Copy state, crumbs are shaded by their position along the trail. With
                         // 4 materials and 10 crumbs, crumb 7 gets 4·7/10 = 2. Min keeps the index
                         // at most Length - 1.
-                        num = Math.Min(breadcrumbMaterialArray.Length - 1, breadcrumbMaterialArray.Length * i / ScoreKeeper.horseBreadcrumbArray.length);
+                        materialIndex = Math.Min(breadcrumbMaterialArray.Length - 1, breadcrumbMaterialArray.Length * i / ScoreKeeper.horseBreadcrumbArray.length);
                     }
                     else
                     {
                         // In other states, crumbs are shaded by elapsed trail time. 4 materials at
                         // 60% of horseMaxBreadcrumbTime gives 2.4, cast to 2; at the maximum, Min
                         // caps it at 3.
-                        num = (int)Math.Min(breadcrumbMaterialArray.Length - 1, breadcrumbMaterialArray.Length * (ScoreKeeper.horseBreadcrumbTimer / ScoreKeeper.horseMaxBreadcrumbTime));
+                        materialIndex = (int)Math.Min(breadcrumbMaterialArray.Length - 1, breadcrumbMaterialArray.Length * (ScoreKeeper.horseBreadcrumbTimer / ScoreKeeper.horseMaxBreadcrumbTime));
                     }
-                    Material material = breadcrumbMaterialArray[num];
+                    Material material = breadcrumbMaterialArray[materialIndex];
                     horseBreadcrumbGui.quad = PrimitiveHelpers.CreateQuad(material, new Vector3(0, -0.5f, 0));
                     horseBreadcrumbGuiArray.push(horseBreadcrumbGui);
                     // A quad is positioned only once, when it is created, at its crumb's position.
@@ -245,19 +244,19 @@ public class Hud : MonoBehaviour
                     // while the ball is free.
                     if (i < ScoreKeeper.horseBreadcrumbArray.length - 1)
                     {
-                        HorseBreadcrumb horseBreadcrumb = ScoreKeeper.horseBreadcrumbArray[i + 1] as HorseBreadcrumb;
-                        HorseBreadcrumb horseBreadcrumb2 = ScoreKeeper.horseBreadcrumbArray[i] as HorseBreadcrumb;
-                        this.UpdateBreadcrumbGui(horseBreadcrumbGui, horseBreadcrumb2.pos, horseBreadcrumb.pos);
+                        HorseBreadcrumb nextCrumb = ScoreKeeper.horseBreadcrumbArray[i + 1] as HorseBreadcrumb;
+                        HorseBreadcrumb crumb = ScoreKeeper.horseBreadcrumbArray[i] as HorseBreadcrumb;
+                        this.UpdateBreadcrumbGui(horseBreadcrumbGui, crumb.pos, nextCrumb.pos);
                     }
                 }
             }
             if (VeldaTro.basketball.active && (ScoreKeeper.gameMode == GameModeEnum.MultiplayerHorse || ScoreKeeper.gameMode == GameModeEnum.OnlineHorse) && ScoreKeeper.horseState == HorseStateEnum.Free && horseBreadcrumbGuiArray.length > 0)
             {
-                HorseBreadcrumbGui horseBreadcrumbGui2 = horseBreadcrumbGuiArray[horseBreadcrumbGuiArray.length - 1] as HorseBreadcrumbGui;
+                HorseBreadcrumbGui lastCrumbGui = horseBreadcrumbGuiArray[horseBreadcrumbGuiArray.length - 1] as HorseBreadcrumbGui;
                 // After the loop, the GUI list is as long as the crumb list, so this index is
                 // valid in both.
-                HorseBreadcrumb horseBreadcrumb3 = ScoreKeeper.horseBreadcrumbArray[horseBreadcrumbGuiArray.length - 1] as HorseBreadcrumb;
-                this.UpdateBreadcrumbGui(horseBreadcrumbGui2, horseBreadcrumb3.pos, VeldaTro.basketball.transform.position);
+                HorseBreadcrumb lastCrumb = ScoreKeeper.horseBreadcrumbArray[horseBreadcrumbGuiArray.length - 1] as HorseBreadcrumb;
+                this.UpdateBreadcrumbGui(lastCrumbGui, lastCrumb.pos, VeldaTro.basketball.transform.position);
             }
         }
         // Crumbs are laid only during a live free shot outside replays, and only until
@@ -367,18 +366,18 @@ public class Hud : MonoBehaviour
                 for (num = 0; num < RubberBandLaunch.sim_trajectory.Length; num++)
                 {
                     SimulatedTrajectoryGui simulatedTrajectoryGui = new SimulatedTrajectoryGui();
-                    int num2 = Math.Min(breadcrumbMaterialArray.Length - 1, breadcrumbMaterialArray.Length * num / RubberBandLaunch.sim_trajectory.Length);
-                    Material material = breadcrumbMaterialArray[num2];
+                    int materialIndex = Math.Min(breadcrumbMaterialArray.Length - 1, breadcrumbMaterialArray.Length * num / RubberBandLaunch.sim_trajectory.Length);
+                    Material material = breadcrumbMaterialArray[materialIndex];
                     simulatedTrajectoryGui.quad = PrimitiveHelpers.CreateQuad(material, new Vector3(0, -0.5f, 0));
                     simulatedTrajectoryGuiArray.push(simulatedTrajectoryGui);
                 }
             }
             for (num = 0; num < simulatedTrajectoryGuiArray.length; num++)
             {
-                Vector3 vector = RubberBandLaunch.sim_trajectory[num];
+                Vector3 point = RubberBandLaunch.sim_trajectory[num];
                 SimulatedTrajectoryGui simulatedTrajectoryGui2 = simulatedTrajectoryGuiArray[num] as SimulatedTrajectoryGui;
                 simulatedTrajectoryGui2.quad.transform.localScale = new Vector3(0.1f, 0.1f, 1);
-                simulatedTrajectoryGui2.quad.transform.localPosition = vector;
+                simulatedTrajectoryGui2.quad.transform.localPosition = point;
             }
         }
     }
@@ -804,10 +803,10 @@ public class Hud : MonoBehaviour
         VeldaTro.basketball.SendMessage("ResetSimulation", (object)0);
         breadcrumbIntervalTimer = 0;
         // GlobalScripts is optional. Without it, only the ball's simulation is reset.
-        GameObject gameObject = GameObject.Find("GlobalScripts");
-        if (gameObject)
+        GameObject globalScripts = GameObject.Find("GlobalScripts");
+        if (globalScripts)
         {
-            gameObject.SendMessage("ResetSimulation", (object)0);
+            globalScripts.SendMessage("ResetSimulation", (object)0);
         }
     }
 
