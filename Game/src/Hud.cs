@@ -399,12 +399,12 @@ public class Hud : MonoBehaviour
         float popScale = 1;
         Vector2 labelSize = default(Vector2);
         Texture texture = null;
-        UIComponent uIComponent = null;
+        UIComponent component = null;
         UIComponent scoreComponent = null;
         UIComponent textComponent = null;
         UIComponent arrowComponent = null;
-        uIComponent = uiComponentHash["HudFontDigit"] as UIComponent;
-        digitSize = new Vector2(uIComponent.rect.width, uIComponent.rect.height);
+        component = uiComponentHash["HudFontDigit"] as UIComponent;
+        digitSize = new Vector2(component.rect.width, component.rect.height);
         int turnSecondsLeft;
         if (ScoreKeeper.gameMode == GameModeEnum.OnlineMultiplayer || ScoreKeeper.gameMode == GameModeEnum.OnlineHorse)
         {
@@ -415,14 +415,14 @@ public class Hud : MonoBehaviour
             {
                 textComponent = uiComponentHash["HudFontDigitText"] as UIComponent;
                 digitTextSize = new Vector2(textComponent.rect.width, textComponent.rect.height);
-                uIComponent = uiComponentHash["HudOnlineTimer"] as UIComponent;
-                DrawHudString(string.Empty + turnSecondsLeft, new Vector2(uIComponent.rect.x, uIComponent.rect.y), digitSize, digitTextSize, fontTextureArray, HudStringJustificationEnum.Centered, false, true);
+                component = uiComponentHash["HudOnlineTimer"] as UIComponent;
+                DrawHudString(string.Empty + turnSecondsLeft, new Vector2(component.rect.x, component.rect.y), digitSize, digitTextSize, fontTextureArray, HudStringJustificationEnum.Centered, false, true);
             }
         }
         if (ScoreKeeper.shotInProgress)
         {
             Camera camera = Camera.allCameras[0];
-            uIComponent = uiComponentHash["HudOffScreenArrow"] as UIComponent;
+            component = uiComponentHash["HudOffScreenArrow"] as UIComponent;
             Vector3 ballScreenPos = camera.WorldToScreenPoint(VeldaTro.basketball.transform.position);
             // Same flip. A negative y now means the ball is above the top edge, so the arrow is
             // pinned to y 0 and centred on the ball's x.
@@ -430,7 +430,7 @@ public class Hud : MonoBehaviour
             if (!(ballScreenPos.y >= 0))
             {
                 ballScreenPos.y = 0;
-                GUI.DrawTexture(new Rect(ballScreenPos.x - uIComponent.rect.width / 2, ballScreenPos.y, uIComponent.rect.width, uIComponent.rect.height), offScreenArrowTexture);
+                GUI.DrawTexture(new Rect(ballScreenPos.x - component.rect.width / 2, ballScreenPos.y, component.rect.width, component.rect.height), offScreenArrowTexture);
             }
         }
         HudStateEnum switchValue = hudState;
@@ -440,8 +440,8 @@ public class Hud : MonoBehaviour
         {
             textComponent = uiComponentHash["HudFontDigitText"] as UIComponent;
             digitTextSize = new Vector2(textComponent.rect.width, textComponent.rect.height);
-            uIComponent = uiComponentHash["HudScoreLabel"] as UIComponent;
-            GUI.DrawTexture(uIComponent.rect, scoreTexture);
+            component = uiComponentHash["HudScoreLabel"] as UIComponent;
+            GUI.DrawTexture(component.rect, scoreTexture);
             scoreComponent = uiComponentHash["HudScore"] as UIComponent;
             DrawHudString(string.Empty + ScoreKeeper.shotTotal, new Vector2(scoreComponent.rect.x, scoreComponent.rect.y), digitSize, digitTextSize, fontTextureArray, HudStringJustificationEnum.Right, false, true);
             if (!(ScoreKeeper.multiplier <= 1))
@@ -451,29 +451,29 @@ public class Hud : MonoBehaviour
                 multiplierWhole = (int)Math.Floor(ScoreKeeper.multiplier);
                 multiplierTenths = (int)((ScoreKeeper.multiplier - multiplierWhole * 1f) * 10);
                 text = "x" + multiplierWhole + "." + multiplierTenths;
-                uIComponent = uiComponentHash["HudMultiplier"] as UIComponent;
-                DrawHudString(text, new Vector2(uIComponent.rect.x, uIComponent.rect.y), digitSize, digitTextSize, fontTextureArray2, HudStringJustificationEnum.Right, false, true);
+                component = uiComponentHash["HudMultiplier"] as UIComponent;
+                DrawHudString(text, new Vector2(component.rect.x, component.rect.y), digitSize, digitTextSize, fontTextureArray2, HudStringJustificationEnum.Right, false, true);
             }
             // HudBall1 is the rightmost icon. An icon is lit while shotsRemaining exceeds its
             // index, so with 2 balls left HudBall1 and HudBall2 are lit and HudBall3 is dark.
             for (ballIndex = 0; ballIndex < 3; ballIndex++)
             {
-                uIComponent = uiComponentHash["HudBall" + (ballIndex + 1)] as UIComponent;
+                component = uiComponentHash["HudBall" + (ballIndex + 1)] as UIComponent;
                 if (ScoreKeeper.shotsRemaining > ballIndex)
                 {
                     // Perfect ball index 0 maps to HudBall3 and index 2 maps to HudBall1.
                     if (2 - ScoreKeeper.GetPerfectBallIndex() == ballIndex)
                     {
-                        GUI.DrawTexture(uIComponent.rect, perfectBallTexture);
+                        GUI.DrawTexture(component.rect, perfectBallTexture);
                     }
                     else
                     {
-                        GUI.DrawTexture(uIComponent.rect, ballLitTexture);
+                        GUI.DrawTexture(component.rect, ballLitTexture);
                     }
                 }
                 else
                 {
-                    GUI.DrawTexture(uIComponent.rect, ballUnlitTexture);
+                    GUI.DrawTexture(component.rect, ballUnlitTexture);
                 }
             }
             popProgress = default(float);
@@ -503,25 +503,25 @@ public class Hud : MonoBehaviour
                 // every other value picks the good label.
                 if (ScoreKeeper.inAirBonus >= 425)
                 {
-                    uIComponent = uiComponentHash["HudPerfectAirLabel"] as UIComponent;
+                    component = uiComponentHash["HudPerfectAirLabel"] as UIComponent;
                     textComponent = uiComponentHash["HudPerfectAirText"] as UIComponent;
-                    labelSize = new Vector2(textComponent.rect.width * popScale, uIComponent.rect.height * popScale);
+                    labelSize = new Vector2(textComponent.rect.width * popScale, component.rect.height * popScale);
                     labelSize.x = labelSize.x + text.Length * digitTextSize.x * popScale;
                     texture = perfectAirTexture;
                 }
                 else if (ScoreKeeper.inAirBonus == 325)
                 {
-                    uIComponent = uiComponentHash["HudGreatAirLabel"] as UIComponent;
+                    component = uiComponentHash["HudGreatAirLabel"] as UIComponent;
                     textComponent = uiComponentHash["HudGreatAirText"] as UIComponent;
-                    labelSize = new Vector2(textComponent.rect.width * popScale, uIComponent.rect.height * popScale);
+                    labelSize = new Vector2(textComponent.rect.width * popScale, component.rect.height * popScale);
                     labelSize.x = labelSize.x + text.Length * digitTextSize.x * popScale;
                     texture = greatAirTexture;
                 }
                 else
                 {
-                    uIComponent = uiComponentHash["HudGoodAirLabel"] as UIComponent;
+                    component = uiComponentHash["HudGoodAirLabel"] as UIComponent;
                     textComponent = uiComponentHash["HudGoodAirText"] as UIComponent;
-                    labelSize = new Vector2(textComponent.rect.width * popScale, uIComponent.rect.height * popScale);
+                    labelSize = new Vector2(textComponent.rect.width * popScale, component.rect.height * popScale);
                     labelSize.x = labelSize.x + text.Length * digitTextSize.x * popScale;
                     texture = goodAirTexture;
                 }
@@ -531,41 +531,41 @@ public class Hud : MonoBehaviour
                 // rect's x. Example at 960x640, scale 1, "+250": the width is 75 + 4·15 = 135. The
                 // texture starts at 240 - 67.5 - 53 = 119.5, the word at 172.5, and the digits at
                 // 247.5, ending at 307.5.
-                GUI.DrawTexture(new Rect(uIComponent.rect.x - labelSize.x * 0.5f - textComponent.rect.x * popScale, uIComponent.rect.y - popRise, uIComponent.rect.width * popScale, uIComponent.rect.height * popScale), texture);
-                DrawHudString(text, new Vector2(uIComponent.rect.x - labelSize.x * 0.5f + textComponent.rect.width * popScale, uIComponent.rect.y - popRise), digitSize * popScale, digitTextSize * popScale, fontTextureArray, HudStringJustificationEnum.Left, false, true);
+                GUI.DrawTexture(new Rect(component.rect.x - labelSize.x * 0.5f - textComponent.rect.x * popScale, component.rect.y - popRise, component.rect.width * popScale, component.rect.height * popScale), texture);
+                DrawHudString(text, new Vector2(component.rect.x - labelSize.x * 0.5f + textComponent.rect.width * popScale, component.rect.y - popRise), digitSize * popScale, digitTextSize * popScale, fontTextureArray, HudStringJustificationEnum.Left, false, true);
             }
             if (!(ScoreKeeper.greatShotTimer <= 0))
             {
                 popProgress = ((!(ScoreKeeper.greatShotTimer >= 1)) ? 1 : (2 - ScoreKeeper.greatShotTimer));
                 popScale = (1 + 2 * popProgress - 1 * popProgress * popProgress) * 0.5f;
                 popRise = (int)(digitSize.y * 2 * popProgress - 0.5f * (digitSize.y * 2) * popProgress * popProgress);
-                uIComponent = uiComponentHash["HudGreatShotLabel"] as UIComponent;
-                labelSize = new Vector2(uIComponent.rect.width * popScale, uIComponent.rect.height * popScale);
+                component = uiComponentHash["HudGreatShotLabel"] as UIComponent;
+                labelSize = new Vector2(component.rect.width * popScale, component.rect.height * popScale);
                 texture = greatShotTexture;
-                GUI.DrawTexture(new Rect(uIComponent.rect.x - labelSize.x * 0.5f, uIComponent.rect.y - popRise, uIComponent.rect.width * popScale, uIComponent.rect.height * popScale), texture);
+                GUI.DrawTexture(new Rect(component.rect.x - labelSize.x * 0.5f, component.rect.y - popRise, component.rect.width * popScale, component.rect.height * popScale), texture);
             }
             if (!(ScoreKeeper.twinBonusTimer <= 0))
             {
                 popProgress = ((!(ScoreKeeper.twinBonusTimer >= 1)) ? 1 : (2 - ScoreKeeper.twinBonusTimer));
                 popScale = (1 + 2 * popProgress - 1 * popProgress * popProgress) * 0.5f;
                 popRise = (int)(digitSize.y * 2 * popProgress - 0.5f * (digitSize.y * 2) * popProgress * popProgress);
-                uIComponent = uiComponentHash["HudTwinBonusLabel"] as UIComponent;
-                labelSize = new Vector2(uIComponent.rect.width * popScale, uIComponent.rect.height * popScale);
+                component = uiComponentHash["HudTwinBonusLabel"] as UIComponent;
+                labelSize = new Vector2(component.rect.width * popScale, component.rect.height * popScale);
                 texture = twinBonusTexture;
-                GUI.DrawTexture(new Rect(uIComponent.rect.x - labelSize.x * 0.5f, uIComponent.rect.y - popRise, uIComponent.rect.width * popScale, uIComponent.rect.height * popScale), texture);
+                GUI.DrawTexture(new Rect(component.rect.x - labelSize.x * 0.5f, component.rect.y - popRise, component.rect.width * popScale, component.rect.height * popScale), texture);
             }
             if (!(ScoreKeeper.ballBonusTimer <= 0))
             {
                 popProgress = ((!(ScoreKeeper.ballBonusTimer >= 1)) ? 1 : (2 - ScoreKeeper.ballBonusTimer));
                 popScale = (1 + 2 * popProgress - 1 * popProgress * popProgress) * 0.5f;
                 popRise = (int)(digitSize.y * 2 * popProgress - 0.5f * (digitSize.y * 2) * popProgress * popProgress);
-                uIComponent = uiComponentHash["HudBallBonusLabel"] as UIComponent;
-                labelSize = new Vector2(uIComponent.rect.width * popScale, uIComponent.rect.height * popScale);
+                component = uiComponentHash["HudBallBonusLabel"] as UIComponent;
+                labelSize = new Vector2(component.rect.width * popScale, component.rect.height * popScale);
                 if (ScoreKeeper.shotsRemaining > 0)
                 {
                     texture = ((ScoreKeeper.shotsRemaining <= 1) ? ballBonus1Texture : ballBonus2Texture);
                 }
-                GUI.DrawTexture(new Rect(uIComponent.rect.x - labelSize.x * 0.5f, uIComponent.rect.y - popRise, uIComponent.rect.width * popScale, uIComponent.rect.height * popScale), texture);
+                GUI.DrawTexture(new Rect(component.rect.x - labelSize.x * 0.5f, component.rect.y - popRise, component.rect.width * popScale, component.rect.height * popScale), texture);
             }
             DrawFloatingScores();
         }
@@ -573,14 +573,14 @@ public class Hud : MonoBehaviour
         {
             textComponent = uiComponentHash["HudFontDigitText"] as UIComponent;
             digitTextSize = new Vector2(textComponent.rect.width, textComponent.rect.height);
-            uIComponent = uiComponentHash["HudPlayer1ScoreLabel"] as UIComponent;
-            GUI.DrawTexture(uIComponent.rect, ScoreKeeper.currentPlayerIndex != 0 ? player1UnlitTexture : player1LitTexture);
-            uIComponent = uiComponentHash["HudPlayer2ScoreLabel"] as UIComponent;
-            GUI.DrawTexture(uIComponent.rect, ScoreKeeper.currentPlayerIndex != 1 ? player2UnlitTexture : player2LitTexture);
+            component = uiComponentHash["HudPlayer1ScoreLabel"] as UIComponent;
+            GUI.DrawTexture(component.rect, ScoreKeeper.currentPlayerIndex != 0 ? player1UnlitTexture : player1LitTexture);
+            component = uiComponentHash["HudPlayer2ScoreLabel"] as UIComponent;
+            GUI.DrawTexture(component.rect, ScoreKeeper.currentPlayerIndex != 1 ? player2UnlitTexture : player2LitTexture);
             Player player = ScoreKeeper.playerScoreArray[0] as Player;
             Player player2 = ScoreKeeper.playerScoreArray[1] as Player;
-            uIComponent = uiComponentHash["HudPlayer1ScoreLabel"] as UIComponent;
-            GUI.DrawTexture(uIComponent.rect, ScoreKeeper.currentPlayerIndex != 0 ? player1UnlitTexture : player1LitTexture);
+            component = uiComponentHash["HudPlayer1ScoreLabel"] as UIComponent;
+            GUI.DrawTexture(component.rect, ScoreKeeper.currentPlayerIndex != 0 ? player1UnlitTexture : player1LitTexture);
             scoreComponent = uiComponentHash["HudPlayer1Score"] as UIComponent;
             if (ScoreKeeper.currentPlayerIndex == 0)
             {
@@ -595,7 +595,7 @@ public class Hud : MonoBehaviour
                 DrawHudString(string.Empty + player.totalScore, new Vector2(scoreComponent.rect.x, scoreComponent.rect.y), digitSize, digitTextSize, fontTextureArray, HudStringJustificationEnum.Right, false, true);
 
             }
-            uIComponent = uiComponentHash["HudPlayer2ScoreLabel"] as UIComponent;
+            component = uiComponentHash["HudPlayer2ScoreLabel"] as UIComponent;
             scoreComponent = uiComponentHash["HudPlayer2Score"] as UIComponent;
             if (ScoreKeeper.currentPlayerIndex == 1)
             {
@@ -620,40 +620,40 @@ public class Hud : MonoBehaviour
                 text = "+" + ScoreKeeper.inAirBonus;
                 if (ScoreKeeper.inAirBonus >= 425)
                 {
-                    uIComponent = uiComponentHash["HudPerfectAirLabel"] as UIComponent;
+                    component = uiComponentHash["HudPerfectAirLabel"] as UIComponent;
                     textComponent = uiComponentHash["HudPerfectAirText"] as UIComponent;
-                    labelSize = new Vector2(textComponent.rect.width * popScale, uIComponent.rect.height * popScale);
+                    labelSize = new Vector2(textComponent.rect.width * popScale, component.rect.height * popScale);
                     labelSize.x = labelSize.x + text.Length * digitTextSize.x * popScale;
                     texture = perfectAirTexture;
                 }
                 else if (ScoreKeeper.inAirBonus == 325)
                 {
-                    uIComponent = uiComponentHash["HudGreatAirLabel"] as UIComponent;
+                    component = uiComponentHash["HudGreatAirLabel"] as UIComponent;
                     textComponent = uiComponentHash["HudGreatAirText"] as UIComponent;
-                    labelSize = new Vector2(textComponent.rect.width * popScale, uIComponent.rect.height * popScale);
+                    labelSize = new Vector2(textComponent.rect.width * popScale, component.rect.height * popScale);
                     labelSize.x = labelSize.x + text.Length * digitTextSize.x * popScale;
                     texture = greatAirTexture;
                 }
                 else
                 {
-                    uIComponent = uiComponentHash["HudGoodAirLabel"] as UIComponent;
+                    component = uiComponentHash["HudGoodAirLabel"] as UIComponent;
                     textComponent = uiComponentHash["HudGoodAirText"] as UIComponent;
-                    labelSize = new Vector2(textComponent.rect.width * popScale, uIComponent.rect.height * popScale);
+                    labelSize = new Vector2(textComponent.rect.width * popScale, component.rect.height * popScale);
                     labelSize.x = labelSize.x + text.Length * digitTextSize.x * popScale;
                     texture = goodAirTexture;
                 }
-                GUI.DrawTexture(new Rect(uIComponent.rect.x - labelSize.x * 0.5f - textComponent.rect.x * popScale, uIComponent.rect.y - popRise, uIComponent.rect.width * popScale, uIComponent.rect.height * popScale), texture);
-                DrawHudString(text, new Vector2(uIComponent.rect.x - labelSize.x * 0.5f + textComponent.rect.width * popScale, uIComponent.rect.y - popRise), digitSize * popScale, digitTextSize * popScale, fontTextureArray, HudStringJustificationEnum.Left, false, true);
+                GUI.DrawTexture(new Rect(component.rect.x - labelSize.x * 0.5f - textComponent.rect.x * popScale, component.rect.y - popRise, component.rect.width * popScale, component.rect.height * popScale), texture);
+                DrawHudString(text, new Vector2(component.rect.x - labelSize.x * 0.5f + textComponent.rect.width * popScale, component.rect.y - popRise), digitSize * popScale, digitTextSize * popScale, fontTextureArray, HudStringJustificationEnum.Left, false, true);
             }
             if (!(ScoreKeeper.greatShotTimer <= 0))
             {
                 popProgress = ((!(ScoreKeeper.greatShotTimer >= 1)) ? 1 : (2 - ScoreKeeper.greatShotTimer));
                 popScale = (1 + 2 * popProgress - 1 * popProgress * popProgress) * 0.5f;
                 popRise = (int)(digitSize.y * 2 * popProgress - 0.5f * (digitSize.y * 2) * popProgress * popProgress);
-                uIComponent = uiComponentHash["HudGreatShotLabel"] as UIComponent;
-                labelSize = new Vector2(uIComponent.rect.width * popScale, uIComponent.rect.height * popScale);
+                component = uiComponentHash["HudGreatShotLabel"] as UIComponent;
+                labelSize = new Vector2(component.rect.width * popScale, component.rect.height * popScale);
                 texture = greatShotTexture;
-                GUI.DrawTexture(new Rect(uIComponent.rect.x - labelSize.x * 0.5f, uIComponent.rect.y - popRise, uIComponent.rect.width * popScale, uIComponent.rect.height * popScale), texture);
+                GUI.DrawTexture(new Rect(component.rect.x - labelSize.x * 0.5f, component.rect.y - popRise, component.rect.width * popScale, component.rect.height * popScale), texture);
             }
             DrawFloatingScores();
         }
@@ -661,23 +661,23 @@ public class Hud : MonoBehaviour
         {
             textComponent = uiComponentHash["HudHorseFontDigitText"] as UIComponent;
             digitTextSize = new Vector2(textComponent.rect.width, textComponent.rect.height);
-            uIComponent = uiComponentHash["HudHorseScoreLabel"] as UIComponent;
+            component = uiComponentHash["HudHorseScoreLabel"] as UIComponent;
             // In horse modes, a single label slot shows the current player's lit label and that
             // player's letters.
-            GUI.DrawTexture(uIComponent.rect, ScoreKeeper.currentPlayerIndex != 0 ? player2LitTexture : player1LitTexture);
+            GUI.DrawTexture(component.rect, ScoreKeeper.currentPlayerIndex != 0 ? player2LitTexture : player1LitTexture);
             scoreComponent = uiComponentHash["HudHorseScore"] as UIComponent;
             // Letters are right-aligned at the slot's x and drawn last glyph first.
             DrawHudString(ScoreKeeper.currentPlayerIndex != 0 ? player2HorseLetters : player1HorseLetters, new Vector2(scoreComponent.rect.x, scoreComponent.rect.y), digitSize, digitTextSize, fontTextureArray, HudStringJustificationEnum.Right, true, true);
             for (ballIndex = 0; ballIndex < 3; ballIndex++)
             {
-                uIComponent = uiComponentHash["HudBall" + (ballIndex + 1)] as UIComponent;
+                component = uiComponentHash["HudBall" + (ballIndex + 1)] as UIComponent;
                 if (ScoreKeeper.shotsRemaining > ballIndex)
                 {
-                    GUI.DrawTexture(uIComponent.rect, ballLitTexture);
+                    GUI.DrawTexture(component.rect, ballLitTexture);
                 }
                 else
                 {
-                    GUI.DrawTexture(uIComponent.rect, ballUnlitTexture);
+                    GUI.DrawTexture(component.rect, ballUnlitTexture);
                 }
             }
             DrawHorseCollisions();
@@ -686,19 +686,19 @@ public class Hud : MonoBehaviour
                 popProgress = ((!(ScoreKeeper.horseFailedTimer >= 1)) ? 1 : (2 - ScoreKeeper.horseFailedTimer));
                 popScale = (1 + 2 * popProgress - 1 * popProgress * popProgress) * 0.5f;
                 popRise = (int)(digitSize.y * 2 * popProgress - 0.5f * (digitSize.y * 2) * popProgress * popProgress);
-                uIComponent = uiComponentHash["HudHorseFailedLabel"] as UIComponent;
-                labelSize = new Vector2(uIComponent.rect.width * popScale, uIComponent.rect.height * popScale);
-                GUI.DrawTexture(new Rect(uIComponent.rect.x - labelSize.x * 0.5f, uIComponent.rect.y - popRise, uIComponent.rect.width * popScale, uIComponent.rect.height * popScale), horseFailedTexture);
+                component = uiComponentHash["HudHorseFailedLabel"] as UIComponent;
+                labelSize = new Vector2(component.rect.width * popScale, component.rect.height * popScale);
+                GUI.DrawTexture(new Rect(component.rect.x - labelSize.x * 0.5f, component.rect.y - popRise, component.rect.width * popScale, component.rect.height * popScale), horseFailedTexture);
             }
             if (!(ScoreKeeper.greatShotTimer <= 0))
             {
                 popProgress = ((!(ScoreKeeper.greatShotTimer >= 1)) ? 1 : (2 - ScoreKeeper.greatShotTimer));
                 popScale = (1 + 2 * popProgress - 1 * popProgress * popProgress) * 0.5f;
                 popRise = (int)(digitSize.y * 2 * popProgress - 0.5f * (digitSize.y * 2) * popProgress * popProgress);
-                uIComponent = uiComponentHash["HudGreatShotLabel"] as UIComponent;
-                labelSize = new Vector2(uIComponent.rect.width * popScale, uIComponent.rect.height * popScale);
+                component = uiComponentHash["HudGreatShotLabel"] as UIComponent;
+                labelSize = new Vector2(component.rect.width * popScale, component.rect.height * popScale);
                 texture = greatShotTexture;
-                GUI.DrawTexture(new Rect(uIComponent.rect.x - labelSize.x * 0.5f, uIComponent.rect.y - popRise, uIComponent.rect.width * popScale, uIComponent.rect.height * popScale), texture);
+                GUI.DrawTexture(new Rect(component.rect.x - labelSize.x * 0.5f, component.rect.y - popRise, component.rect.width * popScale, component.rect.height * popScale), texture);
             }
         }
         if (ScoreKeeper.gameMode == GameModeEnum.Test)
