@@ -69,9 +69,8 @@ public class Hud : MonoBehaviour
 
     public virtual void Awake()
     {
-        Hud hud = this;
         audioSource = (AudioSource)this.GetComponent(typeof(AudioSource));
-        hud.CreateUIComponents(VeldaTro.GetCurrentResolution());
+        CreateUIComponents(VeldaTro.GetCurrentResolution());
         if (hudState == HudStateEnum.Undefined && ScoreKeeper.gameMode == GameModeEnum.Test)
         {
             ScoreKeeper.SetInputEnabled(true);
@@ -102,14 +101,14 @@ public class Hud : MonoBehaviour
         UpdateScoreGui();
         // A characterType of -1 means the level's default character is used.
         Player player = ScoreKeeper.playerScoreArray[ScoreKeeper.currentPlayerIndex] as Player;
-        int num = player.characterType;
+        int characterType = player.characterType;
         if (player.characterType == -1)
         {
-            num = VeldaTro.currentLevelInfo.defaultCharacterType;
+            characterType = VeldaTro.currentLevelInfo.defaultCharacterType;
         }
         // The trajectory preview is shown only for characters that simulate one. Otherwise any
         // preview quads are destroyed.
-        if (VeldaTro.info.characterInfoArray[num].simulateTrajectory)
+        if (VeldaTro.info.characterInfoArray[characterType].simulateTrajectory)
         {
             UpdateSimulatedTrajectoryGui();
         }
@@ -222,22 +221,22 @@ public class Hud : MonoBehaviour
                 if (horseBreadcrumbGuiArray.length <= i)
                 {
                     HorseBreadcrumbGui horseBreadcrumbGui = new HorseBreadcrumbGui();
-                    int num = 0;
+                    int materialIndex = 0;
                     if (ScoreKeeper.horseState == HorseStateEnum.Copy)
                     {
                         // In Copy state, crumbs are shaded by their position along the trail. With
                         // 4 materials and 10 crumbs, crumb 7 gets 4·7/10 = 2. Min keeps the index
                         // at most Length - 1.
-                        num = Math.Min(breadcrumbMaterialArray.Length - 1, breadcrumbMaterialArray.Length * i / ScoreKeeper.horseBreadcrumbArray.length);
+                        materialIndex = Math.Min(breadcrumbMaterialArray.Length - 1, breadcrumbMaterialArray.Length * i / ScoreKeeper.horseBreadcrumbArray.length);
                     }
                     else
                     {
                         // In other states, crumbs are shaded by elapsed trail time. 4 materials at
                         // 60% of horseMaxBreadcrumbTime gives 2.4, cast to 2; at the maximum, Min
                         // caps it at 3.
-                        num = (int)Math.Min((float)(breadcrumbMaterialArray.Length - 1), breadcrumbMaterialArray.Length * (ScoreKeeper.horseBreadcrumbTimer / ScoreKeeper.horseMaxBreadcrumbTime));
+                        materialIndex = (int)Math.Min(breadcrumbMaterialArray.Length - 1, breadcrumbMaterialArray.Length * (ScoreKeeper.horseBreadcrumbTimer / ScoreKeeper.horseMaxBreadcrumbTime));
                     }
-                    Material material = breadcrumbMaterialArray[num] as Material;
+                    Material material = breadcrumbMaterialArray[materialIndex];
                     horseBreadcrumbGui.quad = PrimitiveHelpers.CreateQuad(material, new Vector3(0, -0.5f, 0));
                     horseBreadcrumbGuiArray.push(horseBreadcrumbGui);
                     // A quad is positioned only once, when it is created, at its crumb's position.
@@ -245,19 +244,19 @@ public class Hud : MonoBehaviour
                     // while the ball is free.
                     if (i < ScoreKeeper.horseBreadcrumbArray.length - 1)
                     {
-                        HorseBreadcrumb horseBreadcrumb = ScoreKeeper.horseBreadcrumbArray[i + 1] as HorseBreadcrumb;
-                        HorseBreadcrumb horseBreadcrumb2 = ScoreKeeper.horseBreadcrumbArray[i] as HorseBreadcrumb;
-                        this.UpdateBreadcrumbGui(horseBreadcrumbGui, horseBreadcrumb2.pos, horseBreadcrumb.pos);
+                        HorseBreadcrumb nextCrumb = ScoreKeeper.horseBreadcrumbArray[i + 1] as HorseBreadcrumb;
+                        HorseBreadcrumb crumb = ScoreKeeper.horseBreadcrumbArray[i] as HorseBreadcrumb;
+                        this.UpdateBreadcrumbGui(horseBreadcrumbGui, crumb.pos, nextCrumb.pos);
                     }
                 }
             }
             if (VeldaTro.basketball.active && (ScoreKeeper.gameMode == GameModeEnum.MultiplayerHorse || ScoreKeeper.gameMode == GameModeEnum.OnlineHorse) && ScoreKeeper.horseState == HorseStateEnum.Free && horseBreadcrumbGuiArray.length > 0)
             {
-                HorseBreadcrumbGui horseBreadcrumbGui2 = horseBreadcrumbGuiArray[horseBreadcrumbGuiArray.length - 1] as HorseBreadcrumbGui;
+                HorseBreadcrumbGui lastCrumbGui = horseBreadcrumbGuiArray[horseBreadcrumbGuiArray.length - 1] as HorseBreadcrumbGui;
                 // After the loop, the GUI list is as long as the crumb list, so this index is
                 // valid in both.
-                HorseBreadcrumb horseBreadcrumb3 = ScoreKeeper.horseBreadcrumbArray[horseBreadcrumbGuiArray.length - 1] as HorseBreadcrumb;
-                this.UpdateBreadcrumbGui(horseBreadcrumbGui2, horseBreadcrumb3.pos, VeldaTro.basketball.transform.position);
+                HorseBreadcrumb lastCrumb = ScoreKeeper.horseBreadcrumbArray[horseBreadcrumbGuiArray.length - 1] as HorseBreadcrumb;
+                this.UpdateBreadcrumbGui(lastCrumbGui, lastCrumb.pos, VeldaTro.basketball.transform.position);
             }
         }
         // Crumbs are laid only during a live free shot outside replays, and only until
@@ -313,15 +312,14 @@ public class Hud : MonoBehaviour
                     {
                         // Multipliers use the same truncated one-decimal form. Additive scores are
                         // floored instead, so 37.9 shows "+37".
-                        int num2 = (int)Math.Floor((double)floatingScore.score);
-                        int num3 = (int)((floatingScore.score - num2 * 1f) * 10);
-                        string text = "x" + num2 + "." + num3;
-                        floatingScoreGui2.text = text;
+                        int whole = (int)Math.Floor(floatingScore.score);
+                        int tenths = (int)((floatingScore.score - whole * 1f) * 10);
+                        floatingScoreGui2.text = "x" + whole + "." + tenths;
                     }
                     else
                     {
-                        int num3 = (int)Math.Floor((double)floatingScore.score);
-                        floatingScoreGui2.text = "+" + num3;
+                        int whole = (int)Math.Floor(floatingScore.score);
+                        floatingScoreGui2.text = "+" + whole;
                     }
                     floatingScoreGuiArray.push(floatingScoreGui2);
                 }
@@ -329,22 +327,15 @@ public class Hud : MonoBehaviour
             for (num = 0; num < floatingScoreGuiArray.length; num++)
             {
                 floatingScoreGui = floatingScoreGuiArray[num] as FloatingScoreGui;
-                Vector3 vector = default(Vector3);
-                float num4 = default(float);
-                float num5 = default(float);
-                Vector2 zero = default(Vector2);
-                Vector3 vector2 = default(Vector3);
                 floatingScoreGui.timer = floatingScoreGui.timer - Time.deltaTime;
                 if (!(floatingScoreGui.timer <= 0))
                 {
-                    vector2 = (Vector3)(camera.cameraToWorldMatrix.GetColumn(3) - (Vector4)floatingScoreGui.initialCameraPosition);
-                    vector = camera.WorldToScreenPoint(floatingScoreGui.pos - vector2);
-                    num4 = Screen.width;
-                    num5 = Screen.height;
-                    floatingScoreGui.screenPos.x = vector.x;
+                    Vector3 cameraShift = (Vector3)(camera.cameraToWorldMatrix.GetColumn(3) - (Vector4)floatingScoreGui.initialCameraPosition);
+                    Vector3 screenPoint = camera.WorldToScreenPoint(floatingScoreGui.pos - cameraShift);
+                    floatingScoreGui.screenPos.x = screenPoint.x;
                     // WorldToScreenPoint measures y up from the bottom, while GUI measures y down
                     // from the top, so y is flipped.
-                    floatingScoreGui.screenPos.y = num5 - vector.y;
+                    floatingScoreGui.screenPos.y = Screen.height - screenPoint.y;
                 }
             }
             // The loop runs backwards so RemoveAt does not shift entries that have not been
@@ -375,18 +366,18 @@ public class Hud : MonoBehaviour
                 for (num = 0; num < RubberBandLaunch.sim_trajectory.Length; num++)
                 {
                     SimulatedTrajectoryGui simulatedTrajectoryGui = new SimulatedTrajectoryGui();
-                    int num2 = Math.Min(breadcrumbMaterialArray.Length - 1, breadcrumbMaterialArray.Length * num / RubberBandLaunch.sim_trajectory.Length);
-                    Material material = breadcrumbMaterialArray[num2] as Material;
+                    int materialIndex = Math.Min(breadcrumbMaterialArray.Length - 1, breadcrumbMaterialArray.Length * num / RubberBandLaunch.sim_trajectory.Length);
+                    Material material = breadcrumbMaterialArray[materialIndex];
                     simulatedTrajectoryGui.quad = PrimitiveHelpers.CreateQuad(material, new Vector3(0, -0.5f, 0));
                     simulatedTrajectoryGuiArray.push(simulatedTrajectoryGui);
                 }
             }
             for (num = 0; num < simulatedTrajectoryGuiArray.length; num++)
             {
-                Vector3 vector = RubberBandLaunch.sim_trajectory[num];
+                Vector3 point = RubberBandLaunch.sim_trajectory[num];
                 SimulatedTrajectoryGui simulatedTrajectoryGui2 = simulatedTrajectoryGuiArray[num] as SimulatedTrajectoryGui;
                 simulatedTrajectoryGui2.quad.transform.localScale = new Vector3(0.1f, 0.1f, 1);
-                simulatedTrajectoryGui2.quad.transform.localPosition = vector;
+                simulatedTrajectoryGui2.quad.transform.localPosition = point;
             }
         }
     }
@@ -399,95 +390,94 @@ public class Hud : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        int num = default(int);
-        int num2 = default(int);
-        int num3 = default(int);
+        int multiplierWhole = default(int);
+        int multiplierTenths = default(int);
+        int ballIndex = default(int);
         string text = null;
-        Vector2 size = default(Vector2);
-        Vector2 vector = default(Vector2);
-        float num4 = 1;
-        Vector2 vector2 = default(Vector2);
+        Vector2 digitSize = default(Vector2);
+        Vector2 digitTextSize = default(Vector2);
+        float popScale = 1;
+        Vector2 labelSize = default(Vector2);
         Texture texture = null;
-        Vector2 vector3 = default(Vector2);
-        UIComponent uIComponent = null;
-        UIComponent uIComponent2 = null;
-        UIComponent uIComponent3 = null;
-        UIComponent uIComponent4 = null;
-        uIComponent = uiComponentHash["HudFontDigit"] as UIComponent;
-        size = new Vector2(((Rect)uIComponent.rect).width, ((Rect)uIComponent.rect).height);
-        int num5;
+        UIComponent component = null;
+        UIComponent scoreComponent = null;
+        UIComponent textComponent = null;
+        UIComponent arrowComponent = null;
+        component = uiComponentHash["HudFontDigit"] as UIComponent;
+        digitSize = new Vector2(component.rect.width, component.rect.height);
+        int turnSecondsLeft;
         if (ScoreKeeper.gameMode == GameModeEnum.OnlineMultiplayer || ScoreKeeper.gameMode == GameModeEnum.OnlineHorse)
         {
             // Whole seconds left in the online turn, truncated. For example, a 30 s limit started
             // at 100 with the clock at 112.4 gives 17. Nothing is drawn at 0 or below.
-            num5 = (int)(VeldaTro.onlineMaxTurnTime + VeldaTro.onlineTurnStartTime - Time.realtimeSinceStartup);
-            if (num5 > 0)
+            turnSecondsLeft = (int)(VeldaTro.onlineMaxTurnTime + VeldaTro.onlineTurnStartTime - Time.realtimeSinceStartup);
+            if (turnSecondsLeft > 0)
             {
-                uIComponent3 = uiComponentHash["HudFontDigitText"] as UIComponent;
-                vector = new Vector2(((Rect)uIComponent3.rect).width, ((Rect)uIComponent3.rect).height);
-                uIComponent = uiComponentHash["HudOnlineTimer"] as UIComponent;
-                DrawHudString(string.Empty + num5, new Vector2(((Rect)uIComponent.rect).x, ((Rect)uIComponent.rect).y), size, vector, fontTextureArray, HudStringJustificationEnum.Centered, false, true);
+                textComponent = uiComponentHash["HudFontDigitText"] as UIComponent;
+                digitTextSize = new Vector2(textComponent.rect.width, textComponent.rect.height);
+                component = uiComponentHash["HudOnlineTimer"] as UIComponent;
+                DrawHudString(string.Empty + turnSecondsLeft, new Vector2(component.rect.x, component.rect.y), digitSize, digitTextSize, fontTextureArray, HudStringJustificationEnum.Centered, false, true);
             }
         }
         if (ScoreKeeper.shotInProgress)
         {
             Camera camera = Camera.allCameras[0];
-            uIComponent = uiComponentHash["HudOffScreenArrow"] as UIComponent;
-            Vector3 vector4 = camera.WorldToScreenPoint(VeldaTro.basketball.transform.position);
+            component = uiComponentHash["HudOffScreenArrow"] as UIComponent;
+            Vector3 ballScreenPos = camera.WorldToScreenPoint(VeldaTro.basketball.transform.position);
             // Same flip. A negative y now means the ball is above the top edge, so the arrow is
             // pinned to y 0 and centred on the ball's x.
-            vector4.y = Screen.height - vector4.y;
-            if (!(vector4.y >= 0))
+            ballScreenPos.y = Screen.height - ballScreenPos.y;
+            if (!(ballScreenPos.y >= 0))
             {
-                vector4.y = 0;
-                GUI.DrawTexture(new Rect(vector4.x - ((Rect)uIComponent.rect).width / 2, vector4.y, ((Rect)uIComponent.rect).width, ((Rect)uIComponent.rect).height), offScreenArrowTexture);
+                ballScreenPos.y = 0;
+                GUI.DrawTexture(new Rect(ballScreenPos.x - component.rect.width / 2, ballScreenPos.y, component.rect.width, component.rect.height), offScreenArrowTexture);
             }
         }
         HudStateEnum switchValue = hudState;
-        float num6;
-        int num7;
+        float popProgress;
+        int popRise;
         if (switchValue == HudStateEnum.TestPlaying || switchValue == HudStateEnum.SinglePlayerPlaying)
         {
-            uIComponent3 = uiComponentHash["HudFontDigitText"] as UIComponent;
-            vector = new Vector2(((Rect)uIComponent3.rect).width, ((Rect)uIComponent3.rect).height);
-            uIComponent = uiComponentHash["HudScoreLabel"] as UIComponent;
-            GUI.DrawTexture((Rect)uIComponent.rect, scoreTexture);
-            uIComponent2 = uiComponentHash["HudScore"] as UIComponent;
-            DrawHudString(string.Empty + ScoreKeeper.shotTotal, new Vector2(((Rect)uIComponent2.rect).x, ((Rect)uIComponent2.rect).y), size, vector, fontTextureArray, HudStringJustificationEnum.Right, false, true);
+            textComponent = uiComponentHash["HudFontDigitText"] as UIComponent;
+            digitTextSize = new Vector2(textComponent.rect.width, textComponent.rect.height);
+            component = uiComponentHash["HudScoreLabel"] as UIComponent;
+            GUI.DrawTexture(component.rect, scoreTexture);
+            scoreComponent = uiComponentHash["HudScore"] as UIComponent;
+            DrawHudString(string.Empty + ScoreKeeper.shotTotal, new Vector2(scoreComponent.rect.x, scoreComponent.rect.y), digitSize, digitTextSize, fontTextureArray, HudStringJustificationEnum.Right, false, true);
             if (!(ScoreKeeper.multiplier <= 1))
             {
                 // One decimal place, truncated rather than rounded: a multiplier of 1.75 shows
                 // "x1.7". It is drawn only when the multiplier is above 1.
-                num = (int)Math.Floor((double)ScoreKeeper.multiplier);
-                num2 = (int)((ScoreKeeper.multiplier - num * 1f) * 10);
-                text = "x" + num + "." + num2;
-                uIComponent = uiComponentHash["HudMultiplier"] as UIComponent;
-                DrawHudString(text, new Vector2(((Rect)uIComponent.rect).x, ((Rect)uIComponent.rect).y), size, vector, fontTextureArray2, HudStringJustificationEnum.Right, false, true);
+                multiplierWhole = (int)Math.Floor(ScoreKeeper.multiplier);
+                multiplierTenths = (int)((ScoreKeeper.multiplier - multiplierWhole * 1f) * 10);
+                text = "x" + multiplierWhole + "." + multiplierTenths;
+                component = uiComponentHash["HudMultiplier"] as UIComponent;
+                DrawHudString(text, new Vector2(component.rect.x, component.rect.y), digitSize, digitTextSize, fontTextureArray2, HudStringJustificationEnum.Right, false, true);
             }
             // HudBall1 is the rightmost icon. An icon is lit while shotsRemaining exceeds its
             // index, so with 2 balls left HudBall1 and HudBall2 are lit and HudBall3 is dark.
-            for (num3 = 0; num3 < 3; num3++)
+            for (ballIndex = 0; ballIndex < 3; ballIndex++)
             {
-                uIComponent = uiComponentHash["HudBall" + (num3 + 1)] as UIComponent;
-                if (ScoreKeeper.shotsRemaining > num3)
+                component = uiComponentHash["HudBall" + (ballIndex + 1)] as UIComponent;
+                if (ScoreKeeper.shotsRemaining > ballIndex)
                 {
                     // Perfect ball index 0 maps to HudBall3 and index 2 maps to HudBall1.
-                    if (2 - ScoreKeeper.GetPerfectBallIndex() == num3)
+                    if (2 - ScoreKeeper.GetPerfectBallIndex() == ballIndex)
                     {
-                        GUI.DrawTexture((Rect)uIComponent.rect, perfectBallTexture);
+                        GUI.DrawTexture(component.rect, perfectBallTexture);
                     }
                     else
                     {
-                        GUI.DrawTexture((Rect)uIComponent.rect, ballLitTexture);
+                        GUI.DrawTexture(component.rect, ballLitTexture);
                     }
                 }
                 else
                 {
-                    GUI.DrawTexture((Rect)uIComponent.rect, ballUnlitTexture);
+                    GUI.DrawTexture(component.rect, ballUnlitTexture);
                 }
             }
-            num6 = default(float);
-            num7 = default(int);
+            popProgress = default(float);
+            popRise = default(int);
             if (!(ScoreKeeper.inAirBonusTimer <= 0))
             {
                 // The clip plays only when the timer went up since the last pass, which is when a
@@ -502,120 +492,120 @@ public class Hud : MonoBehaviour
                 oldInAirBonusTimer = ScoreKeeper.inAirBonusTimer;
                 // This easing is shared by every bonus pop-up. s is 2 - timer while the timer is 1
                 // or more, and holds at 1 below that. Scale is (1 + 2s - s²)/2 and the rise is
-                // size.y·(2s - s²). For example, timer 1.5 with size.y 22 gives s 0.5, scale 0.875
-                // and a rise of 16 pixels. From timer 1 down to 0, the label stays at full size,
+                // digitSize.y·(2s - s²). For example, timer 1.5 with digitSize.y 22 gives s 0.5, scale 0.875
+                // and a rise of 16 pixels. From timer 1 down to 0, the label stays at full digitSize,
                 // 22 pixels up.
-                num6 = ((!(ScoreKeeper.inAirBonusTimer >= 1)) ? 1 : (2 - ScoreKeeper.inAirBonusTimer));
-                num4 = (1 + 2 * num6 - 1 * num6 * num6) * 0.5f;
-                num7 = (int)(size.y * 2 * num6 - 0.5f * (size.y * 2) * num6 * num6);
+                popProgress = ((!(ScoreKeeper.inAirBonusTimer >= 1)) ? 1 : (2 - ScoreKeeper.inAirBonusTimer));
+                popScale = (1 + 2 * popProgress - 1 * popProgress * popProgress) * 0.5f;
+                popRise = (int)(digitSize.y * 2 * popProgress - 0.5f * (digitSize.y * 2) * popProgress * popProgress);
                 text = "+" + ScoreKeeper.inAirBonus;
                 // 425 or more picks the perfect label, exactly 325 picks the great label, and
                 // every other value picks the good label.
                 if (ScoreKeeper.inAirBonus >= 425)
                 {
-                    uIComponent = uiComponentHash["HudPerfectAirLabel"] as UIComponent;
-                    uIComponent3 = uiComponentHash["HudPerfectAirText"] as UIComponent;
-                    vector2 = new Vector2(((Rect)uIComponent3.rect).width * num4, ((Rect)uIComponent.rect).height * num4);
-                    vector2.x = vector2.x + text.Length * vector.x * num4;
+                    component = uiComponentHash["HudPerfectAirLabel"] as UIComponent;
+                    textComponent = uiComponentHash["HudPerfectAirText"] as UIComponent;
+                    labelSize = new Vector2(textComponent.rect.width * popScale, component.rect.height * popScale);
+                    labelSize.x = labelSize.x + text.Length * digitTextSize.x * popScale;
                     texture = perfectAirTexture;
                 }
                 else if (ScoreKeeper.inAirBonus == 325)
                 {
-                    uIComponent = uiComponentHash["HudGreatAirLabel"] as UIComponent;
-                    uIComponent3 = uiComponentHash["HudGreatAirText"] as UIComponent;
-                    vector2 = new Vector2(((Rect)uIComponent3.rect).width * num4, ((Rect)uIComponent.rect).height * num4);
-                    vector2.x = vector2.x + text.Length * vector.x * num4;
+                    component = uiComponentHash["HudGreatAirLabel"] as UIComponent;
+                    textComponent = uiComponentHash["HudGreatAirText"] as UIComponent;
+                    labelSize = new Vector2(textComponent.rect.width * popScale, component.rect.height * popScale);
+                    labelSize.x = labelSize.x + text.Length * digitTextSize.x * popScale;
                     texture = greatAirTexture;
                 }
                 else
                 {
-                    uIComponent = uiComponentHash["HudGoodAirLabel"] as UIComponent;
-                    uIComponent3 = uiComponentHash["HudGoodAirText"] as UIComponent;
-                    vector2 = new Vector2(((Rect)uIComponent3.rect).width * num4, ((Rect)uIComponent.rect).height * num4);
-                    vector2.x = vector2.x + text.Length * vector.x * num4;
+                    component = uiComponentHash["HudGoodAirLabel"] as UIComponent;
+                    textComponent = uiComponentHash["HudGoodAirText"] as UIComponent;
+                    labelSize = new Vector2(textComponent.rect.width * popScale, component.rect.height * popScale);
+                    labelSize.x = labelSize.x + text.Length * digitTextSize.x * popScale;
                     texture = goodAirTexture;
                 }
                 // The label texture and the bonus digits are centred together on the label's x.
-                // vector2.x is the width of the word part of the texture plus the digits. The
+                // labelSize.x is the width of the word part of the texture plus the digits. The
                 // texture is also moved left by the blank part before the word, which is the text
                 // rect's x. Example at 960x640, scale 1, "+250": the width is 75 + 4·15 = 135. The
                 // texture starts at 240 - 67.5 - 53 = 119.5, the word at 172.5, and the digits at
                 // 247.5, ending at 307.5.
-                GUI.DrawTexture(new Rect(((Rect)uIComponent.rect).x - vector2.x * 0.5f - ((Rect)uIComponent3.rect).x * num4, ((Rect)uIComponent.rect).y - num7, ((Rect)uIComponent.rect).width * num4, ((Rect)uIComponent.rect).height * num4), texture);
-                DrawHudString(text, new Vector2(((Rect)uIComponent.rect).x - vector2.x * 0.5f + ((Rect)uIComponent3.rect).width * num4, ((Rect)uIComponent.rect).y - num7), size * num4, vector * num4, fontTextureArray, HudStringJustificationEnum.Left, false, true);
+                GUI.DrawTexture(new Rect(component.rect.x - labelSize.x * 0.5f - textComponent.rect.x * popScale, component.rect.y - popRise, component.rect.width * popScale, component.rect.height * popScale), texture);
+                DrawHudString(text, new Vector2(component.rect.x - labelSize.x * 0.5f + textComponent.rect.width * popScale, component.rect.y - popRise), digitSize * popScale, digitTextSize * popScale, fontTextureArray, HudStringJustificationEnum.Left, false, true);
             }
             if (!(ScoreKeeper.greatShotTimer <= 0))
             {
-                num6 = ((!(ScoreKeeper.greatShotTimer >= 1)) ? 1 : (2 - ScoreKeeper.greatShotTimer));
-                num4 = (1 + 2 * num6 - 1 * num6 * num6) * 0.5f;
-                num7 = (int)(size.y * 2 * num6 - 0.5f * (size.y * 2) * num6 * num6);
-                uIComponent = uiComponentHash["HudGreatShotLabel"] as UIComponent;
-                vector2 = new Vector2(((Rect)uIComponent.rect).width * num4, ((Rect)uIComponent.rect).height * num4);
+                popProgress = ((!(ScoreKeeper.greatShotTimer >= 1)) ? 1 : (2 - ScoreKeeper.greatShotTimer));
+                popScale = (1 + 2 * popProgress - 1 * popProgress * popProgress) * 0.5f;
+                popRise = (int)(digitSize.y * 2 * popProgress - 0.5f * (digitSize.y * 2) * popProgress * popProgress);
+                component = uiComponentHash["HudGreatShotLabel"] as UIComponent;
+                labelSize = new Vector2(component.rect.width * popScale, component.rect.height * popScale);
                 texture = greatShotTexture;
-                GUI.DrawTexture(new Rect(((Rect)uIComponent.rect).x - vector2.x * 0.5f, ((Rect)uIComponent.rect).y - num7, ((Rect)uIComponent.rect).width * num4, ((Rect)uIComponent.rect).height * num4), texture);
+                GUI.DrawTexture(new Rect(component.rect.x - labelSize.x * 0.5f, component.rect.y - popRise, component.rect.width * popScale, component.rect.height * popScale), texture);
             }
             if (!(ScoreKeeper.twinBonusTimer <= 0))
             {
-                num6 = ((!(ScoreKeeper.twinBonusTimer >= 1)) ? 1 : (2 - ScoreKeeper.twinBonusTimer));
-                num4 = (1 + 2 * num6 - 1 * num6 * num6) * 0.5f;
-                num7 = (int)(size.y * 2 * num6 - 0.5f * (size.y * 2) * num6 * num6);
-                uIComponent = uiComponentHash["HudTwinBonusLabel"] as UIComponent;
-                vector2 = new Vector2(((Rect)uIComponent.rect).width * num4, ((Rect)uIComponent.rect).height * num4);
+                popProgress = ((!(ScoreKeeper.twinBonusTimer >= 1)) ? 1 : (2 - ScoreKeeper.twinBonusTimer));
+                popScale = (1 + 2 * popProgress - 1 * popProgress * popProgress) * 0.5f;
+                popRise = (int)(digitSize.y * 2 * popProgress - 0.5f * (digitSize.y * 2) * popProgress * popProgress);
+                component = uiComponentHash["HudTwinBonusLabel"] as UIComponent;
+                labelSize = new Vector2(component.rect.width * popScale, component.rect.height * popScale);
                 texture = twinBonusTexture;
-                GUI.DrawTexture(new Rect(((Rect)uIComponent.rect).x - vector2.x * 0.5f, ((Rect)uIComponent.rect).y - num7, ((Rect)uIComponent.rect).width * num4, ((Rect)uIComponent.rect).height * num4), texture);
+                GUI.DrawTexture(new Rect(component.rect.x - labelSize.x * 0.5f, component.rect.y - popRise, component.rect.width * popScale, component.rect.height * popScale), texture);
             }
             if (!(ScoreKeeper.ballBonusTimer <= 0))
             {
-                num6 = ((!(ScoreKeeper.ballBonusTimer >= 1)) ? 1 : (2 - ScoreKeeper.ballBonusTimer));
-                num4 = (1 + 2 * num6 - 1 * num6 * num6) * 0.5f;
-                num7 = (int)(size.y * 2 * num6 - 0.5f * (size.y * 2) * num6 * num6);
-                uIComponent = uiComponentHash["HudBallBonusLabel"] as UIComponent;
-                vector2 = new Vector2(((Rect)uIComponent.rect).width * num4, ((Rect)uIComponent.rect).height * num4);
+                popProgress = ((!(ScoreKeeper.ballBonusTimer >= 1)) ? 1 : (2 - ScoreKeeper.ballBonusTimer));
+                popScale = (1 + 2 * popProgress - 1 * popProgress * popProgress) * 0.5f;
+                popRise = (int)(digitSize.y * 2 * popProgress - 0.5f * (digitSize.y * 2) * popProgress * popProgress);
+                component = uiComponentHash["HudBallBonusLabel"] as UIComponent;
+                labelSize = new Vector2(component.rect.width * popScale, component.rect.height * popScale);
                 if (ScoreKeeper.shotsRemaining > 0)
                 {
                     texture = ((ScoreKeeper.shotsRemaining <= 1) ? ballBonus1Texture : ballBonus2Texture);
                 }
-                GUI.DrawTexture(new Rect(((Rect)uIComponent.rect).x - vector2.x * 0.5f, ((Rect)uIComponent.rect).y - num7, ((Rect)uIComponent.rect).width * num4, ((Rect)uIComponent.rect).height * num4), texture);
+                GUI.DrawTexture(new Rect(component.rect.x - labelSize.x * 0.5f, component.rect.y - popRise, component.rect.width * popScale, component.rect.height * popScale), texture);
             }
             DrawFloatingScores();
         }
         else if (switchValue == HudStateEnum.MultiplayerPlaying || switchValue == HudStateEnum.OnlineLocalPlayerPlaying)
         {
-            uIComponent3 = uiComponentHash["HudFontDigitText"] as UIComponent;
-            vector = new Vector2(((Rect)uIComponent3.rect).width, ((Rect)uIComponent3.rect).height);
-            uIComponent = uiComponentHash["HudPlayer1ScoreLabel"] as UIComponent;
-            GUI.DrawTexture((Rect)uIComponent.rect, ScoreKeeper.currentPlayerIndex != 0 ? player1UnlitTexture : player1LitTexture);
-            uIComponent = uiComponentHash["HudPlayer2ScoreLabel"] as UIComponent;
-            GUI.DrawTexture((Rect)uIComponent.rect, ScoreKeeper.currentPlayerIndex != 1 ? player2UnlitTexture : player2LitTexture);
+            textComponent = uiComponentHash["HudFontDigitText"] as UIComponent;
+            digitTextSize = new Vector2(textComponent.rect.width, textComponent.rect.height);
+            component = uiComponentHash["HudPlayer1ScoreLabel"] as UIComponent;
+            GUI.DrawTexture(component.rect, ScoreKeeper.currentPlayerIndex != 0 ? player1UnlitTexture : player1LitTexture);
+            component = uiComponentHash["HudPlayer2ScoreLabel"] as UIComponent;
+            GUI.DrawTexture(component.rect, ScoreKeeper.currentPlayerIndex != 1 ? player2UnlitTexture : player2LitTexture);
             Player player = ScoreKeeper.playerScoreArray[0] as Player;
             Player player2 = ScoreKeeper.playerScoreArray[1] as Player;
-            uIComponent = uiComponentHash["HudPlayer1ScoreLabel"] as UIComponent;
-            GUI.DrawTexture((Rect)uIComponent.rect, ScoreKeeper.currentPlayerIndex != 0 ? player1UnlitTexture : player1LitTexture);
-            uIComponent2 = uiComponentHash["HudPlayer1Score"] as UIComponent;
+            component = uiComponentHash["HudPlayer1ScoreLabel"] as UIComponent;
+            GUI.DrawTexture(component.rect, ScoreKeeper.currentPlayerIndex != 0 ? player1UnlitTexture : player1LitTexture);
+            scoreComponent = uiComponentHash["HudPlayer1Score"] as UIComponent;
             if (ScoreKeeper.currentPlayerIndex == 0)
             {
-                uIComponent4 = uiComponentHash["HudPlayer1ScoreArrow"] as UIComponent;
-                GUI.DrawTexture((Rect)uIComponent4.rect, player1ScoreArrowTexture);
+                arrowComponent = uiComponentHash["HudPlayer1ScoreArrow"] as UIComponent;
+                GUI.DrawTexture(arrowComponent.rect, player1ScoreArrowTexture);
                 // The current player's figure adds the shot in progress (shotTotal) to their
                 // banked total. The other player shows only their banked total.
-                DrawHudString(string.Empty + (ScoreKeeper.shotTotal + player.totalScore), new Vector2(((Rect)uIComponent2.rect).x, ((Rect)uIComponent2.rect).y), size, vector, fontTextureArray, HudStringJustificationEnum.Right, false, true);
+                DrawHudString(string.Empty + (ScoreKeeper.shotTotal + player.totalScore), new Vector2(scoreComponent.rect.x, scoreComponent.rect.y), digitSize, digitTextSize, fontTextureArray, HudStringJustificationEnum.Right, false, true);
             }
             else
             {
-                DrawHudString(string.Empty + player.totalScore, new Vector2(((Rect)uIComponent2.rect).x, ((Rect)uIComponent2.rect).y), size, vector, fontTextureArray, HudStringJustificationEnum.Right, false, true);
+                DrawHudString(string.Empty + player.totalScore, new Vector2(scoreComponent.rect.x, scoreComponent.rect.y), digitSize, digitTextSize, fontTextureArray, HudStringJustificationEnum.Right, false, true);
 
             }
-            uIComponent = uiComponentHash["HudPlayer2ScoreLabel"] as UIComponent;
-            uIComponent2 = uiComponentHash["HudPlayer2Score"] as UIComponent;
+            component = uiComponentHash["HudPlayer2ScoreLabel"] as UIComponent;
+            scoreComponent = uiComponentHash["HudPlayer2Score"] as UIComponent;
             if (ScoreKeeper.currentPlayerIndex == 1)
             {
-                uIComponent4 = uiComponentHash["HudPlayer2ScoreArrow"] as UIComponent;
-                GUI.DrawTexture((Rect)uIComponent4.rect, player2ScoreArrowTexture);
-                DrawHudString(string.Empty + (ScoreKeeper.shotTotal + player2.totalScore), new Vector2(((Rect)uIComponent2.rect).x, ((Rect)uIComponent2.rect).y), size, vector, fontTextureArray, HudStringJustificationEnum.Right, false, true);
+                arrowComponent = uiComponentHash["HudPlayer2ScoreArrow"] as UIComponent;
+                GUI.DrawTexture(arrowComponent.rect, player2ScoreArrowTexture);
+                DrawHudString(string.Empty + (ScoreKeeper.shotTotal + player2.totalScore), new Vector2(scoreComponent.rect.x, scoreComponent.rect.y), digitSize, digitTextSize, fontTextureArray, HudStringJustificationEnum.Right, false, true);
             }
             else
             {
-                DrawHudString(string.Empty + player2.totalScore, new Vector2(((Rect)uIComponent2.rect).x, ((Rect)uIComponent2.rect).y), size, vector, fontTextureArray, HudStringJustificationEnum.Right, false, true);
+                DrawHudString(string.Empty + player2.totalScore, new Vector2(scoreComponent.rect.x, scoreComponent.rect.y), digitSize, digitTextSize, fontTextureArray, HudStringJustificationEnum.Right, false, true);
             }
             if (!(ScoreKeeper.inAirBonusTimer <= 0))
             {
@@ -624,92 +614,91 @@ public class Hud : MonoBehaviour
                     this.PlayAudioClip(bigAirClip);
                 }
                 oldInAirBonusTimer = ScoreKeeper.inAirBonusTimer;
-                num6 = ((!(ScoreKeeper.inAirBonusTimer >= 1)) ? 1 : (2 - ScoreKeeper.inAirBonusTimer));
-                num4 = (1 + 2 * num6 - 1 * num6 * num6) * 0.5f;
-                num7 = (int)(size.y * 2 * num6 - 0.5f * (size.y * 2) * num6 * num6);
+                popProgress = ((!(ScoreKeeper.inAirBonusTimer >= 1)) ? 1 : (2 - ScoreKeeper.inAirBonusTimer));
+                popScale = (1 + 2 * popProgress - 1 * popProgress * popProgress) * 0.5f;
+                popRise = (int)(digitSize.y * 2 * popProgress - 0.5f * (digitSize.y * 2) * popProgress * popProgress);
                 text = "+" + ScoreKeeper.inAirBonus;
                 if (ScoreKeeper.inAirBonus >= 425)
                 {
-                    uIComponent = uiComponentHash["HudPerfectAirLabel"] as UIComponent;
-                    uIComponent3 = uiComponentHash["HudPerfectAirText"] as UIComponent;
-                    vector2 = new Vector2(((Rect)uIComponent3.rect).width * num4, ((Rect)uIComponent.rect).height * num4);
-                    vector2.x = vector2.x + text.Length * vector.x * num4;
+                    component = uiComponentHash["HudPerfectAirLabel"] as UIComponent;
+                    textComponent = uiComponentHash["HudPerfectAirText"] as UIComponent;
+                    labelSize = new Vector2(textComponent.rect.width * popScale, component.rect.height * popScale);
+                    labelSize.x = labelSize.x + text.Length * digitTextSize.x * popScale;
                     texture = perfectAirTexture;
                 }
                 else if (ScoreKeeper.inAirBonus == 325)
                 {
-                    uIComponent = uiComponentHash["HudGreatAirLabel"] as UIComponent;
-                    uIComponent3 = uiComponentHash["HudGreatAirText"] as UIComponent;
-                    vector2 = new Vector2(((Rect)uIComponent3.rect).width * num4, ((Rect)uIComponent.rect).height * num4);
-                    vector2.x = vector2.x + text.Length * vector.x * num4;
+                    component = uiComponentHash["HudGreatAirLabel"] as UIComponent;
+                    textComponent = uiComponentHash["HudGreatAirText"] as UIComponent;
+                    labelSize = new Vector2(textComponent.rect.width * popScale, component.rect.height * popScale);
+                    labelSize.x = labelSize.x + text.Length * digitTextSize.x * popScale;
                     texture = greatAirTexture;
                 }
                 else
                 {
-                    uIComponent = uiComponentHash["HudGoodAirLabel"] as UIComponent;
-                    uIComponent3 = uiComponentHash["HudGoodAirText"] as UIComponent;
-                    vector2 = new Vector2(((Rect)uIComponent3.rect).width * num4, ((Rect)uIComponent.rect).height * num4);
-                    vector2.x = vector2.x + text.Length * vector.x * num4;
+                    component = uiComponentHash["HudGoodAirLabel"] as UIComponent;
+                    textComponent = uiComponentHash["HudGoodAirText"] as UIComponent;
+                    labelSize = new Vector2(textComponent.rect.width * popScale, component.rect.height * popScale);
+                    labelSize.x = labelSize.x + text.Length * digitTextSize.x * popScale;
                     texture = goodAirTexture;
                 }
-                GUI.DrawTexture(new Rect(((Rect)uIComponent.rect).x - vector2.x * 0.5f - ((Rect)uIComponent3.rect).x * num4, ((Rect)uIComponent.rect).y - num7, ((Rect)uIComponent.rect).width * num4, ((Rect)uIComponent.rect).height * num4), texture);
-                DrawHudString(text, new Vector2(((Rect)uIComponent.rect).x - vector2.x * 0.5f + ((Rect)uIComponent3.rect).width * num4, ((Rect)uIComponent.rect).y - num7), size * num4, vector * num4, fontTextureArray, HudStringJustificationEnum.Left, false, true);
+                GUI.DrawTexture(new Rect(component.rect.x - labelSize.x * 0.5f - textComponent.rect.x * popScale, component.rect.y - popRise, component.rect.width * popScale, component.rect.height * popScale), texture);
+                DrawHudString(text, new Vector2(component.rect.x - labelSize.x * 0.5f + textComponent.rect.width * popScale, component.rect.y - popRise), digitSize * popScale, digitTextSize * popScale, fontTextureArray, HudStringJustificationEnum.Left, false, true);
             }
             if (!(ScoreKeeper.greatShotTimer <= 0))
             {
-                num6 = ((!(ScoreKeeper.greatShotTimer >= 1)) ? 1 : (2 - ScoreKeeper.greatShotTimer));
-                num4 = (1 + 2 * num6 - 1 * num6 * num6) * 0.5f;
-                num7 = (int)(size.y * 2 * num6 - 0.5f * (size.y * 2) * num6 * num6);
-                uIComponent = uiComponentHash["HudGreatShotLabel"] as UIComponent;
-                vector2 = new Vector2(((Rect)uIComponent.rect).width * num4, ((Rect)uIComponent.rect).height * num4);
+                popProgress = ((!(ScoreKeeper.greatShotTimer >= 1)) ? 1 : (2 - ScoreKeeper.greatShotTimer));
+                popScale = (1 + 2 * popProgress - 1 * popProgress * popProgress) * 0.5f;
+                popRise = (int)(digitSize.y * 2 * popProgress - 0.5f * (digitSize.y * 2) * popProgress * popProgress);
+                component = uiComponentHash["HudGreatShotLabel"] as UIComponent;
+                labelSize = new Vector2(component.rect.width * popScale, component.rect.height * popScale);
                 texture = greatShotTexture;
-                GUI.DrawTexture(new Rect(((Rect)uIComponent.rect).x - vector2.x * 0.5f, ((Rect)uIComponent.rect).y - num7, ((Rect)uIComponent.rect).width * num4, ((Rect)uIComponent.rect).height * num4), texture);
+                GUI.DrawTexture(new Rect(component.rect.x - labelSize.x * 0.5f, component.rect.y - popRise, component.rect.width * popScale, component.rect.height * popScale), texture);
             }
             DrawFloatingScores();
         }
         else if (switchValue == HudStateEnum.MultiplayerHorsePlaying || switchValue == HudStateEnum.OnlineHorseLocalPlayerPlaying)
         {
-            uIComponent3 = uiComponentHash["HudHorseFontDigitText"] as UIComponent;
-            vector = new Vector2(((Rect)uIComponent3.rect).width, ((Rect)uIComponent3.rect).height);
-            float num8 = vector.x * 4;
-            uIComponent = uiComponentHash["HudHorseScoreLabel"] as UIComponent;
+            textComponent = uiComponentHash["HudHorseFontDigitText"] as UIComponent;
+            digitTextSize = new Vector2(textComponent.rect.width, textComponent.rect.height);
+            component = uiComponentHash["HudHorseScoreLabel"] as UIComponent;
             // In horse modes, a single label slot shows the current player's lit label and that
             // player's letters.
-            GUI.DrawTexture((Rect)uIComponent.rect, ScoreKeeper.currentPlayerIndex != 0 ? player2LitTexture : player1LitTexture);
-            uIComponent2 = uiComponentHash["HudHorseScore"] as UIComponent;
+            GUI.DrawTexture(component.rect, ScoreKeeper.currentPlayerIndex != 0 ? player2LitTexture : player1LitTexture);
+            scoreComponent = uiComponentHash["HudHorseScore"] as UIComponent;
             // Letters are right-aligned at the slot's x and drawn last glyph first.
-            DrawHudString(ScoreKeeper.currentPlayerIndex != 0 ? player2HorseLetters : player1HorseLetters, new Vector2(((Rect)uIComponent2.rect).x, ((Rect)uIComponent2.rect).y), size, vector, fontTextureArray, HudStringJustificationEnum.Right, true, true);
-            for (num3 = 0; num3 < 3; num3++)
+            DrawHudString(ScoreKeeper.currentPlayerIndex != 0 ? player2HorseLetters : player1HorseLetters, new Vector2(scoreComponent.rect.x, scoreComponent.rect.y), digitSize, digitTextSize, fontTextureArray, HudStringJustificationEnum.Right, true, true);
+            for (ballIndex = 0; ballIndex < 3; ballIndex++)
             {
-                uIComponent = uiComponentHash["HudBall" + (num3 + 1)] as UIComponent;
-                if (ScoreKeeper.shotsRemaining > num3)
+                component = uiComponentHash["HudBall" + (ballIndex + 1)] as UIComponent;
+                if (ScoreKeeper.shotsRemaining > ballIndex)
                 {
-                    GUI.DrawTexture((Rect)uIComponent.rect, ballLitTexture);
+                    GUI.DrawTexture(component.rect, ballLitTexture);
                 }
                 else
                 {
-                    GUI.DrawTexture((Rect)uIComponent.rect, ballUnlitTexture);
+                    GUI.DrawTexture(component.rect, ballUnlitTexture);
                 }
             }
             DrawHorseCollisions();
             if (!(ScoreKeeper.horseFailedTimer <= 0))
             {
-                num6 = ((!(ScoreKeeper.horseFailedTimer >= 1)) ? 1 : (2 - ScoreKeeper.horseFailedTimer));
-                num4 = (1 + 2 * num6 - 1 * num6 * num6) * 0.5f;
-                num7 = (int)(size.y * 2 * num6 - 0.5f * (size.y * 2) * num6 * num6);
-                uIComponent = uiComponentHash["HudHorseFailedLabel"] as UIComponent;
-                vector2 = new Vector2(((Rect)uIComponent.rect).width * num4, ((Rect)uIComponent.rect).height * num4);
-                GUI.DrawTexture(new Rect(((Rect)uIComponent.rect).x - vector2.x * 0.5f, ((Rect)uIComponent.rect).y - num7, ((Rect)uIComponent.rect).width * num4, ((Rect)uIComponent.rect).height * num4), horseFailedTexture);
+                popProgress = ((!(ScoreKeeper.horseFailedTimer >= 1)) ? 1 : (2 - ScoreKeeper.horseFailedTimer));
+                popScale = (1 + 2 * popProgress - 1 * popProgress * popProgress) * 0.5f;
+                popRise = (int)(digitSize.y * 2 * popProgress - 0.5f * (digitSize.y * 2) * popProgress * popProgress);
+                component = uiComponentHash["HudHorseFailedLabel"] as UIComponent;
+                labelSize = new Vector2(component.rect.width * popScale, component.rect.height * popScale);
+                GUI.DrawTexture(new Rect(component.rect.x - labelSize.x * 0.5f, component.rect.y - popRise, component.rect.width * popScale, component.rect.height * popScale), horseFailedTexture);
             }
             if (!(ScoreKeeper.greatShotTimer <= 0))
             {
-                num6 = ((!(ScoreKeeper.greatShotTimer >= 1)) ? 1 : (2 - ScoreKeeper.greatShotTimer));
-                num4 = (1 + 2 * num6 - 1 * num6 * num6) * 0.5f;
-                num7 = (int)(size.y * 2 * num6 - 0.5f * (size.y * 2) * num6 * num6);
-                uIComponent = uiComponentHash["HudGreatShotLabel"] as UIComponent;
-                vector2 = new Vector2(((Rect)uIComponent.rect).width * num4, ((Rect)uIComponent.rect).height * num4);
+                popProgress = ((!(ScoreKeeper.greatShotTimer >= 1)) ? 1 : (2 - ScoreKeeper.greatShotTimer));
+                popScale = (1 + 2 * popProgress - 1 * popProgress * popProgress) * 0.5f;
+                popRise = (int)(digitSize.y * 2 * popProgress - 0.5f * (digitSize.y * 2) * popProgress * popProgress);
+                component = uiComponentHash["HudGreatShotLabel"] as UIComponent;
+                labelSize = new Vector2(component.rect.width * popScale, component.rect.height * popScale);
                 texture = greatShotTexture;
-                GUI.DrawTexture(new Rect(((Rect)uIComponent.rect).x - vector2.x * 0.5f, ((Rect)uIComponent.rect).y - num7, ((Rect)uIComponent.rect).width * num4, ((Rect)uIComponent.rect).height * num4), texture);
+                GUI.DrawTexture(new Rect(component.rect.x - labelSize.x * 0.5f, component.rect.y - popRise, component.rect.width * popScale, component.rect.height * popScale), texture);
             }
         }
         if (ScoreKeeper.gameMode == GameModeEnum.Test)
@@ -814,10 +803,10 @@ public class Hud : MonoBehaviour
         VeldaTro.basketball.SendMessage("ResetSimulation", (object)0);
         breadcrumbIntervalTimer = 0;
         // GlobalScripts is optional. Without it, only the ball's simulation is reset.
-        GameObject gameObject = GameObject.Find("GlobalScripts");
-        if (gameObject)
+        GameObject globalScripts = GameObject.Find("GlobalScripts");
+        if (globalScripts)
         {
-            gameObject.SendMessage("ResetSimulation", (object)0);
+            globalScripts.SendMessage("ResetSimulation", (object)0);
         }
     }
 
@@ -955,32 +944,32 @@ public class Hud : MonoBehaviour
     /// </summary>
     public static int DrawHudString(string hudString, Vector2 screenPos, Vector2 digitSize, Vector2 digitTextSize, Texture[] textureArray, HudStringJustificationEnum justification, bool drawRightToLeft, bool clamp)
     {
-        int num = (int)(hudString.Length * digitTextSize.x);
-        int num2 = 0;
-        int num3 = 0;
-        int num4 = 0;
+        int width = (int)(hudString.Length * digitTextSize.x);
+        int glyphOffsetX = 0;
+        int clampOffsetX = 0;
+        int clampOffsetY = 0;
         if (clamp)
         {
             // Vertical clamp offset: y = -10 gives +10. With Screen.height 320, glyph height 22
             // and y 310, it gives -12. Inside the screen it is 0.
-            num4 = (int)((!(screenPos.y >= 0)) ? (-screenPos.y) : ((screenPos.y + digitTextSize.y <= Screen.height) ? 0 : (Screen.height - (screenPos.y + digitTextSize.y))));
+            clampOffsetY = (int)((!(screenPos.y >= 0)) ? (-screenPos.y) : ((screenPos.y + digitTextSize.y <= Screen.height) ? 0 : (Screen.height - (screenPos.y + digitTextSize.y))));
             switch (justification)
             {
                 case HudStringJustificationEnum.Left:
                     {
-                        num3 = (int)((!(screenPos.x >= 0)) ? (-screenPos.x) : ((screenPos.x + num <= Screen.width) ? 0 : (Screen.width - (screenPos.x + num))));
+                        clampOffsetX = (int)((!(screenPos.x >= 0)) ? (-screenPos.x) : ((screenPos.x + width <= Screen.width) ? 0 : (Screen.width - (screenPos.x + width))));
                         break;
                     }
                 case HudStringJustificationEnum.Right:
                     {
                         // A right-justified string spans x - width to x. So the left check uses x
-                        // - num and the right check uses x itself.
-                        num3 = (int)((!(screenPos.x - num >= 0)) ? (-(screenPos.x - num)) : ((screenPos.x <= Screen.width) ? 0 : (Screen.width - screenPos.x)));
+                        // - width and the right check uses x itself.
+                        clampOffsetX = (int)((!(screenPos.x - width >= 0)) ? (-(screenPos.x - width)) : ((screenPos.x <= Screen.width) ? 0 : (Screen.width - screenPos.x)));
                         break;
                     }
                 case HudStringJustificationEnum.Centered:
                     {
-                        num3 = (int)((!(screenPos.x - num / 2 >= 0)) ? (-(screenPos.x - num / 2)) : ((screenPos.x + num / 2 <= Screen.width) ? 0 : (Screen.width - (screenPos.x + num / 2))));
+                        clampOffsetX = (int)((!(screenPos.x - width / 2 >= 0)) ? (-(screenPos.x - width / 2)) : ((screenPos.x + width / 2 <= Screen.width) ? 0 : (Screen.width - (screenPos.x + width / 2))));
                         break;
                     }
             }
@@ -991,71 +980,68 @@ public class Hud : MonoBehaviour
             // from drawIndex, so the layout is unchanged; only which glyph covers the shared
             // overlap changes.
             int drawIndex = (!drawRightToLeft) ? i : (hudString.Length - 1 - i);
-            int num5 = 0;
-            num2 = 0;
+            int textureIndex = 0;
+            glyphOffsetX = 0;
             switch (justification)
             {
                 case HudStringJustificationEnum.Left:
                     {
-                        num2 = (int)(drawIndex * digitTextSize.x);
+                        glyphOffsetX = (int)(drawIndex * digitTextSize.x);
                         break;
                     }
                 case HudStringJustificationEnum.Right:
                     {
                         // Right justification makes screenPos.x the right edge. For example, "123"
                         // with glyphs 15 apart at x 470 puts the glyphs at 425, 440 and 455.
-                        num2 = (int)(-(hudString.Length - drawIndex) * digitTextSize.x);
+                        glyphOffsetX = (int)(-(hudString.Length - drawIndex) * digitTextSize.x);
                         break;
                     }
                 case HudStringJustificationEnum.Centered:
                     {
                         // Centered places the middle of the string at screenPos.x. For example, 3
                         // glyphs 15 apart start at x - 22.5.
-                        num2 = (int)(-num * 0.5f + drawIndex * digitTextSize.x);
+                        glyphOffsetX = (int)(-width * 0.5f + drawIndex * digitTextSize.x);
                         break;
                     }
             }
             // The character's index in charToTextureIndexMap selects the texture. Only characters
             // in that map can be drawn.
-            num5 = charToTextureIndexMap.IndexOf(hudString[drawIndex]);
-            GUI.DrawTexture(new Rect(screenPos.x + num2 + num3, screenPos.y + num4, digitSize.x, digitSize.y), textureArray[num5]);
+            textureIndex = charToTextureIndexMap.IndexOf(hudString[drawIndex]);
+            GUI.DrawTexture(new Rect(screenPos.x + glyphOffsetX + clampOffsetX, screenPos.y + clampOffsetY, digitSize.x, digitSize.y), textureArray[textureIndex]);
         }
-        return num;
+        return width;
     }
 
 
     public virtual void DrawFloatingScores()
     {
         int num = default(int);
-        UIComponent uIComponent = uiComponentHash["HudFontDigit"] as UIComponent;
-        UIComponent uIComponent2 = uiComponentHash["HudFontDigitText"] as UIComponent;
+        UIComponent digitComponent = uiComponentHash["HudFontDigit"] as UIComponent;
+        UIComponent digitTextComponent = uiComponentHash["HudFontDigitText"] as UIComponent;
         for (num = 0; num < floatingScoreGuiArray.length; num++)
         {
             // This skips GUI entries that have no matching score entry.
             if (num < ScoreKeeper.floatingScoreArray.length)
             {
                 FloatingScoreGui floatingScoreGui = floatingScoreGuiArray[num] as FloatingScoreGui;
-                FloatingScore floatingScore = ScoreKeeper.floatingScoreArray[num] as FloatingScore;
                 // s = 1 - timer runs from 0 to 1 as the one-second timer set at creation runs out.
                 // The glyph scale 1 + 2s - s² grows from 1x to 2x the half-size glyph, so at
                 // 960x640 glyphs grow from 9x11 to 18x22. The rise is Screen.height·0.25·(s -
                 // s²/2). At Screen.height 320 that is 30 pixels at s 0.5 and 40 pixels at s 1.
-                float num2 = 1 - floatingScoreGui.timer;
-                float num3 = 1 + 2 * num2 - 1 * num2 * num2;
-                int num4 = (int)(Screen.height * 0.25f * num2 - 0.5f * (Screen.height * 0.25f) * num2 * num2);
-                Vector2 zero = default(Vector2);
-                Vector2 zero2 = default(Vector2);
-                zero = new Vector2(((Rect)uIComponent.rect).width * 0.5f, ((Rect)uIComponent.rect).height * 0.5f);
-                // Both parts of zero2 come from the width. Its y value only feeds the vertical
+                float progress = 1 - floatingScoreGui.timer;
+                float scale = 1 + 2 * progress - 1 * progress * progress;
+                int rise = (int)(Screen.height * 0.25f * progress - 0.5f * (Screen.height * 0.25f) * progress * progress);
+                Vector2 digitSize = new Vector2(digitComponent.rect.width * 0.5f, digitComponent.rect.height * 0.5f);
+                // Both parts of digitTextSize come from the width. Its y value only feeds the vertical
                 // clamp.
-                zero2 = new Vector2(((Rect)uIComponent2.rect).width * 0.5f, ((Rect)uIComponent2.rect).width * 0.5f);
+                Vector2 digitTextSize = new Vector2(digitTextComponent.rect.width * 0.5f, digitTextComponent.rect.width * 0.5f);
                 if (!(ScoreKeeper.multiplier <= 1))
                 {
-                    DrawHudString(floatingScoreGui.text, new Vector2(floatingScoreGui.screenPos.x, floatingScoreGui.screenPos.y - num4), zero * num3, zero2 * num3, fontTextureArray2, HudStringJustificationEnum.Centered, false, true);
+                    DrawHudString(floatingScoreGui.text, new Vector2(floatingScoreGui.screenPos.x, floatingScoreGui.screenPos.y - rise), digitSize * scale, digitTextSize * scale, fontTextureArray2, HudStringJustificationEnum.Centered, false, true);
                 }
                 else
                 {
-                    DrawHudString(floatingScoreGui.text, new Vector2(floatingScoreGui.screenPos.x, floatingScoreGui.screenPos.y - num4), zero * num3, zero2 * num3, fontTextureArray, HudStringJustificationEnum.Centered, false, true);
+                    DrawHudString(floatingScoreGui.text, new Vector2(floatingScoreGui.screenPos.x, floatingScoreGui.screenPos.y - rise), digitSize * scale, digitTextSize * scale, fontTextureArray, HudStringJustificationEnum.Centered, false, true);
                 }
             }
         }
@@ -1065,16 +1051,14 @@ public class Hud : MonoBehaviour
     public virtual void DrawHorseCollisions()
     {
         int num = default(int);
-        UIComponent uIComponent = uiComponentHash["HudFontDigit"] as UIComponent;
-        UIComponent uIComponent2 = uiComponentHash["HudFontDigitText"] as UIComponent;
+        UIComponent digitComponent = uiComponentHash["HudFontDigit"] as UIComponent;
+        UIComponent digitTextComponent = uiComponentHash["HudFontDigitText"] as UIComponent;
         for (num = 0; num < horseCollisionGuiArray.length; num++)
         {
             HorseCollisionGui horseCollisionGui = horseCollisionGuiArray[num] as HorseCollisionGui;
-            Vector2 zero = default(Vector2);
-            Vector2 zero2 = default(Vector2);
-            zero = new Vector2(((Rect)uIComponent.rect).width * 0.5f, ((Rect)uIComponent.rect).height * 0.5f);
-            zero2 = new Vector2(((Rect)uIComponent2.rect).width * 0.5f, ((Rect)uIComponent2.rect).width * 0.5f);
-            DrawHudString(horseCollisionGui.text, horseCollisionGui.screenPos, zero, zero2, fontTextureArray, HudStringJustificationEnum.Centered, false, false);
+            Vector2 digitSize = new Vector2(digitComponent.rect.width * 0.5f, digitComponent.rect.height * 0.5f);
+            Vector2 digitTextSize = new Vector2(digitTextComponent.rect.width * 0.5f, digitTextComponent.rect.width * 0.5f);
+            DrawHudString(horseCollisionGui.text, horseCollisionGui.screenPos, digitSize, digitTextSize, fontTextureArray, HudStringJustificationEnum.Centered, false, false);
         }
     }
 
