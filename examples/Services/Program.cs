@@ -28,7 +28,7 @@ static class Program
 		Application.persistentDataPath = args.Length > 0 ? args[0] : Path.Combine(Path.GetTempPath(), "welvenix-" + Guid.NewGuid().ToString("N"));
 		LogUtil.logEnabled = false;
 
-		Job("1 start");
+		Job("start");
 		ALRENIA api = StartServices();
 		Say("persistence folder " + Application.persistentDataPath);
 		foreach (string dir in new[] { BBConfig.STORAGE_BB_LIVE, BBConfig.STORAGE_BB_REWARDS, BBConfig.STORAGE_BB_ADS, BBConfig.STORAGE_BB_LOCAL })
@@ -36,7 +36,7 @@ static class Program
 		Say("seed files copied: " + string.Join(", ", Directory.GetFiles(BBConfig.STORAGE_BB_LIVE).Select(Path.GetFileName)) + ", " + Path.GetFileName(BBConfig.STORAGE_BB_AD_PLACHOLDER_LIST) + ": " + File.Exists(BBConfig.STORAGE_BB_AD_PLACHOLDER_LIST));
 		Say("local config saved: " + File.Exists(BBConfig.STORAGE_BB_LOCAL_CONFIG) + ", current profile '" + api.localConfig.profileCurrentUsername + "'");
 
-		Job("2 profiles");
+		Job("profiles");
 		SetProfile(api, AliceUuid, "alice", "alice-secret", "Lyon");
 		SetProfile(api, BobUuid, "bob", "bob-secret", "Oslo");
 		Wait<ProfileCheck>(cb => api.serviceApi.RequestProfileCheckByUsername("alice", cb.Invoke), c => Say("check username alice: exists " + c.exists + " uuid " + c.uuid));
@@ -53,7 +53,7 @@ static class Program
 		api = StartServices();
 		Say("after a restart: logged in as '" + api.clientApi.rewardsClient.profileLocal.username + "' (" + api.clientApi.rewardsClient.profileLocal.uuid + ")");
 
-		Job("3 live meta");
+		Job("live meta");
 		Say("from the shipped seed files: " + Counts(api));
 		api.DownloadLiveMeta();
 		api.clientApi.liveClient.DownloadLevelsMeta();
@@ -70,7 +70,7 @@ static class Program
 		Say("GetStatisticMetaByCode(shots): order " + api.GetStatisticMetaByCode("shots").order + "; GetLevelByCode(level-2): key " + api.GetLevelByCode("level-2").key);
 		Say("CheckAchievementMetaByCode(no-such-code): " + api.CheckAchievementMetaByCode("no-such-code"));
 
-		Job("4 live data");
+		Job("live data");
 		Say("stat points/level-1 = 42 queued: " + api.SetStatKeyValueByCodeAndLevel("points", "level-1", 42));
 		Say("stat shots/level-1 = 7 queued: " + api.SetStatKeyValueByCodeAndLevel("shots", "level-1", 7));
 		Say("stat points/level-9 queued: " + api.SetStatKeyValueByCodeAndLevel("points", "level-9", 1));
@@ -83,7 +83,7 @@ static class Program
 		Say("queues after the upload: " + api.clientApi.liveClient.currentStatKeysSet.Count + " stats, " + api.clientApi.liveClient.currentAchievementsSet.Count + " achievements");
 		Wait<System.Collections.Generic.List<AchievementMeta>>(cb => api.serviceApi.RequestAchievementsByGameIdByProfileId(Game, AliceUuid, cb.Invoke), l => Say("alice's completed achievements on the service: " + string.Join(", ", l.Select(a => a.code))));
 
-		Job("5 ads");
+		Job("ads");
 		AdClient ads = api.clientApi.adClient;
 		Say("placeholder queue: " + string.Join(", ", ads.placeholderQueue.Select(q => "pid " + q.placeholderId + " " + q.type)));
 		api.DownloadAds();
@@ -104,7 +104,7 @@ static class Program
 		api.serviceApi.callbackBulkSetProfileAdTracking = (ok, response) => { Say("service's answer for profile " + ads.profileAdTracking.profileId + ": " + response.dataValue.ToJson()); trackingHandler(ok, response); };
 		Until(() => ads.profileAdTracking.usage.Count == 0, "tracking");
 
-		Job("6 geolocation");
+		Job("geolocation");
 		Say("platform " + Application.platform + ": location not read, ad URL gets" + api.serviceApi.AppendGeolocationParams(""));
 		Application.platform = RuntimePlatform.IPhonePlayer;
 		api.StartCoroutine(api.InitGeolocation());
@@ -157,7 +157,7 @@ static class Program
 		if (!done()) throw new TimeoutException("no answer for " + what);
 	}
 
-	static void Job(string name) { Console.WriteLine("== job " + name); }
+	static void Job(string name) { Console.WriteLine("== " + name); }
 	static void Say(string line) { Console.WriteLine("   " + line); }
 
 	static string RepoRoot()

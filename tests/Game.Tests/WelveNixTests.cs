@@ -9,12 +9,11 @@ using static Game.Tests.WelveNixHarness;
 
 namespace Game.Tests
 {
-	// The jobs of WelveNix (issue 3) against stubs/Server. They share the frame loop with
+	// The jobs of WelveNix against stubs/Server. They share the frame loop with
 	// every other engine test, so they run in one collection.
 	[Collection("EngineLoop")]
 	public class WelveNixTests
 	{
-		// job 1
 		[Fact]
 		public void Start_MakesFolders_CopiesSeeds_SavesLocalConfig()
 		{
@@ -51,7 +50,6 @@ namespace Game.Tests
 			Assert.Same(api.serviceApi, api.clientApi.bbServiceApi);
 		}
 
-		// job 2
 		[Fact]
 		public void Profiles_SetCheckLoginPublic_AndTheLoginSurvivesARestart()
 		{
@@ -103,7 +101,6 @@ namespace Game.Tests
 			Assert.False(called);
 		}
 
-		// job 3
 		[Fact]
 		public void LiveMeta_FromSeeds_Download_Cache_AndLookups()
 		{
@@ -130,7 +127,6 @@ namespace Game.Tests
 			Assert.Equal("level-2", api.GetLevelByCode("level-2").key);
 		}
 
-		// job 4
 		[Fact]
 		public void LiveData_SetByCode_SendsOneBulkSet()
 		{
@@ -180,7 +176,6 @@ namespace Game.Tests
 			Assert.Single(api.clientApi.liveClient.currentStatKeysSet);
 		}
 
-		// job 5
 		[Fact]
 		public void Ads_DownloadCache_ReadBack_Request_AndTracking()
 		{
@@ -256,7 +251,6 @@ namespace Game.Tests
 			Assert.Single(ads.placeholderQueue);
 		}
 
-		// job 6
 		[Fact]
 		public void Geolocation_OnlyAnIPhoneAsksForIt_TheAdUrlCarriesIt()
 		{
