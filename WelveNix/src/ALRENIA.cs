@@ -503,7 +503,7 @@ namespace WelveNix
 			if (File.Exists(cacheFile)) {
 				// Replaces the Awake instance completely. If the file is missing, the current
 				// localConfig is kept.
-				localConfig = (LocalConfig)JsonMapper.ToObject<LocalConfig> ( FileSystemUtil.ReadString (cacheFile) );
+				localConfig = JsonMapper.ToObject<LocalConfig> ( FileSystemUtil.ReadString (cacheFile) );
 			}
 		}
 		
