@@ -262,9 +262,9 @@ namespace WelveNix
 	                    // FileInfo is built from the source path and used only for its file name.
 	                    // The target path is plain concatenation, so STORAGE_BB_LIVE must end with
 	                    // a directory separator: "…/live/" + "levels.json".
-	                    FileInfo destfile = new FileInfo(sourcefile);
+	                    FileInfo sourceInfo = new FileInfo(sourcefile);
 						if (File.Exists(sourcefile))
-	                        FileSystemUtil.CopyFile(sourcefile, BBConfig.STORAGE_BB_LIVE+destfile.Name);
+	                        FileSystemUtil.CopyFile(sourcefile, BBConfig.STORAGE_BB_LIVE+sourceInfo.Name);
 	                }
 				}
 			}
@@ -279,9 +279,9 @@ namespace WelveNix
 	                    string[] files = Directory.GetFiles(BBConfig.STORAGE_DATA_BB_SHIP_CACHE_REWARDS);
 	                    foreach (string sourcefile in files)
 	                    {
-	                        FileInfo destfile = new FileInfo(sourcefile);
+	                        FileInfo sourceInfo = new FileInfo(sourcefile);
 							if (File.Exists(sourcefile))
-	                            FileSystemUtil.CopyFile(sourcefile, BBConfig.STORAGE_BB_REWARDS+destfile.Name);
+	                            FileSystemUtil.CopyFile(sourcefile, BBConfig.STORAGE_BB_REWARDS+sourceInfo.Name);
 	                    }
 					}
 				}
@@ -299,8 +299,8 @@ namespace WelveNix
 					string[] files = Directory.GetFiles(BBConfig.STORAGE_DATA_BB_SHIP_CACHE_LOCAL);
 					foreach (string sourcefile in files)
 					{
-						FileInfo destfile = new FileInfo(sourcefile);
-						FileSystemUtil.CopyFile(sourcefile, BBConfig.STORAGE_BB_LOCAL+destfile.Name);
+						FileInfo sourceInfo = new FileInfo(sourcefile);
+						FileSystemUtil.CopyFile(sourcefile, BBConfig.STORAGE_BB_LOCAL+sourceInfo.Name);
 					}
 				}
 			}
@@ -315,8 +315,8 @@ namespace WelveNix
 	                    string[] files = Directory.GetFiles(BBConfig.STORAGE_DATA_BB_SHIP_CACHE_ADS);
 	                    foreach (string sourcefile in files)
 	                    {
-	                        FileInfo destfile = new FileInfo(sourcefile);
-	                        FileSystemUtil.CopyFile(sourcefile, BBConfig.STORAGE_BB_ADS+destfile.Name);
+	                        FileInfo sourceInfo = new FileInfo(sourcefile);
+	                        FileSystemUtil.CopyFile(sourcefile, BBConfig.STORAGE_BB_ADS+sourceInfo.Name);
 	                    }
 					}
 				}
