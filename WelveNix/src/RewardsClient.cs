@@ -10,7 +10,7 @@ namespace WelveNix {
 	public class RewardsClient : MonoBehaviour {
 		// bottomhalf - core engine that handles all the essential wire-level communications
 
-		private ALRENIA dp;
+		private ALRENIA _api;
 
 		// Our one and only instance of RewardsClient
 		private static RewardsClient _instance = null;
@@ -30,8 +30,8 @@ namespace WelveNix {
 		}
 
 		public ALRENIA api {
-			get { return dp; }
-			set { dp = value;}
+			get { return _api; }
+			set { _api = value;}
 		}
 
 
