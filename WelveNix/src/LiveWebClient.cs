@@ -450,7 +450,7 @@ namespace WelveNix
         {
             // If nothing matches, an empty AchievementMeta is returned instead of null. Callers
             // detect the miss with string.IsNullOrEmpty on its code.
-            AchievementMeta obj = new AchievementMeta();
+            AchievementMeta achievementMeta = new AchievementMeta();
 
             // The list is scanned twice, once to check and once to fetch. On duplicate codes the
             // first entry in list order wins.
@@ -463,13 +463,13 @@ namespace WelveNix
                     // throws here.
                     if (achievement.code.ToLower() == code.ToLower())
                     {
-                        obj = achievement;
+                        achievementMeta = achievement;
                         break;
                     }
                 }
             }
 
-            return obj;
+            return achievementMeta;
         }
 
         public bool CheckAchievementMetaByCode(string code)
@@ -510,7 +510,7 @@ namespace WelveNix
 
         public StatisticMeta GetStatisticMetaByCode(string code)
         {
-            StatisticMeta obj = new StatisticMeta();
+            StatisticMeta statisticMeta = new StatisticMeta();
 
             if (CheckStatisticMetaByCode(code))
             {
@@ -518,13 +518,13 @@ namespace WelveNix
                 {
                     if (statistic.code.ToLower() == code.ToLower())
                     {
-                        obj = statistic;
+                        statisticMeta = statistic;
                         break;
                     }
                 }
             }
 
-            return obj;
+            return statisticMeta;
         }
 
         public bool CheckStatisticMetaByCode(string code)
@@ -564,7 +564,7 @@ namespace WelveNix
         {
             // If no entry matches both code and level, an empty KeyMeta is returned.
             // SetStatKeyValueByCodeAndLevel relies on its empty code to detect the miss.
-            KeyMeta obj = new KeyMeta();
+            KeyMeta keyMeta = new KeyMeta();
 
             if (CheckKeyMetaByCodeAndLevel(code, level))
             {
@@ -575,13 +575,13 @@ namespace WelveNix
                     if (key.code.ToLower() == code.ToLower() && 
                         key.level.ToLower() == level.ToLower())
                     {
-                        obj = key;
+                        keyMeta = key;
                         break;
                     }
                 }
             }
 
-            return obj;
+            return keyMeta;
         }
 
         public bool CheckKeyMetaByCodeAndLevel(string code, string level)
@@ -622,7 +622,7 @@ namespace WelveNix
 
         public Level GetLevelByCode(string code)
         {
-            Level obj = new Level();
+            Level levelMeta = new Level();
 
             if (CheckLevelByCode(code))
             {
@@ -631,13 +631,13 @@ namespace WelveNix
                     // Same case-insensitive, first-match-wins rule as the other lookups.
                     if (level.code.ToLower() == code.ToLower())
                     {
-                        obj = level;
+                        levelMeta = level;
                         break;
                     }
                 }
             }
 
-            return obj;
+            return levelMeta;
         }
 
         public List<Level> GetLevelList()
