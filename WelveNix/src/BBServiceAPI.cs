@@ -269,17 +269,17 @@ namespace WelveNix
 				int metaContentLength = 0;
 				int contentLength = 0;
 				int imageContentLength = 0;
-				foreach(KeyValuePair<string, string> dict in responseObject.www.responseHeaders)
+				foreach(KeyValuePair<string, string> header in responseObject.www.responseHeaders)
 				{
-					LogUtil.Log("Header Key:" + dict.Key);
-					LogUtil.Log("Header Value:" + dict.Value);
-					if(dict.Key.ToLower() == "content-length")
+					LogUtil.Log("Header Key:" + header.Key);
+					LogUtil.Log("Header Value:" + header.Value);
+					if(header.Key.ToLower() == "content-length")
 					{
-						contentLength = System.Convert.ToInt32(dict.Value);
+						contentLength = System.Convert.ToInt32(header.Value);
 					}
-					if(dict.Key.ToLower() == "meta-length")
+					if(header.Key.ToLower() == "meta-length")
 					{
-						metaContentLength = System.Convert.ToInt32(dict.Value);
+						metaContentLength = System.Convert.ToInt32(header.Value);
 					}
 				}
 				 
@@ -353,17 +353,17 @@ namespace WelveNix
 				int metaContentLength = 0;
 				int contentLength = 0;
 				int imageContentLength = 0;
-				foreach(KeyValuePair<string, string> dict in responseObject.www.responseHeaders)
+				foreach(KeyValuePair<string, string> header in responseObject.www.responseHeaders)
 				{
-					LogUtil.Log("Header Key:" + dict.Key);
-					LogUtil.Log("Header Value:" + dict.Value);
-					if(dict.Key.ToLower() == "content-length")
+					LogUtil.Log("Header Key:" + header.Key);
+					LogUtil.Log("Header Value:" + header.Value);
+					if(header.Key.ToLower() == "content-length")
 					{
-						contentLength = System.Convert.ToInt32(dict.Value);
+						contentLength = System.Convert.ToInt32(header.Value);
 					}
-					if(dict.Key.ToLower() == "meta-length")
+					if(header.Key.ToLower() == "meta-length")
 					{
-						metaContentLength = System.Convert.ToInt32(dict.Value);
+						metaContentLength = System.Convert.ToInt32(header.Value);
 					}
 				}
 				 
@@ -437,17 +437,17 @@ namespace WelveNix
 				int metaContentLength = 0;
 				int contentLength = 0;
 				int imageContentLength = 0;
-				foreach(KeyValuePair<string, string> dict in responseObject.www.responseHeaders)
+				foreach(KeyValuePair<string, string> header in responseObject.www.responseHeaders)
 				{
-					LogUtil.Log("Header Key:" + dict.Key);
-					LogUtil.Log("Header Value:" + dict.Value);
-					if(dict.Key.ToLower() == "content-length")
+					LogUtil.Log("Header Key:" + header.Key);
+					LogUtil.Log("Header Value:" + header.Value);
+					if(header.Key.ToLower() == "content-length")
 					{
-						contentLength = System.Convert.ToInt32(dict.Value);
+						contentLength = System.Convert.ToInt32(header.Value);
 					}
-					if(dict.Key.ToLower() == "meta-length")
+					if(header.Key.ToLower() == "meta-length")
 					{
-						metaContentLength = System.Convert.ToInt32(dict.Value);
+						metaContentLength = System.Convert.ToInt32(header.Value);
 					}
 				}
 				 
