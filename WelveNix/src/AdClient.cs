@@ -335,10 +335,10 @@ namespace WelveNix
 
             if (adMetaInfoItems.ContainsKey(pid)) {
                 adMeta = adMetaInfoItems[pid];
-            } else if (File.Exists(BBConfig.STORAGE_BB_ADS + pid.ToString() + ".admeta")) {
+            } else if (File.Exists(BBConfig.STORAGE_BB_ADS + pid.ToString() + BBConfig.META_FILE_EXT)) {
                 // A cache miss reads the meta file from disk, when there is one, and caches it, so
                 // later changes to that file are not seen.
-                string jsonString = FileSystemUtil.ReadString(BBConfig.STORAGE_BB_ADS + pid.ToString() + ".admeta");
+                string jsonString = FileSystemUtil.ReadString(BBConfig.STORAGE_BB_ADS + pid.ToString() + BBConfig.META_FILE_EXT);
                 adMeta = JsonMapper.ToObject<AdMeta>(jsonString);
                 adMetaInfoItems.Add(pid, adMeta);
             }
