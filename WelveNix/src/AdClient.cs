@@ -346,12 +346,12 @@ namespace WelveNix
         }
 
         public void PushProfileAdTrackingItem(string id, int pid, float timeOnScreen) {
-            ProfileAdTrackingItem rpat = new ProfileAdTrackingItem();
-            rpat.id = id;
-            rpat.pid = pid;
-            rpat.timeOnScreen = timeOnScreen;
+            ProfileAdTrackingItem trackingItem = new ProfileAdTrackingItem();
+            trackingItem.id = id;
+            trackingItem.pid = pid;
+            trackingItem.timeOnScreen = timeOnScreen;
             // Records only accumulate here; SendProfileAdTracking uploads them.
-            profileAdTracking.usage.Add(rpat);
+            profileAdTracking.usage.Add(trackingItem);
         }
 
         public void PushProfileAdTrackingItem(int placeholderId, float timeOnScreen) {
