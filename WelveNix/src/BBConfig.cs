@@ -126,14 +126,10 @@ public class BBConfig : MonoBehaviour{
 	public static string STORAGE_BB_LIVE_LEVELS_PATH = STORAGE_BB_LIVE + STORAGE_BB_LIVE_LEVELS_FILE;
 	public static string STORAGE_BB_LIVE_KEYS_META_PATH = STORAGE_BB_LIVE + STORAGE_BB_LIVE_KEYS_META_FILE;
 
-	/// <summary>
-	/// These repeat the file names as literals instead of using the *_FILE constants, so a rename
-	/// must be made in both places.
-	/// </summary>
-	public static string STORAGE_BB_DATA_LIVE_ACHIEVEMENTS_META_PATH = STORAGE_DATA_BB_SHIP_CACHE_LIVE + "achievements-meta.json";
-	public static string STORAGE_BB_DATA_LIVE_STATISTICS_META_PATH = STORAGE_DATA_BB_SHIP_CACHE_LIVE + "statistics-meta.json";
-	public static string STORAGE_BB_DATA_LIVE_LEVELS_PATH = STORAGE_DATA_BB_SHIP_CACHE_LIVE + "levels.json";
-	public static string STORAGE_BB_DATA_LIVE_KEYS_META_PATH = STORAGE_DATA_BB_SHIP_CACHE_LIVE + "keys-meta.json";
+	public static string STORAGE_BB_DATA_LIVE_ACHIEVEMENTS_META_PATH = STORAGE_DATA_BB_SHIP_CACHE_LIVE + STORAGE_BB_LIVE_ACHIEVEMENTS_META_FILE;
+	public static string STORAGE_BB_DATA_LIVE_STATISTICS_META_PATH = STORAGE_DATA_BB_SHIP_CACHE_LIVE + STORAGE_BB_LIVE_STATISTICS_META_FILE;
+	public static string STORAGE_BB_DATA_LIVE_LEVELS_PATH = STORAGE_DATA_BB_SHIP_CACHE_LIVE + STORAGE_BB_LIVE_LEVELS_FILE;
+	public static string STORAGE_BB_DATA_LIVE_KEYS_META_PATH = STORAGE_DATA_BB_SHIP_CACHE_LIVE + STORAGE_BB_LIVE_KEYS_META_FILE;
 
 	//-----------------------------------------------------------------------------
 	//-----------------------------------------------------------------------------
