@@ -928,9 +928,9 @@ namespace WelveNix
             return localConfig;
         }
 
-		public string GetDataStringLocalConfig(LocalConfig obj)
+		public string GetDataStringLocalConfig(LocalConfig localConfig)
 		{
-			string data = JsonMapper.ToJson(obj);
+			string data = JsonMapper.ToJson(localConfig);
 			return data;
 		}
 			
