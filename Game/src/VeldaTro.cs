@@ -1601,7 +1601,7 @@ public class VeldaTro : MonoBehaviour
         var num = default(int);
         for (num = 0; num < info.achievementInfoArray.get_length(); num++)
         {
-            var achievementInfo = info.achievementInfoArray[num] as AchievementInfo;
+            var achievementInfo = info.achievementInfoArray[num];
             if (achievementInfo!.name == name)
                 return achievementInfo;
         }
