@@ -427,7 +427,6 @@ public class VeldaTro : MonoBehaviour
 
     public static void SaveLevelHighscore(int world, int level)
     {
-        var flag = true;
         Debug.Log("Saving high score");
         // Custom levels are detected here by index, but LoadLevelHighscore detects them by
         // levelInfo.custom. Both need to agree, or a score is saved under one key and read from
@@ -458,7 +457,7 @@ public class VeldaTro : MonoBehaviour
                 text);
 
             PlayerPrefs.SetInt("World" + (world + 1) + "Level" + (level + 1) + "HighscorePosted",
-                (status.worldStatusArray[world].levelStatusArray[level].highScorePosted == flag) ? 1 : 0);
+                status.worldStatusArray[world].levelStatusArray[level].highScorePosted ? 1 : 0);
         }
     }
 
@@ -468,10 +467,9 @@ public class VeldaTro : MonoBehaviour
     /// </summary>
     public static void SaveLevelLockedState(int world, int level)
     {
-        var flag = true;
         Debug.Log("Saving locked state");
         PlayerPrefs.SetInt("World" + (world + 1) + "Level" + (level + 1) + "Locked",
-            (status.worldStatusArray[world].levelStatusArray[level].locked == flag) ? 1 : 0);
+            status.worldStatusArray[world].levelStatusArray[level].locked ? 1 : 0);
     }
 
     /// <summary>
@@ -500,10 +498,9 @@ public class VeldaTro : MonoBehaviour
 
     public static void SaveWorldLockedState(int world)
     {
-        var flag = true;
         Debug.Log("Saving world locked state");
         PlayerPrefs.SetInt("World" + (world + 1) + "Locked",
-            (status.worldStatusArray[world].locked == flag) ? 1 : 0);
+            status.worldStatusArray[world].locked ? 1 : 0);
     }
 
     public static void SaveCharacterLockedState(int character)
@@ -530,17 +527,15 @@ public class VeldaTro : MonoBehaviour
 
     public static void SaveCharacterMadeBasket(int characterIndex)
     {
-        var flag = true;
         PlayerPrefs.SetInt("Character" + (characterIndex + 1) + "MadeBasket",
-            (status.characterStatusArray[characterIndex].madeBasket == flag) ? 1 : 0);
+            status.characterStatusArray[characterIndex].madeBasket ? 1 : 0);
     }
 
     public static void SaveBallLockedState(int ball)
     {
-        var flag = true;
         Debug.Log("Saving ball locked state");
         PlayerPrefs.SetInt("Ball" + (ball + 1) + "Locked",
-            (status.ballStatusArray[ball].locked == flag) ? 1 : 0);
+            status.ballStatusArray[ball].locked ? 1 : 0);
     }
 
     /// <summary>
@@ -548,10 +543,9 @@ public class VeldaTro : MonoBehaviour
     /// </summary>
     public static void SaveAchievementPostedToGameCenter(int achievementIndex)
     {
-        var flag = true;
         var achievement = achievementArray[achievementIndex] as Achievement;
         PlayerPrefs.SetInt("AchievementGCPosted " + achievement!.name,
-            (achievement.postedToGameCenter == flag) ? 1 : 0);
+            achievement.postedToGameCenter ? 1 : 0);
     }
 
     public static void LoadLevelHighscore(int world, int level)
@@ -604,11 +598,9 @@ public class VeldaTro : MonoBehaviour
     /// </summary>
     public static void LoadLevelLockedState(int world, int level)
     {
-        var flag = true;
         status.worldStatusArray[world].levelStatusArray[level].locked =
             (PlayerPrefs.GetInt("World" + (world + 1) + "Level" + (level + 1) + "Locked",
-                (status.worldStatusArray[world].levelStatusArray[level].locked !=
-                 flag)
+                (!status.worldStatusArray[world].levelStatusArray[level].locked)
                     ? 0
                     : 1) == 1)
                 ? true
@@ -617,10 +609,9 @@ public class VeldaTro : MonoBehaviour
 
     public static void LoadWorldLockedState(int world)
     {
-        var flag = true;
         status.worldStatusArray[world].locked =
             (PlayerPrefs.GetInt("World" + (world + 1) + "Locked",
-                (status.worldStatusArray[world].locked != flag) ? 0 : 1) == 1)
+                status.worldStatusArray[world].locked ? 1 : 0) == 1)
                 ? true
                 : false;
     }
@@ -689,11 +680,9 @@ public class VeldaTro : MonoBehaviour
 
     public static void LoadCharacterMadeBasket(int characterIndex)
     {
-        var flag = true;
         status.characterStatusArray[characterIndex].madeBasket =
             (PlayerPrefs.GetInt("Character" + (characterIndex + 1) + "MadeBasket",
-                (status.characterStatusArray[characterIndex].madeBasket !=
-                 flag)
+                (!status.characterStatusArray[characterIndex].madeBasket)
                     ? 0
                     : 1) == 1)
                 ? true
@@ -702,10 +691,9 @@ public class VeldaTro : MonoBehaviour
 
     public static void LoadBallLockedState(int ball)
     {
-        var flag = true;
         status.ballStatusArray[ball].locked =
             (PlayerPrefs.GetInt("Ball" + (ball + 1) + "Locked",
-                (status.ballStatusArray[ball].locked != flag)
+                (!status.ballStatusArray[ball].locked)
                     ? 0
                     : 1) == 1)
                 ? true
