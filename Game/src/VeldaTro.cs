@@ -450,11 +450,11 @@ public class VeldaTro : MonoBehaviour
             // The date is written with the current culture's DateTime.ToString(), and
             // LoadLevelHighscore reads it back with DateTime.Parse. Changing the device culture
             // between save and load can make that parse throw.
-            var text =
+            var dateText =
                 status.worldStatusArray[world].levelStatusArray[level].highScoreDate.ToString();
 
             PlayerPrefs.SetString("World" + (world + 1) + "Level" + (level + 1) + "HighscoreDate",
-                text);
+                dateText);
 
             PlayerPrefs.SetInt("World" + (world + 1) + "Level" + (level + 1) + "HighscorePosted",
                 status.worldStatusArray[world].levelStatusArray[level].highScorePosted ? 1 : 0);
@@ -569,13 +569,13 @@ public class VeldaTro : MonoBehaviour
             // whatever the new LevelStatus holds.
             if (status.worldStatusArray[world].levelStatusArray[level].highScore > 0)
             {
-                var @string = PlayerPrefs.GetString("World" + (world + 1) + "Level" + (level + 1) + "HighscoreDate",
+                var dateText = PlayerPrefs.GetString("World" + (world + 1) + "Level" + (level + 1) + "HighscoreDate",
                     DateTime.Now.ToString());
 
                 // DateTime.Parse throws FormatException on a stored string it cannot read. The
                 // default passed above is DateTime.Now formatted the same way, so it always
                 // parses.
-                status.worldStatusArray[world].levelStatusArray[level].highScoreDate = DateTime.Parse(@string);
+                status.worldStatusArray[world].levelStatusArray[level].highScoreDate = DateTime.Parse(dateText);
                 var levelStatus = status.worldStatusArray[world].levelStatusArray[level];
 
                 int highScorePosted;
@@ -786,8 +786,8 @@ public class VeldaTro : MonoBehaviour
 
             achievement.postedToGameCenter = PlayerPrefs.GetInt("AchievementGCPosted " + achievement.name) == 1;
 
-            var @string = PlayerPrefs.GetString("AchievementDate " + achievement.name, DateTime.Now.ToString());
-            achievement.dateCompleted = DateTime.Parse(@string);
+            var dateText = PlayerPrefs.GetString("AchievementDate " + achievement.name, DateTime.Now.ToString());
+            achievement.dateCompleted = DateTime.Parse(dateText);
         }
 
         num = 0;
@@ -796,10 +796,10 @@ public class VeldaTro : MonoBehaviour
             var achievementCountStat = achievementCountStatArray[num] as AchievementCountStat;
             achievementCountStat!.count = PlayerPrefs.GetInt("AchievementCount " + achievementCountStat.name);
 
-            var string2 = PlayerPrefs.GetString("AchievementRepeatDate " + achievementCountStat.name,
+            var repeatDateText = PlayerPrefs.GetString("AchievementRepeatDate " + achievementCountStat.name,
                 achievementCountStat.dateRepeated.ToString());
 
-            achievementCountStat.dateRepeated = DateTime.Parse(string2);
+            achievementCountStat.dateRepeated = DateTime.Parse(repeatDateText);
             num++;
         }
     }
@@ -1394,8 +1394,8 @@ public class VeldaTro : MonoBehaviour
                     break;
                 if (twitterAllowPost)
                 {
-                    var flag = TwitterAndroid.isLoggedIn();
-                    if (!flag && (GetTwitterState() != TwitterStateEnum.LoggingIn) &&
+                    var loggedIn = TwitterAndroid.isLoggedIn();
+                    if (!loggedIn && (GetTwitterState() != TwitterStateEnum.LoggingIn) &&
                         (GetTwitterState() != TwitterStateEnum.AskingForUsernameAndPassword))
                         SetTwitterState(TwitterStateEnum.AskingForUsernameAndPassword);
                     else
