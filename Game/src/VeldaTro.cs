@@ -179,83 +179,83 @@ public class VeldaTro : MonoBehaviour
 
     public static void LoadGameInfo()
     {
-        var num = default(int);
-        var num2 = default(int);
+        var world = default(int);
+        var level = default(int);
         var readOnlyPath = BLEEDIO.GetReadOnlyPath(string.Empty);
         info = (BLEEDXML.ReadObjectFromXMLEmbedded(info, readOnlyPath, "GameInfo") as GameInfo)!;
         Debug.Log("ACHIEVMENT INFO LENGTH=" + info.achievementInfoArray.get_length());
         Debug.Log("char info array LENGTH=" + info.characterInfoArray.get_length());
         Debug.Log("Creating World Status");
         status.worldStatusArray = new WorldStatus[info.worldInfoArray.get_length()];
-        for (num = 0; num < status.worldStatusArray.get_length(); num++)
+        for (world = 0; world < status.worldStatusArray.get_length(); world++)
         {
-            status.worldStatusArray[num] = new WorldStatus();
-            status.worldStatusArray[num].levelStatusArray = new LevelStatus[info.worldInfoArray[num].levelInfoArray.get_length()];
+            status.worldStatusArray[world] = new WorldStatus();
+            status.worldStatusArray[world].levelStatusArray = new LevelStatus[info.worldInfoArray[world].levelInfoArray.get_length()];
 
             // The designer's start state has to be in place before the load call, because
             // LoadWorldLockedState passes the current value as the PlayerPrefs default. A player
             // with no saved key therefore keeps startLocked.
-            status.worldStatusArray[num].locked = info.worldInfoArray[num].startLocked;
-            LoadWorldLockedState(num);
-            for (num2 = 0; num2 < status.worldStatusArray[num].levelStatusArray.get_length(); num2++)
+            status.worldStatusArray[world].locked = info.worldInfoArray[world].startLocked;
+            LoadWorldLockedState(world);
+            for (level = 0; level < status.worldStatusArray[world].levelStatusArray.get_length(); level++)
             {
-                status.worldStatusArray[num].levelStatusArray[num2] = new LevelStatus();
+                status.worldStatusArray[world].levelStatusArray[level] = new LevelStatus();
                 // Same ordering rule as for worlds: startLocked is the fallback that
                 // LoadLevelLockedState uses when no key is saved.
-                status.worldStatusArray[num].levelStatusArray[num2].locked = info.worldInfoArray[num].levelInfoArray[num2].startLocked;
-                status.worldStatusArray[num].levelStatusArray[num2].highScore = 0;
-                LoadLevelHighscore(num, num2);
-                LoadLevelLockedState(num, num2);
-                LoadLevelPlayedState(num, num2);
-                LoadLevelShotsMade(num, num2);
+                status.worldStatusArray[world].levelStatusArray[level].locked = info.worldInfoArray[world].levelInfoArray[level].startLocked;
+                status.worldStatusArray[world].levelStatusArray[level].highScore = 0;
+                LoadLevelHighscore(world, level);
+                LoadLevelLockedState(world, level);
+                LoadLevelPlayedState(world, level);
+                LoadLevelShotsMade(world, level);
             }
 
             // Computed only after every level in this world has had its high score loaded.
-            status.worldStatusArray[num].completed = CalculateWorldCompletion(num);
+            status.worldStatusArray[world].completed = CalculateWorldCompletion(world);
         }
 
-        // This runs only after every world's status is built, because world num reads world num -
-        // 1's high scores. Each unlock is saved at once, so it survives even if the data file
+        // This runs only after every world's status is built, because each world reads the previous
+        // world's high scores. Each unlock is saved at once, so it survives even if the data file
         // later relocks the level at start.
         if (!isLiteVersion)
         {
-            for (num = 0; num < status.worldStatusArray.get_length(); num++)
+            for (world = 0; world < status.worldStatusArray.get_length(); world++)
             {
                 // Index of the previous world's last regular level. Levels from index
                 // firstCustomLevel - 1 onward count as custom, so the last regular one is
                 // firstCustomLevel - 2. For example, firstCustomLevel 9 makes indices 0..7 regular
-                // and gives 7 here. World 0 gets 0, which is never read because the num == 0 test
+                // and gives 7 here. World 0 gets 0, which is never read because the world == 0 test
                 // below short-circuits. Every world except the last needs a firstCustomLevel of at
                 // least 2, or this index becomes -1.
-                var num3 = ((num != 0) ? (info.worldInfoArray[num - 1].firstCustomLevel - 2) : 0);
+                var lastRegularLevel = ((world != 0) ? (info.worldInfoArray[world - 1].firstCustomLevel - 2) : 0);
                 // A locked world opens when the previous world's last regular level has reached
                 // its first target score. World 0 opens unconditionally if it is locked. Opening a
                 // world also opens and saves its level 0.
                 if (
-                    status.worldStatusArray[num].locked &&
-                    (num == 0 ||
-                     (status.worldStatusArray[num - 1].levelStatusArray[num3].highScore >=
-                      info.worldInfoArray[num - 1].levelInfoArray[num3].targetScore[0]))
+                    status.worldStatusArray[world].locked &&
+                    (world == 0 ||
+                     (status.worldStatusArray[world - 1].levelStatusArray[lastRegularLevel].highScore >=
+                      info.worldInfoArray[world - 1].levelInfoArray[lastRegularLevel].targetScore[0]))
                 )
                 {
-                    status.worldStatusArray[num].locked = false;
-                    SaveWorldLockedState(num);
-                    status.worldStatusArray[num].levelStatusArray[0].locked = false;
-                    SaveLevelLockedState(num, 0);
+                    status.worldStatusArray[world].locked = false;
+                    SaveWorldLockedState(world);
+                    status.worldStatusArray[world].levelStatusArray[0].locked = false;
+                    SaveLevelLockedState(world, 0);
                 }
 
                 // A locked level opens when the level before it has reached targetScore[0], and
                 // level 0 always opens. The rule applies to custom levels as well, so the first
                 // custom level follows the last regular one.
-                for (num2 = 0; num2 < status.worldStatusArray[num].levelStatusArray.get_length(); num2++)
+                for (level = 0; level < status.worldStatusArray[world].levelStatusArray.get_length(); level++)
                     if (
-                        status.worldStatusArray[num].levelStatusArray[num2].locked &&
-                        (num2 == 0 || (status.worldStatusArray[num].levelStatusArray[num2 - 1].highScore >=
-                                       info.worldInfoArray[num].levelInfoArray[num2 - 1].targetScore[0]))
+                        status.worldStatusArray[world].levelStatusArray[level].locked &&
+                        (level == 0 || (status.worldStatusArray[world].levelStatusArray[level - 1].highScore >=
+                                        info.worldInfoArray[world].levelInfoArray[level - 1].targetScore[0]))
                     )
                     {
-                        status.worldStatusArray[num].levelStatusArray[num2].locked = false;
-                        SaveLevelLockedState(num, num2);
+                        status.worldStatusArray[world].levelStatusArray[level].locked = false;
+                        SaveLevelLockedState(world, level);
                     }
             }
         }
@@ -264,20 +264,20 @@ public class VeldaTro : MonoBehaviour
         // Status arrays are parallel to the info arrays, and an index here means the same item in
         // info.
         status.characterStatusArray = new CharacterStatus[info.characterInfoArray.get_length()];
-        for (num = 0; num < status.characterStatusArray.get_length(); num++)
+        for (var character = 0; character < status.characterStatusArray.get_length(); character++)
         {
-            status.characterStatusArray[num] = new CharacterStatus();
-            status.characterStatusArray[num].locked = info.characterInfoArray[num].startLocked;
-            LoadCharacterLockedState(num);
+            status.characterStatusArray[character] = new CharacterStatus();
+            status.characterStatusArray[character].locked = info.characterInfoArray[character].startLocked;
+            LoadCharacterLockedState(character);
         }
 
         Debug.Log("Creating Ball Status");
         status.ballStatusArray = new BallStatus[info.ballInfoArray.get_length()];
-        for (num = 0; num < status.ballStatusArray.get_length(); num++)
+        for (var ball = 0; ball < status.ballStatusArray.get_length(); ball++)
         {
-            status.ballStatusArray[num] = new BallStatus();
-            status.ballStatusArray[num].locked = info.ballInfoArray[num].startLocked;
-            LoadBallLockedState(num);
+            status.ballStatusArray[ball] = new BallStatus();
+            status.ballStatusArray[ball].locked = info.ballInfoArray[ball].startLocked;
+            LoadBallLockedState(ball);
         }
 
         Debug.Log("Creating Achievements");
