@@ -707,10 +707,10 @@ public class VeldaTro : MonoBehaviour
     /// </summary>
     public static bool CalculateWorldCompletion(int worldToTest)
     {
-        var num = default(int);
-        for (num = 0; num < info.worldInfoArray[worldToTest].firstCustomLevel - 1; num++)
-            if (status.worldStatusArray[worldToTest].levelStatusArray[num].highScore <
-                info.worldInfoArray[worldToTest].levelInfoArray[num].targetScore[2])
+        var level = default(int);
+        for (level = 0; level < info.worldInfoArray[worldToTest].firstCustomLevel - 1; level++)
+            if (status.worldStatusArray[worldToTest].levelStatusArray[level].highScore <
+                info.worldInfoArray[worldToTest].levelInfoArray[level].targetScore[2])
                 return false;
 
         return true;
@@ -724,27 +724,27 @@ public class VeldaTro : MonoBehaviour
     public static void BuildScoreMetrics()
     {
         scoreMetricsArray = new UnityScript.Lang.Array();
-        var num = default(int);
-        var num2 = default(int);
-        var num3 = default(int);
-        var num4 = default(int);
-        for (num = 0; num < info.worldInfoArray.get_length(); num++)
+        var world = default(int);
+        var level = default(int);
+        var score = default(int);
+        var times = default(int);
+        for (world = 0; world < info.worldInfoArray.get_length(); world++)
         {
-            for (num2 = 0; num2 < info.worldInfoArray[num].levelInfoArray.get_length(); num2++)
-                for (num3 = 0; num3 < 25000; num3++)
+            for (level = 0; level < info.worldInfoArray[world].levelInfoArray.get_length(); level++)
+                for (score = 0; score < 25000; score++)
                 {
                     // The score is part of the key and the stored value is how many times it
                     // occurred. For example, world index 0, level index 2, score 40 gives
                     // "Log-W1-L3-S40".
-                    var key = string.Concat("Log-W" + (num + 1), "-L" + (num2 + 1), "-S", num3);
-                    num4 = PlayerPrefs.GetInt(key);
-                    if (num4 <= 0)
+                    var key = string.Concat("Log-W" + (world + 1), "-L" + (level + 1), "-S", score);
+                    times = PlayerPrefs.GetInt(key);
+                    if (times <= 0)
                         continue;
                     var scoreMetric = new ScoreMetric();
-                    scoreMetric.world = num + 1;
-                    scoreMetric.level = num2 + 1;
-                    scoreMetric.score = num3;
-                    scoreMetric.times = num4;
+                    scoreMetric.world = world + 1;
+                    scoreMetric.level = level + 1;
+                    scoreMetric.score = score;
+                    scoreMetric.times = times;
                     scoreMetricsArray.Push(scoreMetric);
                 }
         }
@@ -756,15 +756,14 @@ public class VeldaTro : MonoBehaviour
     public static void ClearScoreMetrics()
     {
         scoreMetricsArray = new UnityScript.Lang.Array();
-        var num = default(int);
-        var num2 = default(int);
-        var num3 = default(int);
-        var num4 = default(int);
-        for (num = 0; num < info.worldInfoArray.get_length(); num++)
-            for (num2 = 0; num2 < info.worldInfoArray[num].levelInfoArray.get_length(); num2++)
-                for (num3 = 0; num3 < 25000; num3++)
+        var world = default(int);
+        var level = default(int);
+        var score = default(int);
+        for (world = 0; world < info.worldInfoArray.get_length(); world++)
+            for (level = 0; level < info.worldInfoArray[world].levelInfoArray.get_length(); level++)
+                for (score = 0; score < 25000; score++)
                 {
-                    var key = string.Concat("Log-W" + (num + 1), "-L" + (num2 + 1), "-S", num3);
+                    var key = string.Concat("Log-W" + (world + 1), "-L" + (level + 1), "-S", score);
                     PlayerPrefs.DeleteKey(key);
                 }
 
@@ -1611,16 +1610,16 @@ public class VeldaTro : MonoBehaviour
     /// </summary>
     public static void UnlockAllLevels()
     {
-        var num = default(int);
-        var num2 = default(int);
-        for (num = 0; num < status.worldStatusArray.get_length(); num++)
+        var world = default(int);
+        var level = default(int);
+        for (world = 0; world < status.worldStatusArray.get_length(); world++)
         {
-            status.worldStatusArray[num].locked = false;
-            SaveWorldLockedState(num);
-            for (num2 = 0; num2 < status.worldStatusArray[num].levelStatusArray.get_length(); num2++)
+            status.worldStatusArray[world].locked = false;
+            SaveWorldLockedState(world);
+            for (level = 0; level < status.worldStatusArray[world].levelStatusArray.get_length(); level++)
             {
-                status.worldStatusArray[num].levelStatusArray[num2].locked = false;
-                SaveLevelLockedState(num, num2);
+                status.worldStatusArray[world].levelStatusArray[level].locked = false;
+                SaveLevelLockedState(world, level);
             }
         }
     }
