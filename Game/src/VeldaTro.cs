@@ -861,46 +861,46 @@ public class VeldaTro : MonoBehaviour
     /// </summary>
     public static void DetectAchievementOnLoad(int world, int level)
     {
-        var num = default(int);
-        var num2 = default(int);
-        var flag = true;
-        for (num = 0; num < 4; num++)
+        var worldIndex = default(int);
+        var levelIndex = default(int);
+        var allPlayed = true;
+        for (worldIndex = 0; worldIndex < 4; worldIndex++)
         {
-            var flag2 = false;
-            for (num2 = 0; num2 < status.worldStatusArray[num].levelStatusArray.get_length(); num2++)
-                if (status.worldStatusArray[num].levelStatusArray[num2].playCount > 0)
+            var anyPlayed = false;
+            for (levelIndex = 0; levelIndex < status.worldStatusArray[worldIndex].levelStatusArray.get_length(); levelIndex++)
+                if (status.worldStatusArray[worldIndex].levelStatusArray[levelIndex].playCount > 0)
                 {
-                    flag2 = true;
+                    anyPlayed = true;
                     break;
                 }
 
-            if (flag2)
+            if (anyPlayed)
                 continue;
-            flag = false;
+            allPlayed = false;
             break;
         }
 
-        if (flag)
+        if (allPlayed)
             SetAchievementCompleted("Around the World");
 
-        flag = true;
-        for (num = 4; num < 7; num++)
+        allPlayed = true;
+        for (worldIndex = 4; worldIndex < 7; worldIndex++)
         {
-            var flag3 = false;
-            for (num2 = 0; num2 < status.worldStatusArray[num].levelStatusArray.get_length(); num2++)
-                if (status.worldStatusArray[num].levelStatusArray[num2].playCount > 0)
+            var anyPlayed = false;
+            for (levelIndex = 0; levelIndex < status.worldStatusArray[worldIndex].levelStatusArray.get_length(); levelIndex++)
+                if (status.worldStatusArray[worldIndex].levelStatusArray[levelIndex].playCount > 0)
                 {
-                    flag3 = true;
+                    anyPlayed = true;
                     break;
                 }
 
-            if (flag3)
+            if (anyPlayed)
                 continue;
-            flag = false;
+            allPlayed = false;
             break;
         }
 
-        if (flag)
+        if (allPlayed)
             SetAchievementCompleted("Around the World Again");
 
         if (status.worldStatusArray[world].levelStatusArray[level].playCount >= 10)
