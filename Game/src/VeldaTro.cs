@@ -914,111 +914,111 @@ public class VeldaTro : MonoBehaviour
     /// </summary>
     public static void DetectAchievementOnBasket()
     {
-        var flag = true;
-        var num = default(int);
-        var num2 = default(int);
-        for (num2 = 0; num2 < status.worldStatusArray[0].levelStatusArray.get_length(); num2++)
+        var allMet = true;
+        var world = default(int);
+        var level = default(int);
+        for (level = 0; level < status.worldStatusArray[0].levelStatusArray.get_length(); level++)
             if (
-                !info.worldInfoArray[0].levelInfoArray[num2].custom &&
-                (status.worldStatusArray[0].levelStatusArray[num2].highScore <
-                 info.worldInfoArray[0].levelInfoArray[num2].targetScore[0])
+                !info.worldInfoArray[0].levelInfoArray[level].custom &&
+                (status.worldStatusArray[0].levelStatusArray[level].highScore <
+                 info.worldInfoArray[0].levelInfoArray[level].targetScore[0])
             )
             {
-                flag = false;
+                allMet = false;
                 break;
             }
 
-        if (flag)
+        if (allMet)
             SetAchievementCompleted("Basically Brilliant");
 
-        flag = true;
-        for (num2 = 0; num2 < status.worldStatusArray[1].levelStatusArray.get_length(); num2++)
+        allMet = true;
+        for (level = 0; level < status.worldStatusArray[1].levelStatusArray.get_length(); level++)
             if (
-                !info.worldInfoArray[1].levelInfoArray[num2].custom &&
-                (status.worldStatusArray[1].levelStatusArray[num2].highScore <
-                 info.worldInfoArray[1].levelInfoArray[num2].targetScore[0])
+                !info.worldInfoArray[1].levelInfoArray[level].custom &&
+                (status.worldStatusArray[1].levelStatusArray[level].highScore <
+                 info.worldInfoArray[1].levelInfoArray[level].targetScore[0])
             )
             {
-                flag = false;
+                allMet = false;
                 break;
             }
 
-        if (flag)
+        if (allMet)
             SetAchievementCompleted("Neighborhood Know-How");
 
-        flag = true;
-        for (num2 = 0; num2 < status.worldStatusArray[2].levelStatusArray.get_length(); num2++)
+        allMet = true;
+        for (level = 0; level < status.worldStatusArray[2].levelStatusArray.get_length(); level++)
             if (
-                !info.worldInfoArray[2].levelInfoArray[num2].custom &&
-                (status.worldStatusArray[2].levelStatusArray[num2].highScore <
-                 info.worldInfoArray[2].levelInfoArray[num2].targetScore[0])
+                !info.worldInfoArray[2].levelInfoArray[level].custom &&
+                (status.worldStatusArray[2].levelStatusArray[level].highScore <
+                 info.worldInfoArray[2].levelInfoArray[level].targetScore[0])
             )
             {
-                flag = false;
+                allMet = false;
                 break;
             }
 
-        if (flag)
+        if (allMet)
             SetAchievementCompleted("Resourceful Rancher");
 
-        flag = true;
-        for (num2 = 0; num2 < status.worldStatusArray[3].levelStatusArray.get_length(); num2++)
+        allMet = true;
+        for (level = 0; level < status.worldStatusArray[3].levelStatusArray.get_length(); level++)
             if (
-                !info.worldInfoArray[3].levelInfoArray[num2].custom &&
-                (status.worldStatusArray[3].levelStatusArray[num2].highScore <
-                 info.worldInfoArray[3].levelInfoArray[num2].targetScore[0])
+                !info.worldInfoArray[3].levelInfoArray[level].custom &&
+                (status.worldStatusArray[3].levelStatusArray[level].highScore <
+                 info.worldInfoArray[3].levelInfoArray[level].targetScore[0])
             )
             {
-                flag = false;
+                allMet = false;
                 break;
             }
 
-        if (flag)
+        if (allMet)
             SetAchievementCompleted("Clever Camper");
 
-        flag = true;
-        for (num2 = 0; num2 < status.worldStatusArray[4].levelStatusArray.get_length(); num2++)
+        allMet = true;
+        for (level = 0; level < status.worldStatusArray[4].levelStatusArray.get_length(); level++)
             if (
-                !info.worldInfoArray[4].levelInfoArray[num2].custom &&
-                (status.worldStatusArray[4].levelStatusArray[num2].highScore <
-                 info.worldInfoArray[4].levelInfoArray[num2].targetScore[0])
+                !info.worldInfoArray[4].levelInfoArray[level].custom &&
+                (status.worldStatusArray[4].levelStatusArray[level].highScore <
+                 info.worldInfoArray[4].levelInfoArray[level].targetScore[0])
             )
             {
-                flag = false;
+                allMet = false;
                 break;
             }
 
-        if (flag)
+        if (allMet)
             SetAchievementCompleted("Amusement Park Pro");
 
-        flag = true;
-        for (num2 = 0; num2 < status.worldStatusArray[5].levelStatusArray.get_length(); num2++)
+        allMet = true;
+        for (level = 0; level < status.worldStatusArray[5].levelStatusArray.get_length(); level++)
             if (
-                !info.worldInfoArray[5].levelInfoArray[num2].custom &&
-                (status.worldStatusArray[5].levelStatusArray[num2].highScore <
-                 info.worldInfoArray[5].levelInfoArray[num2].targetScore[0])
+                !info.worldInfoArray[5].levelInfoArray[level].custom &&
+                (status.worldStatusArray[5].levelStatusArray[level].highScore <
+                 info.worldInfoArray[5].levelInfoArray[level].targetScore[0])
             )
             {
-                flag = false;
+                allMet = false;
                 break;
             }
 
-        if (flag)
+        if (allMet)
             SetAchievementCompleted("City Champ");
 
-        flag = true;
-        for (num2 = 0; num2 < status.worldStatusArray[6].levelStatusArray.get_length(); num2++)
+        allMet = true;
+        for (level = 0; level < status.worldStatusArray[6].levelStatusArray.get_length(); level++)
             if (
-                !info.worldInfoArray[6].levelInfoArray[num2].custom &&
-                (status.worldStatusArray[6].levelStatusArray[num2].highScore <
-                 info.worldInfoArray[6].levelInfoArray[num2].targetScore[0])
+                !info.worldInfoArray[6].levelInfoArray[level].custom &&
+                (status.worldStatusArray[6].levelStatusArray[level].highScore <
+                 info.worldInfoArray[6].levelInfoArray[level].targetScore[0])
             )
             {
-                flag = false;
+                allMet = false;
                 break;
             }
 
-        if (flag)
+        if (allMet)
             SetAchievementCompleted("Star Player");
 
         // These checks run on every basket. For an achievement with a count stat, every qualifying
@@ -1033,150 +1033,150 @@ public class VeldaTro : MonoBehaviour
         if ((ScoreKeeper.shotTimer < 1f) && ScoreKeeper.madeBasket)
             SetAchievementCompleted("Basketbullet");
 
-        flag = true;
-        for (num = 0; num < 4; num++)
+        allMet = true;
+        for (world = 0; world < 4; world++)
         {
-            for (num2 = 0; num2 < status.worldStatusArray[num].levelStatusArray.get_length(); num2++)
+            for (level = 0; level < status.worldStatusArray[world].levelStatusArray.get_length(); level++)
                 if (
-                    !info.worldInfoArray[num].levelInfoArray[num2].custom &&
-                    (status.worldStatusArray[num].levelStatusArray[num2].highScore <
-                     info.worldInfoArray[num].levelInfoArray[num2].targetScore[0])
+                    !info.worldInfoArray[world].levelInfoArray[level].custom &&
+                    (status.worldStatusArray[world].levelStatusArray[level].highScore <
+                     info.worldInfoArray[world].levelInfoArray[level].targetScore[0])
                 )
                 {
-                    flag = false;
+                    allMet = false;
                     break;
                 }
 
-            if (!flag)
+            if (!allMet)
                 break;
         }
 
-        if (flag)
+        if (allMet)
             SetAchievementCompleted("Just a Dude");
 
-        flag = true;
-        for (num = 0; num < 4; num++)
+        allMet = true;
+        for (world = 0; world < 4; world++)
         {
-            for (num2 = 0; num2 < status.worldStatusArray[num].levelStatusArray.get_length(); num2++)
+            for (level = 0; level < status.worldStatusArray[world].levelStatusArray.get_length(); level++)
                 if (
-                    !info.worldInfoArray[num].levelInfoArray[num2].custom &&
-                    (status.worldStatusArray[num].levelStatusArray[num2].highScore <
-                     info.worldInfoArray[num].levelInfoArray[num2].targetScore[1])
+                    !info.worldInfoArray[world].levelInfoArray[level].custom &&
+                    (status.worldStatusArray[world].levelStatusArray[level].highScore <
+                     info.worldInfoArray[world].levelInfoArray[level].targetScore[1])
                 )
                 {
-                    flag = false;
+                    allMet = false;
                     break;
                 }
 
-            if (!flag)
+            if (!allMet)
                 break;
         }
 
-        if (flag)
+        if (allMet)
             SetAchievementCompleted("Almost Perfect");
 
-        flag = true;
-        for (num = 0; num < 4; num++)
+        allMet = true;
+        for (world = 0; world < 4; world++)
         {
-            for (num2 = 0; num2 < status.worldStatusArray[num].levelStatusArray.get_length(); num2++)
+            for (level = 0; level < status.worldStatusArray[world].levelStatusArray.get_length(); level++)
                 if (
-                    !info.worldInfoArray[num].levelInfoArray[num2].custom &&
-                    (status.worldStatusArray[num].levelStatusArray[num2].highScore <
-                     info.worldInfoArray[num].levelInfoArray[num2].targetScore[2])
+                    !info.worldInfoArray[world].levelInfoArray[level].custom &&
+                    (status.worldStatusArray[world].levelStatusArray[level].highScore <
+                     info.worldInfoArray[world].levelInfoArray[level].targetScore[2])
                 )
                 {
-                    flag = false;
+                    allMet = false;
                     break;
                 }
 
-            if (!flag)
+            if (!allMet)
                 break;
         }
 
-        if (flag)
+        if (allMet)
             SetAchievementCompleted("Perfect Dude");
 
-        flag = true;
-        for (num = 4; num < 7; num++)
+        allMet = true;
+        for (world = 4; world < 7; world++)
         {
-            for (num2 = 0; num2 < status.worldStatusArray[num].levelStatusArray.get_length(); num2++)
+            for (level = 0; level < status.worldStatusArray[world].levelStatusArray.get_length(); level++)
                 if (
-                    !info.worldInfoArray[num].levelInfoArray[num2].custom &&
-                    (status.worldStatusArray[num].levelStatusArray[num2].highScore <
-                     info.worldInfoArray[num].levelInfoArray[num2].targetScore[0])
+                    !info.worldInfoArray[world].levelInfoArray[level].custom &&
+                    (status.worldStatusArray[world].levelStatusArray[level].highScore <
+                     info.worldInfoArray[world].levelInfoArray[level].targetScore[0])
                 )
                 {
-                    flag = false;
-                    Debug.Log("LEVEL WORLD" + num + " LEVEL " + num2 + " highscore=" +
-                              status.worldStatusArray[num].levelStatusArray[num2].highScore + " targetscore=" +
-                              info.worldInfoArray[num].levelInfoArray[num2].targetScore[0]);
+                    allMet = false;
+                    Debug.Log("LEVEL WORLD" + world + " LEVEL " + level + " highscore=" +
+                              status.worldStatusArray[world].levelStatusArray[level].highScore + " targetscore=" +
+                              info.worldInfoArray[world].levelInfoArray[level].targetScore[0]);
 
                     break;
                 }
 
-            if (!flag)
+            if (!allMet)
                 break;
         }
 
-        if (flag)
+        if (allMet)
         {
             Debug.Log("Just a dude 2");
             SetAchievementCompleted("Just a Dude Part 2");
         }
 
-        flag = true;
-        for (num = 4; num < 7; num++)
+        allMet = true;
+        for (world = 4; world < 7; world++)
         {
-            for (num2 = 0; num2 < status.worldStatusArray[num].levelStatusArray.get_length(); num2++)
+            for (level = 0; level < status.worldStatusArray[world].levelStatusArray.get_length(); level++)
                 if (
-                    !info.worldInfoArray[num].levelInfoArray[num2].custom &&
-                    (status.worldStatusArray[num].levelStatusArray[num2].highScore <
-                     info.worldInfoArray[num].levelInfoArray[num2].targetScore[1])
+                    !info.worldInfoArray[world].levelInfoArray[level].custom &&
+                    (status.worldStatusArray[world].levelStatusArray[level].highScore <
+                     info.worldInfoArray[world].levelInfoArray[level].targetScore[1])
                 )
                 {
-                    flag = false;
+                    allMet = false;
                     break;
                 }
 
-            if (!flag)
+            if (!allMet)
                 break;
         }
 
-        if (flag)
+        if (allMet)
             SetAchievementCompleted("Almost Perfect Part 2");
 
-        flag = true;
-        for (num = 4; num < 7; num++)
+        allMet = true;
+        for (world = 4; world < 7; world++)
         {
-            for (num2 = 0; num2 < status.worldStatusArray[num].levelStatusArray.get_length(); num2++)
+            for (level = 0; level < status.worldStatusArray[world].levelStatusArray.get_length(); level++)
                 if (
-                    !info.worldInfoArray[num].levelInfoArray[num2].custom &&
-                    (status.worldStatusArray[num].levelStatusArray[num2].highScore <
-                     info.worldInfoArray[num].levelInfoArray[num2].targetScore[2])
+                    !info.worldInfoArray[world].levelInfoArray[level].custom &&
+                    (status.worldStatusArray[world].levelStatusArray[level].highScore <
+                     info.worldInfoArray[world].levelInfoArray[level].targetScore[2])
                 )
                 {
-                    flag = false;
+                    allMet = false;
                     break;
                 }
 
-            if (!flag)
+            if (!allMet)
                 break;
         }
 
-        if (flag)
+        if (allMet)
             SetAchievementCompleted("Perfect Dude Part 2");
 
-        flag = true;
+        allMet = true;
         // Checks only the first five characters, so characterStatusArray needs at least five
         // entries.
-        for (num = 0; num < 5; num++)
-            if (!status.characterStatusArray[num].madeBasket)
+        for (var character = 0; character < 5; character++)
+            if (!status.characterStatusArray[character].madeBasket)
             {
-                flag = false;
+                allMet = false;
                 break;
             }
 
-        if (flag)
+        if (allMet)
             SetAchievementCompleted("Team Player");
 
         if (ScoreKeeper.madeBasket && (ScoreKeeper.airBonusCounter >= 3))
