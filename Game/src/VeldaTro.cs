@@ -179,83 +179,83 @@ public class VeldaTro : MonoBehaviour
 
     public static void LoadGameInfo()
     {
-        var num = default(int);
-        var num2 = default(int);
+        var world = default(int);
+        var level = default(int);
         var readOnlyPath = BLEEDIO.GetReadOnlyPath(string.Empty);
         info = (BLEEDXML.ReadObjectFromXMLEmbedded(info, readOnlyPath, "GameInfo") as GameInfo)!;
         Debug.Log("ACHIEVMENT INFO LENGTH=" + info.achievementInfoArray.get_length());
         Debug.Log("char info array LENGTH=" + info.characterInfoArray.get_length());
         Debug.Log("Creating World Status");
         status.worldStatusArray = new WorldStatus[info.worldInfoArray.get_length()];
-        for (num = 0; num < status.worldStatusArray.get_length(); num++)
+        for (world = 0; world < status.worldStatusArray.get_length(); world++)
         {
-            status.worldStatusArray[num] = new WorldStatus();
-            status.worldStatusArray[num].levelStatusArray = new LevelStatus[info.worldInfoArray[num].levelInfoArray.get_length()];
+            status.worldStatusArray[world] = new WorldStatus();
+            status.worldStatusArray[world].levelStatusArray = new LevelStatus[info.worldInfoArray[world].levelInfoArray.get_length()];
 
             // The designer's start state has to be in place before the load call, because
             // LoadWorldLockedState passes the current value as the PlayerPrefs default. A player
             // with no saved key therefore keeps startLocked.
-            status.worldStatusArray[num].locked = info.worldInfoArray[num].startLocked;
-            LoadWorldLockedState(num);
-            for (num2 = 0; num2 < status.worldStatusArray[num].levelStatusArray.get_length(); num2++)
+            status.worldStatusArray[world].locked = info.worldInfoArray[world].startLocked;
+            LoadWorldLockedState(world);
+            for (level = 0; level < status.worldStatusArray[world].levelStatusArray.get_length(); level++)
             {
-                status.worldStatusArray[num].levelStatusArray[num2] = new LevelStatus();
+                status.worldStatusArray[world].levelStatusArray[level] = new LevelStatus();
                 // Same ordering rule as for worlds: startLocked is the fallback that
                 // LoadLevelLockedState uses when no key is saved.
-                status.worldStatusArray[num].levelStatusArray[num2].locked = info.worldInfoArray[num].levelInfoArray[num2].startLocked;
-                status.worldStatusArray[num].levelStatusArray[num2].highScore = 0;
-                LoadLevelHighscore(num, num2);
-                LoadLevelLockedState(num, num2);
-                LoadLevelPlayedState(num, num2);
-                LoadLevelShotsMade(num, num2);
+                status.worldStatusArray[world].levelStatusArray[level].locked = info.worldInfoArray[world].levelInfoArray[level].startLocked;
+                status.worldStatusArray[world].levelStatusArray[level].highScore = 0;
+                LoadLevelHighscore(world, level);
+                LoadLevelLockedState(world, level);
+                LoadLevelPlayedState(world, level);
+                LoadLevelShotsMade(world, level);
             }
 
             // Computed only after every level in this world has had its high score loaded.
-            status.worldStatusArray[num].completed = CalculateWorldCompletion(num);
+            status.worldStatusArray[world].completed = CalculateWorldCompletion(world);
         }
 
-        // This runs only after every world's status is built, because world num reads world num -
-        // 1's high scores. Each unlock is saved at once, so it survives even if the data file
+        // This runs only after every world's status is built, because each world reads the previous
+        // world's high scores. Each unlock is saved at once, so it survives even if the data file
         // later relocks the level at start.
         if (!isLiteVersion)
         {
-            for (num = 0; num < status.worldStatusArray.get_length(); num++)
+            for (world = 0; world < status.worldStatusArray.get_length(); world++)
             {
                 // Index of the previous world's last regular level. Levels from index
                 // firstCustomLevel - 1 onward count as custom, so the last regular one is
                 // firstCustomLevel - 2. For example, firstCustomLevel 9 makes indices 0..7 regular
-                // and gives 7 here. World 0 gets 0, which is never read because the num == 0 test
+                // and gives 7 here. World 0 gets 0, which is never read because the world == 0 test
                 // below short-circuits. Every world except the last needs a firstCustomLevel of at
                 // least 2, or this index becomes -1.
-                var num3 = ((num != 0) ? (info.worldInfoArray[num - 1].firstCustomLevel - 2) : 0);
+                var lastRegularLevel = ((world != 0) ? (info.worldInfoArray[world - 1].firstCustomLevel - 2) : 0);
                 // A locked world opens when the previous world's last regular level has reached
                 // its first target score. World 0 opens unconditionally if it is locked. Opening a
                 // world also opens and saves its level 0.
                 if (
-                    status.worldStatusArray[num].locked &&
-                    (num == 0 ||
-                     (status.worldStatusArray[num - 1].levelStatusArray[num3].highScore >=
-                      info.worldInfoArray[num - 1].levelInfoArray[num3].targetScore[0]))
+                    status.worldStatusArray[world].locked &&
+                    (world == 0 ||
+                     (status.worldStatusArray[world - 1].levelStatusArray[lastRegularLevel].highScore >=
+                      info.worldInfoArray[world - 1].levelInfoArray[lastRegularLevel].targetScore[0]))
                 )
                 {
-                    status.worldStatusArray[num].locked = false;
-                    SaveWorldLockedState(num);
-                    status.worldStatusArray[num].levelStatusArray[0].locked = false;
-                    SaveLevelLockedState(num, 0);
+                    status.worldStatusArray[world].locked = false;
+                    SaveWorldLockedState(world);
+                    status.worldStatusArray[world].levelStatusArray[0].locked = false;
+                    SaveLevelLockedState(world, 0);
                 }
 
                 // A locked level opens when the level before it has reached targetScore[0], and
                 // level 0 always opens. The rule applies to custom levels as well, so the first
                 // custom level follows the last regular one.
-                for (num2 = 0; num2 < status.worldStatusArray[num].levelStatusArray.get_length(); num2++)
+                for (level = 0; level < status.worldStatusArray[world].levelStatusArray.get_length(); level++)
                     if (
-                        status.worldStatusArray[num].levelStatusArray[num2].locked &&
-                        (num2 == 0 || (status.worldStatusArray[num].levelStatusArray[num2 - 1].highScore >=
-                                       info.worldInfoArray[num].levelInfoArray[num2 - 1].targetScore[0]))
+                        status.worldStatusArray[world].levelStatusArray[level].locked &&
+                        (level == 0 || (status.worldStatusArray[world].levelStatusArray[level - 1].highScore >=
+                                        info.worldInfoArray[world].levelInfoArray[level - 1].targetScore[0]))
                     )
                     {
-                        status.worldStatusArray[num].levelStatusArray[num2].locked = false;
-                        SaveLevelLockedState(num, num2);
+                        status.worldStatusArray[world].levelStatusArray[level].locked = false;
+                        SaveLevelLockedState(world, level);
                     }
             }
         }
@@ -264,20 +264,20 @@ public class VeldaTro : MonoBehaviour
         // Status arrays are parallel to the info arrays, and an index here means the same item in
         // info.
         status.characterStatusArray = new CharacterStatus[info.characterInfoArray.get_length()];
-        for (num = 0; num < status.characterStatusArray.get_length(); num++)
+        for (var character = 0; character < status.characterStatusArray.get_length(); character++)
         {
-            status.characterStatusArray[num] = new CharacterStatus();
-            status.characterStatusArray[num].locked = info.characterInfoArray[num].startLocked;
-            LoadCharacterLockedState(num);
+            status.characterStatusArray[character] = new CharacterStatus();
+            status.characterStatusArray[character].locked = info.characterInfoArray[character].startLocked;
+            LoadCharacterLockedState(character);
         }
 
         Debug.Log("Creating Ball Status");
         status.ballStatusArray = new BallStatus[info.ballInfoArray.get_length()];
-        for (num = 0; num < status.ballStatusArray.get_length(); num++)
+        for (var ball = 0; ball < status.ballStatusArray.get_length(); ball++)
         {
-            status.ballStatusArray[num] = new BallStatus();
-            status.ballStatusArray[num].locked = info.ballInfoArray[num].startLocked;
-            LoadBallLockedState(num);
+            status.ballStatusArray[ball] = new BallStatus();
+            status.ballStatusArray[ball].locked = info.ballInfoArray[ball].startLocked;
+            LoadBallLockedState(ball);
         }
 
         Debug.Log("Creating Achievements");
@@ -427,7 +427,6 @@ public class VeldaTro : MonoBehaviour
 
     public static void SaveLevelHighscore(int world, int level)
     {
-        var flag = true;
         Debug.Log("Saving high score");
         // Custom levels are detected here by index, but LoadLevelHighscore detects them by
         // levelInfo.custom. Both need to agree, or a score is saved under one key and read from
@@ -451,14 +450,14 @@ public class VeldaTro : MonoBehaviour
             // The date is written with the current culture's DateTime.ToString(), and
             // LoadLevelHighscore reads it back with DateTime.Parse. Changing the device culture
             // between save and load can make that parse throw.
-            var text =
+            var dateText =
                 status.worldStatusArray[world].levelStatusArray[level].highScoreDate.ToString();
 
             PlayerPrefs.SetString("World" + (world + 1) + "Level" + (level + 1) + "HighscoreDate",
-                text);
+                dateText);
 
             PlayerPrefs.SetInt("World" + (world + 1) + "Level" + (level + 1) + "HighscorePosted",
-                (status.worldStatusArray[world].levelStatusArray[level].highScorePosted == flag) ? 1 : 0);
+                status.worldStatusArray[world].levelStatusArray[level].highScorePosted ? 1 : 0);
         }
     }
 
@@ -468,10 +467,9 @@ public class VeldaTro : MonoBehaviour
     /// </summary>
     public static void SaveLevelLockedState(int world, int level)
     {
-        var flag = true;
         Debug.Log("Saving locked state");
         PlayerPrefs.SetInt("World" + (world + 1) + "Level" + (level + 1) + "Locked",
-            (status.worldStatusArray[world].levelStatusArray[level].locked == flag) ? 1 : 0);
+            status.worldStatusArray[world].levelStatusArray[level].locked ? 1 : 0);
     }
 
     /// <summary>
@@ -500,10 +498,9 @@ public class VeldaTro : MonoBehaviour
 
     public static void SaveWorldLockedState(int world)
     {
-        var flag = true;
         Debug.Log("Saving world locked state");
         PlayerPrefs.SetInt("World" + (world + 1) + "Locked",
-            (status.worldStatusArray[world].locked == flag) ? 1 : 0);
+            status.worldStatusArray[world].locked ? 1 : 0);
     }
 
     public static void SaveCharacterLockedState(int character)
@@ -530,17 +527,15 @@ public class VeldaTro : MonoBehaviour
 
     public static void SaveCharacterMadeBasket(int characterIndex)
     {
-        var flag = true;
         PlayerPrefs.SetInt("Character" + (characterIndex + 1) + "MadeBasket",
-            (status.characterStatusArray[characterIndex].madeBasket == flag) ? 1 : 0);
+            status.characterStatusArray[characterIndex].madeBasket ? 1 : 0);
     }
 
     public static void SaveBallLockedState(int ball)
     {
-        var flag = true;
         Debug.Log("Saving ball locked state");
         PlayerPrefs.SetInt("Ball" + (ball + 1) + "Locked",
-            (status.ballStatusArray[ball].locked == flag) ? 1 : 0);
+            status.ballStatusArray[ball].locked ? 1 : 0);
     }
 
     /// <summary>
@@ -548,10 +543,9 @@ public class VeldaTro : MonoBehaviour
     /// </summary>
     public static void SaveAchievementPostedToGameCenter(int achievementIndex)
     {
-        var flag = true;
         var achievement = achievementArray[achievementIndex] as Achievement;
         PlayerPrefs.SetInt("AchievementGCPosted " + achievement!.name,
-            (achievement.postedToGameCenter == flag) ? 1 : 0);
+            achievement.postedToGameCenter ? 1 : 0);
     }
 
     public static void LoadLevelHighscore(int world, int level)
@@ -575,13 +569,13 @@ public class VeldaTro : MonoBehaviour
             // whatever the new LevelStatus holds.
             if (status.worldStatusArray[world].levelStatusArray[level].highScore > 0)
             {
-                var @string = PlayerPrefs.GetString("World" + (world + 1) + "Level" + (level + 1) + "HighscoreDate",
+                var dateText = PlayerPrefs.GetString("World" + (world + 1) + "Level" + (level + 1) + "HighscoreDate",
                     DateTime.Now.ToString());
 
                 // DateTime.Parse throws FormatException on a stored string it cannot read. The
                 // default passed above is DateTime.Now formatted the same way, so it always
                 // parses.
-                status.worldStatusArray[world].levelStatusArray[level].highScoreDate = DateTime.Parse(@string);
+                status.worldStatusArray[world].levelStatusArray[level].highScoreDate = DateTime.Parse(dateText);
                 var levelStatus = status.worldStatusArray[world].levelStatusArray[level];
 
                 int highScorePosted;
@@ -604,11 +598,9 @@ public class VeldaTro : MonoBehaviour
     /// </summary>
     public static void LoadLevelLockedState(int world, int level)
     {
-        var flag = true;
         status.worldStatusArray[world].levelStatusArray[level].locked =
             (PlayerPrefs.GetInt("World" + (world + 1) + "Level" + (level + 1) + "Locked",
-                (status.worldStatusArray[world].levelStatusArray[level].locked !=
-                 flag)
+                (!status.worldStatusArray[world].levelStatusArray[level].locked)
                     ? 0
                     : 1) == 1)
                 ? true
@@ -617,10 +609,9 @@ public class VeldaTro : MonoBehaviour
 
     public static void LoadWorldLockedState(int world)
     {
-        var flag = true;
         status.worldStatusArray[world].locked =
             (PlayerPrefs.GetInt("World" + (world + 1) + "Locked",
-                (status.worldStatusArray[world].locked != flag) ? 0 : 1) == 1)
+                status.worldStatusArray[world].locked ? 1 : 0) == 1)
                 ? true
                 : false;
     }
@@ -689,11 +680,9 @@ public class VeldaTro : MonoBehaviour
 
     public static void LoadCharacterMadeBasket(int characterIndex)
     {
-        var flag = true;
         status.characterStatusArray[characterIndex].madeBasket =
             (PlayerPrefs.GetInt("Character" + (characterIndex + 1) + "MadeBasket",
-                (status.characterStatusArray[characterIndex].madeBasket !=
-                 flag)
+                (!status.characterStatusArray[characterIndex].madeBasket)
                     ? 0
                     : 1) == 1)
                 ? true
@@ -702,10 +691,9 @@ public class VeldaTro : MonoBehaviour
 
     public static void LoadBallLockedState(int ball)
     {
-        var flag = true;
         status.ballStatusArray[ball].locked =
             (PlayerPrefs.GetInt("Ball" + (ball + 1) + "Locked",
-                (status.ballStatusArray[ball].locked != flag)
+                (!status.ballStatusArray[ball].locked)
                     ? 0
                     : 1) == 1)
                 ? true
@@ -719,10 +707,10 @@ public class VeldaTro : MonoBehaviour
     /// </summary>
     public static bool CalculateWorldCompletion(int worldToTest)
     {
-        var num = default(int);
-        for (num = 0; num < info.worldInfoArray[worldToTest].firstCustomLevel - 1; num++)
-            if (status.worldStatusArray[worldToTest].levelStatusArray[num].highScore <
-                info.worldInfoArray[worldToTest].levelInfoArray[num].targetScore[2])
+        var level = default(int);
+        for (level = 0; level < info.worldInfoArray[worldToTest].firstCustomLevel - 1; level++)
+            if (status.worldStatusArray[worldToTest].levelStatusArray[level].highScore <
+                info.worldInfoArray[worldToTest].levelInfoArray[level].targetScore[2])
                 return false;
 
         return true;
@@ -736,27 +724,27 @@ public class VeldaTro : MonoBehaviour
     public static void BuildScoreMetrics()
     {
         scoreMetricsArray = new UnityScript.Lang.Array();
-        var num = default(int);
-        var num2 = default(int);
-        var num3 = default(int);
-        var num4 = default(int);
-        for (num = 0; num < info.worldInfoArray.get_length(); num++)
+        var world = default(int);
+        var level = default(int);
+        var score = default(int);
+        var times = default(int);
+        for (world = 0; world < info.worldInfoArray.get_length(); world++)
         {
-            for (num2 = 0; num2 < info.worldInfoArray[num].levelInfoArray.get_length(); num2++)
-                for (num3 = 0; num3 < 25000; num3++)
+            for (level = 0; level < info.worldInfoArray[world].levelInfoArray.get_length(); level++)
+                for (score = 0; score < 25000; score++)
                 {
                     // The score is part of the key and the stored value is how many times it
                     // occurred. For example, world index 0, level index 2, score 40 gives
                     // "Log-W1-L3-S40".
-                    var key = string.Concat("Log-W" + (num + 1), "-L" + (num2 + 1), "-S", num3);
-                    num4 = PlayerPrefs.GetInt(key);
-                    if (num4 <= 0)
+                    var key = string.Concat("Log-W" + (world + 1), "-L" + (level + 1), "-S", score);
+                    times = PlayerPrefs.GetInt(key);
+                    if (times <= 0)
                         continue;
                     var scoreMetric = new ScoreMetric();
-                    scoreMetric.world = num + 1;
-                    scoreMetric.level = num2 + 1;
-                    scoreMetric.score = num3;
-                    scoreMetric.times = num4;
+                    scoreMetric.world = world + 1;
+                    scoreMetric.level = level + 1;
+                    scoreMetric.score = score;
+                    scoreMetric.times = times;
                     scoreMetricsArray.Push(scoreMetric);
                 }
         }
@@ -768,15 +756,14 @@ public class VeldaTro : MonoBehaviour
     public static void ClearScoreMetrics()
     {
         scoreMetricsArray = new UnityScript.Lang.Array();
-        var num = default(int);
-        var num2 = default(int);
-        var num3 = default(int);
-        var num4 = default(int);
-        for (num = 0; num < info.worldInfoArray.get_length(); num++)
-            for (num2 = 0; num2 < info.worldInfoArray[num].levelInfoArray.get_length(); num2++)
-                for (num3 = 0; num3 < 25000; num3++)
+        var world = default(int);
+        var level = default(int);
+        var score = default(int);
+        for (world = 0; world < info.worldInfoArray.get_length(); world++)
+            for (level = 0; level < info.worldInfoArray[world].levelInfoArray.get_length(); level++)
+                for (score = 0; score < 25000; score++)
                 {
-                    var key = string.Concat("Log-W" + (num + 1), "-L" + (num2 + 1), "-S", num3);
+                    var key = string.Concat("Log-W" + (world + 1), "-L" + (level + 1), "-S", score);
                     PlayerPrefs.DeleteKey(key);
                 }
 
@@ -798,8 +785,8 @@ public class VeldaTro : MonoBehaviour
 
             achievement.postedToGameCenter = PlayerPrefs.GetInt("AchievementGCPosted " + achievement.name) == 1;
 
-            var @string = PlayerPrefs.GetString("AchievementDate " + achievement.name, DateTime.Now.ToString());
-            achievement.dateCompleted = DateTime.Parse(@string);
+            var dateText = PlayerPrefs.GetString("AchievementDate " + achievement.name, DateTime.Now.ToString());
+            achievement.dateCompleted = DateTime.Parse(dateText);
         }
 
         num = 0;
@@ -808,10 +795,10 @@ public class VeldaTro : MonoBehaviour
             var achievementCountStat = achievementCountStatArray[num] as AchievementCountStat;
             achievementCountStat!.count = PlayerPrefs.GetInt("AchievementCount " + achievementCountStat.name);
 
-            var string2 = PlayerPrefs.GetString("AchievementRepeatDate " + achievementCountStat.name,
+            var repeatDateText = PlayerPrefs.GetString("AchievementRepeatDate " + achievementCountStat.name,
                 achievementCountStat.dateRepeated.ToString());
 
-            achievementCountStat.dateRepeated = DateTime.Parse(string2);
+            achievementCountStat.dateRepeated = DateTime.Parse(repeatDateText);
             num++;
         }
     }
@@ -874,46 +861,46 @@ public class VeldaTro : MonoBehaviour
     /// </summary>
     public static void DetectAchievementOnLoad(int world, int level)
     {
-        var num = default(int);
-        var num2 = default(int);
-        var flag = true;
-        for (num = 0; num < 4; num++)
+        var worldIndex = default(int);
+        var levelIndex = default(int);
+        var allPlayed = true;
+        for (worldIndex = 0; worldIndex < 4; worldIndex++)
         {
-            var flag2 = false;
-            for (num2 = 0; num2 < status.worldStatusArray[num].levelStatusArray.get_length(); num2++)
-                if (status.worldStatusArray[num].levelStatusArray[num2].playCount > 0)
+            var anyPlayed = false;
+            for (levelIndex = 0; levelIndex < status.worldStatusArray[worldIndex].levelStatusArray.get_length(); levelIndex++)
+                if (status.worldStatusArray[worldIndex].levelStatusArray[levelIndex].playCount > 0)
                 {
-                    flag2 = true;
+                    anyPlayed = true;
                     break;
                 }
 
-            if (flag2)
+            if (anyPlayed)
                 continue;
-            flag = false;
+            allPlayed = false;
             break;
         }
 
-        if (flag)
+        if (allPlayed)
             SetAchievementCompleted("Around the World");
 
-        flag = true;
-        for (num = 4; num < 7; num++)
+        allPlayed = true;
+        for (worldIndex = 4; worldIndex < 7; worldIndex++)
         {
-            var flag3 = false;
-            for (num2 = 0; num2 < status.worldStatusArray[num].levelStatusArray.get_length(); num2++)
-                if (status.worldStatusArray[num].levelStatusArray[num2].playCount > 0)
+            var anyPlayed = false;
+            for (levelIndex = 0; levelIndex < status.worldStatusArray[worldIndex].levelStatusArray.get_length(); levelIndex++)
+                if (status.worldStatusArray[worldIndex].levelStatusArray[levelIndex].playCount > 0)
                 {
-                    flag3 = true;
+                    anyPlayed = true;
                     break;
                 }
 
-            if (flag3)
+            if (anyPlayed)
                 continue;
-            flag = false;
+            allPlayed = false;
             break;
         }
 
-        if (flag)
+        if (allPlayed)
             SetAchievementCompleted("Around the World Again");
 
         if (status.worldStatusArray[world].levelStatusArray[level].playCount >= 10)
@@ -927,111 +914,111 @@ public class VeldaTro : MonoBehaviour
     /// </summary>
     public static void DetectAchievementOnBasket()
     {
-        var flag = true;
-        var num = default(int);
-        var num2 = default(int);
-        for (num2 = 0; num2 < status.worldStatusArray[0].levelStatusArray.get_length(); num2++)
+        var allMet = true;
+        var world = default(int);
+        var level = default(int);
+        for (level = 0; level < status.worldStatusArray[0].levelStatusArray.get_length(); level++)
             if (
-                !info.worldInfoArray[0].levelInfoArray[num2].custom &&
-                (status.worldStatusArray[0].levelStatusArray[num2].highScore <
-                 info.worldInfoArray[0].levelInfoArray[num2].targetScore[0])
+                !info.worldInfoArray[0].levelInfoArray[level].custom &&
+                (status.worldStatusArray[0].levelStatusArray[level].highScore <
+                 info.worldInfoArray[0].levelInfoArray[level].targetScore[0])
             )
             {
-                flag = false;
+                allMet = false;
                 break;
             }
 
-        if (flag)
+        if (allMet)
             SetAchievementCompleted("Basically Brilliant");
 
-        flag = true;
-        for (num2 = 0; num2 < status.worldStatusArray[1].levelStatusArray.get_length(); num2++)
+        allMet = true;
+        for (level = 0; level < status.worldStatusArray[1].levelStatusArray.get_length(); level++)
             if (
-                !info.worldInfoArray[1].levelInfoArray[num2].custom &&
-                (status.worldStatusArray[1].levelStatusArray[num2].highScore <
-                 info.worldInfoArray[1].levelInfoArray[num2].targetScore[0])
+                !info.worldInfoArray[1].levelInfoArray[level].custom &&
+                (status.worldStatusArray[1].levelStatusArray[level].highScore <
+                 info.worldInfoArray[1].levelInfoArray[level].targetScore[0])
             )
             {
-                flag = false;
+                allMet = false;
                 break;
             }
 
-        if (flag)
+        if (allMet)
             SetAchievementCompleted("Neighborhood Know-How");
 
-        flag = true;
-        for (num2 = 0; num2 < status.worldStatusArray[2].levelStatusArray.get_length(); num2++)
+        allMet = true;
+        for (level = 0; level < status.worldStatusArray[2].levelStatusArray.get_length(); level++)
             if (
-                !info.worldInfoArray[2].levelInfoArray[num2].custom &&
-                (status.worldStatusArray[2].levelStatusArray[num2].highScore <
-                 info.worldInfoArray[2].levelInfoArray[num2].targetScore[0])
+                !info.worldInfoArray[2].levelInfoArray[level].custom &&
+                (status.worldStatusArray[2].levelStatusArray[level].highScore <
+                 info.worldInfoArray[2].levelInfoArray[level].targetScore[0])
             )
             {
-                flag = false;
+                allMet = false;
                 break;
             }
 
-        if (flag)
+        if (allMet)
             SetAchievementCompleted("Resourceful Rancher");
 
-        flag = true;
-        for (num2 = 0; num2 < status.worldStatusArray[3].levelStatusArray.get_length(); num2++)
+        allMet = true;
+        for (level = 0; level < status.worldStatusArray[3].levelStatusArray.get_length(); level++)
             if (
-                !info.worldInfoArray[3].levelInfoArray[num2].custom &&
-                (status.worldStatusArray[3].levelStatusArray[num2].highScore <
-                 info.worldInfoArray[3].levelInfoArray[num2].targetScore[0])
+                !info.worldInfoArray[3].levelInfoArray[level].custom &&
+                (status.worldStatusArray[3].levelStatusArray[level].highScore <
+                 info.worldInfoArray[3].levelInfoArray[level].targetScore[0])
             )
             {
-                flag = false;
+                allMet = false;
                 break;
             }
 
-        if (flag)
+        if (allMet)
             SetAchievementCompleted("Clever Camper");
 
-        flag = true;
-        for (num2 = 0; num2 < status.worldStatusArray[4].levelStatusArray.get_length(); num2++)
+        allMet = true;
+        for (level = 0; level < status.worldStatusArray[4].levelStatusArray.get_length(); level++)
             if (
-                !info.worldInfoArray[4].levelInfoArray[num2].custom &&
-                (status.worldStatusArray[4].levelStatusArray[num2].highScore <
-                 info.worldInfoArray[4].levelInfoArray[num2].targetScore[0])
+                !info.worldInfoArray[4].levelInfoArray[level].custom &&
+                (status.worldStatusArray[4].levelStatusArray[level].highScore <
+                 info.worldInfoArray[4].levelInfoArray[level].targetScore[0])
             )
             {
-                flag = false;
+                allMet = false;
                 break;
             }
 
-        if (flag)
+        if (allMet)
             SetAchievementCompleted("Amusement Park Pro");
 
-        flag = true;
-        for (num2 = 0; num2 < status.worldStatusArray[5].levelStatusArray.get_length(); num2++)
+        allMet = true;
+        for (level = 0; level < status.worldStatusArray[5].levelStatusArray.get_length(); level++)
             if (
-                !info.worldInfoArray[5].levelInfoArray[num2].custom &&
-                (status.worldStatusArray[5].levelStatusArray[num2].highScore <
-                 info.worldInfoArray[5].levelInfoArray[num2].targetScore[0])
+                !info.worldInfoArray[5].levelInfoArray[level].custom &&
+                (status.worldStatusArray[5].levelStatusArray[level].highScore <
+                 info.worldInfoArray[5].levelInfoArray[level].targetScore[0])
             )
             {
-                flag = false;
+                allMet = false;
                 break;
             }
 
-        if (flag)
+        if (allMet)
             SetAchievementCompleted("City Champ");
 
-        flag = true;
-        for (num2 = 0; num2 < status.worldStatusArray[6].levelStatusArray.get_length(); num2++)
+        allMet = true;
+        for (level = 0; level < status.worldStatusArray[6].levelStatusArray.get_length(); level++)
             if (
-                !info.worldInfoArray[6].levelInfoArray[num2].custom &&
-                (status.worldStatusArray[6].levelStatusArray[num2].highScore <
-                 info.worldInfoArray[6].levelInfoArray[num2].targetScore[0])
+                !info.worldInfoArray[6].levelInfoArray[level].custom &&
+                (status.worldStatusArray[6].levelStatusArray[level].highScore <
+                 info.worldInfoArray[6].levelInfoArray[level].targetScore[0])
             )
             {
-                flag = false;
+                allMet = false;
                 break;
             }
 
-        if (flag)
+        if (allMet)
             SetAchievementCompleted("Star Player");
 
         // These checks run on every basket. For an achievement with a count stat, every qualifying
@@ -1046,150 +1033,150 @@ public class VeldaTro : MonoBehaviour
         if ((ScoreKeeper.shotTimer < 1f) && ScoreKeeper.madeBasket)
             SetAchievementCompleted("Basketbullet");
 
-        flag = true;
-        for (num = 0; num < 4; num++)
+        allMet = true;
+        for (world = 0; world < 4; world++)
         {
-            for (num2 = 0; num2 < status.worldStatusArray[num].levelStatusArray.get_length(); num2++)
+            for (level = 0; level < status.worldStatusArray[world].levelStatusArray.get_length(); level++)
                 if (
-                    !info.worldInfoArray[num].levelInfoArray[num2].custom &&
-                    (status.worldStatusArray[num].levelStatusArray[num2].highScore <
-                     info.worldInfoArray[num].levelInfoArray[num2].targetScore[0])
+                    !info.worldInfoArray[world].levelInfoArray[level].custom &&
+                    (status.worldStatusArray[world].levelStatusArray[level].highScore <
+                     info.worldInfoArray[world].levelInfoArray[level].targetScore[0])
                 )
                 {
-                    flag = false;
+                    allMet = false;
                     break;
                 }
 
-            if (!flag)
+            if (!allMet)
                 break;
         }
 
-        if (flag)
+        if (allMet)
             SetAchievementCompleted("Just a Dude");
 
-        flag = true;
-        for (num = 0; num < 4; num++)
+        allMet = true;
+        for (world = 0; world < 4; world++)
         {
-            for (num2 = 0; num2 < status.worldStatusArray[num].levelStatusArray.get_length(); num2++)
+            for (level = 0; level < status.worldStatusArray[world].levelStatusArray.get_length(); level++)
                 if (
-                    !info.worldInfoArray[num].levelInfoArray[num2].custom &&
-                    (status.worldStatusArray[num].levelStatusArray[num2].highScore <
-                     info.worldInfoArray[num].levelInfoArray[num2].targetScore[1])
+                    !info.worldInfoArray[world].levelInfoArray[level].custom &&
+                    (status.worldStatusArray[world].levelStatusArray[level].highScore <
+                     info.worldInfoArray[world].levelInfoArray[level].targetScore[1])
                 )
                 {
-                    flag = false;
+                    allMet = false;
                     break;
                 }
 
-            if (!flag)
+            if (!allMet)
                 break;
         }
 
-        if (flag)
+        if (allMet)
             SetAchievementCompleted("Almost Perfect");
 
-        flag = true;
-        for (num = 0; num < 4; num++)
+        allMet = true;
+        for (world = 0; world < 4; world++)
         {
-            for (num2 = 0; num2 < status.worldStatusArray[num].levelStatusArray.get_length(); num2++)
+            for (level = 0; level < status.worldStatusArray[world].levelStatusArray.get_length(); level++)
                 if (
-                    !info.worldInfoArray[num].levelInfoArray[num2].custom &&
-                    (status.worldStatusArray[num].levelStatusArray[num2].highScore <
-                     info.worldInfoArray[num].levelInfoArray[num2].targetScore[2])
+                    !info.worldInfoArray[world].levelInfoArray[level].custom &&
+                    (status.worldStatusArray[world].levelStatusArray[level].highScore <
+                     info.worldInfoArray[world].levelInfoArray[level].targetScore[2])
                 )
                 {
-                    flag = false;
+                    allMet = false;
                     break;
                 }
 
-            if (!flag)
+            if (!allMet)
                 break;
         }
 
-        if (flag)
+        if (allMet)
             SetAchievementCompleted("Perfect Dude");
 
-        flag = true;
-        for (num = 4; num < 7; num++)
+        allMet = true;
+        for (world = 4; world < 7; world++)
         {
-            for (num2 = 0; num2 < status.worldStatusArray[num].levelStatusArray.get_length(); num2++)
+            for (level = 0; level < status.worldStatusArray[world].levelStatusArray.get_length(); level++)
                 if (
-                    !info.worldInfoArray[num].levelInfoArray[num2].custom &&
-                    (status.worldStatusArray[num].levelStatusArray[num2].highScore <
-                     info.worldInfoArray[num].levelInfoArray[num2].targetScore[0])
+                    !info.worldInfoArray[world].levelInfoArray[level].custom &&
+                    (status.worldStatusArray[world].levelStatusArray[level].highScore <
+                     info.worldInfoArray[world].levelInfoArray[level].targetScore[0])
                 )
                 {
-                    flag = false;
-                    Debug.Log("LEVEL WORLD" + num + " LEVEL " + num2 + " highscore=" +
-                              status.worldStatusArray[num].levelStatusArray[num2].highScore + " targetscore=" +
-                              info.worldInfoArray[num].levelInfoArray[num2].targetScore[0]);
+                    allMet = false;
+                    Debug.Log("LEVEL WORLD" + world + " LEVEL " + level + " highscore=" +
+                              status.worldStatusArray[world].levelStatusArray[level].highScore + " targetscore=" +
+                              info.worldInfoArray[world].levelInfoArray[level].targetScore[0]);
 
                     break;
                 }
 
-            if (!flag)
+            if (!allMet)
                 break;
         }
 
-        if (flag)
+        if (allMet)
         {
             Debug.Log("Just a dude 2");
             SetAchievementCompleted("Just a Dude Part 2");
         }
 
-        flag = true;
-        for (num = 4; num < 7; num++)
+        allMet = true;
+        for (world = 4; world < 7; world++)
         {
-            for (num2 = 0; num2 < status.worldStatusArray[num].levelStatusArray.get_length(); num2++)
+            for (level = 0; level < status.worldStatusArray[world].levelStatusArray.get_length(); level++)
                 if (
-                    !info.worldInfoArray[num].levelInfoArray[num2].custom &&
-                    (status.worldStatusArray[num].levelStatusArray[num2].highScore <
-                     info.worldInfoArray[num].levelInfoArray[num2].targetScore[1])
+                    !info.worldInfoArray[world].levelInfoArray[level].custom &&
+                    (status.worldStatusArray[world].levelStatusArray[level].highScore <
+                     info.worldInfoArray[world].levelInfoArray[level].targetScore[1])
                 )
                 {
-                    flag = false;
+                    allMet = false;
                     break;
                 }
 
-            if (!flag)
+            if (!allMet)
                 break;
         }
 
-        if (flag)
+        if (allMet)
             SetAchievementCompleted("Almost Perfect Part 2");
 
-        flag = true;
-        for (num = 4; num < 7; num++)
+        allMet = true;
+        for (world = 4; world < 7; world++)
         {
-            for (num2 = 0; num2 < status.worldStatusArray[num].levelStatusArray.get_length(); num2++)
+            for (level = 0; level < status.worldStatusArray[world].levelStatusArray.get_length(); level++)
                 if (
-                    !info.worldInfoArray[num].levelInfoArray[num2].custom &&
-                    (status.worldStatusArray[num].levelStatusArray[num2].highScore <
-                     info.worldInfoArray[num].levelInfoArray[num2].targetScore[2])
+                    !info.worldInfoArray[world].levelInfoArray[level].custom &&
+                    (status.worldStatusArray[world].levelStatusArray[level].highScore <
+                     info.worldInfoArray[world].levelInfoArray[level].targetScore[2])
                 )
                 {
-                    flag = false;
+                    allMet = false;
                     break;
                 }
 
-            if (!flag)
+            if (!allMet)
                 break;
         }
 
-        if (flag)
+        if (allMet)
             SetAchievementCompleted("Perfect Dude Part 2");
 
-        flag = true;
+        allMet = true;
         // Checks only the first five characters, so characterStatusArray needs at least five
         // entries.
-        for (num = 0; num < 5; num++)
-            if (!status.characterStatusArray[num].madeBasket)
+        for (var character = 0; character < 5; character++)
+            if (!status.characterStatusArray[character].madeBasket)
             {
-                flag = false;
+                allMet = false;
                 break;
             }
 
-        if (flag)
+        if (allMet)
             SetAchievementCompleted("Team Player");
 
         if (ScoreKeeper.madeBasket && (ScoreKeeper.airBonusCounter >= 3))
@@ -1406,8 +1393,8 @@ public class VeldaTro : MonoBehaviour
                     break;
                 if (twitterAllowPost)
                 {
-                    var flag = TwitterAndroid.isLoggedIn();
-                    if (!flag && (GetTwitterState() != TwitterStateEnum.LoggingIn) &&
+                    var loggedIn = TwitterAndroid.isLoggedIn();
+                    if (!loggedIn && (GetTwitterState() != TwitterStateEnum.LoggingIn) &&
                         (GetTwitterState() != TwitterStateEnum.AskingForUsernameAndPassword))
                         SetTwitterState(TwitterStateEnum.AskingForUsernameAndPassword);
                     else
@@ -1601,7 +1588,7 @@ public class VeldaTro : MonoBehaviour
         var num = default(int);
         for (num = 0; num < info.achievementInfoArray.get_length(); num++)
         {
-            var achievementInfo = info.achievementInfoArray[num] as AchievementInfo;
+            var achievementInfo = info.achievementInfoArray[num];
             if (achievementInfo!.name == name)
                 return achievementInfo;
         }
@@ -1623,16 +1610,16 @@ public class VeldaTro : MonoBehaviour
     /// </summary>
     public static void UnlockAllLevels()
     {
-        var num = default(int);
-        var num2 = default(int);
-        for (num = 0; num < status.worldStatusArray.get_length(); num++)
+        var world = default(int);
+        var level = default(int);
+        for (world = 0; world < status.worldStatusArray.get_length(); world++)
         {
-            status.worldStatusArray[num].locked = false;
-            SaveWorldLockedState(num);
-            for (num2 = 0; num2 < status.worldStatusArray[num].levelStatusArray.get_length(); num2++)
+            status.worldStatusArray[world].locked = false;
+            SaveWorldLockedState(world);
+            for (level = 0; level < status.worldStatusArray[world].levelStatusArray.get_length(); level++)
             {
-                status.worldStatusArray[num].levelStatusArray[num2].locked = false;
-                SaveLevelLockedState(num, num2);
+                status.worldStatusArray[world].levelStatusArray[level].locked = false;
+                SaveLevelLockedState(world, level);
             }
         }
     }
