@@ -155,7 +155,7 @@ public partial class BLEEDLevelSaveLoad : MonoBehaviour
 			VCRManager.VCR_Init_RecordMode(0.1f);
 		}
 		else {
-			frontEndObj = (GameObject.Find("FrontEnd") as GameObject);
+			frontEndObj = GameObject.Find("FrontEnd");
 			VCRManager.VCR_Init_PlayMode(VCRManager.VCR_GetRData(),frontEndObj);
 		}
 		myData = (BLEEDXML.ReadObjectFromXML(myData,filepath,filename) as UserData);
@@ -272,8 +272,8 @@ public partial class BLEEDLevelSaveLoad : MonoBehaviour
 		vector.z = value;
 		pos.transform.position = vector;
 		SpawnPoint posInfo = (pos.GetComponent(typeof(SpawnPoint)) as SpawnPoint);
-		CharacterInfoB info = (VeldaTro.info.characterInfoArray[player.characterType] as CharacterInfoB);
-		BallInfo binfo = (VeldaTro.info.ballInfoArray[player.ballType] as BallInfo);
+		CharacterInfoB info = VeldaTro.info.characterInfoArray[player.characterType];
+		BallInfo binfo = VeldaTro.info.ballInfoArray[player.ballType];
 		GameObject characterObj = posInfo.CreateCharacterAndBall(info.prefabName,binfo.prefabName);
 		VeldaTro.scrCharacter = (characterObj.GetComponent(typeof(DudeCharacterController)) as DudeCharacterController);
 		VeldaTro.scrCharacter.SetSpawnPoint(posInfo);

@@ -74,7 +74,7 @@ public class BLEEDUI : MonoBehaviour
 		if (BLEEDLevelSaveLoad._editMode && (BLEEDLevelSaveLoad.UIState == UISTATE.EDIT))
 		{
 			Rect flipRect = new Rect();
-			flipRect = this.AddGuiRect((float)(Screen.width - 300), (float)(Screen.height - 50), (float)40, (float)40);
+			flipRect = this.AddGuiRect(Screen.width - 300, Screen.height - 50, 40, 40);
 			if (GUI.Button(flipRect, selectedObject ? imgFlip1 : imgFlip0))
 			{
 				ToolMode = 0;
@@ -98,7 +98,7 @@ public class BLEEDUI : MonoBehaviour
 			// Unity runs OnGUI several times a frame (Layout, each event, Repaint) while GetKeyDown
 			// stays true, so the keys are taken in the Repaint pass alone: one step a press.
 			Rect undoRect = new Rect();
-			undoRect = this.AddGuiRect((float)(Screen.width - 250), (float)(Screen.height - 50), (float)40, (float)40);
+			undoRect = this.AddGuiRect(Screen.width - 250, Screen.height - 50, 40, 40);
 			if (GUI.Button(undoRect, BLEEDUndo.IsUndo() ? imgUndo1 : imgUndo0) || ((Input.GetKeyDown(KeyCode.Z) && Input.GetKey(KeyCode.LeftControl)) && (Event.current.type == EventType.Repaint)))
 			{
 				ToolMode = 0;
@@ -106,7 +106,7 @@ public class BLEEDUI : MonoBehaviour
 				BLEEDUndo.Undo();
 			}
 			Rect redoRect = new Rect();
-			redoRect = this.AddGuiRect((float)(Screen.width - 200), (float)(Screen.height - 50), (float)40, (float)40);
+			redoRect = this.AddGuiRect(Screen.width - 200, Screen.height - 50, 40, 40);
 			if (GUI.Button(redoRect, BLEEDUndo.IsRedo() ? imgRedo1 : imgRedo0) || ((Input.GetKeyDown(KeyCode.Y) && Input.GetKey(KeyCode.LeftControl)) && (Event.current.type == EventType.Repaint)))
 			{
 				ToolMode = 0;
@@ -114,19 +114,19 @@ public class BLEEDUI : MonoBehaviour
 				BLEEDUndo.Redo();
 			}
 			Rect moveRect = new Rect();
-			moveRect = this.AddGuiRect((float)(Screen.width - 100), (float)(Screen.height - 50), (float)40, (float)40);
+			moveRect = this.AddGuiRect(Screen.width - 100, Screen.height - 50, 40, 40);
 			if (GUI.Button(moveRect, (ToolMode == 0) ? imgMove1 : imgMove0))
 			{
 				ToolMode = 0;
 			}
 			Rect rotateRect = new Rect();
-			rotateRect = this.AddGuiRect((float)(Screen.width - 50), (float)(Screen.height - 50), (float)40, (float)40);
+			rotateRect = this.AddGuiRect(Screen.width - 50, Screen.height - 50, 40, 40);
 			if (GUI.Button(rotateRect, (ToolMode == 0) ? imgRotate0 : imgRotate1))
 			{
 				ToolMode = 1;
 			}
 			Rect listRect = new Rect();
-			listRect = this.AddGuiRect((float)(Screen.width - 150), (float)(Screen.height - 50), (float)40, (float)40);
+			listRect = this.AddGuiRect(Screen.width - 150, Screen.height - 50, 40, 40);
 			if (GUI.Button(listRect, bListView ? imgList1 : imgList0))
 			{
 				this.ToggleListView();
@@ -143,19 +143,19 @@ public class BLEEDUI : MonoBehaviour
 				int rectY = Screen.height - boxHeight - 60;
 				int rectX = Screen.width - boxWidth - 10;
 				Rect paramRect = new Rect();
-				paramRect = this.AddGuiRect((float)rectX, (float)rectY, (float)boxWidth, (float)boxHeight);
+				paramRect = this.AddGuiRect(rectX, rectY, boxWidth, boxHeight);
 				GUI.Box(paramRect, string.Empty);
 				GUI.Box(paramRect, selectedObject.name);
 				if ((InputMode == 1))
 				{
 					// Enter commits the active field. Only one InputMode is active at a time, so
 					// only one field commits.
-					if (GUI.Button(new Rect((float)(rectX + 10), (float)(rectY + 30), (float)40, (float)20), "Scale:") || EnterKey())
+					if (GUI.Button(new Rect(rectX + 10, rectY + 30, 40, 20), "Scale:") || EnterKey())
 					{
 						Vector3 oldScale = selectedObject.transform.localScale;
 						// Each axis is clamped to 0.0001..100, so "0" becomes 0.0001 and "250"
 						// becomes 100. Z scale is kept, which preserves the flip sign.
-						selectedObject.transform.localScale = new Vector3(Mathf.Clamp(UnityBuiltins.parseFloat(uiInputVal), 0.0001f, (float)100), Mathf.Clamp(UnityBuiltins.parseFloat(uiInputVal2), 0.0001f, (float)100), selectedObject.transform.localScale.z);
+						selectedObject.transform.localScale = new Vector3(Mathf.Clamp(UnityBuiltins.parseFloat(uiInputVal), 0.0001f, 100), Mathf.Clamp(UnityBuiltins.parseFloat(uiInputVal2), 0.0001f, 100), selectedObject.transform.localScale.z);
 						InputMode = 0;
 						// Only a real change is recorded, so an unchanged commit adds no undo
 						// step.
@@ -169,13 +169,13 @@ public class BLEEDUI : MonoBehaviour
 							BLEEDUndo.AddUndoBlock(undoBlock);
 						}
 					}
-					uiInputVal = GUI.TextField(new Rect((float)(rectX + 50), (float)(rectY + 30), ((float)(boxWidth - 60) / 2), (float)20), uiInputVal);
-					uiInputVal2 = GUI.TextField(new Rect(((float)(rectX + 50) + ((float)(boxWidth - 60) / 2)), (float)(rectY + 30), ((float)(boxWidth - 60) / 2), (float)20), uiInputVal2);
+					uiInputVal = GUI.TextField(new Rect(rectX + 50, rectY + 30, ((float)(boxWidth - 60) / 2), 20), uiInputVal);
+					uiInputVal2 = GUI.TextField(new Rect((rectX + 50 + ((float)(boxWidth - 60) / 2)), rectY + 30, ((float)(boxWidth - 60) / 2), 20), uiInputVal2);
 				}
 				else
 				{
-					GUI.Label(new Rect((float)(rectX + 10), (float)(rectY + 30), ((float)boxWidth - 20), (float)20), "Scale:");
-					if (GUI.Button(new Rect((float)(rectX + 50), (float)(rectY + 30), ((float)boxWidth - 60), (float)20), selectedObject.transform.localScale.x.ToString() + " , " + selectedObject.transform.localScale.y.ToString()))
+					GUI.Label(new Rect(rectX + 10, rectY + 30, ((float)boxWidth - 20), 20), "Scale:");
+					if (GUI.Button(new Rect(rectX + 50, rectY + 30, ((float)boxWidth - 60), 20), selectedObject.transform.localScale.x.ToString() + " , " + selectedObject.transform.localScale.y.ToString()))
 					{
 						InputMode = 1;
 						uiInputVal = System.Convert.ToString(selectedObject.transform.localScale.x);
@@ -184,12 +184,12 @@ public class BLEEDUI : MonoBehaviour
 				}
 				if ((InputMode == 2))
 				{
-					if (GUI.Button(new Rect((float)(rectX + 10), (float)(rectY + 60), (float)40, (float)20), "Z:") || EnterKey())
+					if (GUI.Button(new Rect(rectX + 10, rectY + 60, 40, 20), "Z:") || EnterKey())
 					{
 						InputMode = 0;
 						Vector3 oldPosition = selectedObject.transform.position;
 						// The typed depth is clamped to -1000..1000.
-						float t_2337 = Mathf.Clamp(UnityBuiltins.parseFloat(uiInputVal), -((float)1000), (float)1000);
+						float t_2337 = Mathf.Clamp(UnityBuiltins.parseFloat(uiInputVal), -((float)1000), 1000);
 						Vector3 t_2338 = selectedObject.transform.position;
 						t_2338.z = t_2337;
 						selectedObject.transform.position = t_2338;
@@ -203,12 +203,12 @@ public class BLEEDUI : MonoBehaviour
 							BLEEDUndo.AddUndoBlock(undoBlock);
 						}
 					}
-					uiInputVal = GUI.TextField(new Rect((float)(rectX + 50), (float)(rectY + 60), ((float)boxWidth - 60), (float)20), uiInputVal);
+					uiInputVal = GUI.TextField(new Rect(rectX + 50, rectY + 60, ((float)boxWidth - 60), 20), uiInputVal);
 				}
 				else
 				{
-					GUI.Label(new Rect((float)(rectX + 10), (float)(rectY + 60), (float)40, (float)20), "Z:");
-					if (GUI.Button(new Rect((float)(rectX + 50), (float)(rectY + 60), ((float)boxWidth - 60), (float)20), selectedObject.transform.position.z.ToString()))
+					GUI.Label(new Rect(rectX + 10, rectY + 60, 40, 20), "Z:");
+					if (GUI.Button(new Rect(rectX + 50, rectY + 60, ((float)boxWidth - 60), 20), selectedObject.transform.position.z.ToString()))
 					{
 						InputMode = 2;
 						uiInputVal = System.Convert.ToString(selectedObject.transform.position.z);
@@ -223,27 +223,27 @@ public class BLEEDUI : MonoBehaviour
 					int boxHeight2 = 140;
 					// Stacks this box 10 px above the scale/depth box. With a height of 600, the
 					// first box starts at 450 and this one spans 300..440.
-					int rectY2 = Screen.height - boxHeight - 60 - (int)boxHeight2 - 10;
+					int rectY2 = Screen.height - boxHeight - 60 - boxHeight2 - 10;
 					int rectX2 = Screen.width - boxWidth - 10;
 					Rect paramRect2 = new Rect();
-					paramRect2 = this.AddGuiRect((float)rectX2, (float)rectY2, (float)boxWidth2, (float)boxHeight2);
+					paramRect2 = this.AddGuiRect(rectX2, rectY2, boxWidth2, boxHeight2);
 					GUI.Box(paramRect2, string.Empty);
 					GUI.Box(paramRect2, selectedObject.name);
 					// Each row is 25 px, so the content height is the row count times 25.
-					this.scrollViewVector1 = GUI.BeginScrollView(new Rect((float)rectX2, (float)(rectY2 + 25), (float)boxWidth2, ((float)boxHeight2 - 25)), this.scrollViewVector1, new Rect(0, 0, ((float)boxWidth2 - 20), totLength));
+					this.scrollViewVector1 = GUI.BeginScrollView(new Rect(rectX2, rectY2 + 25, boxWidth2, ((float)boxHeight2 - 25)), this.scrollViewVector1, new Rect(0, 0, ((float)boxWidth2 - 20), totLength));
 					int i1 = 0;
 					int idx = 0;
 					int t_10976 = 0;
 					BLEEDParam[] t_10973 = lastSelectedObjectParameters;
-					int t_10974 = ((System.Array)t_10973).Length;
+					int t_10974 = t_10973.Length;
 					for (; t_10976 < t_10974; t_10976++)
 					{
 						// BLEEDParamIdx picks the single row being edited while InputMode is 10.
 						// All other rows are drawn read-only.
 						if ((InputMode != 10) || (BLEEDParamIdx != idx))
 						{
-							GUI.Label(new Rect(5, (float)i1, ((float)boxWidth2 - 50), 22), t_10973[t_10976].name);
-							if (GUI.Button(new Rect((float)(boxWidth2 - 50), (float)i1, 40, 22), t_10973[t_10976].stringValue != string.Empty ? t_10973[t_10976].stringValue : System.Convert.ToString(t_10973[t_10976].value)))
+							GUI.Label(new Rect(5, i1, ((float)boxWidth2 - 50), 22), t_10973[t_10976].name);
+							if (GUI.Button(new Rect(boxWidth2 - 50, i1, 40, 22), t_10973[t_10976].stringValue != string.Empty ? t_10973[t_10976].stringValue : System.Convert.ToString(t_10973[t_10976].value)))
 							{
 								InputMode = 10;
 								BLEEDParamIdx = idx;
@@ -261,7 +261,7 @@ public class BLEEDUI : MonoBehaviour
 						}
 						else
 						{
-							if (GUI.Button(new Rect(5, (float)i1, ((float)boxWidth2 - 60), 22), t_10973[t_10976].name) || EnterKey())
+							if (GUI.Button(new Rect(5, i1, ((float)boxWidth2 - 60), 22), t_10973[t_10976].name) || EnterKey())
 							{
 								// Cloned before any change so the undo block keeps the prior
 								// value.
@@ -289,7 +289,7 @@ public class BLEEDUI : MonoBehaviour
 									BLEEDUndo.AddUndoBlock(undoBlock);
 								}
 							}
-							uiInputVal = GUI.TextField(new Rect((float)(boxWidth2 - 50), (float)i1, 40, 22), uiInputVal);
+							uiInputVal = GUI.TextField(new Rect(boxWidth2 - 50, i1, 40, 22), uiInputVal);
 						}
 						i1 += 25;
 						idx++;
@@ -306,19 +306,19 @@ public class BLEEDUI : MonoBehaviour
 				int rectY3 = 50;
 				int rectX3 = 10;
 				Rect paramRect3 = new Rect();
-				paramRect3 = this.AddGuiRect((float)rectX3, (float)rectY3, (float)boxWidth3, (float)boxHeight3);
+				paramRect3 = this.AddGuiRect(rectX3, rectY3, boxWidth3, boxHeight3);
 				GUI.Box(paramRect3, string.Empty);
 				GUIStyle style = new GUIStyle();
 				style.alignment = TextAnchor.UpperCenter;
 				style.fontStyle = FontStyle.Bold;
 				style.normal.textColor = Color.white;
-				GUI.Label(new Rect((float)rectX3, (float)rectY3, (float)boxWidth3, 25), "Placed Objects", style);
-				if (GUI.Button(new Rect((float)(rectX3 + boxWidth3 - 120), (float)(rectY3 + boxHeight3 - 20), 120, 20), "Delete Selected"))
+				GUI.Label(new Rect(rectX3, rectY3, boxWidth3, 25), "Placed Objects", style);
+				if (GUI.Button(new Rect(rectX3 + boxWidth3 - 120, rectY3 + boxHeight3 - 20, 120, 20), "Delete Selected"))
 				{
 					BLEEDLevelSaveLoad.DeleteObject(selectedObject);
 				}
 				// Height leaves 25 px for the title and 25 px for the Delete button.
-				this.scrollViewVector2 = GUI.BeginScrollView(new Rect((float)rectX3, (float)(rectY3 + 25), (float)boxWidth3, ((float)boxHeight3 - 25 - 25)), this.scrollViewVector2, new Rect(0, 0, ((float)boxWidth3 - 20), totLength2));
+				this.scrollViewVector2 = GUI.BeginScrollView(new Rect(rectX3, rectY3 + 25, boxWidth3, ((float)boxHeight3 - 25 - 25)), this.scrollViewVector2, new Rect(0, 0, ((float)boxWidth3 - 20), totLength2));
 				int i2 = 0;
 				int idx = 0;
 				IEnumerator t_2603 = UnityRuntimeServices.GetEnumerator(list);
@@ -327,7 +327,7 @@ public class BLEEDUI : MonoBehaviour
 					object obj = t_2603.Current;
 					GameObject obj2 = obj as GameObject;
 					UnityRuntimeServices.Update(t_2603, obj);
-					if (GUI.Button(new Rect(10, (float)i2, 140, 20), obj2.name))
+					if (GUI.Button(new Rect(10, i2, 140, 20), obj2.name))
 					{
 						SelectObject(obj2);
 					}
@@ -338,7 +338,7 @@ public class BLEEDUI : MonoBehaviour
 			}
 			Vector3 mousePosition = BLEEDEditorCamera.BLEEDCamera.ScreenToWorldPoint(Input.mousePosition);
 			// Rounds to two decimals, so 3.14159 shows as 3.14.
-			GUI.Box(new Rect((float)20, (float)(Screen.height - 20), (float)110, (float)20), "X:" + (Mathf.Round(mousePosition.x * 100) / 100) + " Y:" + (Mathf.Round(mousePosition.y * 100) / 100));
+			GUI.Box(new Rect(20, Screen.height - 20, 110, 20), "X:" + (Mathf.Round(mousePosition.x * 100) / 100) + " Y:" + (Mathf.Round(mousePosition.y * 100) / 100));
 		}
 		else
 		{
