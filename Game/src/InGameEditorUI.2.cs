@@ -32,7 +32,7 @@ public partial class InGameEditorUI
 			GameObject obj = stack[i]._object;
 			Vector3 pos = obj.transform.position;
 			int prefabIndex = FindPrefabIndexByName(obj.name);
-			if (!(pos.z < (float)maxCollapseObjectZ) || (prefabIndex < 0))
+			if (!(pos.z < maxCollapseObjectZ) || (prefabIndex < 0))
 			{
 				continue;
 			}

@@ -164,7 +164,7 @@ public partial class InGameEditorUI : MonoBehaviour
 					// The int cast truncates the loaded z.
 					loadedStackableObject._zValue = (int)placedObject.transform.position.z;
 					stackableObjectArray.Add(loadedStackableObject);
-					Debug.Log((RuntimeServices.op_Addition((RuntimeServices.op_Addition((RuntimeServices.op_Addition((RuntimeServices.op_Addition((RuntimeServices.op_Addition("CreatingStackableObject", (object)(stackableObjectArray.length + 1))), ":")), placedObject.name)), " z=")), (object)loadedStackableObject._zValue)));
+					Debug.Log((RuntimeServices.op_Addition((RuntimeServices.op_Addition((RuntimeServices.op_Addition((RuntimeServices.op_Addition((RuntimeServices.op_Addition("CreatingStackableObject", stackableObjectArray.length + 1)), ":")), placedObject.name)), " z=")), loadedStackableObject._zValue)));
 				}
 			}
 		}
@@ -173,9 +173,9 @@ public partial class InGameEditorUI : MonoBehaviour
 		inGameEditorUIState = InGameEditorUIStateEnum.Edit;
 		editorScrollbarBackground = UnityEngine.Object.Instantiate(Resources.Load("FrontEndPrefabs/UI_Scrollbar_IPAD")) as GameObject;
 		UIComponent editorScrollbarBackgroundComponent = VeldaTro.gFronEnd.uiComponentHash["EditorScrollbar"] as UIComponent;
-		editorScrollbarBackgroundPosition = new Vector3(editorScrollbarBackgroundComponent.rect.x, editorScrollbarBackgroundComponent.rect.y, (float)(-2));
-		editorScrollbarBackground.transform.position = new Vector3(editorScrollbarBackgroundComponent.rect.x, editorScrollbarBackgroundComponent.rect.y, (float)(-2));
-		editorScrollbarBackground.transform.localScale = new Vector3(editorScrollbarBackgroundComponent.rect.width, editorScrollbarBackgroundComponent.rect.height, (float)1);
+		editorScrollbarBackgroundPosition = new Vector3(editorScrollbarBackgroundComponent.rect.x, editorScrollbarBackgroundComponent.rect.y, -2);
+		editorScrollbarBackground.transform.position = new Vector3(editorScrollbarBackgroundComponent.rect.x, editorScrollbarBackgroundComponent.rect.y, -2);
+		editorScrollbarBackground.transform.localScale = new Vector3(editorScrollbarBackgroundComponent.rect.width, editorScrollbarBackgroundComponent.rect.height, 1);
 		self.DetermineCorrectScrollbarMode();
 		self.RepopulateScrollbar();
 	}
@@ -192,7 +192,7 @@ public partial class InGameEditorUI : MonoBehaviour
 			if ((bool)depthCode)
 			{
 				Debug.Log("=*= Removing InGameEditorCamera");
-				UnityEngine.Object.Destroy(depthCode, (float)0);
+				UnityEngine.Object.Destroy(depthCode, 0);
 			}
 		}
 		prefabsNamesArray.clear();
@@ -260,8 +260,8 @@ public partial class InGameEditorUI : MonoBehaviour
 							// The sentinels are replaced by the first renderer with a size.
 							// Zero-extent renderers are skipped so a point-sized bound doesn't
 							// stretch the box.
-							Vector2 vpMin = new Vector2((float)10000, (float)10000);
-							Vector2 vpMax = new Vector2((float)(-10000), (float)(-10000));
+							Vector2 vpMin = new Vector2(10000, 10000);
+							Vector2 vpMax = new Vector2(-10000, -10000);
 							int j = 0;
 							Component[] renderers = selectedObject.GetComponentsInChildren(typeof(Renderer));
 							for (int count = renderers.Length; j < count; j++)
@@ -278,32 +278,32 @@ public partial class InGameEditorUI : MonoBehaviour
 							// ScreenToWorldPoint takes bottom-left screen coordinates. So the
 							// rect's bottom edge (y + height) is flipped to give the world
 							// minimum. A depth of -camera z projects onto the z = 0 plane.
-							Vector3 minVec = cam.ScreenToWorldPoint(new Vector3(uiComponent2.rect.x, (float)Screen.height - (uiComponent2.rect.y + uiComponent2.rect.height), -cam.transform.position.z));
-							Vector3 maxVec = cam.ScreenToWorldPoint(new Vector3(uiComponent2.rect.x + uiComponent2.rect.width, (float)Screen.height - uiComponent2.rect.y, -cam.transform.position.z));
+							Vector3 minVec = cam.ScreenToWorldPoint(new Vector3(uiComponent2.rect.x, Screen.height - (uiComponent2.rect.y + uiComponent2.rect.height), -cam.transform.position.z));
+							Vector3 maxVec = cam.ScreenToWorldPoint(new Vector3(uiComponent2.rect.x + uiComponent2.rect.width, Screen.height - uiComponent2.rect.y, -cam.transform.position.z));
 							Vector3 newObjPos = cam.ScreenToWorldPoint(new Vector3(mousePos.x, mousePos.y, -cam.transform.position.z));
 							Vector3 selectedPos = selectedObject.transform.position;
-							selectedPos.x = newObjPos.x - (float)offset.x;
-							selectedPos.y = newObjPos.y - (float)offset.y;
+							selectedPos.x = newObjPos.x - offset.x;
+							selectedPos.y = newObjPos.y - offset.y;
 							// While held, the object stays at minZ. Its final depth is chosen on
 							// release.
-							selectedPos.z = (float)newObjectParams.minZ;
+							selectedPos.z = newObjectParams.minZ;
 							// Each axis is pushed back by its overshoot. Example: bounds min x -12
 							// against an area min of -10 moves the object +2.
-							if (!(vpMin.x >= (float)minVec.x))
+							if (!(vpMin.x >= minVec.x))
 							{
-								selectedPos.x = selectedPos.x + (float)(minVec.x - (float)vpMin.x);
+								selectedPos.x = selectedPos.x + (float)(minVec.x - vpMin.x);
 							}
-							if (!(vpMax.x <= (float)maxVec.x))
+							if (!(vpMax.x <= maxVec.x))
 							{
-								selectedPos.x = selectedPos.x - (float)(vpMax.x - (float)maxVec.x);
+								selectedPos.x = selectedPos.x - (float)(vpMax.x - maxVec.x);
 							}
-							if (!(vpMin.y >= (float)minVec.y))
+							if (!(vpMin.y >= minVec.y))
 							{
-								selectedPos.y = selectedPos.y + (float)(minVec.y - (float)vpMin.y);
+								selectedPos.y = selectedPos.y + (float)(minVec.y - vpMin.y);
 							}
-							if (!(vpMax.y <= (float)maxVec.y))
+							if (!(vpMax.y <= maxVec.y))
 							{
-								selectedPos.y = selectedPos.y - (float)(vpMax.y - (float)maxVec.y);
+								selectedPos.y = selectedPos.y - (float)(vpMax.y - maxVec.y);
 							}
 							// Ground snapping runs after the clamp, so snapYOffset wins over the
 							// vertical limit.
@@ -318,7 +318,7 @@ public partial class InGameEditorUI : MonoBehaviour
 							// converts it to GUI space. The trash rect is relative to the toolbar
 							// window, so the window's y is added. Points exactly on an edge count
 							// as outside.
-							if (!(mousePos.x <= (float)uiComponent2.rect.x) && !(mousePos.x >= (float)(uiComponent2.rect.x + uiComponent2.rect.width)) && !(Screen.height - mousePos.y <= (float)(uiComponent2.rect.y + uiComponent.rect.y)) && !(Screen.height - mousePos.y >= (float)(uiComponent2.rect.y + uiComponent.rect.y + uiComponent2.rect.height)))
+							if (!(mousePos.x <= uiComponent2.rect.x) && !(mousePos.x >= (float)(uiComponent2.rect.x + uiComponent2.rect.width)) && !(Screen.height - mousePos.y <= (float)(uiComponent2.rect.y + uiComponent.rect.y)) && !(Screen.height - mousePos.y >= (float)(uiComponent2.rect.y + uiComponent.rect.y + uiComponent2.rect.height)))
 							{
 								isTrashcanOpen = true;
 							}
@@ -381,8 +381,8 @@ public partial class InGameEditorUI : MonoBehaviour
 							}
 							else
 							{
-								float dX = mousePos.x - (float)lastScrollingMousePos.x;
-								scrollbarScrollOffsetX = (float)Math.Min(Math.Max((float)0, scrollbarScrollOffsetX - (float)dX), scrollbarMaxScrollOffsetX);
+								float dX = mousePos.x - lastScrollingMousePos.x;
+								scrollbarScrollOffsetX = Math.Min(Math.Max(0, scrollbarScrollOffsetX - (float)dX), scrollbarMaxScrollOffsetX);
 								lastScrollingMousePos = mousePos;
 							}
 						}
@@ -395,13 +395,13 @@ public partial class InGameEditorUI : MonoBehaviour
 								lastScrollingMousePos = mousePos;
 								lastUpdateScrollingMousePos = mousePos;
 								UIComponent editorScrollbarItem2Comp = VeldaTro.gFronEnd.uiComponentHash["EditorScrollbarItem2"] as UIComponent;
-								float itemWidth = editorScrollbarItem2Comp.rect.x - (float)editorScrollbarItem1Comp.rect.x;
+								float itemWidth = editorScrollbarItem2Comp.rect.x - editorScrollbarItem1Comp.rect.x;
 								// This picks the bar slot under the press, allowing for the scroll
 								// offset and half an item of margin. Example: itemWidth 100,
 								// offset 250, mouse x 120 gives (120 + 250 - 50) / 100 = 3.2,
 								// which is slot 3. Pressing past the last item can give an index
 								// beyond the array.
-								clickedScrollbarObjectIndex = (int)Math.Max((float)0, ((float)mousePos.x + scrollbarScrollOffsetX - (float)itemWidth / 2) / itemWidth);
+								clickedScrollbarObjectIndex = (int)Math.Max(0, (mousePos.x + scrollbarScrollOffsetX - (float)itemWidth / 2) / itemWidth);
 							}
 							else if (!isDraggingObject)
 							{
@@ -424,7 +424,7 @@ public partial class InGameEditorUI : MonoBehaviour
 										// pass covers the slot it leaves.
 										SetMaxCollapseObjectZ((int)selectedObject.transform.position.z);
 										Vector3 selectedPos = selectedObject.transform.position;
-										selectedPos.z = (float)newObjectParams.minZ;
+										selectedPos.z = newObjectParams.minZ;
 										selectedObject.transform.position = selectedPos;
 										Vector3 newObjPos = cam.ScreenToWorldPoint(new Vector3(mousePos.x, mousePos.y, -cam.transform.position.z));
 										// The grab offset keeps the same point of the object under
@@ -453,7 +453,7 @@ public partial class InGameEditorUI : MonoBehaviour
 								// tracked objects that lies in [minZ, maxZ). The object then goes
 								// 0.001 below that. Example: minZ -5, maxZ 0, others at -1 and -3:
 								// zPos becomes -3 and the object is placed at -3.001.
-								float zPos = (float)newObjectParams.maxZ;
+								float zPos = newObjectParams.maxZ;
 								IEnumerator k = UnityRuntimeServices.GetEnumerator(stackableObjectArray);
 								while (k.MoveNext())
 								{
@@ -463,9 +463,9 @@ public partial class InGameEditorUI : MonoBehaviour
 									{
 										if (!(stkGameObj.transform.position.z >= (float)zPos))
 										{
-											if (!(stkGameObj.transform.position.z < (float)newObjectParams.minZ))
+											if (!(stkGameObj.transform.position.z < newObjectParams.minZ))
 											{
-												zPos = (float)stkGameObj.transform.position.z;
+												zPos = stkGameObj.transform.position.z;
 											}
 										}
 									}
@@ -473,12 +473,12 @@ public partial class InGameEditorUI : MonoBehaviour
 								Vector3 selectedPos = selectedObject.transform.position;
 								// The result is clamped to [minZ, maxZ], so with nothing in range
 								// the object sits at maxZ - 0.001.
-								selectedPos.z = (float)Math.Min(Math.Max((float)newObjectParams.minZ, (float)((float)zPos - (float)0.001)), (float)newObjectParams.maxZ);
+								selectedPos.z = Math.Min(Math.Max(newObjectParams.minZ, (float)((float)zPos - (float)0.001)), newObjectParams.maxZ);
 								selectedObject.transform.position = selectedPos;
 								// The int cast truncates toward zero, so a placed z of -3.001 is
 								// stored as -3.
 								self.GetStackableObject(selectedObject)._zValue = (int)selectedObject.transform.position.z;
-								Debug.Log((RuntimeServices.op_Addition((RuntimeServices.op_Addition((RuntimeServices.op_Addition("PlacingStackableObject:", selectedObject.name)), " z=")), (object)selectedObject.transform.position.z)));
+								Debug.Log((RuntimeServices.op_Addition((RuntimeServices.op_Addition((RuntimeServices.op_Addition("PlacingStackableObject:", selectedObject.name)), " z=")), selectedObject.transform.position.z)));
 								if ((bool)newObjectParams && newObjectParams.snapToGround)
 								{
 									selectedPos = selectedObject.transform.position;
@@ -502,7 +502,7 @@ public partial class InGameEditorUI : MonoBehaviour
 				// released on leaving it so only one stays in memory.
 				if (helpScreenTextureArray[currentHelpScreenIndex] == null)
 				{
-					helpScreenTextureArray[currentHelpScreenIndex] = Resources.Load(RuntimeServices.op_Addition("Tutorial/JaldaRex_editor_tut_screen_0", (object)(currentHelpScreenIndex + 1))) as Texture;
+					helpScreenTextureArray[currentHelpScreenIndex] = Resources.Load(RuntimeServices.op_Addition("Tutorial/JaldaRex_editor_tut_screen_0", currentHelpScreenIndex + 1)) as Texture;
 				}
 				UIComponent fullScreenButtonComp = VeldaTro.gFronEnd.uiComponentHash["FullScreenButton"] as UIComponent;
 				if (GUI.Button(fullScreenButtonComp.rect, string.Empty, transparentGUIStyle))
@@ -563,71 +563,71 @@ public partial class InGameEditorUI : MonoBehaviour
 		// Item width is the spacing between the first two bar slots.
 		UIComponent editorScrollbarItem1Comp = VeldaTro.gFronEnd.uiComponentHash["EditorScrollbarItem1"] as UIComponent;
 		UIComponent editorScrollbarItem2Comp = VeldaTro.gFronEnd.uiComponentHash["EditorScrollbarItem2"] as UIComponent;
-		float itemWidth = editorScrollbarItem2Comp.rect.x - (float)editorScrollbarItem1Comp.rect.x;
+		float itemWidth = editorScrollbarItem2Comp.rect.x - editorScrollbarItem1Comp.rect.x;
 		if (isScrolling)
 		{
 			// Velocity is in pixels per second, with its sign matching the offset. A finger moving
 			// left (negative dx) gives positive velocity, which increases the offset.
 			// lastScrollingMousePos is set in OnGUI; the per-Update copy gives the frame delta.
 			scrollVelocity = (float) - (lastScrollingMousePos.x - lastUpdateScrollingMousePos.x) / Time.deltaTime;
-			lastUpdateScrollingMousePos.x = (float)lastScrollingMousePos.x;
+			lastUpdateScrollingMousePos.x = lastScrollingMousePos.x;
 			// This rounds to the nearest item. Example: width 100, offset 230 gives 2.8, so item
 			// 2. The target becomes 300 when moving forward and 200 otherwise.
 			int itemIndex = (int)((scrollbarScrollOffsetX + itemWidth / 2) / itemWidth);
-			if (!(scrollVelocity <= (float)0))
+			if (!(scrollVelocity <= 0))
 			{
-				scrollbarDesiredScrollOffsetX = (float)(itemIndex + 1) * (float)itemWidth;
+				scrollbarDesiredScrollOffsetX = (itemIndex + 1) * (float)itemWidth;
 			}
 			else
 			{
-				scrollbarDesiredScrollOffsetX = (float)itemIndex * (float)itemWidth;
+				scrollbarDesiredScrollOffsetX = itemIndex * (float)itemWidth;
 			}
-			scrollbarDesiredScrollOffsetX = (float)Math.Min(Math.Max((float)0, (float)scrollbarDesiredScrollOffsetX), (float)scrollbarMaxScrollOffsetX);
+			scrollbarDesiredScrollOffsetX = Math.Min(Math.Max(0, scrollbarDesiredScrollOffsetX), scrollbarMaxScrollOffsetX);
 		}
-		else if (!(Math.Abs((float)scrollVelocity) <= Math.Abs((float)((float)(scrollbarDesiredScrollOffsetX - scrollbarScrollOffsetX) * (float).25 / Time.deltaTime))))
+		else if (!(Math.Abs(scrollVelocity) <= Math.Abs((float)((float)(scrollbarDesiredScrollOffsetX - scrollbarScrollOffsetX) * (float).25 / Time.deltaTime))))
 		{
-			scrollbarScrollOffsetX = (float)scrollbarScrollOffsetX + (float)scrollVelocity * (float)Time.deltaTime;
-			if (!((float)scrollbarScrollOffsetX >= (float)0))
+			scrollbarScrollOffsetX = scrollbarScrollOffsetX + scrollVelocity * (float)Time.deltaTime;
+			if (!(scrollbarScrollOffsetX >= 0))
 			{
 				scrollbarScrollOffsetX = 0;
 				scrollVelocity = 0;
 			}
-			if (!((float)scrollbarScrollOffsetX < (float)scrollbarMaxScrollOffsetX))
+			if (!(scrollbarScrollOffsetX < scrollbarMaxScrollOffsetX))
 			{
 				scrollbarScrollOffsetX = scrollbarMaxScrollOffsetX;
 				scrollVelocity = 0;
 			}
 			int itemIndex = (int)((scrollbarScrollOffsetX + itemWidth / 2) / itemWidth);
-			if (!(scrollVelocity <= (float)0))
+			if (!(scrollVelocity <= 0))
 			{
-				scrollbarDesiredScrollOffsetX = (float)(itemIndex + 1) * (float)itemWidth;
+				scrollbarDesiredScrollOffsetX = (itemIndex + 1) * (float)itemWidth;
 			}
 			else
 			{
-				scrollbarDesiredScrollOffsetX = (float)itemIndex * (float)itemWidth;
+				scrollbarDesiredScrollOffsetX = itemIndex * (float)itemWidth;
 			}
-			scrollbarDesiredScrollOffsetX = (float)Math.Min(Math.Max((float)0, (float)scrollbarDesiredScrollOffsetX), (float)scrollbarMaxScrollOffsetX);
-			if (scrollVelocity != (float)0)
+			scrollbarDesiredScrollOffsetX = Math.Min(Math.Max(0, scrollbarDesiredScrollOffsetX), scrollbarMaxScrollOffsetX);
+			if (scrollVelocity != 0)
 			{
 				float decPerSecond = 0;
-				if (scrollVelocity <= (float)0)
+				if (scrollVelocity <= 0)
 				{
-					decPerSecond = (float)1000;
+					decPerSecond = 1000;
 				}
 				else
 				{
-					decPerSecond = (float) - 1000;
+					decPerSecond = -1000;
 				}
 				// Momentum decays by 1000 px/s². The int cast truncates, and a sign flip stops it
 				// at zero instead of reversing. Example: 900 at dt 0.02 becomes 880.
-				int newSignedScrollVelocity = (int)((float)scrollVelocity + (float)decPerSecond * (float)Time.deltaTime);
+				int newSignedScrollVelocity = (int)(scrollVelocity + (float)decPerSecond * (float)Time.deltaTime);
 				if ((scrollVelocity > 0 && newSignedScrollVelocity < 0) || (scrollVelocity < 0 && newSignedScrollVelocity > 0))
 				{
 					scrollVelocity = 0;
 				}
 				else
 				{
-					scrollVelocity = (float)newSignedScrollVelocity;
+					scrollVelocity = newSignedScrollVelocity;
 				}
 			}
 		}
@@ -636,7 +636,7 @@ public partial class InGameEditorUI : MonoBehaviour
 			scrollVelocity = 0;
 			// This closes a quarter of the remaining gap each frame, for example 100, then 75,
 			// then 56.25. The speed therefore depends on frame rate.
-			scrollbarScrollOffsetX = (float)scrollbarScrollOffsetX + (float)(scrollbarDesiredScrollOffsetX - scrollbarScrollOffsetX) * (float).25;
+			scrollbarScrollOffsetX = scrollbarScrollOffsetX + (float)(scrollbarDesiredScrollOffsetX - scrollbarScrollOffsetX) * (float).25;
 		}
 		if (newObjectNeedsHighlightedCounter > 0)
 		{
@@ -658,7 +658,7 @@ public partial class InGameEditorUI : MonoBehaviour
 					InGameEditorObjectParams newObjectParams = (InGameEditorObjectParams)prefabObject.GetComponent(typeof(InGameEditorObjectParams));
 					if (newObjectParams.numAllowed > 0 && prefabsCountArray[prefabIndex] >= newObjectParams.numAllowed)
 					{
-						Debug.Log((RuntimeServices.op_Addition("ShadingObject:", (object)scrollbarObjectArray[i])));
+						Debug.Log((RuntimeServices.op_Addition("ShadingObject:", scrollbarObjectArray[i])));
 						ShadeObject(scrollbarObjectArray[i]);
 					}
 				}
@@ -705,34 +705,34 @@ public partial class InGameEditorUI : MonoBehaviour
 				{
 					continue;
 				}
-				Debug.Log((RuntimeServices.op_Addition("CHARACTER=", (object)gameObject.name)));
+				Debug.Log((RuntimeServices.op_Addition("CHARACTER=", gameObject.name)));
 				if (gameObject.name == "InGameEditor_SpawnCharacter_Avery")
 				{
-					VeldaTro.info.worldInfoArray[VeldaTro.gFronEnd.GetWorld()].levelInfoArray[VeldaTro.gFronEnd.GetLevel()].defaultCharacterType = Mathf.RoundToInt((float)0);
+					VeldaTro.info.worldInfoArray[VeldaTro.gFronEnd.GetWorld()].levelInfoArray[VeldaTro.gFronEnd.GetLevel()].defaultCharacterType = Mathf.RoundToInt(0);
 				}
 				if (gameObject.name == "InGameEditor_SpawnCharacter_Blake")
 				{
-					VeldaTro.info.worldInfoArray[VeldaTro.gFronEnd.GetWorld()].levelInfoArray[VeldaTro.gFronEnd.GetLevel()].defaultCharacterType = Mathf.RoundToInt((float)1);
+					VeldaTro.info.worldInfoArray[VeldaTro.gFronEnd.GetWorld()].levelInfoArray[VeldaTro.gFronEnd.GetLevel()].defaultCharacterType = Mathf.RoundToInt(1);
 				}
 				if (gameObject.name == "InGameEditor_SpawnCharacter_Casey")
 				{
-					VeldaTro.info.worldInfoArray[VeldaTro.gFronEnd.GetWorld()].levelInfoArray[VeldaTro.gFronEnd.GetLevel()].defaultCharacterType = Mathf.RoundToInt((float)2);
+					VeldaTro.info.worldInfoArray[VeldaTro.gFronEnd.GetWorld()].levelInfoArray[VeldaTro.gFronEnd.GetLevel()].defaultCharacterType = Mathf.RoundToInt(2);
 				}
 				if (gameObject.name == "InGameEditor_SpawnCharacter_Dana")
 				{
-					VeldaTro.info.worldInfoArray[VeldaTro.gFronEnd.GetWorld()].levelInfoArray[VeldaTro.gFronEnd.GetLevel()].defaultCharacterType = Mathf.RoundToInt((float)3);
+					VeldaTro.info.worldInfoArray[VeldaTro.gFronEnd.GetWorld()].levelInfoArray[VeldaTro.gFronEnd.GetLevel()].defaultCharacterType = Mathf.RoundToInt(3);
 				}
 				if (gameObject.name == "InGameEditor_SpawnCharacter_Emery")
 				{
-					VeldaTro.info.worldInfoArray[VeldaTro.gFronEnd.GetWorld()].levelInfoArray[VeldaTro.gFronEnd.GetLevel()].defaultCharacterType = Mathf.RoundToInt((float)4);
+					VeldaTro.info.worldInfoArray[VeldaTro.gFronEnd.GetWorld()].levelInfoArray[VeldaTro.gFronEnd.GetLevel()].defaultCharacterType = Mathf.RoundToInt(4);
 				}
 				if (gameObject.name == "InGameEditor_SpawnCharacter_Panda")
 				{
-					VeldaTro.info.worldInfoArray[VeldaTro.gFronEnd.GetWorld()].levelInfoArray[VeldaTro.gFronEnd.GetLevel()].defaultCharacterType = Mathf.RoundToInt((float)5);
+					VeldaTro.info.worldInfoArray[VeldaTro.gFronEnd.GetWorld()].levelInfoArray[VeldaTro.gFronEnd.GetLevel()].defaultCharacterType = Mathf.RoundToInt(5);
 				}
 				if (gameObject.name == "InGameEditor_SpawnCharacter_Finley")
 				{
-					VeldaTro.info.worldInfoArray[VeldaTro.gFronEnd.GetWorld()].levelInfoArray[VeldaTro.gFronEnd.GetLevel()].defaultCharacterType = Mathf.RoundToInt((float)6);
+					VeldaTro.info.worldInfoArray[VeldaTro.gFronEnd.GetWorld()].levelInfoArray[VeldaTro.gFronEnd.GetLevel()].defaultCharacterType = Mathf.RoundToInt(6);
 				}
 				// The loop stops at the first character-like name, so only the first character
 				// found sets defaultCharacterType.
@@ -819,11 +819,11 @@ public partial class InGameEditorUI : MonoBehaviour
 				{
 					continue;
 				}
-				if (prefabObject.name == "InGameEditor_SpawnCharacter_Panda" && (bool)VeldaTro.status.characterStatusArray[5].locked)
+				if (prefabObject.name == "InGameEditor_SpawnCharacter_Panda" && VeldaTro.status.characterStatusArray[5].locked)
 				{
 					continue;
 				}
-				if (prefabObject.name == "InGameEditor_SpawnCharacter_Finley" && (bool)VeldaTro.status.characterStatusArray[6].locked)
+				if (prefabObject.name == "InGameEditor_SpawnCharacter_Finley" && VeldaTro.status.characterStatusArray[6].locked)
 				{
 					continue;
 				}
@@ -906,7 +906,7 @@ public partial class InGameEditorUI : MonoBehaviour
 			// Any x scale below 0.0001, including negative, is reset to 1.
 			if (!(newObject.transform.localScale.x >= (float).0001f))
 			{
-				newObject.transform.localScale = new Vector3((float)1, (float)1, (float)1);
+				newObject.transform.localScale = new Vector3(1, 1, 1);
 			}
 			// Name lookups need the clone to carry the prefab's exact name.
 			newObject.name = prefabObject.name;
@@ -932,7 +932,7 @@ public partial class InGameEditorUI : MonoBehaviour
 		{
 			newObjectSpawnY = newObjectParams.snapYOffset;
 		}
-		GameObject newObject = BLEEDLevelSaveLoad.CloneObject((prefabObject.name), new Vector3((float)-7.3f, (float)newObjectSpawnY, (float)newObjectParams.minZ), Quaternion.identity);
+		GameObject newObject = BLEEDLevelSaveLoad.CloneObject((prefabObject.name), new Vector3((float)-7.3f, (float)newObjectSpawnY, newObjectParams.minZ), Quaternion.identity);
 		prefabsCountArray[prefabIndex] = prefabsCountArray[prefabIndex] + 1;
 		if ((bool)newObject)
 		{
@@ -942,7 +942,7 @@ public partial class InGameEditorUI : MonoBehaviour
 			foundCollider = SetScriptOnColliders(newObject.transform, foundCollider, newObject);
 			if (!(newObject.transform.localScale.x >= (float).0001f))
 			{
-				newObject.transform.localScale = new Vector3((float)1, (float)1, (float)1);
+				newObject.transform.localScale = new Vector3(1, 1, 1);
 			}
 			newObject.name = prefabObject.name;
 			SetSelectedObject(newObject);
@@ -967,14 +967,14 @@ public partial class InGameEditorUI : MonoBehaviour
 		{
 			// Reading renderer.material gives this object its own material instance, so the shared
 			// prefab material isn't tinted.
-			Color color = (Color)renderer.material.color;
+			Color color = renderer.material.color;
 			renderer.material.color = new Color(((color.r) * (float)0.5), ((color.g) * (float)0.8), (color.b), (color.a));
 		}
 		IEnumerator k = UnityRuntimeServices.GetEnumerator(obj.transform);
 		while (k.MoveNext())
 		{
 			Transform tr = k.Current as Transform;
-			HighlightObject(((Component)tr).gameObject);
+			HighlightObject(tr.gameObject);
 		}
 	}
 
@@ -983,14 +983,14 @@ public partial class InGameEditorUI : MonoBehaviour
 		Renderer renderer = (Renderer)obj.GetComponent(typeof(Renderer));
 		if ((bool)renderer)
 		{
-			Color color = (Color)renderer.material.color;
+			Color color = renderer.material.color;
 			renderer.material.color = new Color(((color.r) * 2), ((color.g) * (float)1.25), (color.b), (color.a));
 		}
 		IEnumerator k = UnityRuntimeServices.GetEnumerator(obj.transform);
 		while (k.MoveNext())
 		{
 			Transform tr = k.Current as Transform;
-			UnhighlightObject(((Component)tr).gameObject);
+			UnhighlightObject(tr.gameObject);
 		}
 	}
 
@@ -999,14 +999,14 @@ public partial class InGameEditorUI : MonoBehaviour
 		Renderer renderer = (Renderer)obj.GetComponentInChildren(typeof(Renderer));
 		if ((bool)renderer)
 		{
-			Color color = (Color)renderer.material.color;
-			renderer.material.color = new Color(((color.r) * (float)0), ((color.g) * (float)0), ((color.b) * (float)0), (color.a));
+			Color color = renderer.material.color;
+			renderer.material.color = new Color(((color.r) * 0), ((color.g) * 0), ((color.b) * 0), (color.a));
 		}
 		IEnumerator k = UnityRuntimeServices.GetEnumerator(obj.transform);
 		while (k.MoveNext())
 		{
 			Transform tr = k.Current as Transform;
-			ShadeObject(((Component)tr).gameObject);
+			ShadeObject(tr.gameObject);
 		}
 	}
 
@@ -1153,7 +1153,7 @@ public partial class InGameEditorUI : MonoBehaviour
 		}
 		UIComponent editorScrollbarItem1Comp = VeldaTro.gFronEnd.uiComponentHash["EditorScrollbarItem1"] as UIComponent;
 		UIComponent editorScrollbarItem2Comp = VeldaTro.gFronEnd.uiComponentHash["EditorScrollbarItem2"] as UIComponent;
-		float itemWidth = editorScrollbarItem2Comp.rect.x - (float)editorScrollbarItem1Comp.rect.x;
+		float itemWidth = editorScrollbarItem2Comp.rect.x - editorScrollbarItem1Comp.rect.x;
 		scrollbarObjectArray = new GameObject[numScrollbarObjects];
 		scrollbarObjectPositionArray = new Vector3[numScrollbarObjects];
 		scrollbarObjectPrefabIndexArray = new int[numScrollbarObjects];
@@ -1167,12 +1167,12 @@ public partial class InGameEditorUI : MonoBehaviour
 			scrollbarObjectPrefabIndexArray[i] = newPrefabIndex;
 			scrollbarObjectArray[i] = self.CreateNewScrollbarObject(newPrefabIndex);
 			// Slot i sits one item width further along from the first slot's position.
-			scrollbarObjectPositionArray[i] = new Vector3((float)(editorScrollbarItem1Comp.rect.x) + (float)itemWidth * (float)i, (float)editorScrollbarItem1Comp.rect.y, (float)90);
+			scrollbarObjectPositionArray[i] = new Vector3(editorScrollbarItem1Comp.rect.x + (float)itemWidth * i, editorScrollbarItem1Comp.rect.y, 90);
 			GameObject prefabObject1 = prefabsArray[newPrefabIndex] as GameObject;
 			InGameEditorObjectParams newObjectParams1 = (InGameEditorObjectParams)prefabObject1.GetComponent(typeof(InGameEditorObjectParams));
 			if (newObjectParams1.numAllowed > 0 && prefabsCountArray[newPrefabIndex] >= newObjectParams1.numAllowed)
 			{
-				Debug.Log((RuntimeServices.op_Addition("ShadingObject:", (object)scrollbarObjectArray[i])));
+				Debug.Log((RuntimeServices.op_Addition("ShadingObject:", scrollbarObjectArray[i])));
 				ShadeObject(scrollbarObjectArray[i]);
 			}
 		}
@@ -1181,7 +1181,7 @@ public partial class InGameEditorUI : MonoBehaviour
 		needShadeUnavailableObjectsCounter = 2;
 		// Example: 12 items of width 100 on a 1024 px screen allow 1200 + 100 - 1024 = 276. The
 		// value is never below 0.
-		scrollbarMaxScrollOffsetX = (float)Math.Max((float)0, ((float)numScrollbarObjects * (float)itemWidth + (float)itemWidth - (float)Screen.width));
+		scrollbarMaxScrollOffsetX = Math.Max(0, (numScrollbarObjects * (float)itemWidth + (float)itemWidth - Screen.width));
 	}
 	/// <summary>
 	/// This only ever raises the limit. A lower z is ignored while a higher one is pending, and a
@@ -1189,7 +1189,7 @@ public partial class InGameEditorUI : MonoBehaviour
 	/// </summary>
 	public virtual void SetMaxCollapseObjectZ(int newZ)
 	{
-		if ((float)newZ > (float)maxCollapseObjectZ)
+		if (newZ > (float)maxCollapseObjectZ)
 		{
 			maxCollapseObjectZ = newZ;
 			collapsingInProgress = true;
@@ -1234,7 +1234,7 @@ public partial class InGameEditorUI : MonoBehaviour
 			}
 		}
 		// The depth is read before the object is destroyed so the collapse pass can start from it.
-		float oldZPos = (float)selectedObject.transform.position.z;
+		float oldZPos = selectedObject.transform.position.z;
 		// The object is removed from the stack list before destruction so later stacking loops
 		// don't see it.
 		RemoveStackableObject(selectedObject);
@@ -1273,7 +1273,7 @@ public partial class InGameEditorUI : MonoBehaviour
 			StackableObject stkObj = k.Current as StackableObject;
 			if (stkObj._object == @object)
 			{
-				((System.Collections.CollectionBase)stackableObjectArray).RemoveAt(count);
+				stackableObjectArray.RemoveAt(count);
 				break;
 			}
 			count++;
