@@ -84,10 +84,9 @@ public class BLEEDUI : MonoBehaviour
 					// A flip is a 180° turn about Y plus a negated Z scale. Applying it twice
 					// restores the object.
 					selectedObject.transform.rotation = selectedObject.transform.rotation * Quaternion.Euler(0, 180, 0);
-					float localZ = -selectedObject.transform.localScale.z;
-					Vector3 t_530 = selectedObject.transform.localScale;
-					t_530.z = localZ;
-					selectedObject.transform.localScale = t_530;
+					Vector3 scale = selectedObject.transform.localScale;
+					scale.z = -scale.z;
+					selectedObject.transform.localScale = scale;
 					undoBlock = new BLEEDUndoBlock();
 					// Stores no old or new data, because flipping again undoes a flip.
 					undoBlock.type = UNDOTYPE.FLIP;
@@ -189,10 +188,10 @@ public class BLEEDUI : MonoBehaviour
 						InputMode = 0;
 						Vector3 oldPosition = selectedObject.transform.position;
 						// The typed depth is clamped to -1000..1000.
-						float t_2337 = Mathf.Clamp(UnityBuiltins.parseFloat(uiInputVal), -((float)1000), 1000);
-						Vector3 t_2338 = selectedObject.transform.position;
-						t_2338.z = t_2337;
-						selectedObject.transform.position = t_2338;
+						float depth = Mathf.Clamp(UnityBuiltins.parseFloat(uiInputVal), -((float)1000), 1000);
+						Vector3 position = selectedObject.transform.position;
+						position.z = depth;
+						selectedObject.transform.position = position;
 						if ((oldPosition != selectedObject.transform.position))
 						{
 							undoBlock = new BLEEDUndoBlock();
@@ -214,11 +213,11 @@ public class BLEEDUI : MonoBehaviour
 						uiInputVal = System.Convert.ToString(selectedObject.transform.position.z);
 					}
 				}
-				BLEEDParam[] lastSelectedObjectParameters = BLEEDParameters.GetParameters(selectedObject);
-				if (lastSelectedObjectParameters != null)
+				BLEEDParam[] parameters = BLEEDParameters.GetParameters(selectedObject);
+				if (parameters != null)
 				{
 					//Parameters
-					float totLength = (lastSelectedObjectParameters.Length * 25);
+					float totLength = (parameters.Length * 25);
 					int boxWidth2 = 120;
 					int boxHeight2 = 140;
 					// Stacks this box 10 px above the scale/depth box. With a height of 600, the
@@ -231,67 +230,64 @@ public class BLEEDUI : MonoBehaviour
 					GUI.Box(paramRect2, selectedObject.name);
 					// Each row is 25 px, so the content height is the row count times 25.
 					this.scrollViewVector1 = GUI.BeginScrollView(new Rect(rectX2, rectY2 + 25, boxWidth2, ((float)boxHeight2 - 25)), this.scrollViewVector1, new Rect(0, 0, ((float)boxWidth2 - 20), totLength));
-					int i1 = 0;
+					int rowY = 0;
 					int idx = 0;
-					int t_10976 = 0;
-					BLEEDParam[] t_10973 = lastSelectedObjectParameters;
-					int t_10974 = t_10973.Length;
-					for (; t_10976 < t_10974; t_10976++)
+					for (int i = 0; i < parameters.Length; i++)
 					{
 						// BLEEDParamIdx picks the single row being edited while InputMode is 10.
 						// All other rows are drawn read-only.
 						if ((InputMode != 10) || (BLEEDParamIdx != idx))
 						{
-							GUI.Label(new Rect(5, i1, ((float)boxWidth2 - 50), 22), t_10973[t_10976].name);
-							if (GUI.Button(new Rect(boxWidth2 - 50, i1, 40, 22), t_10973[t_10976].stringValue != string.Empty ? t_10973[t_10976].stringValue : System.Convert.ToString(t_10973[t_10976].value)))
+							GUI.Label(new Rect(5, rowY, ((float)boxWidth2 - 50), 22), parameters[i].name);
+							if (GUI.Button(new Rect(boxWidth2 - 50, rowY, 40, 22), parameters[i].stringValue != string.Empty ? parameters[i].stringValue : System.Convert.ToString(parameters[i].value)))
 							{
 								InputMode = 10;
 								BLEEDParamIdx = idx;
 								// An empty stringValue marks a numeric parameter, so its number is
 								// shown instead.
-								if (t_10973[t_10976].stringValue == string.Empty)
+								if (parameters[i].stringValue == string.Empty)
 								{
-									uiInputVal = System.Convert.ToString(t_10973[t_10976].value);
+									uiInputVal = System.Convert.ToString(parameters[i].value);
 								}
 								else
 								{
-									uiInputVal = t_10973[t_10976].stringValue;
+									uiInputVal = parameters[i].stringValue;
 								}
 							}
 						}
 						else
 						{
-							if (GUI.Button(new Rect(5, i1, ((float)boxWidth2 - 60), 22), t_10973[t_10976].name) || EnterKey())
+							if (GUI.Button(new Rect(5, rowY, ((float)boxWidth2 - 60), 22), parameters[i].name) || EnterKey())
 							{
 								// Cloned before any change so the undo block keeps the prior
 								// value.
-								BLEEDParam oldParam = t_10973[t_10976].Clone();
+								BLEEDParam oldParam = parameters[i].Clone();
 								try
 								{
-									t_10973[t_10976].value = UnityBuiltins.parseFloat(uiInputVal);
-									t_10973[t_10976].stringValue = string.Empty;
+									parameters[i].value = UnityBuiltins.parseFloat(uiInputVal);
+									parameters[i].stringValue = string.Empty;
 								}
 								catch (System.Exception)
 								{
 									// Text that fails to parse is stored as a string parameter
 									// with value 0.
-									t_10973[t_10976].value = 0;
-									t_10973[t_10976].stringValue = uiInputVal;
+									parameters[i].value = 0;
+									parameters[i].stringValue = uiInputVal;
 								}
 								InputMode = 0;
-								if (((oldParam.stringValue != t_10973[t_10976].stringValue) || (oldParam.value != t_10973[t_10976].value)))
+								if (((oldParam.stringValue != parameters[i].stringValue) || (oldParam.value != parameters[i].value)))
 								{
 									undoBlock = new BLEEDUndoBlock();
 									undoBlock.type = UNDOTYPE.PARAM;
 									undoBlock.obj = selectedObject;
 									undoBlock.oldData = oldParam;
-									undoBlock.newData = t_10973[t_10976].Clone();
+									undoBlock.newData = parameters[i].Clone();
 									BLEEDUndo.AddUndoBlock(undoBlock);
 								}
 							}
-							uiInputVal = GUI.TextField(new Rect(boxWidth2 - 50, i1, 40, 22), uiInputVal);
+							uiInputVal = GUI.TextField(new Rect(boxWidth2 - 50, rowY, 40, 22), uiInputVal);
 						}
-						i1 += 25;
+						rowY += 25;
 						idx++;
 					}
 					GUI.EndScrollView();
@@ -319,19 +315,19 @@ public class BLEEDUI : MonoBehaviour
 				}
 				// Height leaves 25 px for the title and 25 px for the Delete button.
 				this.scrollViewVector2 = GUI.BeginScrollView(new Rect(rectX3, rectY3 + 25, boxWidth3, ((float)boxHeight3 - 25 - 25)), this.scrollViewVector2, new Rect(0, 0, ((float)boxWidth3 - 20), totLength2));
-				int i2 = 0;
+				int rowY = 0;
 				int idx = 0;
-				IEnumerator t_2603 = UnityRuntimeServices.GetEnumerator(list);
-				while (t_2603.MoveNext())
+				IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(list);
+				while (enumerator.MoveNext())
 				{
-					object obj = t_2603.Current;
-					GameObject obj2 = obj as GameObject;
-					UnityRuntimeServices.Update(t_2603, obj);
-					if (GUI.Button(new Rect(10, i2, 140, 20), obj2.name))
+					object item = enumerator.Current;
+					GameObject placedObject = item as GameObject;
+					UnityRuntimeServices.Update(enumerator, item);
+					if (GUI.Button(new Rect(10, rowY, 140, 20), placedObject.name))
 					{
-						SelectObject(obj2);
+						SelectObject(placedObject);
 					}
-					i2 += 25;
+					rowY += 25;
 					idx++;
 				}
 				GUI.EndScrollView();
@@ -413,12 +409,12 @@ public class BLEEDUI : MonoBehaviour
 			Color c = r.material.color;
 			r.material.color = new Color((c.r * 0.5f), (c.g * 0.8f), c.b, c.a);
 		}
-		IEnumerator t_8844 = UnityRuntimeServices.GetEnumerator(obj.transform);
-		while (t_8844.MoveNext())
+		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(obj.transform);
+		while (enumerator.MoveNext())
 		{
-			object t_8843 = t_8844.Current;
-			Transform t = t_8843 as Transform;
-			UnityRuntimeServices.Update(t_8844, t_8843);
+			object item = enumerator.Current;
+			Transform t = item as Transform;
+			UnityRuntimeServices.Update(enumerator, item);
 			BLEEDUI.HighlightObject(t.gameObject);
 		}
 	}
@@ -431,12 +427,12 @@ public class BLEEDUI : MonoBehaviour
 			Color c = r.material.color;
 			r.material.color = new Color((c.r * 2), (c.g * 1.25f), c.b, c.a);
 		}
-		IEnumerator t_9634 = UnityRuntimeServices.GetEnumerator(obj.transform);
-		while (t_9634.MoveNext())
+		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(obj.transform);
+		while (enumerator.MoveNext())
 		{
-			object t_9633 = t_9634.Current;
-			Transform t = t_9633 as Transform;
-			UnityRuntimeServices.Update(t_9634, t_9633);
+			object item = enumerator.Current;
+			Transform t = item as Transform;
+			UnityRuntimeServices.Update(enumerator, item);
 			BLEEDUI.UnhighlightObject(t.gameObject);
 		}
 	}
@@ -456,16 +452,16 @@ public class BLEEDUI : MonoBehaviour
 		// Mouse y counts up from the bottom and GUI y counts down from the top. With a height of
 		// 600, mouse y 30 becomes 570.
 		pt.y = Screen.height - pt.y;
-		object o;
-		RectObject o2;
-		IEnumerator t_38 = UnityRuntimeServices.GetEnumerator(guiRects);
-		while (t_38.MoveNext())
+		object item;
+		RectObject rect;
+		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(guiRects);
+		while (enumerator.MoveNext())
 		{
-			o = t_38.Current;
-			o2 = o as RectObject;
-			UnityRuntimeServices.Update(t_38, o);
+			item = enumerator.Current;
+			rect = item as RectObject;
+			UnityRuntimeServices.Update(enumerator, item);
 			// Ranges are half-open: a point on the right or bottom edge is outside.
-			if ((((((pt.x >= o2.x)) && ((pt.x < (o2.x + o2.w)))) && ((pt.y >= o2.y)) && ((pt.y < (o2.y + o2.h))))))
+			if ((((((pt.x >= rect.x)) && ((pt.x < (rect.x + rect.w)))) && ((pt.y >= rect.y)) && ((pt.y < (rect.y + rect.h))))))
 			{
 				return true;
 			}
