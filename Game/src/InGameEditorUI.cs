@@ -88,8 +88,8 @@ public partial class InGameEditorUI : MonoBehaviour
 		camPos.y = -7;
 		Camera.main.transform.position = camPos;
 		Camera mainCam = Camera.main;
-		InGameEditorCamera depthCode = (InGameEditorCamera)mainCam.GetComponent(typeof(InGameEditorCamera));
-		if (!(bool)depthCode)
+		InGameEditorCamera editorCamera = (InGameEditorCamera)mainCam.GetComponent(typeof(InGameEditorCamera));
+		if (!(bool)editorCamera)
 		{
 			Debug.Log("=*= Adding InGameEditorCamera");
 			mainCam.gameObject.AddComponent(typeof(InGameEditorCamera));
@@ -188,11 +188,11 @@ public partial class InGameEditorUI : MonoBehaviour
 		Camera mainCam = Camera.main;
 		if ((bool)mainCam && (bool)mainCam.gameObject)
 		{
-			InGameEditorCamera depthCode = (InGameEditorCamera)mainCam.GetComponent(typeof(InGameEditorCamera));
-			if ((bool)depthCode)
+			InGameEditorCamera editorCamera = (InGameEditorCamera)mainCam.GetComponent(typeof(InGameEditorCamera));
+			if ((bool)editorCamera)
 			{
 				Debug.Log("=*= Removing InGameEditorCamera");
-				UnityEngine.Object.Destroy(depthCode, 0);
+				UnityEngine.Object.Destroy(editorCamera, 0);
 			}
 		}
 		prefabsNamesArray.clear();
@@ -698,8 +698,8 @@ public partial class InGameEditorUI : MonoBehaviour
 			IEnumerator k = UnityRuntimeServices.GetEnumerator(BLEEDLevelSaveLoad.GetPlacedObjectArrayByRef());
 			while (k.MoveNext())
 			{
-				object objectName = k.Current;
-				GameObject gameObject = objectName as GameObject;
+				object item = k.Current;
+				GameObject gameObject = item as GameObject;
 				// The bar's icons are placed copies too; they are no spawn of this level.
 				if (System.Array.IndexOf(scrollbarObjectArray, gameObject) > -1)
 				{
@@ -1248,7 +1248,6 @@ public partial class InGameEditorUI : MonoBehaviour
 	/// </summary>
 	public virtual StackableObject GetStackableObject(GameObject @object)
 	{
-		StackableObject returnStkObj = null;
 		IEnumerator k = UnityRuntimeServices.GetEnumerator(stackableObjectArray);
 		while (k.MoveNext())
 		{
@@ -1258,7 +1257,7 @@ public partial class InGameEditorUI : MonoBehaviour
 				return stkObj;
 			}
 		}
-		return returnStkObj;
+		return null;
 	}
 	/// <summary>
 	/// Only the first match is removed. Breaking right away also stops enumerating the list after
