@@ -83,16 +83,12 @@ public partial class BLEEDLevelSaveLoad : MonoBehaviour
 		Debug.Log((("ReadOnlyPath: ")+BLEEDIO.GetReadOnlyPath("")));
 		_DataPath = BLEEDIO.GetReadOnlyPath("LevelData/");
 		_UserPath = BLEEDIO.GetReadWritePath("LevelData/");
-		float value;
 		// The main camera starts at x = -7, y = -7 and keeps its z.
 		Vector3 vector = Camera.main.transform.position;
-		value = -7f;
-		vector.x = value;
+		vector.x = -7f;
 		Camera.main.transform.position = vector;
-		float value2;
 		Vector3 vector2 = Camera.main.transform.position;
-		value2 = -7f;
-		vector2.y = value2;
+		vector2.y = -7f;
 		Camera.main.transform.position = vector2;
 		CreateAllBLEEDObjects();
 		LevelLoad(_TempFileName,_UserPath);
@@ -264,12 +260,10 @@ public partial class BLEEDLevelSaveLoad : MonoBehaviour
 			}
 			if (pos != null) VeldaTro.pauseWhileShooting = true;
 		}
-		float value;
 		// The layout must contain one of the spawn objects searched for above. Otherwise pos is
 		// null and this line throws.
 		Vector3 vector = pos.transform.position;
-		value = 0.1f;
-		vector.z = value;
+		vector.z = 0.1f;
 		pos.transform.position = vector;
 		SpawnPoint posInfo = (pos.GetComponent(typeof(SpawnPoint)) as SpawnPoint);
 		CharacterInfoB info = VeldaTro.info.characterInfoArray[player.characterType];
@@ -293,10 +287,8 @@ public partial class BLEEDLevelSaveLoad : MonoBehaviour
 		}
 		if (pos2) {
 			if ((info.twinPrefabName!=null)&&(info.twinPrefabName!=String.Empty)) {
-				float value2;
 				Vector3 vector2 = pos2.transform.position;
-				value2 = 0.1f;
-				vector2.z = value2;
+				vector2.z = 0.1f;
 				pos2.transform.position = vector2;
 				SpawnPoint posInfo2 = (pos2.GetComponent(typeof(SpawnPoint)) as SpawnPoint);
 				GameObject c2Obj = posInfo2.CreateCharacterAndBall(info.twinPrefabName,binfo.prefabName);
