@@ -457,9 +457,9 @@ public partial class BLEEDLevelSaveLoad : MonoBehaviour
 		BLEEDUndo.Init();
 		GameObject[] placed = (_PlacedObjects.ToBuiltin(typeof(GameObject)) as GameObject[]);
 		for (int j = 0; j < placed.Length; j++) {
-			GameObject values = placed[j];
-			values.name = ("deleted");
-			UnityEngine.Object.Destroy(values);
+			GameObject placedObj = placed[j];
+			placedObj.name = ("deleted");
+			UnityEngine.Object.Destroy(placedObj);
 		}
 		_PlacedObjects = new UnityScript.Lang.Array();
 		myData = new UserData();
@@ -468,9 +468,9 @@ public partial class BLEEDLevelSaveLoad : MonoBehaviour
 	public static void DeleteAllBLEEDObjects(){
 		GameObject[] bleedObjects = (_BLEEDObjects.ToBuiltin(typeof(GameObject)) as GameObject[]);
 		for (int j = 0; j < bleedObjects.Length; j++) {
-			GameObject values = bleedObjects[j];
-			values.name = ("deleted");
-			UnityEngine.Object.Destroy(values);
+			GameObject bleedObj = bleedObjects[j];
+			bleedObj.name = ("deleted");
+			UnityEngine.Object.Destroy(bleedObj);
 		}
 		_BLEEDObjects = new UnityScript.Lang.Array();
 	}
