@@ -44,17 +44,17 @@ public static partial class PrefabTable
 	// Drops stack 0.001 apart from maxZ toward minZ, staying near z = 0 where play objects meet.
 	private static void EditorPlacing(GameObject go)
 	{
-		InGameEditorObjectParams p = go.GetComponent(typeof(InGameEditorObjectParams)) as InGameEditorObjectParams;
-		if (!p || (p.minZ != p.maxZ))
+		InGameEditorObjectParams editorParams = go.GetComponent(typeof(InGameEditorObjectParams)) as InGameEditorObjectParams;
+		if (!editorParams || (editorParams.minZ != editorParams.maxZ))
 		{
 			return;
 		}
-		p.minZ = -0.5f;
-		p.maxZ = 0;
+		editorParams.minZ = -0.5f;
+		editorParams.maxZ = 0;
 		if (go.GetComponent(typeof(SpawnPoint)))
 		{
-			p.snapToGround = true;
-			p.snapYOffset = editorGroundY;
+			editorParams.snapToGround = true;
+			editorParams.snapYOffset = editorGroundY;
 		}
 	}
 }
