@@ -37,7 +37,7 @@ public class GlobalTouchHandler : MonoBehaviour
 	{	
 
 		
-		cameraObj = ((Camera)( Camera.allCameras[0]));
+		cameraObj = Camera.allCameras[0];
 		objBoundaryCam = GameObject.Find("Boundary_Camera");
 		float size = BLEEDParameters.GetValueByName(objBoundaryCam, "InitialZoom");
 		desiredOrthographicSize = size;
@@ -225,7 +225,7 @@ public class GlobalTouchHandler : MonoBehaviour
 	/// Static, so the desired zoom is shared by every instance and read without a reference.
 	/// </summary>
 	[NonSerialized]
-	private static float desiredOrthographicSize = (float)3;
+	private static float desiredOrthographicSize = 3;
 
 			
 	public static float GetOrthographicSize()

@@ -615,7 +615,7 @@ public class ScoreKeeper : MonoBehaviour
             {
                 floatingScore.isMultiply = true;
                 ScoreKeeper.multiplier += multiplyScore;
-                ScoreKeeper.shotTotal = (int)Math.Round((double)((float)ScoreKeeper.score * ScoreKeeper.multiplier));
+                ScoreKeeper.shotTotal = (int)Math.Round((double)(ScoreKeeper.score * ScoreKeeper.multiplier));
                 ScoreKeeper.shotTotal = Math.Min(ScoreKeeper.maxScore, ScoreKeeper.shotTotal);
                 floatingScore.score = ScoreKeeper.multiplier;
             }
@@ -623,11 +623,11 @@ public class ScoreKeeper : MonoBehaviour
             {
                 floatingScore.isMultiply = false;
                 ScoreKeeper.score += addScore;
-                ScoreKeeper.shotTotal = (int)Math.Round((double)((float)ScoreKeeper.score * ScoreKeeper.multiplier));
+                ScoreKeeper.shotTotal = (int)Math.Round((double)(ScoreKeeper.score * ScoreKeeper.multiplier));
                 ScoreKeeper.shotTotal = Math.Min(ScoreKeeper.maxScore, ScoreKeeper.shotTotal);
                 // The popup shows the added points times the current multiplier, such as 100 at
                 // x1.5 as 150.
-                floatingScore.score = (float)Math.Round((double)((float)addScore * ScoreKeeper.multiplier));
+                floatingScore.score = (float)Math.Round((double)(addScore * ScoreKeeper.multiplier));
             }
             ScoreKeeper.floatingScoreArray.Push(floatingScore);
         }

@@ -42,7 +42,7 @@ public class SpawnPoint : MonoBehaviour
     {
         object @object = Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition("GamePrefabs/", charPrefabName), typeof(GameObject));
         GameObject gameObject = (GameObject)Instantiate((UnityEngine.Object)@object, this.transform.position, this.transform.rotation);
-        DudeCharacterController dudeCharacterController = (DudeCharacterController)((Component)gameObject.GetComponent(typeof(DudeCharacterController)));
+        DudeCharacterController dudeCharacterController = (DudeCharacterController)gameObject.GetComponent(typeof(DudeCharacterController));
         dudeCharacterController.isSecond = this.IsSecondSpawn;
         // Only the first spawn creates a ball.
         if (!this.IsSecondSpawn)

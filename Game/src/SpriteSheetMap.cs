@@ -43,13 +43,13 @@ public class SpriteSheetMap : MonoBehaviour
         MeshFilter meshFilter = null;
         if (!flag)
         {
-            meshFilter = ((MeshFilter)((Component)this.gameObject.GetComponent(typeof(MeshFilter))));
+            meshFilter = ((MeshFilter)this.gameObject.GetComponent(typeof(MeshFilter)));
             if (!meshFilter)
             {
                 return;
             }
             // UV rewriting assumes a four-vertex quad, so other meshes are left alone.
-            if (Extensions.get_length((System.Array)meshFilter.mesh.vertices) != 4)
+            if (Extensions.get_length(meshFilter.mesh.vertices) != 4)
             {
                 return;
             }
@@ -76,7 +76,7 @@ public class SpriteSheetMap : MonoBehaviour
         }
         int i = 0;
         SpriteSheetEntry[] spriteSheetEntryArray = spriteSheet.sheetData.spriteEntries;
-        for (int num1 = ((System.Array)spriteSheetEntryArray).Length; i < num1; i++)
+        for (int num1 = spriteSheetEntryArray.Length; i < num1; i++)
         {
             string str1 = spriteSheetEntryArray[i].name.ToLower();
             if (str1 == str)
@@ -84,7 +84,7 @@ public class SpriteSheetMap : MonoBehaviour
                 if (!flag)
                 {
                     // Works on a copy, so other objects using the same mesh keep their UVs.
-                    Mesh mesh = (Mesh)((UnityEngine.Object)UnityEngine.Object.Instantiate(meshFilter.mesh));
+                    Mesh mesh = (Mesh)UnityEngine.Object.Instantiate(meshFilter.mesh);
                     mesh.name = Boo.Lang.Runtime.RuntimeServices.op_Addition(originalSpriteName, "_SpriteMesh");
                     // Top-left corner in UV, with v flipped because UVs grow upward. For a 512 px
                     // sheet, an entry at y 0 gives v = 1.

@@ -19,7 +19,7 @@ public class TapAimLaunch : MonoBehaviour
 	public float 		maxImpulsePower = 1000.0f;
 	public float 		minDragDist = 0.5f;
 	public float 		maxDragDist = 25.0f;
-	public Vector3[] 	spawnPoints = (new [] {new Vector3(-5,10,0), new Vector3(16,15,0), new Vector3(28,9,0)} as Vector3[]);
+	public Vector3[] 	spawnPoints = new [] {new Vector3(-5,10,0), new Vector3(16,15,0), new Vector3(28,9,0)};
 
 	public virtual void Start()
 	{
