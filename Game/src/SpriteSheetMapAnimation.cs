@@ -125,13 +125,12 @@ public class SpriteSheetMapAnimation : MonoBehaviour
 		// restarts it from frame 0 with its full loop count.
 		if (!RuntimeServices.EqualityOperator(anim, null))
 		{
-			var animData = anim as SpriteAnimData;
-			animData.animCurLoop = animData.loopCount;
-			animData.animCurFrame = 0;
-			animData.animFrameTimer = animData.animFrameTime;
+			anim.animCurLoop = anim.loopCount;
+			anim.animCurFrame = 0;
+			anim.animFrameTimer = anim.animFrameTime;
 		}
 		
-		animActive = anim as SpriteAnimData;
+		animActive = anim;
 		
 		if (animActive != null)
 		{
@@ -299,8 +298,8 @@ public class SpriteSheetMapAnimation : MonoBehaviour
 		
 		frameData.v2SizeInPixels = new Vector2( entry.size.x, entry.size.y );
 		// Example: a 128 px wide frame becomes 128 * 0.008203125 = 1.05 units wide.
-		frameData.v3ObjectScale = new Vector3( (float)entry.size.x * v2PixelZoomScale.x,
-		                                      (float)entry.size.y * v2PixelZoomScale.y, 1.0f );
+		frameData.v3ObjectScale = new Vector3( entry.size.x * v2PixelZoomScale.x,
+		                                      entry.size.y * v2PixelZoomScale.y, 1.0f );
 		// The y offset is doubled relative to x.
 		frameData.v3PosOffset = new Vector3( (float)(entry.offset.x * v2PixelZoomScale.x),
 		                                     (float)(entry.offset.y * v2PixelZoomScale.y * 2.0f), 0.0f );
