@@ -15,7 +15,7 @@ public class RecordingData
 	public float fStartTime;
 	
 	// Use of fast arrays after playback is set up...
-	public RecordingFrame[][] listFramesFast = MultiDim.JaggedFrame(50);
+	public RecordingFrame[][] listFramesFast = MultiDim.JaggedFrame((int)MaxDefines.MAX_RECORDING_OBJECTS);
 	public int[] listCurFrameIdx = null;
 	public RecordingFrame[] listPrevFrame = null;
 }
@@ -114,8 +114,8 @@ public class VCRManager : MonoBehaviour
 		rdata = recData;
 		
 		// setup per frame data...
-		rdata.listCurFrameIdx = new int[50];
-		rdata.listPrevFrame = new RecordingFrame[50];
+		rdata.listCurFrameIdx = new int[(int)MaxDefines.MAX_RECORDING_OBJECTS];
+		rdata.listPrevFrame = new RecordingFrame[(int)MaxDefines.MAX_RECORDING_OBJECTS];
 		
 		for (int idx=0; idx<rdata.listCurFrameIdx.Length; idx++)
 		{
@@ -158,7 +158,7 @@ public class VCRManager : MonoBehaviour
 		Debug.Log( "-- VCR_Init_RegisterGameObject, rigidbody object="+obj.name );			
 		
 		// The cap includes slot 0, so at most 49 objects are recorded.
-		if (listObjects.length >= 50)
+		if (listObjects.length >= (int)MaxDefines.MAX_RECORDING_OBJECTS)
 		{
 			Debug.Log( "WARNING: Object ''" + obj.name + "'' not added to record list.  MAX "
 			                         +MaxDefines.MAX_RECORDING_OBJECTS+" reached." );
