@@ -207,8 +207,7 @@ public class VCRManager : MonoBehaviour
 			{
 				gameObj = listObjects[idx] as GameObject;
 				
-				VCRPlaybackController script = (gameObj.AddComponent(typeof(VCRPlaybackController)) as
-				                               VCRPlaybackController);
+				gameObj.AddComponent(typeof(VCRPlaybackController));
 			}
 			
 			// Playback frames are rebuilt from the static lists left by recording, one array per
