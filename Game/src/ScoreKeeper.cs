@@ -681,7 +681,6 @@ public class ScoreKeeper : MonoBehaviour
 
     public static void ResetScore()
     {
-        int num = 0;
         UnityEngine.Debug.Log("RESET SCORE");
         ScoreKeeper.cheated = false;
         ScoreKeeper.score = 0;
@@ -690,7 +689,7 @@ public class ScoreKeeper : MonoBehaviour
         ScoreKeeper.lastColliderId = -1;
         ScoreKeeper.floatingScoreArray.Clear();
         ScoreKeeper.inAirBonusTimer = 0f;
-        ScoreKeeper.inAirBonus = (int)((float)num);
+        ScoreKeeper.inAirBonus = 0;
         ScoreKeeper.madeBasket = false;
         ScoreKeeper.shotInProgress = false;
         ScoreKeeper.shotStarted = false;
