@@ -276,8 +276,8 @@ public class ScoreKeeper : MonoBehaviour
         UnityEngine.Debug.Log("SHOT ENDED");
         ScoreKeeper.shotInProgress = false;
         Player player = null;
-        Player player2 = null;
-        Player player3 = null;
+        Player firstPlayer = null;
+        Player secondPlayer = null;
         GameModeEnum gameMode = ScoreKeeper.gameMode;
         if (gameMode == GameModeEnum.Test)
         {
@@ -372,10 +372,10 @@ public class ScoreKeeper : MonoBehaviour
                 }
                 if (ScoreKeeper.horseState == HorseStateEnum.Copy)
                 {
-                    player2 = (ScoreKeeper.playerScoreArray[0] as Player);
-                    player3 = (ScoreKeeper.playerScoreArray[1] as Player);
-                    player2.characterType = player3.characterType;
-                    player2.ballType = player3.ballType;
+                    firstPlayer = (ScoreKeeper.playerScoreArray[0] as Player);
+                    secondPlayer = (ScoreKeeper.playerScoreArray[1] as Player);
+                    firstPlayer.characterType = secondPlayer.characterType;
+                    firstPlayer.ballType = secondPlayer.ballType;
                 }
             }
         }
@@ -417,10 +417,10 @@ public class ScoreKeeper : MonoBehaviour
             }
             if (ScoreKeeper.horseState == HorseStateEnum.Copy)
             {
-                player2 = (ScoreKeeper.playerScoreArray[0] as Player);
-                player3 = (ScoreKeeper.playerScoreArray[1] as Player);
-                player2.characterType = player3.characterType;
-                player2.ballType = player3.ballType;
+                firstPlayer = (ScoreKeeper.playerScoreArray[0] as Player);
+                secondPlayer = (ScoreKeeper.playerScoreArray[1] as Player);
+                firstPlayer.characterType = secondPlayer.characterType;
+                firstPlayer.ballType = secondPlayer.ballType;
             }
         }
     }
