@@ -472,10 +472,10 @@ public class ScoreKeeper : MonoBehaviour
                             }
                             if (horseCollision == null || barrier.GetColliderId() != horseCollision.colliderId)
                             {
-                                HorseCollision horseCollision2 = new HorseCollision();
-                                horseCollision2.pos = collisionPosition;
-                                horseCollision2.colliderId = barrier.GetColliderId();
-                                ScoreKeeper.horseCollisionArray.push(horseCollision2);
+                                HorseCollision newCollision = new HorseCollision();
+                                newCollision.pos = collisionPosition;
+                                newCollision.colliderId = barrier.GetColliderId();
+                                ScoreKeeper.horseCollisionArray.push(newCollision);
                                 ScoreKeeper.horseCurrentCollisionStep++;
                                 if (!(ScoreKeeper.horseBreadcrumbTimer >= ScoreKeeper.horseMaxBreadcrumbTime))
                                 {
@@ -757,9 +757,9 @@ public class ScoreKeeper : MonoBehaviour
                 return;
             }
         }
-        HorseBreadcrumb horseBreadcrumb2 = new HorseBreadcrumb();
-        horseBreadcrumb2.pos = collisionPosition;
-        ScoreKeeper.horseBreadcrumbArray.push(horseBreadcrumb2);
+        HorseBreadcrumb newBreadcrumb = new HorseBreadcrumb();
+        newBreadcrumb.pos = collisionPosition;
+        ScoreKeeper.horseBreadcrumbArray.push(newBreadcrumb);
     }
 
     /// <summary>
