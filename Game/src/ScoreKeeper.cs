@@ -169,8 +169,7 @@ public class ScoreKeeper : MonoBehaviour
         UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("ScoreKeeper: StartGame mode ", newMode));
         ScoreKeeper.gameMode = newMode;
         Player player = null;
-        GameModeEnum gameMode = newMode;
-        if (gameMode == GameModeEnum.Test || gameMode == GameModeEnum.SinglePlayer)
+        if (newMode == GameModeEnum.Test || newMode == GameModeEnum.SinglePlayer)
         {
             ScoreKeeper.numberOfPlayers = 1;
             ScoreKeeper.playerScoreArray = new UnityScript.Lang.Array();
@@ -185,7 +184,7 @@ public class ScoreKeeper : MonoBehaviour
             ScoreKeeper.currentPlayerIndex = 0;
             return;
         }
-        switch (gameMode)
+        switch (newMode)
         {
             case GameModeEnum.Multiplayer:
             case GameModeEnum.OnlineMultiplayer:
