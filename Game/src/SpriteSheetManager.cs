@@ -31,7 +31,7 @@ public class SpriteSheetManager : MonoBehaviour
     /// </summary>
     public static SpriteSheet GetSpriteSheet(string sheetName)
     {
-        string str = sheetName.ToLower();
+        string lowerName = sheetName.ToLower();
         SpriteSheet spriteSheet = null;
         SpriteSheet[] spriteSheetArray = (SpriteSheet[])listSheets.ToBuiltin(typeof(SpriteSheet));
         IEnumerator enumerator = spriteSheetArray.GetEnumerator();
@@ -43,15 +43,14 @@ public class SpriteSheetManager : MonoBehaviour
                 arrayElement = Boo.Lang.Runtime.RuntimeServices.Coerce(arrayElement, typeof(SpriteSheet));
             }
             spriteSheet = (SpriteSheet)arrayElement;
-            if (spriteSheet.sheetData.name == str)
+            if (spriteSheet.sheetData.name == lowerName)
             {
                 return spriteSheet;
             }
         }
-        string str1 = null;
-        str1 = BLEEDIO.GetReadOnlyPath("SpriteSheets/");
+        string path = BLEEDIO.GetReadOnlyPath("SpriteSheets/");
         SpriteSheetData spriteSheetData = new SpriteSheetData();
-        spriteSheetData = (SpriteSheetData)BLEEDXML.ReadObjectFromXML(spriteSheetData, str1, sheetName);
+        spriteSheetData = (SpriteSheetData)BLEEDXML.ReadObjectFromXML(spriteSheetData, path, sheetName);
         // No sheet file: the callers leave their object as it is.
         if (spriteSheetData == null)
         {
@@ -64,8 +63,7 @@ public class SpriteSheetManager : MonoBehaviour
         spriteSheet = new SpriteSheet();
         spriteSheet.sheetData = spriteSheetData;
         spriteSheet.sheetMaterial = new Material(shader);
-        object @object = Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition("SpriteSheets/", sheetName), typeof(Texture));
-        spriteSheet.sheetTexture = (Texture)@object;
+        spriteSheet.sheetTexture = (Texture)Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition("SpriteSheets/", sheetName), typeof(Texture));
         spriteSheet.sheetMaterial.mainTexture = spriteSheet.sheetTexture;
         spriteSheet.sheetMaterial.name = Boo.Lang.Runtime.RuntimeServices.op_Addition(sheetName, "_SpriteSheetMaterial");
         listSheets.Push(spriteSheet);
