@@ -19,16 +19,16 @@ public class SpawnPoint : MonoBehaviour
         // not found.
         if (BLEEDParameters.GetParameters(this.gameObject) != null)
         {
-            string stringValueByName = BLEEDParameters.GetStringValueByName(this.gameObject, "Parent");
-            UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("SpawnPoint Parent=", stringValueByName));
-            if (stringValueByName != string.Empty)
+            string parentName = BLEEDParameters.GetStringValueByName(this.gameObject, "Parent");
+            UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("SpawnPoint Parent=", parentName));
+            if (parentName != string.Empty)
             {
-                GameObject gameObject = GameObject.Find(stringValueByName);
-                if (gameObject)
+                GameObject parent = GameObject.Find(parentName);
+                if (parent)
                 {
                     // Having a moving parent sets the game to pause while shooting.
                     VeldaTro.pauseWhileShooting = true;
-                    this.gameObject.transform.parent = gameObject.transform;
+                    this.gameObject.transform.parent = parent.transform;
                 }
             }
         }
@@ -40,9 +40,9 @@ public class SpawnPoint : MonoBehaviour
     /// </summary>
     public virtual GameObject CreateCharacterAndBall(string charPrefabName, string ballPrefabName)
     {
-        object @object = Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition("GamePrefabs/", charPrefabName), typeof(GameObject));
-        GameObject gameObject = (GameObject)Instantiate((UnityEngine.Object)@object, this.transform.position, this.transform.rotation);
-        DudeCharacterController dudeCharacterController = (DudeCharacterController)gameObject.GetComponent(typeof(DudeCharacterController));
+        object prefab = Resources.Load(Boo.Lang.Runtime.RuntimeServices.op_Addition("GamePrefabs/", charPrefabName), typeof(GameObject));
+        GameObject character = (GameObject)Instantiate((UnityEngine.Object)prefab, this.transform.position, this.transform.rotation);
+        DudeCharacterController dudeCharacterController = (DudeCharacterController)character.GetComponent(typeof(DudeCharacterController));
         dudeCharacterController.isSecond = this.IsSecondSpawn;
         // Only the first spawn creates a ball.
         if (!this.IsSecondSpawn)
@@ -51,7 +51,7 @@ public class SpawnPoint : MonoBehaviour
         }
         // A flipped spawn faces -x; otherwise it faces +x.
         dudeCharacterController.SetFlip(!this.IsFlipped ? new Vector2(1, 0) : new Vector2((-1), 0));
-        return gameObject;
+        return character;
     }
 
     public virtual void Main()
