@@ -167,8 +167,8 @@ public class GlobalTouchHandler : MonoBehaviour
 			Touch[] touches = Input.touches;
 			// The difference between the two touches gives the pinch span; the first frame only
 			// records it so zoom does not jump.
-			Vector2 centerPos = touches[0].position - touches[1].position;
-			float curMag = centerPos.magnitude;
+			Vector2 pinchSpan = touches[0].position - touches[1].position;
+			float curMag = pinchSpan.magnitude;
 			if(!bMultiHold)
 			{
 				bMultiHold = true;
