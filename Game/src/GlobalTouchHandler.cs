@@ -39,8 +39,7 @@ public class GlobalTouchHandler : MonoBehaviour
 		
 		cameraObj = Camera.allCameras[0];
 		objBoundaryCam = GameObject.Find("Boundary_Camera");
-		float size = BLEEDParameters.GetValueByName(objBoundaryCam, "InitialZoom");
-		desiredOrthographicSize = size;
+		desiredOrthographicSize = BLEEDParameters.GetValueByName(objBoundaryCam, "InitialZoom");
 		fMinSize = BLEEDParameters.GetValueByName(objBoundaryCam, "MinZoom");
 		fMaxSize = BLEEDParameters.GetValueByName(objBoundaryCam, "MaxZoom");
 		
