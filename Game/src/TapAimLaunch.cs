@@ -79,12 +79,12 @@ public class TapAimLaunch : MonoBehaviour
 	public virtual Vector2 GetTrajectory()
 	{
 		var trajectory = localTouchInfo.v3SSMouseEnd - (Vector2)this.gameObject.transform.position;
-		var dragDistPixels = trajectory.magnitude;
-		var dragDistUnits = dragDistPixels;
+		var rawDragDist = trajectory.magnitude;
+		var dragDistUnits = rawDragDist;
 		
 		// If there's no drag motion, shoot straight up...
 		
-		if (dragDistPixels < 0.01f) trajectory = Vector2.up;
+		if (rawDragDist < 0.01f) trajectory = Vector2.up;
 
 		// Normalize the input vector...		
 		dragDistUnits = Mathf.Min(Mathf.Max(dragDistUnits, minDragDist), maxDragDist);
@@ -96,14 +96,14 @@ public class TapAimLaunch : MonoBehaviour
 		return trajectory.normalized*power;
 	}
 	
-	public virtual void ResetSimulation(int num)
+	public virtual void ResetSimulation(int spawnIndex)
 	{
 		bWasDown = false;
 		rb.useGravity = false;
 		rb.velocity = new Vector3(0,0,0);
 		rb.angularVelocity = new Vector3(0,0,0);
-		// num must index spawnPoints.
-		this.gameObject.transform.position = spawnPoints[num];
+		// spawnIndex must index spawnPoints.
+		this.gameObject.transform.position = spawnPoints[spawnIndex];
 		this.gameObject.active = true;
 		bStartShot = true;
 		
