@@ -227,13 +227,13 @@ public class SpriteSheetMapAnimation : MonoBehaviour
 			// to two digits and later ones are not: "walk_09", "walk_10". Int32.Parse throws if
 			// the suffix is not all digits, so give names without an extension. A name with no
 			// underscore, or one only at index 0, gets no frames.
-			int lastDash = animNameRaw.LastIndexOf("_"); 			
-			if (lastDash > 0)
+			int lastUnderscore = animNameRaw.LastIndexOf("_"); 			
+			if (lastUnderscore > 0)
 			{
 				// Determine the prefix and starting number based on the supplied name...
 				//
-				int startingNumber = Int32.Parse(animNameRaw.Substring(lastDash+1, animNameRaw.Length-lastDash-1));
-				string animPrefix = animNameRaw.Substring(0, lastDash+1);
+				int startingNumber = Int32.Parse(animNameRaw.Substring(lastUnderscore+1, animNameRaw.Length-lastUnderscore-1));
+				string animPrefix = animNameRaw.Substring(0, lastUnderscore+1);
 				string fullName = null;
 				
 				// Names found in no sheet are skipped, so frameCount later counts only the frames
