@@ -37,10 +37,9 @@ public class GlobalTouchHandler : MonoBehaviour
 	{	
 
 		
-		cameraObj = ((Camera)( Camera.allCameras[0]));
+		cameraObj = Camera.allCameras[0];
 		objBoundaryCam = GameObject.Find("Boundary_Camera");
-		float size = BLEEDParameters.GetValueByName(objBoundaryCam, "InitialZoom");
-		desiredOrthographicSize = size;
+		desiredOrthographicSize = BLEEDParameters.GetValueByName(objBoundaryCam, "InitialZoom");
 		fMinSize = BLEEDParameters.GetValueByName(objBoundaryCam, "MinZoom");
 		fMaxSize = BLEEDParameters.GetValueByName(objBoundaryCam, "MaxZoom");
 		
@@ -167,8 +166,8 @@ public class GlobalTouchHandler : MonoBehaviour
 			Touch[] touches = Input.touches;
 			// The difference between the two touches gives the pinch span; the first frame only
 			// records it so zoom does not jump.
-			Vector2 centerPos = touches[0].position - touches[1].position;
-			float curMag = centerPos.magnitude;
+			Vector2 pinchSpan = touches[0].position - touches[1].position;
+			float curMag = pinchSpan.magnitude;
 			if(!bMultiHold)
 			{
 				bMultiHold = true;
@@ -225,7 +224,7 @@ public class GlobalTouchHandler : MonoBehaviour
 	/// Static, so the desired zoom is shared by every instance and read without a reference.
 	/// </summary>
 	[NonSerialized]
-	private static float desiredOrthographicSize = (float)3;
+	private static float desiredOrthographicSize = 3;
 
 			
 	public static float GetOrthographicSize()

@@ -169,8 +169,7 @@ public class ScoreKeeper : MonoBehaviour
         UnityEngine.Debug.Log(Boo.Lang.Runtime.RuntimeServices.op_Addition("ScoreKeeper: StartGame mode ", newMode));
         ScoreKeeper.gameMode = newMode;
         Player player = null;
-        GameModeEnum gameMode = newMode;
-        if (gameMode == GameModeEnum.Test || gameMode == GameModeEnum.SinglePlayer)
+        if (newMode == GameModeEnum.Test || newMode == GameModeEnum.SinglePlayer)
         {
             ScoreKeeper.numberOfPlayers = 1;
             ScoreKeeper.playerScoreArray = new UnityScript.Lang.Array();
@@ -185,7 +184,7 @@ public class ScoreKeeper : MonoBehaviour
             ScoreKeeper.currentPlayerIndex = 0;
             return;
         }
-        switch (gameMode)
+        switch (newMode)
         {
             case GameModeEnum.Multiplayer:
             case GameModeEnum.OnlineMultiplayer:
@@ -276,8 +275,8 @@ public class ScoreKeeper : MonoBehaviour
         UnityEngine.Debug.Log("SHOT ENDED");
         ScoreKeeper.shotInProgress = false;
         Player player = null;
-        Player player2 = null;
-        Player player3 = null;
+        Player firstPlayer = null;
+        Player secondPlayer = null;
         GameModeEnum gameMode = ScoreKeeper.gameMode;
         if (gameMode == GameModeEnum.Test)
         {
@@ -372,10 +371,10 @@ public class ScoreKeeper : MonoBehaviour
                 }
                 if (ScoreKeeper.horseState == HorseStateEnum.Copy)
                 {
-                    player2 = (ScoreKeeper.playerScoreArray[0] as Player);
-                    player3 = (ScoreKeeper.playerScoreArray[1] as Player);
-                    player2.characterType = player3.characterType;
-                    player2.ballType = player3.ballType;
+                    firstPlayer = (ScoreKeeper.playerScoreArray[0] as Player);
+                    secondPlayer = (ScoreKeeper.playerScoreArray[1] as Player);
+                    firstPlayer.characterType = secondPlayer.characterType;
+                    firstPlayer.ballType = secondPlayer.ballType;
                 }
             }
         }
@@ -417,10 +416,10 @@ public class ScoreKeeper : MonoBehaviour
             }
             if (ScoreKeeper.horseState == HorseStateEnum.Copy)
             {
-                player2 = (ScoreKeeper.playerScoreArray[0] as Player);
-                player3 = (ScoreKeeper.playerScoreArray[1] as Player);
-                player2.characterType = player3.characterType;
-                player2.ballType = player3.ballType;
+                firstPlayer = (ScoreKeeper.playerScoreArray[0] as Player);
+                secondPlayer = (ScoreKeeper.playerScoreArray[1] as Player);
+                firstPlayer.characterType = secondPlayer.characterType;
+                firstPlayer.ballType = secondPlayer.ballType;
             }
         }
     }
@@ -472,10 +471,10 @@ public class ScoreKeeper : MonoBehaviour
                             }
                             if (horseCollision == null || barrier.GetColliderId() != horseCollision.colliderId)
                             {
-                                HorseCollision horseCollision2 = new HorseCollision();
-                                horseCollision2.pos = collisionPosition;
-                                horseCollision2.colliderId = barrier.GetColliderId();
-                                ScoreKeeper.horseCollisionArray.push(horseCollision2);
+                                HorseCollision newCollision = new HorseCollision();
+                                newCollision.pos = collisionPosition;
+                                newCollision.colliderId = barrier.GetColliderId();
+                                ScoreKeeper.horseCollisionArray.push(newCollision);
                                 ScoreKeeper.horseCurrentCollisionStep++;
                                 if (!(ScoreKeeper.horseBreadcrumbTimer >= ScoreKeeper.horseMaxBreadcrumbTime))
                                 {
@@ -615,7 +614,7 @@ public class ScoreKeeper : MonoBehaviour
             {
                 floatingScore.isMultiply = true;
                 ScoreKeeper.multiplier += multiplyScore;
-                ScoreKeeper.shotTotal = (int)Math.Round((double)((float)ScoreKeeper.score * ScoreKeeper.multiplier));
+                ScoreKeeper.shotTotal = (int)Math.Round((double)(ScoreKeeper.score * ScoreKeeper.multiplier));
                 ScoreKeeper.shotTotal = Math.Min(ScoreKeeper.maxScore, ScoreKeeper.shotTotal);
                 floatingScore.score = ScoreKeeper.multiplier;
             }
@@ -623,11 +622,11 @@ public class ScoreKeeper : MonoBehaviour
             {
                 floatingScore.isMultiply = false;
                 ScoreKeeper.score += addScore;
-                ScoreKeeper.shotTotal = (int)Math.Round((double)((float)ScoreKeeper.score * ScoreKeeper.multiplier));
+                ScoreKeeper.shotTotal = (int)Math.Round((double)(ScoreKeeper.score * ScoreKeeper.multiplier));
                 ScoreKeeper.shotTotal = Math.Min(ScoreKeeper.maxScore, ScoreKeeper.shotTotal);
                 // The popup shows the added points times the current multiplier, such as 100 at
                 // x1.5 as 150.
-                floatingScore.score = (float)Math.Round((double)((float)addScore * ScoreKeeper.multiplier));
+                floatingScore.score = (float)Math.Round((double)(addScore * ScoreKeeper.multiplier));
             }
             ScoreKeeper.floatingScoreArray.Push(floatingScore);
         }
@@ -681,7 +680,6 @@ public class ScoreKeeper : MonoBehaviour
 
     public static void ResetScore()
     {
-        int num = 0;
         UnityEngine.Debug.Log("RESET SCORE");
         ScoreKeeper.cheated = false;
         ScoreKeeper.score = 0;
@@ -690,7 +688,7 @@ public class ScoreKeeper : MonoBehaviour
         ScoreKeeper.lastColliderId = -1;
         ScoreKeeper.floatingScoreArray.Clear();
         ScoreKeeper.inAirBonusTimer = 0f;
-        ScoreKeeper.inAirBonus = (int)((float)num);
+        ScoreKeeper.inAirBonus = 0;
         ScoreKeeper.madeBasket = false;
         ScoreKeeper.shotInProgress = false;
         ScoreKeeper.shotStarted = false;
@@ -758,9 +756,9 @@ public class ScoreKeeper : MonoBehaviour
                 return;
             }
         }
-        HorseBreadcrumb horseBreadcrumb2 = new HorseBreadcrumb();
-        horseBreadcrumb2.pos = collisionPosition;
-        ScoreKeeper.horseBreadcrumbArray.push(horseBreadcrumb2);
+        HorseBreadcrumb newBreadcrumb = new HorseBreadcrumb();
+        newBreadcrumb.pos = collisionPosition;
+        ScoreKeeper.horseBreadcrumbArray.push(newBreadcrumb);
     }
 
     /// <summary>

@@ -125,13 +125,12 @@ public class SpriteSheetMapAnimation : MonoBehaviour
 		// restarts it from frame 0 with its full loop count.
 		if (!RuntimeServices.EqualityOperator(anim, null))
 		{
-			var animData = anim as SpriteAnimData;
-			animData.animCurLoop = animData.loopCount;
-			animData.animCurFrame = 0;
-			animData.animFrameTimer = animData.animFrameTime;
+			anim.animCurLoop = anim.loopCount;
+			anim.animCurFrame = 0;
+			anim.animFrameTimer = anim.animFrameTime;
 		}
 		
-		animActive = anim as SpriteAnimData;
+		animActive = anim;
 		
 		if (animActive != null)
 		{
@@ -228,13 +227,13 @@ public class SpriteSheetMapAnimation : MonoBehaviour
 			// to two digits and later ones are not: "walk_09", "walk_10". Int32.Parse throws if
 			// the suffix is not all digits, so give names without an extension. A name with no
 			// underscore, or one only at index 0, gets no frames.
-			int lastDash = animNameRaw.LastIndexOf("_"); 			
-			if (lastDash > 0)
+			int lastUnderscore = animNameRaw.LastIndexOf("_"); 			
+			if (lastUnderscore > 0)
 			{
 				// Determine the prefix and starting number based on the supplied name...
 				//
-				int startingNumber = Int32.Parse(animNameRaw.Substring(lastDash+1, animNameRaw.Length-lastDash-1));
-				string animPrefix = animNameRaw.Substring(0, lastDash+1);
+				int startingNumber = Int32.Parse(animNameRaw.Substring(lastUnderscore+1, animNameRaw.Length-lastUnderscore-1));
+				string animPrefix = animNameRaw.Substring(0, lastUnderscore+1);
 				string fullName = null;
 				
 				// Names found in no sheet are skipped, so frameCount later counts only the frames
@@ -299,8 +298,8 @@ public class SpriteSheetMapAnimation : MonoBehaviour
 		
 		frameData.v2SizeInPixels = new Vector2( entry.size.x, entry.size.y );
 		// Example: a 128 px wide frame becomes 128 * 0.008203125 = 1.05 units wide.
-		frameData.v3ObjectScale = new Vector3( (float)entry.size.x * v2PixelZoomScale.x,
-		                                      (float)entry.size.y * v2PixelZoomScale.y, 1.0f );
+		frameData.v3ObjectScale = new Vector3( entry.size.x * v2PixelZoomScale.x,
+		                                      entry.size.y * v2PixelZoomScale.y, 1.0f );
 		// The y offset is doubled relative to x.
 		frameData.v3PosOffset = new Vector3( (float)(entry.offset.x * v2PixelZoomScale.x),
 		                                     (float)(entry.offset.y * v2PixelZoomScale.y * 2.0f), 0.0f );
