@@ -1,5 +1,5 @@
 /// <summary>
-/// FrontEnd keeps the mode as an int and casts it (FrontEnd.4.cs LevelSelected/LaunchLevel), so
+/// FrontEnd keeps the mode as an int and casts it (FrontEnd.HorseOnlineToolbarsAndLaunch.cs LevelSelected/LaunchLevel), so
 /// the values are fixed: 0 is the reset value FrontEnd sets on the main menu and the default of
 /// ScoreKeeper.gameMode.
 /// </summary>
