@@ -140,7 +140,7 @@ public partial class FrontEnd : MonoBehaviour
 				BLEEDLevelSaveLoad.DumpLevel(true);
 				// The replay is played from the level file, a custom one from the read-write LevelData
 				// folder and a built-in one from the read-only folder, in PLAY mode.
-				BLEEDLevelSaveLoad.PlaySavedLevel((string)VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, VeldaTro.info.worldInfoArray[world].levelInfoArray[level].custom ? BLEEDIO.GetReadWritePath("LevelData/") : BLEEDIO.GetReadOnlyPath("LevelData/"), VCRINITMODE.PLAY);
+				BLEEDLevelSaveLoad.PlaySavedLevel(VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, VeldaTro.info.worldInfoArray[world].levelInfoArray[level].custom ? BLEEDIO.GetReadWritePath("LevelData/") : BLEEDIO.GetReadOnlyPath("LevelData/"), VCRINITMODE.PLAY);
 				PushFrontEndState(frontEndState);
 				SetFrontEndState(FrontEndStateEnum.InGameInstantReplay);
 			}
@@ -309,7 +309,7 @@ public partial class FrontEnd : MonoBehaviour
 						ScoreKeeper.SetInputEnabled(false);
 						ScoreKeeper.ResetScore();
 						BLEEDLevelSaveLoad.DumpLevel(true);
-						BLEEDLevelSaveLoad.PlaySavedLevel((string)VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, VeldaTro.info.worldInfoArray[world].levelInfoArray[level].custom ? BLEEDIO.GetReadWritePath("LevelData/") : BLEEDIO.GetReadOnlyPath("LevelData/"), VCRINITMODE.PLAY);
+						BLEEDLevelSaveLoad.PlaySavedLevel(VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, VeldaTro.info.worldInfoArray[world].levelInfoArray[level].custom ? BLEEDIO.GetReadWritePath("LevelData/") : BLEEDIO.GetReadOnlyPath("LevelData/"), VCRINITMODE.PLAY);
 						PushFrontEndState(frontEndState);
 						SetFrontEndState(FrontEndStateEnum.InGameInstantReplay);
 					}
@@ -447,7 +447,7 @@ public partial class FrontEnd : MonoBehaviour
 					ScoreKeeper.SetInputEnabled(false);
 					ScoreKeeper.ResetScore();
 					BLEEDLevelSaveLoad.DumpLevel(true);
-					BLEEDLevelSaveLoad.PlaySavedLevel((string)VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, VeldaTro.info.worldInfoArray[world].levelInfoArray[level].custom ? BLEEDIO.GetReadWritePath("LevelData/") : BLEEDIO.GetReadOnlyPath("LevelData/"), VCRINITMODE.PLAY);
+					BLEEDLevelSaveLoad.PlaySavedLevel(VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, VeldaTro.info.worldInfoArray[world].levelInfoArray[level].custom ? BLEEDIO.GetReadWritePath("LevelData/") : BLEEDIO.GetReadOnlyPath("LevelData/"), VCRINITMODE.PLAY);
 					PushFrontEndState(frontEndState);
 					SetFrontEndState(FrontEndStateEnum.InGameInstantReplay);
 				}
@@ -479,13 +479,13 @@ public partial class FrontEnd : MonoBehaviour
 		Matrix4x4 matrix = GUI.matrix;
 		// Horizontal scale is screen width over 960, or over 480 at the 480x320 resolution. A
 		// 1920-wide screen gives scaleX 2.
-		double scaleX = (double)Screen.width / 960.0;
+		double scaleX = Screen.width / 960.0;
 		double scaleY = 1.0;
 		GUIStyle headerStyle = headerTextGUIStyle;
 		GUIStyle lineStyle = textGUIStyle;
 		if (VeldaTro.GetCurrentResolution() == ResolutionsEnum.e480x320)
 		{
-			scaleX = (double)Screen.width / 480.0;
+			scaleX = Screen.width / 480.0;
 			headerStyle = headerTextGUIStyleSmall;
 			lineStyle = textGUIStyleSmall;
 		}
@@ -497,13 +497,13 @@ public partial class FrontEnd : MonoBehaviour
 		Quaternion rotation = Quaternion.Euler(0f, 0f, 0f);
 		Vector3 scale = new Vector3((float)scaleX, (float)scaleY, 1f);
 		Matrix4x4 scaleMatrix = Matrix4x4.TRS(pos, rotation, scale);
-		lineSpacing = (int)((float)lineSpacing * (float)scaleY);
+		lineSpacing = (int)(lineSpacing * (float)scaleY);
 		// The scale is combined with the existing GUI matrix. The original matrix is restored at
 		// the end, so later GUI drawing is not scaled.
 		GUI.matrix = matrix * scaleMatrix;
-		double labelX = (float)0;
+		double labelX = 0;
 		double width = infoWindow.rect.width;
-		double labelY = (float)0;
+		double labelY = 0;
 		double height = infoWindow.rect.height;
 		if (VeldaTro.info.infoLineArray != null)
 		{
@@ -520,15 +520,15 @@ public partial class FrontEnd : MonoBehaviour
 				}
 				// Only lines between two spacings above the top and the window height are drawn.
 				// Off-screen lines still advance lineY.
-				if (!((double)((float)lineY + (float)((float)scrollOffset * (float)scaleY)) <= (float)((float)(-lineSpacing) * 2f)) && !((double)((float)lineY + (float)((float)scrollOffset * (float)scaleY)) >= height))
+				if (!((double)(lineY + (float)(scrollOffset * (float)scaleY)) <= (float)(-lineSpacing * 2f)) && !((double)(lineY + (float)(scrollOffset * (float)scaleY)) >= height))
 				{
 					if (isHeader)
 					{
-						GUI.Label(new Rect((float)labelX, (float)((float)((float)((float)lineY / (float)scaleY) + (float)labelY) + (float)scrollOffset), (float)width, (float)height), text, headerStyle);
+						GUI.Label(new Rect((float)labelX, (float)((float)((float)(lineY / (float)scaleY) + (float)labelY) + scrollOffset), (float)width, (float)height), text, headerStyle);
 					}
 					else
 					{
-						GUI.Label(new Rect((float)labelX, (float)((float)((float)((float)lineY / (float)scaleY) + (float)labelY) + (float)scrollOffset), (float)width, (float)height), text, lineStyle);
+						GUI.Label(new Rect((float)labelX, (float)((float)((float)(lineY / (float)scaleY) + (float)labelY) + scrollOffset), (float)width, (float)height), text, lineStyle);
 					}
 				}
 				if (isHeader)
@@ -563,7 +563,7 @@ public partial class FrontEnd : MonoBehaviour
 				GameObject gameObject = GameObject.Find("BriteTraGamePrefab");
 				if (gameObject == null)
 				{
-					gameObject = (GameObject)GameObject.Instantiate(veldaTroPrefab) as GameObject;
+					gameObject = (GameObject)GameObject.Instantiate(veldaTroPrefab);
 				}
 				hud = gameObject.GetComponent("Hud") as Hud;
 				// Set so the first Continue in the toolbars skips the reload.
@@ -608,11 +608,11 @@ public partial class FrontEnd : MonoBehaviour
 				// read-only folder. Both load in RECORD mode.
 				if (VeldaTro.currentLevelInfo.custom)
 				{
-					BLEEDLevelSaveLoad.PlaySavedLevel((string)VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, BLEEDIO.GetReadWritePath("LevelData/"), VCRINITMODE.RECORD);
+					BLEEDLevelSaveLoad.PlaySavedLevel(VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, BLEEDIO.GetReadWritePath("LevelData/"), VCRINITMODE.RECORD);
 				}
 				else
 				{
-					BLEEDLevelSaveLoad.PlaySavedLevel((string)VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, BLEEDIO.GetReadOnlyPath("LevelData/"), VCRINITMODE.RECORD);
+					BLEEDLevelSaveLoad.PlaySavedLevel(VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, BLEEDIO.GetReadOnlyPath("LevelData/"), VCRINITMODE.RECORD);
 				}
 				// Only the y component of Physics.gravity is replaced. Because this runs inside
 				// the try, a failed load leaves gravity unchanged.
@@ -638,7 +638,7 @@ public partial class FrontEnd : MonoBehaviour
 		{
 			// The replay file is named after the level file plus "_replay": "a" gives "a_replay",
 			// written under Replays/ in the read-write path.
-			string fileName = Boo.Lang.Runtime.RuntimeServices.op_Addition((string)VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, "_replay");
+			string fileName = Boo.Lang.Runtime.RuntimeServices.op_Addition(VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, "_replay");
 			BLEEDXML.WriteObjectToXML(VCRManager.VCR_GetRData(), BLEEDIO.GetReadWritePath("Replays/"), fileName);
 		}
 		catch (Exception ex)
@@ -658,11 +658,11 @@ public partial class FrontEnd : MonoBehaviour
 			BLEEDLevelSaveLoad.DumpLevel(true);
 			if (VeldaTro.currentLevelInfo.custom)
 			{
-				BLEEDLevelSaveLoad.PlaySavedLevel((string)VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, BLEEDIO.GetReadWritePath("LevelData/"), VCRINITMODE.RECORD);
+				BLEEDLevelSaveLoad.PlaySavedLevel(VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, BLEEDIO.GetReadWritePath("LevelData/"), VCRINITMODE.RECORD);
 			}
 			else
 			{
-				BLEEDLevelSaveLoad.PlaySavedLevel((string)VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, BLEEDIO.GetReadOnlyPath("LevelData/"), vcrInitMode);
+				BLEEDLevelSaveLoad.PlaySavedLevel(VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, BLEEDIO.GetReadOnlyPath("LevelData/"), vcrInitMode);
 			}
 		}
 		catch (Exception)
@@ -672,7 +672,7 @@ public partial class FrontEnd : MonoBehaviour
 		GameObject gameObject = GameObject.Find("BriteTraGamePrefab");
 		if (gameObject == null)
 		{
-			gameObject = (GameObject)GameObject.Instantiate(veldaTroPrefab) as GameObject;
+			gameObject = (GameObject)GameObject.Instantiate(veldaTroPrefab);
 		}
 		hud = gameObject.GetComponent("Hud") as Hud;
 	}

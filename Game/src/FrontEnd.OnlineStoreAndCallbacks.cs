@@ -57,7 +57,7 @@ public partial class FrontEnd
     /// <summary>FrontEnd: Callback function to play one of a number of victory audio clips.</summary>
     public virtual void PlayCelebrationClip()
     {
-        PlayAudioClip(((AudioClip)(randomSuccessClips[((int)Math.Floor((UnityEngine.Random.Range(0, 0.999f)*randomSuccessClips.Length)))])));
+        PlayAudioClip(randomSuccessClips[((int)Math.Floor((UnityEngine.Random.Range(0, 0.999f) * randomSuccessClips.Length)))]);
     }
 
     /// <summary>FrontEnd: Plays the specified AudioClip.</summary>
@@ -96,7 +96,7 @@ public partial class FrontEnd
         float boxY = default(float);
         float boxX = default(float);
     
-        topBannerUIC = (uiComponentHash[(object)"ToolbarWindow"] as UIComponent);
+        topBannerUIC = (uiComponentHash["ToolbarWindow"] as UIComponent);
         Rect controlsPanelRect = new Rect(0, 0, screenSize.x, topBannerUIC.rect.y);
 
         var headerStyle = new GUIStyle();
@@ -113,8 +113,8 @@ public partial class FrontEnd
         GUI.Box(new Rect(boxX, boxY, boxWidth, boxHeight), string.Empty);
         GUI.Label(new Rect(boxX, boxY, boxWidth, 25), "BriteTra Score Metrics", headerStyle);
     
-        UIC = (uiComponentHash[(object)"ScoreMetricsLevelLabel1"] as UIComponent);
-        UIC2 = (uiComponentHash[(object)"ScoreMetricsLevelLabel2"] as UIComponent);
+        UIC = (uiComponentHash["ScoreMetricsLevelLabel1"] as UIComponent);
+        UIC2 = (uiComponentHash["ScoreMetricsLevelLabel2"] as UIComponent);
         labelGap = (int)(UIC2.rect.y - UIC.rect.y);
     
         storeScrollViewVector = GUI.BeginScrollView(new Rect(boxX, boxY+labelGap, boxWidth, boxHeight-labelGap-labelGap), storeScrollViewVector,
@@ -122,19 +122,19 @@ public partial class FrontEnd
     
         float labelHeight;
         int j = 0;
-        labelHeight = (float)UIC.rect.y;
+        labelHeight = UIC.rect.y;
     
-        var rectForWorldLabel = ((UIComponent)uiComponentHash[(object)"ScoreMetricsLevelLabel1"]).rect;
-        var rectForScoreLabel = ((UIComponent)uiComponentHash[(object)"ScoreMetricsScoreLabel"]).rect;
-        var rectForTimesLabel = ((UIComponent)uiComponentHash[(object)"ScoreMetricsTimesLabel"]).rect;
-        var clearButtonUIC = (uiComponentHash[(object)"ScoreMetricsClearButton"] as UIComponent);
+        var rectForWorldLabel = ((UIComponent)uiComponentHash["ScoreMetricsLevelLabel1"]).rect;
+        var rectForScoreLabel = ((UIComponent)uiComponentHash["ScoreMetricsScoreLabel"]).rect;
+        var rectForTimesLabel = ((UIComponent)uiComponentHash["ScoreMetricsTimesLabel"]).rect;
+        var clearButtonUIC = (uiComponentHash["ScoreMetricsClearButton"] as UIComponent);
     
         foreach (ScoreMetric scoreMetric in VeldaTro.scoreMetricsArray)
         {
             GUI.Label(new Rect(rectForWorldLabel.x, labelHeight, rectForWorldLabel.width, rectForWorldLabel.height), string.Concat(scoreMetric.world, "-", scoreMetric.level));
             GUI.Label(new Rect(rectForScoreLabel.x, labelHeight, rectForScoreLabel.width, rectForScoreLabel.height), scoreMetric.score.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
             GUI.Label(new Rect(rectForTimesLabel.x, labelHeight, rectForTimesLabel.width, rectForTimesLabel.height), scoreMetric.times.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
-            labelHeight += (float)labelGap;
+            labelHeight += labelGap;
             j++;
         }
         GUI.EndScrollView();
@@ -246,9 +246,9 @@ public partial class FrontEnd
             for (i = 0; i < 100; i++)
             {
                 this.world = (int)(UnityEngine.Random.Range(0, 0.999f)* VeldaTro.info.worldInfoArray.Length);
-                SetLevel((int)(UnityEngine.Random.Range(0, 0.999f)* ((WorldInfo)VeldaTro.info.worldInfoArray[world]).firstCustomLevel-1));
+                SetLevel((int)(UnityEngine.Random.Range(0, 0.999f)* VeldaTro.info.worldInfoArray[world].firstCustomLevel-1));
     
-                if (((LevelInfo)((WorldInfo)VeldaTro.info.worldInfoArray[world]).levelInfoArray[level]).onlineAllowed)
+                if (VeldaTro.info.worldInfoArray[world].levelInfoArray[level].onlineAllowed)
                 {
                     break;
                 }
@@ -258,8 +258,8 @@ public partial class FrontEnd
                 SetLevel(-1);
                 for (i = 0; i < VeldaTro.info.worldInfoArray.Length; i++)
                 { 
-                    for (int j = 0; j < ((WorldInfo)VeldaTro.info.worldInfoArray[i]).firstCustomLevel-1; j++)
-                        if(((LevelInfo)((WorldInfo)VeldaTro.info.worldInfoArray[i]).levelInfoArray[j]).onlineAllowed == levelSelected) {
+                    for (int j = 0; j < VeldaTro.info.worldInfoArray[i].firstCustomLevel-1; j++)
+                        if(VeldaTro.info.worldInfoArray[i].levelInfoArray[j].onlineAllowed == levelSelected) {
                             world = i;
                             SetLevel(j);
                             break;
@@ -337,8 +337,8 @@ public partial class FrontEnd
             remotePlayer.ballType = results.ballType;
         }
     
-        ScoreKeeper.horseBreadcrumbArray = new Array((IEnumerable)results.horseBreadcrumbArray);
-        ScoreKeeper.horseCollisionArray = new Array((IEnumerable)results.horseCollisionArray);
+        ScoreKeeper.horseBreadcrumbArray = new Array(results.horseBreadcrumbArray);
+        ScoreKeeper.horseCollisionArray = new Array(results.horseCollisionArray);
         ScoreKeeper.OnShotStarted();
         ScoreKeeper.OnShotEnded();
         oldShotState = ShotStateEnum.Aiming;
