@@ -5,7 +5,6 @@ public partial class FrontEnd : MonoBehaviour {
 	
 	public virtual void Update () 
 	{
-		bool bTest = true;
 		int i;
 		
 		if (Input.GetKeyDown(KeyCode.Escape))
@@ -150,7 +149,7 @@ public partial class FrontEnd : MonoBehaviour {
 			{
 				// The array holds untyped entries, so each one is cast before its fields are read.
 				Achievement ach = (VeldaTro.achievementArray[i] as Achievement);
-				if (ach.completed == bTest && !ach.postedToGameCenter)
+				if (ach.completed && !ach.postedToGameCenter)
 				{
 					UnityEngine.Debug.Log("POSTING ACHIEVEMENT TO GAMECENTER:" + ach.gameCenterId);
 					
