@@ -198,23 +198,23 @@ public partial class FrontEnd : MonoBehaviour {
 
 		if ( levelPageCount > 1 || ballTypePageCount > 1 ) {
 			UIComponent pageUIComponent = uiComponentHash [ "CurrentPageIndicator" ] as UIComponent;
-			int offsetX = (int)( pageUIComponent.rect.width / 2 );
+			int halfDotWidth = (int)( pageUIComponent.rect.width / 2 );
 			// The dots are centred on the indicator's x. Each dot is one width wide and the row
 			// starts half a width per page to the left of x, so 3 pages of 20-pixel dots start 30
 			// pixels left of x.
-			float offsetY = pageUIComponent.rect.x - offsetX * levelPageCount;
+			float startX = pageUIComponent.rect.x - halfDotWidth * levelPageCount;
 			// When a second (ball) row exists, the two rows are split half a height above and
 			// below the indicator's y. Otherwise the single row sits on y itself.
 			float startY = ( ballTypePageCount <= 0 ? pageUIComponent.rect.y : pageUIComponent.rect.y - pageUIComponent.rect.height / 2 );
 			for ( int i = 0; i < levelPageCount; i++ ) {
-				if ( levelPageCurrent == i ) GUI.DrawTexture ( new Rect( offsetY + pageUIComponent.rect.width * i, startY, pageUIComponent.rect.width, pageUIComponent.rect.height ), currentPageSelectedTexture );
-				else GUI.DrawTexture ( new Rect( offsetY + pageUIComponent.rect.width * i, startY, pageUIComponent.rect.width, pageUIComponent.rect.height ), currentPageUnselectedTexture );
+				if ( levelPageCurrent == i ) GUI.DrawTexture ( new Rect( startX + pageUIComponent.rect.width * i, startY, pageUIComponent.rect.width, pageUIComponent.rect.height ), currentPageSelectedTexture );
+				else GUI.DrawTexture ( new Rect( startX + pageUIComponent.rect.width * i, startY, pageUIComponent.rect.width, pageUIComponent.rect.height ), currentPageUnselectedTexture );
 			}
-			offsetY = pageUIComponent.rect.x - offsetX * ballTypePageCount;
+			startX = pageUIComponent.rect.x - halfDotWidth * ballTypePageCount;
 			startY = ( ballTypePageCount <= 0 ? pageUIComponent.rect.y : pageUIComponent.rect.y + pageUIComponent.rect.height / 2 );
 			for ( int j = 0; j < ballTypePageCount; j++ ) {
-				if ( ballTypePageCurrent == j ) GUI.DrawTexture ( new Rect( offsetY + pageUIComponent.rect.width * j, startY, pageUIComponent.rect.width, pageUIComponent.rect.height ), currentPageSelectedTexture );
-				else GUI.DrawTexture ( new Rect( offsetY + pageUIComponent.rect.width * j, startY, pageUIComponent.rect.width, pageUIComponent.rect.height ), currentPageUnselectedTexture );
+				if ( ballTypePageCurrent == j ) GUI.DrawTexture ( new Rect( startX + pageUIComponent.rect.width * j, startY, pageUIComponent.rect.width, pageUIComponent.rect.height ), currentPageSelectedTexture );
+				else GUI.DrawTexture ( new Rect( startX + pageUIComponent.rect.width * j, startY, pageUIComponent.rect.width, pageUIComponent.rect.height ), currentPageUnselectedTexture );
 			}			
 		}
 	}
@@ -243,15 +243,13 @@ public partial class FrontEnd : MonoBehaviour {
 			startX = (int)buttonUIComponent.rect.width;
 		}
 		
-		int tickerStartX = startX;
 		string tickerText = WebViewB.GetTickerTitle( currentTickerNewsItemIndex ) + "...";
 		int tickerPixelWidth = tickerTitlePixelWidthArray[ currentTickerNewsItemIndex ];
-		if ( VeldaTro.GetCurrentResolution() == ResolutionsEnum.e480x320 ) GUI.Label ( new Rect( tickerStartX, 0, tickerPixelWidth, 60 ), tickerText + " ", tickerTextGUIStyleSmall );
-		else GUI.Label ( new Rect( tickerStartX, 0, tickerPixelWidth, 60 ), tickerText + " ", tickerTextGUIStyle );
+		if ( VeldaTro.GetCurrentResolution() == ResolutionsEnum.e480x320 ) GUI.Label ( new Rect( startX, 0, tickerPixelWidth, 60 ), tickerText + " ", tickerTextGUIStyleSmall );
+		else GUI.Label ( new Rect( startX, 0, tickerPixelWidth, 60 ), tickerText + " ", tickerTextGUIStyle );
 	}
 	
 	public virtual void DoSinglePlayerStartToolbarWindow () {
-		FrontEnd frontEnd = this;
 		UIComponent buttonUIComponent = null;
 
 		if ( VeldaTro.achievementNotificationQueue.length > 0 ) {
@@ -309,14 +307,14 @@ public partial class FrontEnd : MonoBehaviour {
 							ScoreKeeper.ResetScore();
 							BLEEDLevelSaveLoad.DumpLevel( true );
 							level++;
-							frontEnd.LaunchLevel();
+							LaunchLevel();
 	
-							GameObject veldaTroPrefab = GameObject.Find( "BriteTraGamePrefab" );
+							GameObject gameObject = GameObject.Find( "BriteTraGamePrefab" );
 							// Reuses the game prefab already in the scene and only instantiates a
 							// new one when none is found, so the hud reference always points at a
 							// live object.
-							if ( veldaTroPrefab == null ) veldaTroPrefab = Instantiate( this.veldaTroPrefab ) as GameObject;
-							hud = veldaTroPrefab.GetComponent( "Hud" ) as Hud;
+							if ( gameObject == null ) gameObject = Instantiate( veldaTroPrefab ) as GameObject;
+							hud = gameObject.GetComponent( "Hud" ) as Hud;
 							
 							firstAttemptSinceLoad = false;
 							ScoreKeeper.SetInputEnabled( true );
@@ -519,14 +517,12 @@ public partial class FrontEnd : MonoBehaviour {
 			GUI.DrawTexture ( buttonUIComponent.rect, !VeldaTro.status.muteOptionOn ? muteOffButtonTexture : muteOnButtonTexture );
 			if ( GUI.Button( buttonUIComponent.rect, string.Empty, transparentGUIStyle ) ) {
 				PlayAudioClip ( buttonPressClip );
-				frontEnd.SetMuteOption ( !VeldaTro.status.muteOptionOn );
+				SetMuteOption ( !VeldaTro.status.muteOptionOn );
 			}
 		}
 	}
 	
 	public virtual void DoPauseWindow () {
-		FrontEnd frontEnd = this;
-
 		UIComponent buttonUIComponent;
 
 		buttonUIComponent = uiComponentHash [ "ToolbarMuteButton" ] as UIComponent;
@@ -534,7 +530,7 @@ public partial class FrontEnd : MonoBehaviour {
 		if ( GUI.Button( buttonUIComponent.rect, string.Empty, transparentGUIStyle ) ) {
 			PlayAudioClip ( buttonPressClip );
 
-			frontEnd.SetMuteOption ( !VeldaTro.status.muteOptionOn );
+			SetMuteOption ( !VeldaTro.status.muteOptionOn );
 		}
 
 		if ( ScoreKeeper.instantReplayAvailable && !ScoreKeeper.shotInProgress ) {
@@ -554,7 +550,6 @@ public partial class FrontEnd : MonoBehaviour {
 	}
 	
 	public virtual void DoMultiplayerStartToolbarWindow () {
-		var frontEnd = this;
 		UIComponent buttonUIComponent = null;
 
 		buttonUIComponent = uiComponentHash [ "ToolbarContinueButton" ] as UIComponent;
@@ -568,7 +563,7 @@ public partial class FrontEnd : MonoBehaviour {
 				// it in record mode.
 				if ( !firstAttemptSinceLoad ) {
 					PlayAudioClip ( buttonPressClip );
-					frontEnd.RelaunchLevel( VCRINITMODE.RECORD );
+					RelaunchLevel( VCRINITMODE.RECORD );
 				}
 
 				if ( ScoreKeeper.viewingInstantReplay ) ScoreKeeper.viewingInstantReplay = false;
@@ -581,7 +576,7 @@ public partial class FrontEnd : MonoBehaviour {
 				PlayAudioClip ( buttonPressClip );
 				ScoreKeeper.instantReplayAvailable = false;
 				ScoreKeeper.StartGame( GameModeEnum.Multiplayer );
-				frontEnd.RelaunchLevel( VCRINITMODE.RECORD );
+				RelaunchLevel( VCRINITMODE.RECORD );
 				firstAttemptSinceLoad = true;
 			}
 		}
@@ -625,7 +620,7 @@ public partial class FrontEnd : MonoBehaviour {
 			GUI.DrawTexture ( buttonUIComponent.rect, !VeldaTro.status.muteOptionOn ? muteOffButtonTexture : muteOnButtonTexture );
 			if ( GUI.Button( buttonUIComponent.rect, string.Empty, transparentGUIStyle ) ) {
 				PlayAudioClip ( buttonPressClip );
-				frontEnd.SetMuteOption ( !VeldaTro.status.muteOptionOn );
+				SetMuteOption ( !VeldaTro.status.muteOptionOn );
 			}	
 	}
 }
