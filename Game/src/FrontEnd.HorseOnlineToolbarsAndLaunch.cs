@@ -42,7 +42,6 @@ public partial class FrontEnd : MonoBehaviour
 	/// </summary>
 	public virtual void DoMultiplayerHorseStartToolbarWindow()
 	{
-		FrontEnd frontEnd = this;
 		UIComponent uiComponent = null;
 		Player player1 = ScoreKeeper.playerScoreArray[0] as Player;
 		Player player2 = ScoreKeeper.playerScoreArray[1] as Player;
@@ -65,11 +64,11 @@ public partial class FrontEnd : MonoBehaviour
 						// In Copy state the level reloads in PAUSE mode, otherwise in RECORD mode.
 						if (ScoreKeeper.horseState == HorseStateEnum.Copy)
 						{
-							frontEnd.RelaunchLevel(VCRINITMODE.PAUSE);
+							RelaunchLevel(VCRINITMODE.PAUSE);
 						}
 						else
 						{
-							frontEnd.RelaunchLevel(VCRINITMODE.RECORD);
+							RelaunchLevel(VCRINITMODE.RECORD);
 						}
 					}
 					if (ScoreKeeper.viewingInstantReplay)
@@ -92,7 +91,7 @@ public partial class FrontEnd : MonoBehaviour
 				{
 					ScoreKeeper.instantReplayAvailable = false;
 					ScoreKeeper.StartGame(GameModeEnum.MultiplayerHorse);
-					frontEnd.RelaunchLevel(VCRINITMODE.RECORD);
+					RelaunchLevel(VCRINITMODE.RECORD);
 					ScoreKeeper.SetInputEnabled(false);
 					SetFrontEndState(FrontEndStateEnum.InGameMultiplayerHorseStart);
 				}
@@ -150,7 +149,7 @@ public partial class FrontEnd : MonoBehaviour
 		if (GUI.Button(uiComponent.rect, string.Empty, transparentGUIStyle))
 		{
 			PlayAudioClip(buttonPressClip);
-			frontEnd.SetMuteOption(!VeldaTro.status.muteOptionOn);
+			SetMuteOption(!VeldaTro.status.muteOptionOn);
 		}
 	}
 
@@ -160,7 +159,6 @@ public partial class FrontEnd : MonoBehaviour
 	/// </summary>
 	public virtual void DoOnlineHorseStartToolbarWindow()
 	{
-		FrontEnd frontEnd = this;
 		UIComponent uiComponent = null;
 		Player player1 = ScoreKeeper.playerScoreArray[0] as Player;
 		Player player2 = ScoreKeeper.playerScoreArray[1] as Player;
@@ -223,7 +221,7 @@ public partial class FrontEnd : MonoBehaviour
 						ScoreKeeper.viewingInstantReplay = true;
 						ScoreKeeper.SetInputEnabled(false);
 						ScoreKeeper.ResetScore();
-						frontEnd.RelaunchLevel(VCRINITMODE.PLAY);
+						RelaunchLevel(VCRINITMODE.PLAY);
 						PushFrontEndState(frontEndState);
 						SetFrontEndState(FrontEndStateEnum.InGameInstantReplay);
 						return;
@@ -235,11 +233,11 @@ public partial class FrontEnd : MonoBehaviour
 						// mode.
 						if (ScoreKeeper.horseState == HorseStateEnum.Copy)
 						{
-							frontEnd.RelaunchLevel(VCRINITMODE.PLAY);
+							RelaunchLevel(VCRINITMODE.PLAY);
 						}
 						else
 						{
-							frontEnd.RelaunchLevel(VCRINITMODE.RECORD);
+							RelaunchLevel(VCRINITMODE.RECORD);
 						}
 					}
 					if (ScoreKeeper.viewingInstantReplay)
@@ -320,7 +318,7 @@ public partial class FrontEnd : MonoBehaviour
 			if (GUI.Button(uiComponent.rect, string.Empty, transparentGUIStyle))
 			{
 				PlayAudioClip(buttonPressClip);
-				frontEnd.SetMuteOption(!VeldaTro.status.muteOptionOn);
+				SetMuteOption(!VeldaTro.status.muteOptionOn);
 			}
 		}
 	}
@@ -332,7 +330,6 @@ public partial class FrontEnd : MonoBehaviour
 	/// </summary>
 	public virtual void DoOnlineMultiplayerStartToolbarWindow()
 	{
-		FrontEnd frontEnd = this;
 		UIComponent uiComponent = null;
 		if (confirmingQuit)
 		{
@@ -384,7 +381,7 @@ public partial class FrontEnd : MonoBehaviour
 						if (!firstAttemptSinceLoad)
 						{
 							PlayAudioClip(buttonPressClip);
-							frontEnd.RelaunchLevel(VCRINITMODE.RECORD);
+							RelaunchLevel(VCRINITMODE.RECORD);
 						}
 						if (ScoreKeeper.viewingInstantReplay)
 						{
@@ -457,7 +454,7 @@ public partial class FrontEnd : MonoBehaviour
 			if (GUI.Button(uiComponent.rect, string.Empty, transparentGUIStyle))
 			{
 				PlayAudioClip(buttonPressClip);
-				frontEnd.SetMuteOption(!VeldaTro.status.muteOptionOn);
+				SetMuteOption(!VeldaTro.status.muteOptionOn);
 			}
 		}
 	}
@@ -549,15 +546,13 @@ public partial class FrontEnd : MonoBehaviour
 
 	public virtual void LevelSelected()
 	{
-		FrontEnd frontEnd = this;
-		LevelSelectModeEnum levelSelectModeEnum = levelSelectMode;
 		// Locked levels are ignored. In Leaderboards mode the level is not loaded; only the state
 		// changes.
-		if (levelSelectModeEnum == LevelSelectModeEnum.Game)
+		if (levelSelectMode == LevelSelectModeEnum.Game)
 		{
 			if (!VeldaTro.status.worldStatusArray[world].levelStatusArray[level].locked)
 			{
-				frontEnd.LaunchLevel();
+				LaunchLevel();
 				// The game object is reused when a copy of that name already exists, otherwise it
 				// is made from the prefab. hud is refreshed from it either way.
 				GameObject gameObject = GameObject.Find("BriteTraGamePrefab");
@@ -571,25 +566,24 @@ public partial class FrontEnd : MonoBehaviour
 				ScoreKeeper.SetInputEnabled(false);
 				// Mode values 1, 2 and 4 pick a start state. Any other value loads the level but
 				// leaves the front-end state as it is.
-				int mode = gameMode;
-				if (mode == 1)
+				if (gameMode == (int)GameModeEnum.SinglePlayer)
 				{
 					DeterminePerfectBall();
 					// The stored high score is captured before play begins.
 					oldHighScore = VeldaTro.status.worldStatusArray[world].levelStatusArray[level].highScore;
 					SetFrontEndState(FrontEndStateEnum.InGameSinglePlayerStart);
 				}
-				else if (mode == 2)
+				else if (gameMode == (int)GameModeEnum.Multiplayer)
 				{
 					SetFrontEndState(FrontEndStateEnum.InGameMultiplayerStart);
 				}
-				else if (mode == 4)
+				else if (gameMode == (int)GameModeEnum.MultiplayerHorse)
 				{
 					SetFrontEndState(FrontEndStateEnum.InGameMultiplayerHorseStart);
 				}
 			}
 		}
-		else if (levelSelectModeEnum == LevelSelectModeEnum.Leaderboards)
+		else if (levelSelectMode == LevelSelectModeEnum.Leaderboards)
 		{
 			SetFrontEndState(FrontEndStateEnum.LevelLeaderboard);
 		}
