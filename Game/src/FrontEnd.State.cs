@@ -86,8 +86,8 @@ public partial class FrontEnd : MonoBehaviour {
 		case FrontEndStateEnum.TitleScreen:
 			titleStartScreen = UnityEngine.Object.Instantiate (UnityEngine.Resources.Load ("GamePrefabs/StartScreen")) as GameObject;
 			titleStartScreen.transform.position = new Vector3 (0, 1.415844f, -24.5f);
-			double num2 = 1.333333f / ((float)Screen.width / Screen.height);
-			titleStartScreen.transform.localScale = new Vector3 ((float)num2, 1.07f, 1);
+			double widthScale = 1.333333f / ((float)Screen.width / Screen.height);
+			titleStartScreen.transform.localScale = new Vector3 ((float)widthScale, 1.07f, 1);
 					musicPlayer.PlayStinger ();
 			break;
 		case FrontEndStateEnum.MainMenu:
@@ -105,13 +105,13 @@ public partial class FrontEnd : MonoBehaviour {
 			
 			// The scroll step is the gap between the first two world buttons. For example, world 2
 			// with a 300 gap gives an offset of -600.
-			var uiComponent2 = uiComponentHash ["WorldMenuWorldButton1"] as UIComponent;
-			var uiComponent3 = uiComponentHash ["WorldMenuWorldButton2"] as UIComponent;
-			float num3 = uiComponent3.rect.x - uiComponent2.rect.x;
+			var firstWorldButton = uiComponentHash ["WorldMenuWorldButton1"] as UIComponent;
+			var secondWorldButton = uiComponentHash ["WorldMenuWorldButton2"] as UIComponent;
+			float worldButtonGap = secondWorldButton.rect.x - firstWorldButton.rect.x;
 			
                     // Both offsets are set equal so the list snaps into place instead of
                     // animating.
-                    horizScrollOffset = desiredHorizScrollOffset = (int)(-world * num3);
+                    horizScrollOffset = desiredHorizScrollOffset = (int)(-world * worldButtonGap);
 			horizScrolling = false;
                     worldButtonTextureArray [0] = Resources.Load ("UI/DP_ui_location_basics") as Texture;
                     worldButtonTextureArray [1] = Resources.Load ("UI/DP_ui_location_backyard") as Texture;
