@@ -85,8 +85,8 @@ public partial class FrontEnd
     public virtual void DoScoreMetricsWindow()
     {
         UIComponent topBannerUIC = null;
-        UIComponent UIC = null;
-        UIComponent UIC2 = null;
+        UIComponent levelLabel1UIC = null;
+        UIComponent levelLabel2UIC = null;
         int labelGap = 25;
 
         // These variables are EXPLICITLY always assigned below before being used.
@@ -113,16 +113,16 @@ public partial class FrontEnd
         GUI.Box(new Rect(boxX, boxY, boxWidth, boxHeight), string.Empty);
         GUI.Label(new Rect(boxX, boxY, boxWidth, 25), "BriteTra Score Metrics", headerStyle);
     
-        UIC = (uiComponentHash["ScoreMetricsLevelLabel1"] as UIComponent);
-        UIC2 = (uiComponentHash["ScoreMetricsLevelLabel2"] as UIComponent);
-        labelGap = (int)(UIC2.rect.y - UIC.rect.y);
+        levelLabel1UIC = (uiComponentHash["ScoreMetricsLevelLabel1"] as UIComponent);
+        levelLabel2UIC = (uiComponentHash["ScoreMetricsLevelLabel2"] as UIComponent);
+        labelGap = (int)(levelLabel2UIC.rect.y - levelLabel1UIC.rect.y);
     
         storeScrollViewVector = GUI.BeginScrollView(new Rect(boxX, boxY+labelGap, boxWidth, boxHeight-labelGap-labelGap), storeScrollViewVector,
             new Rect(0, 0, boxWidth-20, scrollViewHeight));
     
         float labelHeight;
         int j = 0;
-        labelHeight = UIC.rect.y;
+        labelHeight = levelLabel1UIC.rect.y;
     
         var rectForWorldLabel = ((UIComponent)uiComponentHash["ScoreMetricsLevelLabel1"]).rect;
         var rectForScoreLabel = ((UIComponent)uiComponentHash["ScoreMetricsScoreLabel"]).rect;
@@ -229,8 +229,6 @@ public partial class FrontEnd
     public virtual void OnlineHandleHandShakeMessage(
         string paramString
     ){
-        bool levelSelected = true;
-        FrontEnd self_ = this;
         if (frontEndState != FrontEndStateEnum.OnlineHandShaking)
         {
             return;
@@ -259,7 +257,7 @@ public partial class FrontEnd
                 for (i = 0; i < VeldaTro.info.worldInfoArray.Length; i++)
                 { 
                     for (int j = 0; j < VeldaTro.info.worldInfoArray[i].firstCustomLevel-1; j++)
-                        if(VeldaTro.info.worldInfoArray[i].levelInfoArray[j].onlineAllowed == levelSelected) {
+                        if(VeldaTro.info.worldInfoArray[i].levelInfoArray[j].onlineAllowed) {
                             world = i;
                             SetLevel(j);
                             break;
@@ -278,10 +276,10 @@ public partial class FrontEnd
             GameCenterMultiplayerBinding.sendMessageToAllPeers("FrontEnd", "OnlineHandleLoadLevelMessage", RuntimeServices.op_Addition(RuntimeServices.op_Addition(world, "-"), level), true);
     
             levelSelectMode = LevelSelectModeEnum.Game;
-            self_.LaunchLevel();
-            GameObject obj = GameObject.Find("BriteTraGamePrefab");
-            if (obj == null) obj = (GameObject)GameObject.Instantiate(veldaTroPrefab);
-            hud = (Hud)obj.GetComponent("Hud");
+            LaunchLevel();
+            GameObject gameObject = GameObject.Find("BriteTraGamePrefab");
+            if (gameObject == null) gameObject = (GameObject)GameObject.Instantiate(veldaTroPrefab);
+            hud = (Hud)gameObject.GetComponent("Hud");
     
             firstAttemptSinceLoad = true;
 
@@ -298,20 +296,19 @@ public partial class FrontEnd
     public virtual void OnlineHandleLoadLevelMessage(
         string messageParams
     ){
-        FrontEnd self_ = this;
         Debug.Log(RuntimeServices.op_Addition("HandleLoadLevelMessage", messageParams));
         if (!localPlayerIsPlayer1)
         {
-            int wordLevelSeperator = messageParams.IndexOf("-");
-            world = UnityBuiltins.parseInt(messageParams.Substring(0, wordLevelSeperator));
-            SetLevel(UnityBuiltins.parseInt(messageParams.Substring(wordLevelSeperator + 1, messageParams.Length - (wordLevelSeperator + 1))));
+            int worldLevelSeparator = messageParams.IndexOf("-");
+            world = UnityBuiltins.parseInt(messageParams.Substring(0, worldLevelSeparator));
+            SetLevel(UnityBuiltins.parseInt(messageParams.Substring(worldLevelSeparator + 1, messageParams.Length - (worldLevelSeparator + 1))));
     
             Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Loading Level: World=", world), " level="), level));
             levelSelectMode = LevelSelectModeEnum.Game;
-            self_.LaunchLevel();
-            GameObject obj = GameObject.Find("BriteTraGamePrefab");
-            if (obj == null) obj = (GameObject)GameObject.Instantiate(veldaTroPrefab);
-            hud = (Hud)obj.GetComponent("Hud");
+            LaunchLevel();
+            GameObject gameObject = GameObject.Find("BriteTraGamePrefab");
+            if (gameObject == null) gameObject = (GameObject)GameObject.Instantiate(veldaTroPrefab);
+            hud = (Hud)gameObject.GetComponent("Hud");
             firstAttemptSinceLoad = true;
             this.remotePlayerShotState = ShotStateEnum.Aiming;
 
@@ -682,8 +679,8 @@ public partial class FrontEnd
         if (achievementPostPending)
         {
             Debug.Log("GameCenter reportAchievement() succeeded.");
-            Achievement g = (Achievement)VeldaTro.achievementArray[achievementPostIndex];
-            g.postedToGameCenter = true;
+            Achievement achievement = (Achievement)VeldaTro.achievementArray[achievementPostIndex];
+            achievement.postedToGameCenter = true;
             VeldaTro.SaveAchievementPostedToGameCenter(achievementPostIndex);
             achievementPostPending = false;
         }
