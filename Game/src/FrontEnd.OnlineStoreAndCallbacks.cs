@@ -121,7 +121,6 @@ public partial class FrontEnd
             new Rect(0, 0, boxWidth-20, scrollViewHeight));
     
         float labelHeight;
-        int j = 0;
         labelHeight = levelLabel1UIC.rect.y;
     
         var rectForWorldLabel = ((UIComponent)uiComponentHash["ScoreMetricsLevelLabel1"]).rect;
@@ -135,7 +134,6 @@ public partial class FrontEnd
             GUI.Label(new Rect(rectForScoreLabel.x, labelHeight, rectForScoreLabel.width, rectForScoreLabel.height), scoreMetric.score.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
             GUI.Label(new Rect(rectForTimesLabel.x, labelHeight, rectForTimesLabel.width, rectForTimesLabel.height), scoreMetric.times.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
             labelHeight += labelGap;
-            j++;
         }
         GUI.EndScrollView();
     }
