@@ -219,7 +219,7 @@ public partial class FrontEnd : MonoBehaviour {
 		}
 	}
 	public virtual void DoMainMenuTickerWindow () {
-		UIComponent buttonUIComponent;
+		UIComponent tickerLineUIComponent;
 
 		// With no messages the index arrays below would have nothing to refer to, so nothing is
 		// drawn.
@@ -227,12 +227,12 @@ public partial class FrontEnd : MonoBehaviour {
 			return;
 		}
 
-		buttonUIComponent = uiComponentHash [ "MainMenuTickerLine" ] as UIComponent;
+		tickerLineUIComponent = uiComponentHash [ "MainMenuTickerLine" ] as UIComponent;
 		
 		// The ticker scrolls one full line width every 5 units of tickerWindowTimer. With a
 		// 400-pixel line that is 80 pixels per unit, and text enters from the right edge.
-		float pixelsPerTick = buttonUIComponent.rect.width / 5.0f; 
-		int startX = (int)( buttonUIComponent.rect.width - tickerWindowTimer * pixelsPerTick );
+		float pixelsPerTick = tickerLineUIComponent.rect.width / 5.0f; 
+		int startX = (int)( tickerLineUIComponent.rect.width - tickerWindowTimer * pixelsPerTick );
 		// The item has fully left the line once its left edge is further left than its own pixel
 		// width. The next message then starts at the right edge, wrapping to the first message
 		// after the last one.
@@ -240,7 +240,7 @@ public partial class FrontEnd : MonoBehaviour {
 			currentTickerNewsItemIndex++;
 			if ( currentTickerNewsItemIndex >= WebViewB.GetTotalTickerMessages() ) currentTickerNewsItemIndex = 0;
 			tickerWindowTimer = 0;
-			startX = (int)buttonUIComponent.rect.width;
+			startX = (int)tickerLineUIComponent.rect.width;
 		}
 		
 		string tickerText = WebViewB.GetTickerTitle( currentTickerNewsItemIndex ) + "...";
