@@ -42,7 +42,6 @@ public partial class FrontEnd : MonoBehaviour
 	/// </summary>
 	public virtual void DoMultiplayerHorseStartToolbarWindow()
 	{
-		FrontEnd frontEnd = this;
 		UIComponent uiComponent = null;
 		Player player1 = ScoreKeeper.playerScoreArray[0] as Player;
 		Player player2 = ScoreKeeper.playerScoreArray[1] as Player;
@@ -65,11 +64,11 @@ public partial class FrontEnd : MonoBehaviour
 						// In Copy state the level reloads in PAUSE mode, otherwise in RECORD mode.
 						if (ScoreKeeper.horseState == HorseStateEnum.Copy)
 						{
-							frontEnd.RelaunchLevel(VCRINITMODE.PAUSE);
+							RelaunchLevel(VCRINITMODE.PAUSE);
 						}
 						else
 						{
-							frontEnd.RelaunchLevel(VCRINITMODE.RECORD);
+							RelaunchLevel(VCRINITMODE.RECORD);
 						}
 					}
 					if (ScoreKeeper.viewingInstantReplay)
@@ -92,7 +91,7 @@ public partial class FrontEnd : MonoBehaviour
 				{
 					ScoreKeeper.instantReplayAvailable = false;
 					ScoreKeeper.StartGame(GameModeEnum.MultiplayerHorse);
-					frontEnd.RelaunchLevel(VCRINITMODE.RECORD);
+					RelaunchLevel(VCRINITMODE.RECORD);
 					ScoreKeeper.SetInputEnabled(false);
 					SetFrontEndState(FrontEndStateEnum.InGameMultiplayerHorseStart);
 				}
@@ -140,7 +139,7 @@ public partial class FrontEnd : MonoBehaviour
 				BLEEDLevelSaveLoad.DumpLevel(true);
 				// The replay is played from the level file, a custom one from the read-write LevelData
 				// folder and a built-in one from the read-only folder, in PLAY mode.
-				BLEEDLevelSaveLoad.PlaySavedLevel((string)VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, VeldaTro.info.worldInfoArray[world].levelInfoArray[level].custom ? BLEEDIO.GetReadWritePath("LevelData/") : BLEEDIO.GetReadOnlyPath("LevelData/"), VCRINITMODE.PLAY);
+				BLEEDLevelSaveLoad.PlaySavedLevel(VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, VeldaTro.info.worldInfoArray[world].levelInfoArray[level].custom ? BLEEDIO.GetReadWritePath("LevelData/") : BLEEDIO.GetReadOnlyPath("LevelData/"), VCRINITMODE.PLAY);
 				PushFrontEndState(frontEndState);
 				SetFrontEndState(FrontEndStateEnum.InGameInstantReplay);
 			}
@@ -150,7 +149,7 @@ public partial class FrontEnd : MonoBehaviour
 		if (GUI.Button(uiComponent.rect, string.Empty, transparentGUIStyle))
 		{
 			PlayAudioClip(buttonPressClip);
-			frontEnd.SetMuteOption(!VeldaTro.status.muteOptionOn);
+			SetMuteOption(!VeldaTro.status.muteOptionOn);
 		}
 	}
 
@@ -160,7 +159,6 @@ public partial class FrontEnd : MonoBehaviour
 	/// </summary>
 	public virtual void DoOnlineHorseStartToolbarWindow()
 	{
-		FrontEnd frontEnd = this;
 		UIComponent uiComponent = null;
 		Player player1 = ScoreKeeper.playerScoreArray[0] as Player;
 		Player player2 = ScoreKeeper.playerScoreArray[1] as Player;
@@ -223,7 +221,7 @@ public partial class FrontEnd : MonoBehaviour
 						ScoreKeeper.viewingInstantReplay = true;
 						ScoreKeeper.SetInputEnabled(false);
 						ScoreKeeper.ResetScore();
-						frontEnd.RelaunchLevel(VCRINITMODE.PLAY);
+						RelaunchLevel(VCRINITMODE.PLAY);
 						PushFrontEndState(frontEndState);
 						SetFrontEndState(FrontEndStateEnum.InGameInstantReplay);
 						return;
@@ -235,11 +233,11 @@ public partial class FrontEnd : MonoBehaviour
 						// mode.
 						if (ScoreKeeper.horseState == HorseStateEnum.Copy)
 						{
-							frontEnd.RelaunchLevel(VCRINITMODE.PLAY);
+							RelaunchLevel(VCRINITMODE.PLAY);
 						}
 						else
 						{
-							frontEnd.RelaunchLevel(VCRINITMODE.RECORD);
+							RelaunchLevel(VCRINITMODE.RECORD);
 						}
 					}
 					if (ScoreKeeper.viewingInstantReplay)
@@ -309,7 +307,7 @@ public partial class FrontEnd : MonoBehaviour
 						ScoreKeeper.SetInputEnabled(false);
 						ScoreKeeper.ResetScore();
 						BLEEDLevelSaveLoad.DumpLevel(true);
-						BLEEDLevelSaveLoad.PlaySavedLevel((string)VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, VeldaTro.info.worldInfoArray[world].levelInfoArray[level].custom ? BLEEDIO.GetReadWritePath("LevelData/") : BLEEDIO.GetReadOnlyPath("LevelData/"), VCRINITMODE.PLAY);
+						BLEEDLevelSaveLoad.PlaySavedLevel(VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, VeldaTro.info.worldInfoArray[world].levelInfoArray[level].custom ? BLEEDIO.GetReadWritePath("LevelData/") : BLEEDIO.GetReadOnlyPath("LevelData/"), VCRINITMODE.PLAY);
 						PushFrontEndState(frontEndState);
 						SetFrontEndState(FrontEndStateEnum.InGameInstantReplay);
 					}
@@ -320,7 +318,7 @@ public partial class FrontEnd : MonoBehaviour
 			if (GUI.Button(uiComponent.rect, string.Empty, transparentGUIStyle))
 			{
 				PlayAudioClip(buttonPressClip);
-				frontEnd.SetMuteOption(!VeldaTro.status.muteOptionOn);
+				SetMuteOption(!VeldaTro.status.muteOptionOn);
 			}
 		}
 	}
@@ -332,7 +330,6 @@ public partial class FrontEnd : MonoBehaviour
 	/// </summary>
 	public virtual void DoOnlineMultiplayerStartToolbarWindow()
 	{
-		FrontEnd frontEnd = this;
 		UIComponent uiComponent = null;
 		if (confirmingQuit)
 		{
@@ -384,7 +381,7 @@ public partial class FrontEnd : MonoBehaviour
 						if (!firstAttemptSinceLoad)
 						{
 							PlayAudioClip(buttonPressClip);
-							frontEnd.RelaunchLevel(VCRINITMODE.RECORD);
+							RelaunchLevel(VCRINITMODE.RECORD);
 						}
 						if (ScoreKeeper.viewingInstantReplay)
 						{
@@ -447,7 +444,7 @@ public partial class FrontEnd : MonoBehaviour
 					ScoreKeeper.SetInputEnabled(false);
 					ScoreKeeper.ResetScore();
 					BLEEDLevelSaveLoad.DumpLevel(true);
-					BLEEDLevelSaveLoad.PlaySavedLevel((string)VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, VeldaTro.info.worldInfoArray[world].levelInfoArray[level].custom ? BLEEDIO.GetReadWritePath("LevelData/") : BLEEDIO.GetReadOnlyPath("LevelData/"), VCRINITMODE.PLAY);
+					BLEEDLevelSaveLoad.PlaySavedLevel(VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, VeldaTro.info.worldInfoArray[world].levelInfoArray[level].custom ? BLEEDIO.GetReadWritePath("LevelData/") : BLEEDIO.GetReadOnlyPath("LevelData/"), VCRINITMODE.PLAY);
 					PushFrontEndState(frontEndState);
 					SetFrontEndState(FrontEndStateEnum.InGameInstantReplay);
 				}
@@ -457,7 +454,7 @@ public partial class FrontEnd : MonoBehaviour
 			if (GUI.Button(uiComponent.rect, string.Empty, transparentGUIStyle))
 			{
 				PlayAudioClip(buttonPressClip);
-				frontEnd.SetMuteOption(!VeldaTro.status.muteOptionOn);
+				SetMuteOption(!VeldaTro.status.muteOptionOn);
 			}
 		}
 	}
@@ -479,13 +476,13 @@ public partial class FrontEnd : MonoBehaviour
 		Matrix4x4 matrix = GUI.matrix;
 		// Horizontal scale is screen width over 960, or over 480 at the 480x320 resolution. A
 		// 1920-wide screen gives scaleX 2.
-		double scaleX = (double)Screen.width / 960.0;
+		double scaleX = Screen.width / 960.0;
 		double scaleY = 1.0;
 		GUIStyle headerStyle = headerTextGUIStyle;
 		GUIStyle lineStyle = textGUIStyle;
 		if (VeldaTro.GetCurrentResolution() == ResolutionsEnum.e480x320)
 		{
-			scaleX = (double)Screen.width / 480.0;
+			scaleX = Screen.width / 480.0;
 			headerStyle = headerTextGUIStyleSmall;
 			lineStyle = textGUIStyleSmall;
 		}
@@ -497,13 +494,13 @@ public partial class FrontEnd : MonoBehaviour
 		Quaternion rotation = Quaternion.Euler(0f, 0f, 0f);
 		Vector3 scale = new Vector3((float)scaleX, (float)scaleY, 1f);
 		Matrix4x4 scaleMatrix = Matrix4x4.TRS(pos, rotation, scale);
-		lineSpacing = (int)((float)lineSpacing * (float)scaleY);
+		lineSpacing = (int)(lineSpacing * (float)scaleY);
 		// The scale is combined with the existing GUI matrix. The original matrix is restored at
 		// the end, so later GUI drawing is not scaled.
 		GUI.matrix = matrix * scaleMatrix;
-		double labelX = (float)0;
+		double labelX = 0;
 		double width = infoWindow.rect.width;
-		double labelY = (float)0;
+		double labelY = 0;
 		double height = infoWindow.rect.height;
 		if (VeldaTro.info.infoLineArray != null)
 		{
@@ -520,15 +517,15 @@ public partial class FrontEnd : MonoBehaviour
 				}
 				// Only lines between two spacings above the top and the window height are drawn.
 				// Off-screen lines still advance lineY.
-				if (!((double)((float)lineY + (float)((float)scrollOffset * (float)scaleY)) <= (float)((float)(-lineSpacing) * 2f)) && !((double)((float)lineY + (float)((float)scrollOffset * (float)scaleY)) >= height))
+				if (!((double)(lineY + (float)(scrollOffset * (float)scaleY)) <= (float)(-lineSpacing * 2f)) && !((double)(lineY + (float)(scrollOffset * (float)scaleY)) >= height))
 				{
 					if (isHeader)
 					{
-						GUI.Label(new Rect((float)labelX, (float)((float)((float)((float)lineY / (float)scaleY) + (float)labelY) + (float)scrollOffset), (float)width, (float)height), text, headerStyle);
+						GUI.Label(new Rect((float)labelX, (float)((float)((float)(lineY / (float)scaleY) + (float)labelY) + scrollOffset), (float)width, (float)height), text, headerStyle);
 					}
 					else
 					{
-						GUI.Label(new Rect((float)labelX, (float)((float)((float)((float)lineY / (float)scaleY) + (float)labelY) + (float)scrollOffset), (float)width, (float)height), text, lineStyle);
+						GUI.Label(new Rect((float)labelX, (float)((float)((float)(lineY / (float)scaleY) + (float)labelY) + scrollOffset), (float)width, (float)height), text, lineStyle);
 					}
 				}
 				if (isHeader)
@@ -549,21 +546,19 @@ public partial class FrontEnd : MonoBehaviour
 
 	public virtual void LevelSelected()
 	{
-		FrontEnd frontEnd = this;
-		LevelSelectModeEnum levelSelectModeEnum = levelSelectMode;
 		// Locked levels are ignored. In Leaderboards mode the level is not loaded; only the state
 		// changes.
-		if (levelSelectModeEnum == LevelSelectModeEnum.Game)
+		if (levelSelectMode == LevelSelectModeEnum.Game)
 		{
 			if (!VeldaTro.status.worldStatusArray[world].levelStatusArray[level].locked)
 			{
-				frontEnd.LaunchLevel();
+				LaunchLevel();
 				// The game object is reused when a copy of that name already exists, otherwise it
 				// is made from the prefab. hud is refreshed from it either way.
 				GameObject gameObject = GameObject.Find("BriteTraGamePrefab");
 				if (gameObject == null)
 				{
-					gameObject = (GameObject)GameObject.Instantiate(veldaTroPrefab) as GameObject;
+					gameObject = (GameObject)GameObject.Instantiate(veldaTroPrefab);
 				}
 				hud = gameObject.GetComponent("Hud") as Hud;
 				// Set so the first Continue in the toolbars skips the reload.
@@ -571,25 +566,24 @@ public partial class FrontEnd : MonoBehaviour
 				ScoreKeeper.SetInputEnabled(false);
 				// Mode values 1, 2 and 4 pick a start state. Any other value loads the level but
 				// leaves the front-end state as it is.
-				int mode = gameMode;
-				if (mode == 1)
+				if (gameMode == (int)GameModeEnum.SinglePlayer)
 				{
 					DeterminePerfectBall();
 					// The stored high score is captured before play begins.
 					oldHighScore = VeldaTro.status.worldStatusArray[world].levelStatusArray[level].highScore;
 					SetFrontEndState(FrontEndStateEnum.InGameSinglePlayerStart);
 				}
-				else if (mode == 2)
+				else if (gameMode == (int)GameModeEnum.Multiplayer)
 				{
 					SetFrontEndState(FrontEndStateEnum.InGameMultiplayerStart);
 				}
-				else if (mode == 4)
+				else if (gameMode == (int)GameModeEnum.MultiplayerHorse)
 				{
 					SetFrontEndState(FrontEndStateEnum.InGameMultiplayerHorseStart);
 				}
 			}
 		}
-		else if (levelSelectModeEnum == LevelSelectModeEnum.Leaderboards)
+		else if (levelSelectMode == LevelSelectModeEnum.Leaderboards)
 		{
 			SetFrontEndState(FrontEndStateEnum.LevelLeaderboard);
 		}
@@ -608,11 +602,11 @@ public partial class FrontEnd : MonoBehaviour
 				// read-only folder. Both load in RECORD mode.
 				if (VeldaTro.currentLevelInfo.custom)
 				{
-					BLEEDLevelSaveLoad.PlaySavedLevel((string)VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, BLEEDIO.GetReadWritePath("LevelData/"), VCRINITMODE.RECORD);
+					BLEEDLevelSaveLoad.PlaySavedLevel(VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, BLEEDIO.GetReadWritePath("LevelData/"), VCRINITMODE.RECORD);
 				}
 				else
 				{
-					BLEEDLevelSaveLoad.PlaySavedLevel((string)VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, BLEEDIO.GetReadOnlyPath("LevelData/"), VCRINITMODE.RECORD);
+					BLEEDLevelSaveLoad.PlaySavedLevel(VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, BLEEDIO.GetReadOnlyPath("LevelData/"), VCRINITMODE.RECORD);
 				}
 				// Only the y component of Physics.gravity is replaced. Because this runs inside
 				// the try, a failed load leaves gravity unchanged.
@@ -638,7 +632,7 @@ public partial class FrontEnd : MonoBehaviour
 		{
 			// The replay file is named after the level file plus "_replay": "a" gives "a_replay",
 			// written under Replays/ in the read-write path.
-			string fileName = Boo.Lang.Runtime.RuntimeServices.op_Addition((string)VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, "_replay");
+			string fileName = Boo.Lang.Runtime.RuntimeServices.op_Addition(VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, "_replay");
 			BLEEDXML.WriteObjectToXML(VCRManager.VCR_GetRData(), BLEEDIO.GetReadWritePath("Replays/"), fileName);
 		}
 		catch (Exception ex)
@@ -658,11 +652,11 @@ public partial class FrontEnd : MonoBehaviour
 			BLEEDLevelSaveLoad.DumpLevel(true);
 			if (VeldaTro.currentLevelInfo.custom)
 			{
-				BLEEDLevelSaveLoad.PlaySavedLevel((string)VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, BLEEDIO.GetReadWritePath("LevelData/"), VCRINITMODE.RECORD);
+				BLEEDLevelSaveLoad.PlaySavedLevel(VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, BLEEDIO.GetReadWritePath("LevelData/"), VCRINITMODE.RECORD);
 			}
 			else
 			{
-				BLEEDLevelSaveLoad.PlaySavedLevel((string)VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, BLEEDIO.GetReadOnlyPath("LevelData/"), vcrInitMode);
+				BLEEDLevelSaveLoad.PlaySavedLevel(VeldaTro.info.worldInfoArray[world].levelInfoArray[level].fileName, BLEEDIO.GetReadOnlyPath("LevelData/"), vcrInitMode);
 			}
 		}
 		catch (Exception)
@@ -672,7 +666,7 @@ public partial class FrontEnd : MonoBehaviour
 		GameObject gameObject = GameObject.Find("BriteTraGamePrefab");
 		if (gameObject == null)
 		{
-			gameObject = (GameObject)GameObject.Instantiate(veldaTroPrefab) as GameObject;
+			gameObject = (GameObject)GameObject.Instantiate(veldaTroPrefab);
 		}
 		hud = gameObject.GetComponent("Hud") as Hud;
 	}

@@ -57,7 +57,7 @@ public partial class FrontEnd
     /// <summary>FrontEnd: Callback function to play one of a number of victory audio clips.</summary>
     public virtual void PlayCelebrationClip()
     {
-        PlayAudioClip(((AudioClip)(randomSuccessClips[((int)Math.Floor((UnityEngine.Random.Range(0, 0.999f)*randomSuccessClips.Length)))])));
+        PlayAudioClip(randomSuccessClips[((int)Math.Floor((UnityEngine.Random.Range(0, 0.999f) * randomSuccessClips.Length)))]);
     }
 
     /// <summary>FrontEnd: Plays the specified AudioClip.</summary>
@@ -85,8 +85,8 @@ public partial class FrontEnd
     public virtual void DoScoreMetricsWindow()
     {
         UIComponent topBannerUIC = null;
-        UIComponent UIC = null;
-        UIComponent UIC2 = null;
+        UIComponent levelLabel1UIC = null;
+        UIComponent levelLabel2UIC = null;
         int labelGap = 25;
 
         // These variables are EXPLICITLY always assigned below before being used.
@@ -96,7 +96,7 @@ public partial class FrontEnd
         float boxY = default(float);
         float boxX = default(float);
     
-        topBannerUIC = (uiComponentHash[(object)"ToolbarWindow"] as UIComponent);
+        topBannerUIC = (uiComponentHash["ToolbarWindow"] as UIComponent);
         Rect controlsPanelRect = new Rect(0, 0, screenSize.x, topBannerUIC.rect.y);
 
         var headerStyle = new GUIStyle();
@@ -113,29 +113,27 @@ public partial class FrontEnd
         GUI.Box(new Rect(boxX, boxY, boxWidth, boxHeight), string.Empty);
         GUI.Label(new Rect(boxX, boxY, boxWidth, 25), "BriteTra Score Metrics", headerStyle);
     
-        UIC = (uiComponentHash[(object)"ScoreMetricsLevelLabel1"] as UIComponent);
-        UIC2 = (uiComponentHash[(object)"ScoreMetricsLevelLabel2"] as UIComponent);
-        labelGap = (int)(UIC2.rect.y - UIC.rect.y);
+        levelLabel1UIC = (uiComponentHash["ScoreMetricsLevelLabel1"] as UIComponent);
+        levelLabel2UIC = (uiComponentHash["ScoreMetricsLevelLabel2"] as UIComponent);
+        labelGap = (int)(levelLabel2UIC.rect.y - levelLabel1UIC.rect.y);
     
         storeScrollViewVector = GUI.BeginScrollView(new Rect(boxX, boxY+labelGap, boxWidth, boxHeight-labelGap-labelGap), storeScrollViewVector,
             new Rect(0, 0, boxWidth-20, scrollViewHeight));
     
         float labelHeight;
-        int j = 0;
-        labelHeight = (float)UIC.rect.y;
+        labelHeight = levelLabel1UIC.rect.y;
     
-        var rectForWorldLabel = ((UIComponent)uiComponentHash[(object)"ScoreMetricsLevelLabel1"]).rect;
-        var rectForScoreLabel = ((UIComponent)uiComponentHash[(object)"ScoreMetricsScoreLabel"]).rect;
-        var rectForTimesLabel = ((UIComponent)uiComponentHash[(object)"ScoreMetricsTimesLabel"]).rect;
-        var clearButtonUIC = (uiComponentHash[(object)"ScoreMetricsClearButton"] as UIComponent);
+        var rectForWorldLabel = ((UIComponent)uiComponentHash["ScoreMetricsLevelLabel1"]).rect;
+        var rectForScoreLabel = ((UIComponent)uiComponentHash["ScoreMetricsScoreLabel"]).rect;
+        var rectForTimesLabel = ((UIComponent)uiComponentHash["ScoreMetricsTimesLabel"]).rect;
+        var clearButtonUIC = (uiComponentHash["ScoreMetricsClearButton"] as UIComponent);
     
         foreach (ScoreMetric scoreMetric in VeldaTro.scoreMetricsArray)
         {
             GUI.Label(new Rect(rectForWorldLabel.x, labelHeight, rectForWorldLabel.width, rectForWorldLabel.height), string.Concat(scoreMetric.world, "-", scoreMetric.level));
             GUI.Label(new Rect(rectForScoreLabel.x, labelHeight, rectForScoreLabel.width, rectForScoreLabel.height), scoreMetric.score.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
             GUI.Label(new Rect(rectForTimesLabel.x, labelHeight, rectForTimesLabel.width, rectForTimesLabel.height), scoreMetric.times.ToString(System.Globalization.NumberFormatInfo.InvariantInfo));
-            labelHeight += (float)labelGap;
-            j++;
+            labelHeight += labelGap;
         }
         GUI.EndScrollView();
     }
@@ -229,8 +227,6 @@ public partial class FrontEnd
     public virtual void OnlineHandleHandShakeMessage(
         string paramString
     ){
-        bool levelSelected = true;
-        FrontEnd self_ = this;
         if (frontEndState != FrontEndStateEnum.OnlineHandShaking)
         {
             return;
@@ -246,9 +242,9 @@ public partial class FrontEnd
             for (i = 0; i < 100; i++)
             {
                 this.world = (int)(UnityEngine.Random.Range(0, 0.999f)* VeldaTro.info.worldInfoArray.Length);
-                SetLevel((int)(UnityEngine.Random.Range(0, 0.999f)* ((WorldInfo)VeldaTro.info.worldInfoArray[world]).firstCustomLevel-1));
+                SetLevel((int)(UnityEngine.Random.Range(0, 0.999f)* VeldaTro.info.worldInfoArray[world].firstCustomLevel-1));
     
-                if (((LevelInfo)((WorldInfo)VeldaTro.info.worldInfoArray[world]).levelInfoArray[level]).onlineAllowed)
+                if (VeldaTro.info.worldInfoArray[world].levelInfoArray[level].onlineAllowed)
                 {
                     break;
                 }
@@ -258,8 +254,8 @@ public partial class FrontEnd
                 SetLevel(-1);
                 for (i = 0; i < VeldaTro.info.worldInfoArray.Length; i++)
                 { 
-                    for (int j = 0; j < ((WorldInfo)VeldaTro.info.worldInfoArray[i]).firstCustomLevel-1; j++)
-                        if(((LevelInfo)((WorldInfo)VeldaTro.info.worldInfoArray[i]).levelInfoArray[j]).onlineAllowed == levelSelected) {
+                    for (int j = 0; j < VeldaTro.info.worldInfoArray[i].firstCustomLevel-1; j++)
+                        if(VeldaTro.info.worldInfoArray[i].levelInfoArray[j].onlineAllowed) {
                             world = i;
                             SetLevel(j);
                             break;
@@ -278,10 +274,10 @@ public partial class FrontEnd
             GameCenterMultiplayerBinding.sendMessageToAllPeers("FrontEnd", "OnlineHandleLoadLevelMessage", RuntimeServices.op_Addition(RuntimeServices.op_Addition(world, "-"), level), true);
     
             levelSelectMode = LevelSelectModeEnum.Game;
-            self_.LaunchLevel();
-            GameObject obj = GameObject.Find("BriteTraGamePrefab");
-            if (obj == null) obj = (GameObject)GameObject.Instantiate(veldaTroPrefab);
-            hud = (Hud)obj.GetComponent("Hud");
+            LaunchLevel();
+            GameObject gameObject = GameObject.Find("BriteTraGamePrefab");
+            if (gameObject == null) gameObject = (GameObject)GameObject.Instantiate(veldaTroPrefab);
+            hud = (Hud)gameObject.GetComponent("Hud");
     
             firstAttemptSinceLoad = true;
 
@@ -298,20 +294,19 @@ public partial class FrontEnd
     public virtual void OnlineHandleLoadLevelMessage(
         string messageParams
     ){
-        FrontEnd self_ = this;
         Debug.Log(RuntimeServices.op_Addition("HandleLoadLevelMessage", messageParams));
         if (!localPlayerIsPlayer1)
         {
-            int wordLevelSeperator = messageParams.IndexOf("-");
-            world = UnityBuiltins.parseInt(messageParams.Substring(0, wordLevelSeperator));
-            SetLevel(UnityBuiltins.parseInt(messageParams.Substring(wordLevelSeperator + 1, messageParams.Length - (wordLevelSeperator + 1))));
+            int worldLevelSeparator = messageParams.IndexOf("-");
+            world = UnityBuiltins.parseInt(messageParams.Substring(0, worldLevelSeparator));
+            SetLevel(UnityBuiltins.parseInt(messageParams.Substring(worldLevelSeparator + 1, messageParams.Length - (worldLevelSeparator + 1))));
     
             Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Loading Level: World=", world), " level="), level));
             levelSelectMode = LevelSelectModeEnum.Game;
-            self_.LaunchLevel();
-            GameObject obj = GameObject.Find("BriteTraGamePrefab");
-            if (obj == null) obj = (GameObject)GameObject.Instantiate(veldaTroPrefab);
-            hud = (Hud)obj.GetComponent("Hud");
+            LaunchLevel();
+            GameObject gameObject = GameObject.Find("BriteTraGamePrefab");
+            if (gameObject == null) gameObject = (GameObject)GameObject.Instantiate(veldaTroPrefab);
+            hud = (Hud)gameObject.GetComponent("Hud");
             firstAttemptSinceLoad = true;
             this.remotePlayerShotState = ShotStateEnum.Aiming;
 
@@ -337,8 +332,8 @@ public partial class FrontEnd
             remotePlayer.ballType = results.ballType;
         }
     
-        ScoreKeeper.horseBreadcrumbArray = new Array((IEnumerable)results.horseBreadcrumbArray);
-        ScoreKeeper.horseCollisionArray = new Array((IEnumerable)results.horseCollisionArray);
+        ScoreKeeper.horseBreadcrumbArray = new Array(results.horseBreadcrumbArray);
+        ScoreKeeper.horseCollisionArray = new Array(results.horseCollisionArray);
         ScoreKeeper.OnShotStarted();
         ScoreKeeper.OnShotEnded();
         oldShotState = ShotStateEnum.Aiming;
@@ -682,8 +677,8 @@ public partial class FrontEnd
         if (achievementPostPending)
         {
             Debug.Log("GameCenter reportAchievement() succeeded.");
-            Achievement g = (Achievement)VeldaTro.achievementArray[achievementPostIndex];
-            g.postedToGameCenter = true;
+            Achievement achievement = (Achievement)VeldaTro.achievementArray[achievementPostIndex];
+            achievement.postedToGameCenter = true;
             VeldaTro.SaveAchievementPostedToGameCenter(achievementPostIndex);
             achievementPostPending = false;
         }
