@@ -53,7 +53,7 @@ case FrontEndStateEnum.SplashScreen2:
 fullScreenButtonComponent = uiComponentHash[(object)"FullScreenButton"] as UIComponent;
 // Leaves the second splash screen on a tap or once the timer passes 3. The timer is reset so the
 // next splash starts from zero.
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, "", (UnityEngine.GUIStyle)this.splashScreen2GUIStyle) || this.splashScreenTimer > 3)
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.splashScreen2GUIStyle) || this.splashScreenTimer > 3)
 {
 this.splashScreenTimer = (int) 0;
 // Both platform branches go to the title screen.
@@ -76,9 +76,9 @@ if(this.titleScreenStartButtonEnabled)
 {
 fullScreenButtonComponent = uiComponentHash[(object)"TitleScreenStartButton"] as UIComponent;
 uic = uiComponentHash[(object)"TitleScreenStartButtonTexture"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.frontEndStartButtonTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.frontEndStartButtonTexture);
 // Back and Menu also act as Start on the title screen.
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle) || this.IsBackDown() || this.IsMenuDown())
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle) || this.IsBackDown() || this.IsMenuDown())
 {
 this.SetFrontEndState(FrontEndStateEnum.MainMenu);
 // GameCenter login is started on entering the main menu. The multiplayer button later checks
@@ -95,16 +95,16 @@ case FrontEndStateEnum.MainMenu:
 uic = uiComponentHash[(object)"FrontEndBackground"] as UIComponent;
 if(this.frontEndBackgroundTexture)
 {
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.frontEndBackgroundTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.frontEndBackgroundTexture);
 }
 
 
 uic = uiComponentHash[(object)"MainMenuNumberOfPlayersLabel"] as UIComponent;
-UnityEngine.GUI.Label(((UIComponent)uic ).rect, (string)"", (UnityEngine.GUIStyle)this.numberOfPlayersLabelGUIStyle);
+UnityEngine.GUI.Label(uic.rect, "", this.numberOfPlayersLabelGUIStyle);
 fullScreenButtonComponent = uiComponentHash[(object)"MainMenuSinglePlayerButton"] as UIComponent;
 uic = uiComponentHash[(object)"MainMenuSinglePlayerButtonTexture"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.singlePlayerButtonTexture);
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+UnityEngine.GUI.DrawTexture(uic.rect, this.singlePlayerButtonTexture);
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle))
 {
 this.PlayAudioClip(this.buttonPressClip);
 // Single-player setup: world 0, level 0, first page, and a scroll offset of zero so the world list
@@ -129,12 +129,12 @@ if(VeldaTro.isLiteVersion)
 {
 fullScreenButtonComponent = uiComponentHash[(object)"MainMenuMultiplayerButton"] as UIComponent;
 uic = uiComponentHash[(object)"MainMenuMultiplayerButtonTexture"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.twoPlayerButtonLockedTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.twoPlayerButtonLockedTexture);
 fullScreenButtonComponent = uiComponentHash[(object)"MainMenuBuyButton"] as UIComponent;
 uic = uiComponentHash[(object)"MainMenuBuyButtonTexture"] as UIComponent;
 // The buy texture is drawn into the button rect, not the texture component looked up just above.
-UnityEngine.GUI.DrawTexture(((UIComponent)fullScreenButtonComponent ).rect, (UnityEngine.Texture)this.purchaseFullVersionButtonTexture);
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+UnityEngine.GUI.DrawTexture(fullScreenButtonComponent.rect, this.purchaseFullVersionButtonTexture);
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle))
 {
 UnityEngine.Application.OpenURL((string)VeldaTro.iTunesURL);
 }
@@ -145,8 +145,8 @@ else
 {
 fullScreenButtonComponent = uiComponentHash[(object)"MainMenuMultiplayerButton"] as UIComponent;
 uic = uiComponentHash[(object)"MainMenuMultiplayerButtonTexture"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.twoPlayerButtonTexture);
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+UnityEngine.GUI.DrawTexture(uic.rect, this.twoPlayerButtonTexture);
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle))
 {
 this.PlayAudioClip(this.buttonPressClip);
 this.numberOfPlayers = (int) 2;
@@ -178,7 +178,7 @@ this.SetFrontEndState(FrontEndStateEnum.MultiplayerModeSelect);
 
 
 fullScreenButtonComponent = uiComponentHash[(object)"MainMenuTickerWindow"] as UIComponent;
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle))
 {
 // The ticker is tappable. An empty URL for the current news item means the item has no link, and
 // nothing opens.
@@ -196,9 +196,9 @@ UnityEngine.Application.OpenURL((string)url);
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
 // Window id 0 is the toolbar and id 1 the ticker. Ids must differ between windows drawn in the
 // same pass.
-UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, id => this.DoMainMenuToolbarWindow(), (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
+UnityEngine.GUI.Window(0, uic1.rect, id => this.DoMainMenuToolbarWindow(), "", this.toolbarWindowGUIStyle);
 uic1 = uiComponentHash[(object)"MainMenuTickerWindow"] as UIComponent;
-UnityEngine.GUI.Window((int) 1, ((UIComponent)uic1 ).rect, id => this.DoMainMenuTickerWindow(), (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
+UnityEngine.GUI.Window(1, uic1.rect, id => this.DoMainMenuTickerWindow(), "", this.toolbarWindowGUIStyle);
 // The popup timer moves toward onlinePopupTime while the popup is showing and back toward 0 when
 // it is hidden. It is clamped at both ends.
 if(this.onlinePopupShowing && this.onlinePopupTimer < this.onlinePopupTime)
@@ -221,16 +221,16 @@ if(this.onlinePopupTimer > 0)
 uic = uiComponentHash[(object)"OnlinePopupWindow"] as UIComponent;
 // Slides the panel up as the timer grows. yPos = y + height·(1 - t/T), so at t/T = 0.5 the panel
 // shows its top half, and at 1 it sits at its layout position.
-float yPos = (float)((UIComponent)uic ).rect.y + (float)(((UIComponent)uic ).rect.height * (1 - (this.onlinePopupTimer / this.onlinePopupTime)));
-UnityEngine.GUI.DrawTexture(new UnityEngine.Rect((float)((UIComponent)uic ).rect.x, (float)yPos, (float)((UIComponent)uic ).rect.width, (float)((UIComponent)uic ).rect.height), (UnityEngine.Texture)this.onlinePopupBackgroundTexture);
+float yPos = uic.rect.y + (float)(uic.rect.height * (1 - (this.onlinePopupTimer / this.onlinePopupTime)));
+UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(uic.rect.x, (float)yPos, uic.rect.width, uic.rect.height), this.onlinePopupBackgroundTexture);
 // The three buttons appear in turn as the panel rises: one at 25%, one at 66% and one only when
 // fully open.
 if(this.onlinePopupTimer / this.onlinePopupTime >= 1)
 {
 uibg = uiComponentHash[(object)"OnlinePopupFacebookButton"] as UIComponent;
 uic1 = uiComponentHash[(object)"OnlinePopupFacebookButton"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic1 ).rect, (UnityEngine.Texture)this.facebookButtonTexture);
-if(UnityEngine.GUI.Button(((UIComponent)uibg ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+UnityEngine.GUI.DrawTexture(uic1.rect, this.facebookButtonTexture);
+if(UnityEngine.GUI.Button(uibg.rect, "", this.transparentGUIStyle))
 {
 url = (string)"http://m.facebook.com/BriteTra";
 UnityEngine.Application.OpenURL((string)url);
@@ -244,8 +244,8 @@ if(this.onlinePopupTimer / this.onlinePopupTime >= 0.66f)
 {
 uibg = uiComponentHash[(object)"OnlinePopupTwitterButton"] as UIComponent;
 uic1 = uiComponentHash[(object)"OnlinePopupTwitterButton"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic1 ).rect, (UnityEngine.Texture)this.twitterButtonTexture);
-if(UnityEngine.GUI.Button(((UIComponent)uibg ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+UnityEngine.GUI.DrawTexture(uic1.rect, this.twitterButtonTexture);
+if(UnityEngine.GUI.Button(uibg.rect, "", this.transparentGUIStyle))
 {
 url = (string)"http://www.twitter.com/britetra";
 UnityEngine.Application.OpenURL((string)url);
@@ -259,8 +259,8 @@ if(this.onlinePopupTimer / this.onlinePopupTime >= 0.25f)
 {
 uibg = uiComponentHash[(object)"OnlinePopupYouTubeButton"] as UIComponent;
 uic1 = uiComponentHash[(object)"OnlinePopupYouTubeButton"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic1 ).rect, (UnityEngine.Texture)this.youTubeButtonTexture);
-if(UnityEngine.GUI.Button(((UIComponent)uibg ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+UnityEngine.GUI.DrawTexture(uic1.rect, this.youTubeButtonTexture);
+if(UnityEngine.GUI.Button(uibg.rect, "", this.transparentGUIStyle))
 {
 url = (string)"http://m.youtube.com/#/examplechannel";
 UnityEngine.Application.OpenURL((string)url);
@@ -278,20 +278,20 @@ case FrontEndStateEnum.InfoState:
 uic = uiComponentHash[(object)"FrontEndBackground"] as UIComponent;
 // Info screen: background, panel and header, then the credits window (id 1) and a back-only
 // toolbar (id 0).
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.frontEndBackgroundTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.frontEndBackgroundTexture);
 uic = uiComponentHash[(object)"SinglePlayerStartWindow"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.backgroundPanelTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.backgroundPanelTexture);
 uic = uiComponentHash[(object)"InfoHeaderLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.creditsHeaderTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.creditsHeaderTexture);
 uic1 = uiComponentHash[(object)"InfoWindow"] as UIComponent;
-UnityEngine.GUI.Window((int) 1, ((UIComponent)uic1 ).rect, id => this.DoInfoWindow(), (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle);
+UnityEngine.GUI.Window(1, uic1.rect, id => this.DoInfoWindow(), "", this.transparentGUIStyle);
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
-UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, id => this.DoBackToolbarWindow(), (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
+UnityEngine.GUI.Window(0, uic1.rect, id => this.DoBackToolbarWindow(), "", this.toolbarWindowGUIStyle);
 break;
 case FrontEndStateEnum.Leaderboards:
 fullScreenButtonComponent = uiComponentHash[(object)"FullScreenButton"] as UIComponent;
 // Placeholder screen. Any tap returns to the main menu.
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"Leaderboards(TBD)"))
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "Leaderboards(TBD)"))
 {
 this.SetFrontEndState(FrontEndStateEnum.MainMenu);
 }
@@ -300,16 +300,16 @@ this.SetFrontEndState(FrontEndStateEnum.MainMenu);
 break;
 case FrontEndStateEnum.Store:
 uic = uiComponentHash[(object)"FrontEndBackground"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.frontEndBackgroundTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.frontEndBackgroundTexture);
 asObjectToBuyDescription storeItem = (asObjectToBuyDescription) null;
 uic = uiComponentHash[(object)"StoreHeaderComponent"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.storeHeaderTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.storeHeaderTexture);
 uic = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.toolbarTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.toolbarTexture);
 startScreenScoreFontComponent = uiComponentHash[(object)"FontDigit"] as UIComponent;
 yourScoreFontComponent = uiComponentHash[(object)"FontDigitText"] as UIComponent;
-startScreenScoreFontSize = new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.width, (float)((UIComponent)startScreenScoreFontComponent ).rect.height);
-startScreenScoreFontTextSize = new UnityEngine.Vector2((float)((UIComponent)yourScoreFontComponent ).rect.width, (float)((UIComponent)yourScoreFontComponent ).rect.height);
+startScreenScoreFontSize = new UnityEngine.Vector2(startScreenScoreFontComponent.rect.width, startScreenScoreFontComponent.rect.height);
+startScreenScoreFontTextSize = new UnityEngine.Vector2(yourScoreFontComponent.rect.width, yourScoreFontComponent.rect.height);
 // Entering the store with no selection selects the first item, so the description and purchase
 // button always have an item.
 if(this.selectedStoreItemIndex == -1)
@@ -326,7 +326,7 @@ uic = uiComponentHash[(object)"StoreButtonTextureComponent1"] as UIComponent;
 // The selection frame is drawn first, so the item art sits on top of it.
 if(this.selectedStoreItemIndex == (int) 0)
 {
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.ballAndCharacterSelectTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.ballAndCharacterSelectTexture);
 }
 
 
@@ -334,23 +334,23 @@ UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.
 // item record.
 if(storeItem ._purchased)
 {
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, this.ballAndCharacterBackgroundTexture);
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, this.charButtonTextureArray[(int) 5]);
+UnityEngine.GUI.DrawTexture(uic.rect, this.ballAndCharacterBackgroundTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.charButtonTextureArray[5]);
 }
 else
 {
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, this.ballAndCharacterGrayBackgroundTexture);
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, this.charButtonLockedTextureArray[(int) 5]);
+UnityEngine.GUI.DrawTexture(uic.rect, this.ballAndCharacterGrayBackgroundTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.charButtonLockedTextureArray[5]);
 uic = uiComponentHash[(object)"StorePriceComponent1"] as UIComponent;
 // The price is drawn with a leading "$" whatever the _price string holds.
-Hud.DrawHudString((string)("$" + storeItem ._price), new UnityEngine.Vector2((float)((UIComponent)uic ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Centered, (bool)false, (bool)true);
+Hud.DrawHudString("$" + storeItem._price, new UnityEngine.Vector2(uic.rect.x, uic.rect.y), startScreenScoreFontSize, startScreenScoreFontTextSize, this.fontTextureArray, HudStringJustificationEnum.Centered, false, true);
 }
 
 
 if(this.selectedStoreItemIndex == (int) 0)
 {
 uic = uiComponentHash[(object)"StoreDescriptionTextureComponent"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.storeDescriptionTextureArray[(int) 0]);
+UnityEngine.GUI.DrawTexture(uic.rect, this.storeDescriptionTextureArray[0]);
 }
 
 
@@ -358,7 +358,7 @@ UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.
 // ignores taps.
 if(this.storeState == StoreStateEnum.Browse)
 {
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle))
 {
 this.selectedStoreItemIndex = (int) 0;
 }
@@ -372,34 +372,34 @@ fullScreenButtonComponent = uiComponentHash[(object)"StoreButtonComponent2"] as 
 uic = uiComponentHash[(object)"StoreButtonTextureComponent2"] as UIComponent;
 if(this.selectedStoreItemIndex == (int) 1)
 {
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.ballAndCharacterSelectTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.ballAndCharacterSelectTexture);
 }
 
 
 if(storeItem ._purchased)
 {
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, this.ballAndCharacterBackgroundTexture);
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, this.charButtonTextureArray[(int) 6]);
+UnityEngine.GUI.DrawTexture(uic.rect, this.ballAndCharacterBackgroundTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.charButtonTextureArray[6]);
 }
 else
 {
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, this.ballAndCharacterGrayBackgroundTexture);
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, this.charButtonLockedTextureArray[(int) 6]);
+UnityEngine.GUI.DrawTexture(uic.rect, this.ballAndCharacterGrayBackgroundTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.charButtonLockedTextureArray[6]);
 uic = uiComponentHash[(object)"StorePriceComponent2"] as UIComponent;
-Hud.DrawHudString((string)("$" + storeItem ._price), new UnityEngine.Vector2((float)((UIComponent)uic ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Centered, (bool)false, (bool)true);
+Hud.DrawHudString("$" + storeItem._price, new UnityEngine.Vector2(uic.rect.x, uic.rect.y), startScreenScoreFontSize, startScreenScoreFontTextSize, this.fontTextureArray, HudStringJustificationEnum.Centered, false, true);
 }
 
 
 if(this.selectedStoreItemIndex == (int) 1)
 {
 uic = uiComponentHash[(object)"StoreDescriptionTextureComponent"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.storeDescriptionTextureArray[(int) 1]);
+UnityEngine.GUI.DrawTexture(uic.rect, this.storeDescriptionTextureArray[1]);
 }
 
 
 if(this.storeState == StoreStateEnum.Browse)
 {
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle))
 {
 this.selectedStoreItemIndex = (int) 1;
 }
@@ -413,34 +413,34 @@ fullScreenButtonComponent = uiComponentHash[(object)"StoreButtonComponent3"] as 
 uic = uiComponentHash[(object)"StoreButtonTextureComponent3"] as UIComponent;
 if(this.selectedStoreItemIndex == (int) 2)
 {
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.ballAndCharacterSelectTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.ballAndCharacterSelectTexture);
 }
 
 
 if(storeItem ._purchased)
 {
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, this.ballAndCharacterBackgroundTexture);
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.storeLevelsTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.ballAndCharacterBackgroundTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.storeLevelsTexture);
 }
 else
 {
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, this.ballAndCharacterGrayBackgroundTexture);
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.storeLevelsLockedTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.ballAndCharacterGrayBackgroundTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.storeLevelsLockedTexture);
 uic = uiComponentHash[(object)"StorePriceComponent3"] as UIComponent;
-Hud.DrawHudString((string)("$" + storeItem ._price), new UnityEngine.Vector2((float)((UIComponent)uic ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Centered, (bool)false, (bool)true);
+Hud.DrawHudString("$" + storeItem._price, new UnityEngine.Vector2(uic.rect.x, uic.rect.y), startScreenScoreFontSize, startScreenScoreFontTextSize, this.fontTextureArray, HudStringJustificationEnum.Centered, false, true);
 }
 
 
 if(this.selectedStoreItemIndex == (int) 2)
 {
 uic = uiComponentHash[(object)"StoreDescriptionTextureComponent"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.storeDescriptionTextureArray[(int) 2]);
+UnityEngine.GUI.DrawTexture(uic.rect, this.storeDescriptionTextureArray[2]);
 }
 
 
 if(this.storeState == StoreStateEnum.Browse)
 {
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle))
 {
 this.selectedStoreItemIndex = (int) 2;
 }
@@ -454,34 +454,34 @@ fullScreenButtonComponent = uiComponentHash[(object)"StoreButtonComponent4"] as 
 uic = uiComponentHash[(object)"StoreButtonTextureComponent4"] as UIComponent;
 if(this.selectedStoreItemIndex == (int) 3)
 {
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.ballAndCharacterSelectTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.ballAndCharacterSelectTexture);
 }
 
 
 if(storeItem ._purchased)
 {
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, this.ballAndCharacterBackgroundTexture);
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.storeEditorTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.ballAndCharacterBackgroundTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.storeEditorTexture);
 }
 else
 {
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, this.ballAndCharacterGrayBackgroundTexture);
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.storeEditorLockedTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.ballAndCharacterGrayBackgroundTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.storeEditorLockedTexture);
 uic = uiComponentHash[(object)"StorePriceComponent4"] as UIComponent;
-Hud.DrawHudString((string)("$" + storeItem ._price), new UnityEngine.Vector2((float)((UIComponent)uic ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Centered, (bool)false, (bool)true);
+Hud.DrawHudString("$" + storeItem._price, new UnityEngine.Vector2(uic.rect.x, uic.rect.y), startScreenScoreFontSize, startScreenScoreFontTextSize, this.fontTextureArray, HudStringJustificationEnum.Centered, false, true);
 }
 
 
 if(this.selectedStoreItemIndex == (int) 3)
 {
 uic = uiComponentHash[(object)"StoreDescriptionTextureComponent"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.storeDescriptionTextureArray[(int) 3]);
+UnityEngine.GUI.DrawTexture(uic.rect, this.storeDescriptionTextureArray[3]);
 }
 
 
 if(this.storeState == StoreStateEnum.Browse)
 {
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle))
 {
 this.selectedStoreItemIndex = (int) 3;
 }
@@ -502,8 +502,8 @@ if(!storeItem ._purchased)
 {
 uic = uiComponentHash[(object)"ToolbarStorePurchaseButton"] as UIComponent;
 uic1 = uiComponentHash[(object)"ToolbarStorePurchaseButtonTexture"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic1 ).rect, (UnityEngine.Texture)this.storePurchaseButtonTexture);
-if(UnityEngine.GUI.Button(((UIComponent)uic ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+UnityEngine.GUI.DrawTexture(uic1.rect, this.storePurchaseButtonTexture);
+if(UnityEngine.GUI.Button(uic.rect, "", this.transparentGUIStyle))
 {
 this.PlayAudioClip(this.buttonPressClip);
 this.storeState = (StoreStateEnum) StoreStateEnum.Confirm;
@@ -519,11 +519,11 @@ this.storeState = (StoreStateEnum) StoreStateEnum.Confirm;
 break;
 case StoreStateEnum.Confirm:
 uic = uiComponentHash[(object)"StoreMessageComponent"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.storeConfirmMessageTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.storeConfirmMessageTexture);
 uic = uiComponentHash[(object)"ToolbarStoreYesButton"] as UIComponent;
 uic1 = uiComponentHash[(object)"ToolbarStoreYesButtonTexture"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic1 ).rect, (UnityEngine.Texture)this.storeYesButtonTexture);
-if(UnityEngine.GUI.Button(((UIComponent)uic ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+UnityEngine.GUI.DrawTexture(uic1.rect, this.storeYesButtonTexture);
+if(UnityEngine.GUI.Button(uic.rect, "", this.transparentGUIStyle))
 {
 storeItem = this.appStoreObjectsArray[(int) this.selectedStoreItemIndex] as asObjectToBuyDescription;
 this.PlayAudioClip(this.buttonPressClip);
@@ -551,9 +551,9 @@ this.storeState = (StoreStateEnum) StoreStateEnum.Failed;
 
 uic = uiComponentHash[(object)"ToolbarStoreNoButton"] as UIComponent;
 uic1 = uiComponentHash[(object)"ToolbarStoreNoButtonTexture"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic1 ).rect, (UnityEngine.Texture)this.storeNoButtonTexture);
+UnityEngine.GUI.DrawTexture(uic1.rect, this.storeNoButtonTexture);
 // Back on the confirm prompt acts as No.
-if(UnityEngine.GUI.Button(((UIComponent)uic ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle) || this.IsBackDown())
+if(UnityEngine.GUI.Button(uic.rect, "", this.transparentGUIStyle) || this.IsBackDown())
 {
 this.storeState = (StoreStateEnum) StoreStateEnum.Browse;
 }
@@ -562,11 +562,11 @@ this.storeState = (StoreStateEnum) StoreStateEnum.Browse;
 break;
 case StoreStateEnum.Failed:
 uic = uiComponentHash[(object)"StoreMessageComponent"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.storeFailedMessageTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.storeFailedMessageTexture);
 uic = uiComponentHash[(object)"ToolbarStoreContinueButton"] as UIComponent;
 uic1 = uiComponentHash[(object)"ToolbarStoreContinueButtonTexture"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic1 ).rect, (UnityEngine.Texture)this.storeContinueButtonTexture);
-if(UnityEngine.GUI.Button(((UIComponent)uic ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+UnityEngine.GUI.DrawTexture(uic1.rect, this.storeContinueButtonTexture);
+if(UnityEngine.GUI.Button(uic.rect, "", this.transparentGUIStyle))
 {
 this.storeState = (StoreStateEnum) StoreStateEnum.Browse;
 }
@@ -575,12 +575,12 @@ this.storeState = (StoreStateEnum) StoreStateEnum.Browse;
 break;
 case StoreStateEnum.Successful:
 uic = uiComponentHash[(object)"StoreMessageComponent"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.storeSuccessfulMessageTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.storeSuccessfulMessageTexture);
 uic = uiComponentHash[(object)"ToolbarStoreContinueButton"] as UIComponent;
 uic1 = uiComponentHash[(object)"ToolbarStoreContinueButtonTexture"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic1 ).rect, (UnityEngine.Texture)this.storeContinueButtonTexture);
+UnityEngine.GUI.DrawTexture(uic1.rect, this.storeContinueButtonTexture);
 // On the success message, Back acts as Continue. On the failure message only the button works.
-if(UnityEngine.GUI.Button(((UIComponent)uic ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle) || this.IsBackDown())
+if(UnityEngine.GUI.Button(uic.rect, "", this.transparentGUIStyle) || this.IsBackDown())
 {
 this.storeState = (StoreStateEnum) StoreStateEnum.Browse;
 }
@@ -589,10 +589,10 @@ this.storeState = (StoreStateEnum) StoreStateEnum.Browse;
 break;
 }
 uic = uiComponentHash[(object)"StoreBackButton"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.backButtonTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.backButtonTexture);
 // Back or Menu leave the store from any sub-state and pop to whichever screen pushed it. The store
 // sub-state is not reset here.
-if(UnityEngine.GUI.Button(((UIComponent)uic ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle) || this.IsBackDown() || this.IsMenuDown())
+if(UnityEngine.GUI.Button(uic.rect, "", this.transparentGUIStyle) || this.IsBackDown() || this.IsMenuDown())
 {
 this.PlayAudioClip(this.buttonPressClip);
 this.SetFrontEndState(this.PopFrontEndState());
@@ -602,7 +602,7 @@ this.SetFrontEndState(this.PopFrontEndState());
 break;
 case FrontEndStateEnum.HelpState:
 uic = uiComponentHash[(object)"FrontEndBackground"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.frontEndBackgroundTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.frontEndBackgroundTexture);
 if(this.helpScreenTextureArray[(int) this.currentHelpScreenIndex] == null)
 {
 UnityEngine.Debug.Log((object)"Loading Help Screen");
@@ -612,7 +612,7 @@ this.helpScreenTextureArray[(int) this.currentHelpScreenIndex] = UnityEngine.Res
 
 
 fullScreenButtonComponent = uiComponentHash[(object)"FullScreenButton"] as UIComponent;
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle))
 {
 this.PlayAudioClip(this.buttonPressClip);
 // Clearing the slot before the index changes releases the page being left. The next page is then
@@ -668,9 +668,9 @@ this.SetFrontEndState(this.PopFrontEndState());
 uic = uiComponentHash[(object)"HelpScreen"] as UIComponent;
 // Drawn after the input checks. The slot may have been nulled this pass, and the page is then
 // reloaded on the next pass.
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, this.helpScreenTextureArray[(int) this.currentHelpScreenIndex]);
+UnityEngine.GUI.DrawTexture(uic.rect, this.helpScreenTextureArray[this.currentHelpScreenIndex]);
 fullScreenButtonComponent = uiComponentHash[(object)"HelpScreenContinueButton"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)fullScreenButtonComponent ).rect, (UnityEngine.Texture)this.continueButtonTexture);
+UnityEngine.GUI.DrawTexture(fullScreenButtonComponent.rect, this.continueButtonTexture);
 break;
 case FrontEndStateEnum.CharacterAndBallHelpState:
 if(this.characterAndBallHelpScreenTextureArray[(int) this.currentHelpScreenIndex] == null)
@@ -704,7 +704,7 @@ this.characterAndBallHelpScreenTextureArray[(int) this.currentHelpScreenIndex] =
 
 
 fullScreenButtonComponent = uiComponentHash[(object)"FullScreenButton"] as UIComponent;
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle))
 {
 this.PlayAudioClip(this.buttonPressClip);
 this.characterAndBallHelpScreenTextureArray[(int) this.currentHelpScreenIndex] = (UnityEngine.Texture)null;
@@ -756,12 +756,12 @@ this.SetFrontEndState(this.PopFrontEndState());
 if(this.currentHelpScreenIndex < this.characterAndBallHelpScreenTextureArray.Length)
 {
 uic = uiComponentHash[(object)"HelpScreen"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, this.characterAndBallHelpScreenTextureArray[(int) this.currentHelpScreenIndex]);
+UnityEngine.GUI.DrawTexture(uic.rect, this.characterAndBallHelpScreenTextureArray[this.currentHelpScreenIndex]);
 }
 
 
 fullScreenButtonComponent = uiComponentHash[(object)"HelpScreenContinueButton"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)fullScreenButtonComponent ).rect, (UnityEngine.Texture)this.continueButtonTexture);
+UnityEngine.GUI.DrawTexture(fullScreenButtonComponent.rect, this.continueButtonTexture);
 // In online modes, help is closed by force when the local player's turn time runs out, so the turn
 // can move on.
 if(ScoreKeeper.gameMode == GameModeEnum.OnlineMultiplayer || ScoreKeeper.gameMode == GameModeEnum.OnlineHorse)
@@ -809,7 +809,7 @@ this.helpScreenTextureArray[(int) index] = UnityEngine.Resources.Load((string)("
 
 
 fullScreenButtonComponent = uiComponentHash[(object)"FullScreenButton"] as UIComponent;
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)""))
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, ""))
 {
 this.PlayAudioClip(this.buttonPressClip);
 // The shown image is dropped and collected before moving on, so only one full-screen tutorial
@@ -885,20 +885,20 @@ this.SetFrontEndState(FrontEndStateEnum.InGameSinglePlayerPlaying);
 
 
 uic = uiComponentHash[(object)"HelpScreen"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.helpScreenTextureArray[(int) index]);
+UnityEngine.GUI.DrawTexture(uic.rect, this.helpScreenTextureArray[index]);
 fullScreenButtonComponent = uiComponentHash[(object)"HelpScreenContinueButton"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)fullScreenButtonComponent ).rect, (UnityEngine.Texture)this.continueButtonTexture);
+UnityEngine.GUI.DrawTexture(fullScreenButtonComponent.rect, this.continueButtonTexture);
 break;
 case FrontEndStateEnum.MultiplayerTypeSelect:
 uic = uiComponentHash[(object)"FrontEndBackground"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.frontEndBackgroundTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.frontEndBackgroundTexture);
 uic = uiComponentHash[(object)"MultiplayerTypeLabel"] as UIComponent;
-UnityEngine.GUI.Label(((UIComponent)uic ).rect, (string)"", (UnityEngine.GUIStyle)this.gameTypeLabelGUIStyle);
+UnityEngine.GUI.Label(uic.rect, "", this.gameTypeLabelGUIStyle);
 // Hand-off play is local two-player mode 2, set up the same way as from the main menu.
 fullScreenButtonComponent = uiComponentHash[(object)"MultiplayerTypeMenuHandOffButton"] as UIComponent;
 uic = uiComponentHash[(object)"MultiplayerTypeMenuHandOffButtonTexture"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.multiplayerHandOffButtonTexture);
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+UnityEngine.GUI.DrawTexture(uic.rect, this.multiplayerHandOffButtonTexture);
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle))
 {
 this.PlayAudioClip(this.buttonPressClip);
 this.PushFrontEndState(FrontEndStateEnum.MultiplayerTypeSelect);
@@ -915,8 +915,8 @@ this.SetFrontEndState(FrontEndStateEnum.MultiplayerModeSelect);
 
 fullScreenButtonComponent = uiComponentHash[(object)"MultiplayerTypeMenuOnlineButton"] as UIComponent;
 uic = uiComponentHash[(object)"MultiplayerTypeMenuOnlineButtonTexture"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.multiplayerOnlineButtonTexture);
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+UnityEngine.GUI.DrawTexture(uic.rect, this.multiplayerOnlineButtonTexture);
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle))
 {
 this.PlayAudioClip(this.buttonPressClip);
 this.PushFrontEndState(FrontEndStateEnum.MultiplayerTypeSelect);
@@ -931,17 +931,17 @@ this.SetFrontEndState(FrontEndStateEnum.OnlineMatchmaking);
 
 
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
-UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, id => this.DoBackToolbarWindow(), (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
+UnityEngine.GUI.Window(0, uic1.rect, id => this.DoBackToolbarWindow(), "", this.toolbarWindowGUIStyle);
 break;
 case FrontEndStateEnum.MultiplayerModeSelect:
 uic = uiComponentHash[(object)"FrontEndBackground"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.frontEndBackgroundTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.frontEndBackgroundTexture);
 uic = uiComponentHash[(object)"MultiplayerModeLabel"] as UIComponent;
-UnityEngine.GUI.Label(((UIComponent)uic ).rect, (string)"", (UnityEngine.GUIStyle)this.gameModeLabelGUIStyle);
+UnityEngine.GUI.Label(uic.rect, "", this.gameModeLabelGUIStyle);
 fullScreenButtonComponent = uiComponentHash[(object)"MultiplayerModeMenuBattleButton"] as UIComponent;
 uic = uiComponentHash[(object)"MultiplayerModeMenuBattleButtonTexture"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.multiplayerBattleButtonTexture);
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+UnityEngine.GUI.DrawTexture(uic.rect, this.multiplayerBattleButtonTexture);
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle))
 {
 this.PlayAudioClip(this.buttonPressClip);
 // Battle mode is gameMode 2 and horse mode is gameMode 4. Both start world select with the same
@@ -960,8 +960,8 @@ this.SetFrontEndState(FrontEndStateEnum.WorldSelect);
 
 fullScreenButtonComponent = uiComponentHash[(object)"MultiplayerModeMenuHorseButton"] as UIComponent;
 uic = uiComponentHash[(object)"MultiplayerModeMenuHorseButtonTexture"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.multiplayerHorseButtonTexture);
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+UnityEngine.GUI.DrawTexture(uic.rect, this.multiplayerHorseButtonTexture);
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle))
 {
 this.PlayAudioClip(this.buttonPressClip);
 this.gameMode = (int) 4;
@@ -977,19 +977,19 @@ this.SetFrontEndState(FrontEndStateEnum.WorldSelect);
 
 
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
-UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, id => this.DoBackToolbarWindow(), (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
+UnityEngine.GUI.Window(0, uic1.rect, id => this.DoBackToolbarWindow(), "", this.toolbarWindowGUIStyle);
 break;
 case FrontEndStateEnum.WorldSelect:
 uic = uiComponentHash[(object)"FrontEndBackground"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.frontEndBackgroundTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.frontEndBackgroundTexture);
 fullScreenButtonComponent = uiComponentHash[(object)"WorldMenuWorldButton1"] as UIComponent;
 // The position of world button 1 is the origin of the strip. The gap to button 2 is the spacing
 // between worlds.
-startPos = new UnityEngine.Vector2((float)((UIComponent)fullScreenButtonComponent ).rect.x, (float)((UIComponent)fullScreenButtonComponent ).rect.y);
+startPos = new UnityEngine.Vector2(fullScreenButtonComponent.rect.x, fullScreenButtonComponent.rect.y);
 fullScreenButtonComponent = uiComponentHash[(object)"WorldMenuWorldButton2"] as UIComponent;
 uic1 = uiComponentHash[(object)"WorldMenuWorldTexture2"] as UIComponent;
 uic = uiComponentHash[(object)"WorldSelectLabel"] as UIComponent;
-UnityEngine.GUI.Label(((UIComponent)uic ).rect, (string)"", (UnityEngine.GUIStyle)this.chooseWorldLabelGUIStyle);
+UnityEngine.GUI.Label(uic.rect, "", this.chooseWorldLabelGUIStyle);
 // Two or more touches are ignored, so a pinch does not scroll the world list.
 if(UnityEngine.Input.touchCount < 2)
 {
@@ -1040,7 +1040,7 @@ else
 if(System.Math.Abs(UnityEngine.Input.mousePosition.x - this.horizScrollPosition.x) > this.screenSize.x * 0.1f)
 {
 this.PlayAudioClip(this.swipeClip);
-this.world = (int) (-System.Math.Round((double)(this.horizScrollOffset / ((float)((UIComponent)fullScreenButtonComponent ).rect.x - startPos.x))));
+this.world = (int) (-System.Math.Round((double)(this.horizScrollOffset / (fullScreenButtonComponent.rect.x - startPos.x))));
 }
 
 
@@ -1050,7 +1050,7 @@ this.world = (int) (-System.Math.Round((double)(this.horizScrollOffset / ((float
 // The world is clamped to the valid range, and the target offset is set to that world's slot, so
 // the strip eases there.
 this.world = (int) System.Math.Min(System.Math.Max((int) 0, this.world), VeldaTro.info.worldInfoArray.Length - 1);
-this.desiredHorizScrollOffset = (int) (-this.world * ((float)((UIComponent)fullScreenButtonComponent ).rect.x - startPos.x));
+this.desiredHorizScrollOffset = (int) (-this.world * (fullScreenButtonComponent.rect.x - startPos.x));
 this.horizScrolling = false;
 }
 
@@ -1071,17 +1071,17 @@ this.horizScrollOffset = (int) (this.tapDownHorizScrollOffsetX + (UnityEngine.In
 // World buttons are laid out at origin + i·spacing, shifted by the live scroll offset.
 for (i = (int) 0; i < VeldaTro.info.worldInfoArray.Length; i++)
 {
-UnityEngine.Vector2 worldButtonPos = new UnityEngine.Vector2(startPos.x + i * ((float)((UIComponent)fullScreenButtonComponent ).rect.x - startPos.x), startPos.y);
+UnityEngine.Vector2 worldButtonPos = new UnityEngine.Vector2(startPos.x + i * (fullScreenButtonComponent.rect.x - startPos.x), startPos.y);
 if(VeldaTro.status.worldStatusArray[(int) i].locked)
 {
-UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(worldButtonPos.x + this.horizScrollOffset, worldButtonPos.y, ((UIComponent)uic1 ).rect.width, ((UIComponent)uic1 ).rect.height), this.lockedWorldButtonTextureArray[(int) i]);
+UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(worldButtonPos.x + this.horizScrollOffset, worldButtonPos.y, uic1.rect.width, uic1.rect.height), this.lockedWorldButtonTextureArray[i]);
 }
 else
 {
-UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(worldButtonPos.x + this.horizScrollOffset, worldButtonPos.y, ((UIComponent)uic1 ).rect.width, ((UIComponent)uic1 ).rect.height), this.worldButtonTextureArray[(int) i]);
+UnityEngine.GUI.DrawTexture(new UnityEngine.Rect(worldButtonPos.x + this.horizScrollOffset, worldButtonPos.y, uic1.rect.width, uic1.rect.height), this.worldButtonTextureArray[i]);
 // A tap only counts once the strip is within 1% of screen width of its target, so a tap at the end
 // of a drag is not taken as a selection.
-if(UnityEngine.GUI.Button(new UnityEngine.Rect(worldButtonPos.x + this.horizScrollOffset, worldButtonPos.y, ((UIComponent)fullScreenButtonComponent ).rect.width, ((UIComponent)fullScreenButtonComponent ).rect.height), (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle) && UnityEngine.Mathf.Abs(this.horizScrollOffset - this.desiredHorizScrollOffset) < this.screenSize.x * 0.01f)
+if(UnityEngine.GUI.Button(new UnityEngine.Rect(worldButtonPos.x + this.horizScrollOffset, worldButtonPos.y, fullScreenButtonComponent.rect.width, fullScreenButtonComponent.rect.height), "", this.transparentGUIStyle) && UnityEngine.Mathf.Abs(this.horizScrollOffset - this.desiredHorizScrollOffset) < this.screenSize.x * 0.01f)
 {
 // Tapping the centred world opens its levels. Tapping a neighbour scrolls to it by one spacing.
 if(this.world == i)
@@ -1099,7 +1099,7 @@ else
 if(this.world == i + 1)
 {
 this.PlayAudioClip(this.swipeClip);
-this.desiredHorizScrollOffset = (int) (this.desiredHorizScrollOffset + ((float)((UIComponent)fullScreenButtonComponent ).rect.x - startPos.x));
+this.desiredHorizScrollOffset = (int) (this.desiredHorizScrollOffset + (fullScreenButtonComponent.rect.x - startPos.x));
 this.world = (int) i;
 }
 else
@@ -1107,7 +1107,7 @@ else
 if(this.world == i - 1)
 {
 this.PlayAudioClip(this.swipeClip);
-this.desiredHorizScrollOffset = (int) (this.desiredHorizScrollOffset - ((float)((UIComponent)fullScreenButtonComponent ).rect.x - startPos.x));
+this.desiredHorizScrollOffset = (int) (this.desiredHorizScrollOffset - (fullScreenButtonComponent.rect.x - startPos.x));
 this.world = (int) i;
 }
 
@@ -1128,19 +1128,19 @@ this.world = (int) i;
 
 
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
-UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, id => this.DoBackToolbarWindow(), (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
+UnityEngine.GUI.Window(0, uic1.rect, id => this.DoBackToolbarWindow(), "", this.toolbarWindowGUIStyle);
 break;
 case FrontEndStateEnum.LevelSelect:
 uic = uiComponentHash[(object)"FrontEndBackground"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.frontEndBackgroundTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.frontEndBackgroundTexture);
 uic = uiComponentHash[(object)"LevelSelectLabel"] as UIComponent;
-UnityEngine.GUI.Label(((UIComponent)uic ).rect, (string)"", (UnityEngine.GUIStyle)this.chooseLevelLabelGUIStyle);
+UnityEngine.GUI.Label(uic.rect, "", this.chooseLevelLabelGUIStyle);
 // Paging is only allowed when there is more than one page of 15. (firstCustomLevel - 2) / 15 is
 // the last page index; for example, 17 gives 15 / 15 = 1, so pages 0 and 1.
 if((VeldaTro.info.worldInfoArray[(int) this.world].firstCustomLevel - 2) / 15 > 0)
 {
 fullScreenButtonComponent = uiComponentHash[(object)"LevelMenuLevelButtonRow1Col1"] as UIComponent;
-startPos = new UnityEngine.Vector2((float)((UIComponent)fullScreenButtonComponent ).rect.x, (float)((UIComponent)fullScreenButtonComponent ).rect.y);
+startPos = new UnityEngine.Vector2(fullScreenButtonComponent.rect.x, fullScreenButtonComponent.rect.y);
 fullScreenButtonComponent = uiComponentHash[(object)"LevelMenuLevelButtonRow1Col6"] as UIComponent;
 if(UnityEngine.Input.touchCount < 2)
 {
@@ -1191,7 +1191,7 @@ if(System.Math.Abs(UnityEngine.Input.mousePosition.x - this.horizScrollPosition.
 this.PlayAudioClip(this.swipeClip);
 // A slow drag snaps to the nearest page, with the page spacing taken from column 1 to column 6 of
 // row 1.
-this.levelPage = (int) (-System.Math.Round((double)(this.horizScrollOffset / ((float)((UIComponent)fullScreenButtonComponent ).rect.x - startPos.x))));
+this.levelPage = (int) (-System.Math.Round((double)(this.horizScrollOffset / (fullScreenButtonComponent.rect.x - startPos.x))));
 }
 
 
@@ -1200,7 +1200,7 @@ this.levelPage = (int) (-System.Math.Round((double)(this.horizScrollOffset / ((f
 
 // The page is clamped to 0..last page, and the target offset becomes -page·spacing.
 this.levelPage = (int) System.Math.Min(System.Math.Max((int) 0, this.levelPage), (VeldaTro.info.worldInfoArray[(int) this.world].firstCustomLevel - 2) / 15);
-this.desiredHorizScrollOffset = (int) (-this.levelPage * ((float)((UIComponent)fullScreenButtonComponent ).rect.x - startPos.x));
+this.desiredHorizScrollOffset = (int) (-this.levelPage * (fullScreenButtonComponent.rect.x - startPos.x));
 this.horizScrolling = false;
 }
 
@@ -1232,25 +1232,25 @@ string levelButtonTextureName = (string)"LevelButtonBall1";
 UIComponent levelButtonTextureComponent = uiComponentHash[(object)levelButtonTextureName] as UIComponent;
 // Offsets of the three ball marks, the logo and the number, measured from the top-left button
 // texture, so the same decorations can be placed on every button.
-UnityEngine.Vector2 levelButtonBallOffset = new UnityEngine.Vector2((float)((UIComponent)levelButtonTextureComponent ).rect.x - (float)((UIComponent)uic ).rect.x, (float)((UIComponent)levelButtonTextureComponent ).rect.y - (float)((UIComponent)uic ).rect.y);
+UnityEngine.Vector2 levelButtonBallOffset = new UnityEngine.Vector2(levelButtonTextureComponent.rect.x - uic.rect.x, levelButtonTextureComponent.rect.y - uic.rect.y);
 levelButtonTextureName = (string)"LevelButtonBall2";
 levelButtonTextureComponent = uiComponentHash[(object)levelButtonTextureName] as UIComponent;
-UnityEngine.Vector2 levelButtonBallOffset2 = new UnityEngine.Vector2((float)((UIComponent)levelButtonTextureComponent ).rect.x - (float)((UIComponent)uic ).rect.x, (float)((UIComponent)levelButtonTextureComponent ).rect.y - (float)((UIComponent)uic ).rect.y);
+UnityEngine.Vector2 levelButtonBallOffset2 = new UnityEngine.Vector2(levelButtonTextureComponent.rect.x - uic.rect.x, levelButtonTextureComponent.rect.y - uic.rect.y);
 levelButtonTextureName = (string)"LevelButtonBall3";
 levelButtonTextureComponent = uiComponentHash[(object)levelButtonTextureName] as UIComponent;
-UnityEngine.Vector2 levelButtonBallOffset3 = new UnityEngine.Vector2((float)((UIComponent)levelButtonTextureComponent ).rect.x - (float)((UIComponent)uic ).rect.x, (float)((UIComponent)levelButtonTextureComponent ).rect.y - (float)((UIComponent)uic ).rect.y);
-UnityEngine.Vector2 levelButtonBallSize = new UnityEngine.Vector2((float)((UIComponent)levelButtonTextureComponent ).rect.width, (float)((UIComponent)levelButtonTextureComponent ).rect.height);
+UnityEngine.Vector2 levelButtonBallOffset3 = new UnityEngine.Vector2(levelButtonTextureComponent.rect.x - uic.rect.x, levelButtonTextureComponent.rect.y - uic.rect.y);
+UnityEngine.Vector2 levelButtonBallSize = new UnityEngine.Vector2(levelButtonTextureComponent.rect.width, levelButtonTextureComponent.rect.height);
 levelButtonTextureName = (string)"LevelButtonDPLogo";
 levelButtonTextureComponent = uiComponentHash[(object)levelButtonTextureName] as UIComponent;
-UnityEngine.Vector2 levelButtonDPLogoOffset = new UnityEngine.Vector2((float)((UIComponent)levelButtonTextureComponent ).rect.x - (float)((UIComponent)uic ).rect.x, (float)((UIComponent)levelButtonTextureComponent ).rect.y - (float)((UIComponent)uic ).rect.y);
-UnityEngine.Vector2 levelButtonDPLogoSize = new UnityEngine.Vector2((float)((UIComponent)levelButtonTextureComponent ).rect.width, (float)((UIComponent)levelButtonTextureComponent ).rect.height);
+UnityEngine.Vector2 levelButtonDPLogoOffset = new UnityEngine.Vector2(levelButtonTextureComponent.rect.x - uic.rect.x, levelButtonTextureComponent.rect.y - uic.rect.y);
+UnityEngine.Vector2 levelButtonDPLogoSize = new UnityEngine.Vector2(levelButtonTextureComponent.rect.width, levelButtonTextureComponent.rect.height);
 levelButtonTextureName = (string)"LevelButtonNumber";
 levelButtonTextureComponent = uiComponentHash[(object)levelButtonTextureName] as UIComponent;
-UnityEngine.Vector2 levelButtonNumberOffset = new UnityEngine.Vector2((float)((UIComponent)levelButtonTextureComponent ).rect.x - (float)((UIComponent)uic ).rect.x, (float)((UIComponent)levelButtonTextureComponent ).rect.y - (float)((UIComponent)uic ).rect.y);
+UnityEngine.Vector2 levelButtonNumberOffset = new UnityEngine.Vector2(levelButtonTextureComponent.rect.x - uic.rect.x, levelButtonTextureComponent.rect.y - uic.rect.y);
 startScreenScoreFontComponent = uiComponentHash[(object)"FontDigit"] as UIComponent;
-startScreenScoreFontSize = new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.width, (float)((UIComponent)startScreenScoreFontComponent ).rect.height);
+startScreenScoreFontSize = new UnityEngine.Vector2(startScreenScoreFontComponent.rect.width, startScreenScoreFontComponent.rect.height);
 startScreenScoreFontTextComponent = uiComponentHash[(object)"FontDigitText"] as UIComponent;
-startScreenScoreFontTextSize = new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontTextComponent ).rect.width, (float)((UIComponent)startScreenScoreFontTextComponent ).rect.height);
+startScreenScoreFontTextSize = new UnityEngine.Vector2(startScreenScoreFontTextComponent.rect.width, startScreenScoreFontTextComponent.rect.height);
 UIComponent levelButtonPos1Component = uiComponentHash[(object)"LevelMenuLevelButtonRow1Col1"] as UIComponent;
 UIComponent levelButtonPos2Component = uiComponentHash[(object)"LevelMenuLevelButtonRow1Col2"] as UIComponent;
 UIComponent levelButtonPos3Component = uiComponentHash[(object)"LevelMenuLevelButtonRow2Col1"] as UIComponent;
@@ -1260,11 +1260,11 @@ UIComponent levelButtonUVPos2Component = uiComponentHash[(object)"LevelMenuLevel
 UIComponent levelButtonUVPos3Component = uiComponentHash[(object)"LevelMenuLevelButtonTextureRow2Col1"] as UIComponent;
 // deltaXPos is the column step, deltaXPos2 the page step (column 1 to column 6) and deltaYPos the
 // row step. The UV deltas are the same steps for the texture rects.
-float deltaXPos = (float)((UIComponent)levelButtonPos2Component ).rect.x - (float)((UIComponent)levelButtonPos1Component ).rect.x;
-float deltaXPos2 = (float)((UIComponent)levelButtonPos4Component ).rect.x - (float)((UIComponent)levelButtonPos1Component ).rect.x;
-float deltaYPos = (float)((UIComponent)levelButtonPos3Component ).rect.y - (float)((UIComponent)levelButtonPos1Component ).rect.y;
-float deltaUVXPos = (float)((UIComponent)levelButtonUVPos2Component ).rect.x - (float)((UIComponent)levelButtonUVPos1Component ).rect.x;
-float deltaUVYPos = (float)((UIComponent)levelButtonUVPos3Component ).rect.y - (float)((UIComponent)levelButtonUVPos1Component ).rect.y;
+float deltaXPos = levelButtonPos2Component.rect.x - levelButtonPos1Component.rect.x;
+float deltaXPos2 = levelButtonPos4Component.rect.x - levelButtonPos1Component.rect.x;
+float deltaYPos = levelButtonPos3Component.rect.y - levelButtonPos1Component.rect.y;
+float deltaUVXPos = levelButtonUVPos2Component.rect.x - levelButtonUVPos1Component.rect.x;
+float deltaUVYPos = levelButtonUVPos3Component.rect.y - levelButtonUVPos1Component.rect.y;
 UnityEngine.Rect levelButtonPosition = new UnityEngine.Rect();
 UnityEngine.Rect levelButtonUVPos = new UnityEngine.Rect();
 bool targetReached = (bool) false;
@@ -1298,8 +1298,8 @@ UnityEngine.Debug.Log((object)(string)("World " + +this.world + ", level " + +i 
 // i = 16 is column 1, row 0 on the next page.
 h = (int) i % 5;
 m = (int) (i / 5 % 3);
-levelButtonPosition = new UnityEngine.Rect((float)((UIComponent)levelButtonPos1Component ).rect.x + (float)(fifteenCounter * deltaXPos2) + (float)(h * deltaXPos) + (float)this.horizScrollOffset, (float)((UIComponent)levelButtonPos1Component ).rect.y + (float)(m * deltaYPos), (float)((UIComponent)levelButtonPos1Component ).rect.width, (float)((UIComponent)levelButtonPos1Component ).rect.height);
-levelButtonUVPos = new UnityEngine.Rect((float)((UIComponent)levelButtonUVPos1Component ).rect.x + (float)(fifteenCounter * deltaXPos2) + (float)(h * deltaUVXPos) + (float)this.horizScrollOffset, (float)((UIComponent)levelButtonUVPos1Component ).rect.y + (float)(m * deltaUVYPos), (float)((UIComponent)levelButtonUVPos1Component ).rect.width, (float)((UIComponent)levelButtonUVPos1Component ).rect.height);
+levelButtonPosition = new UnityEngine.Rect(levelButtonPos1Component.rect.x + (float)(fifteenCounter * deltaXPos2) + (float)(h * deltaXPos) + this.horizScrollOffset, levelButtonPos1Component.rect.y + (float)(m * deltaYPos), levelButtonPos1Component.rect.width, levelButtonPos1Component.rect.height);
+levelButtonUVPos = new UnityEngine.Rect(levelButtonUVPos1Component.rect.x + (float)(fifteenCounter * deltaXPos2) + (float)(h * deltaUVXPos) + this.horizScrollOffset, levelButtonUVPos1Component.rect.y + (float)(m * deltaUVYPos), levelButtonUVPos1Component.rect.width, levelButtonUVPos1Component.rect.height);
 // An index at or past the last status entry is drawn locked and has no button.
 if(i >= VeldaTro.status.worldStatusArray[(int) this.world].levelStatusArray.Length - 1)
 {
@@ -1404,13 +1404,13 @@ fifteenCounter++;
 
 
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
-UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, id => this.DoBackToolbarWindow(), (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
+UnityEngine.GUI.Window(0, uic1.rect, id => this.DoBackToolbarWindow(), "", this.toolbarWindowGUIStyle);
 break;
 case FrontEndStateEnum.CharacterAndBallSelect:
 uic = uiComponentHash[(object)"BallAndPlayerSelectLabel"] as UIComponent;
-UnityEngine.GUI.Label(((UIComponent)uic ).rect, (string)"", (UnityEngine.GUIStyle)this.ballAndPlayerLabelGUIStyle);
+UnityEngine.GUI.Label(uic.rect, "", this.ballAndPlayerLabelGUIStyle);
 fullScreenButtonComponent = uiComponentHash[(object)"CharBallMenuCharButton1"] as UIComponent;
-startPos = new UnityEngine.Vector2((float)((UIComponent)fullScreenButtonComponent ).rect.x, (float)((UIComponent)fullScreenButtonComponent ).rect.y);
+startPos = new UnityEngine.Vector2(fullScreenButtonComponent.rect.x, fullScreenButtonComponent.rect.y);
 fullScreenButtonComponent = uiComponentHash[(object)"CharBallMenuCharButton6"] as UIComponent;
 if(UnityEngine.Input.touchCount < 2)
 {
@@ -1422,9 +1422,9 @@ if(!this.horizScrolling)
 // character button 1 to the top of ball button 1. Screen y is flipped because the mouse position
 // counts from the bottom.
 fullScreenButtonComponent = uiComponentHash[(object)"CharBallMenuCharButton1"] as UIComponent;
-float minCharacterHeight = (float)((UnityEngine.Rect)((UIComponent)fullScreenButtonComponent ).rect ).y + (float)((UnityEngine.Rect)((UIComponent)fullScreenButtonComponent ).rect ).height;
+float minCharacterHeight = fullScreenButtonComponent.rect.y + fullScreenButtonComponent.rect.height;
 fullScreenButtonComponent = uiComponentHash[(object)"CharBallMenuBallButton1"] as UIComponent;
-minCharacterHeight = (float)(minCharacterHeight + (( (float)((UnityEngine.Rect)((UIComponent)fullScreenButtonComponent ).rect ).y - minCharacterHeight ) * 0.5));
+minCharacterHeight = (float)(minCharacterHeight + ((fullScreenButtonComponent.rect.y - minCharacterHeight ) * 0.5));
 this.lowerScrolling = !((float)(UnityEngine.Screen.height - UnityEngine.Input.mousePosition.y) < minCharacterHeight);
 // A drag starts only if the touched row has more than one page of 7.
 if(!this.lowerScrolling && (VeldaTro.info.characterInfoArray.Length - 1) / 7 > 0 || this.lowerScrolling && (VeldaTro.info.ballInfoArray.Length - 1) / 7 > 0)
@@ -1491,11 +1491,11 @@ if(System.Math.Abs((UnityEngine.Input.mousePosition.x - this.horizScrollPosition
 this.PlayAudioClip(this.swipeClip);
 if(this.lowerScrolling)
 {
-this.ballTypePage = (int) (-System.Math.Round((double)(this.horizScrollOffsetLower / ((float)((UnityEngine.Rect)((UIComponent)fullScreenButtonComponent ).rect ).x - (float)startPos .x))));
+this.ballTypePage = (int) (-System.Math.Round((double)(this.horizScrollOffsetLower / (fullScreenButtonComponent.rect.x - startPos.x))));
 }
 else
 {
-this.characterTypePage = (int) (-System.Math.Round((double)(this.horizScrollOffset / ((float)((UnityEngine.Rect)((UIComponent)fullScreenButtonComponent ).rect ).x - (float)startPos .x))));
+this.characterTypePage = (int) (-System.Math.Round((double)(this.horizScrollOffset / (fullScreenButtonComponent.rect.x - startPos.x))));
 }
 
 
@@ -1509,8 +1509,8 @@ this.characterTypePage = (int) (-System.Math.Round((double)(this.horizScrollOffs
 // pages 0 and 1.
 this.characterTypePage = (int) System.Math.Min((int) System.Math.Max((int) 0, (int) this.characterTypePage), (int) (VeldaTro.info.characterInfoArray.Length - 1) / 7);
 this.ballTypePage = (int) System.Math.Min((int) System.Math.Max((int) 0, (int) this.ballTypePage), (int) (VeldaTro.info.ballInfoArray.Length - 1) / 7);
-this.desiredHorizScrollOffset = (int) (-this.characterTypePage * ((float)((UnityEngine.Rect)((UIComponent)fullScreenButtonComponent ).rect ).x - (float)startPos .x));
-this.desiredHorizScrollOffsetLower = (int) (-this.ballTypePage * ((float)((UnityEngine.Rect)((UIComponent)fullScreenButtonComponent ).rect ).x - (float)startPos .x));
+this.desiredHorizScrollOffset = (int) (-this.characterTypePage * (fullScreenButtonComponent.rect.x - startPos.x));
+this.desiredHorizScrollOffsetLower = (int) (-this.ballTypePage * (fullScreenButtonComponent.rect.x - startPos.x));
 this.horizScrolling = false;
 }
 
@@ -1588,14 +1588,14 @@ UIComponent characterButtonPos1Component = uiComponentHash[(object)"CharBallMenu
 UIComponent characterButtonPos2Component = uiComponentHash[(object)"CharBallMenuCharButton2"] as UIComponent;
 UIComponent characterButtonPos3Component = uiComponentHash[(object)"CharBallMenuCharButton7"] as UIComponent;
 UIComponent characterButtonUVPos1Component = uiComponentHash[(object)"CharBallMenuCharButtonTexture1"] as UIComponent;
-float deltaCharXPos = (float)((UIComponent)characterButtonPos3Component ).rect.x - (float)((UIComponent)characterButtonPos1Component ).rect.x;
-float deltaUVCharXPos = (float)((UIComponent)characterButtonPos2Component ).rect.x - (float)((UIComponent)characterButtonPos1Component ).rect.x;
+float deltaCharXPos = characterButtonPos3Component.rect.x - characterButtonPos1Component.rect.x;
+float deltaUVCharXPos = characterButtonPos2Component.rect.x - characterButtonPos1Component.rect.x;
 UIComponent ballButtonPos1Component = uiComponentHash[(object)"CharBallMenuBallButton1"] as UIComponent;
 UIComponent ballButtonPos2Component = uiComponentHash[(object)"CharBallMenuBallButton2"] as UIComponent;
 UIComponent ballButtonPos3Component = uiComponentHash[(object)"CharBallMenuBallButton7"] as UIComponent;
 UIComponent ballButtonUVPos1Component = uiComponentHash[(object)"CharBallMenuBallButtonTexture1"] as UIComponent;
-float deltaBallXPos = (float)((UIComponent)ballButtonPos3Component ).rect.x - (float)((UIComponent)ballButtonPos1Component ).rect.x;
-float deltaUVBallXPos = (float)((UIComponent)ballButtonPos2Component ).rect.x - (float)((UIComponent)ballButtonPos1Component ).rect.x;
+float deltaBallXPos = ballButtonPos3Component.rect.x - ballButtonPos1Component.rect.x;
+float deltaUVBallXPos = ballButtonPos2Component.rect.x - ballButtonPos1Component.rect.x;
 UnityEngine.Rect characterButtonPosition = new UnityEngine.Rect();
 UnityEngine.Rect characterButtonUVPosition = new UnityEngine.Rect();
 for (i = (int) 0; i < VeldaTro.info.characterInfoArray.Length; i++)
@@ -1603,14 +1603,14 @@ for (i = (int) 0; i < VeldaTro.info.characterInfoArray.Length; i++)
 // Character 6 is drawn in the ball row, in column 5, not in a second page of the character row.
 if(i == (int) 6)
 {
-characterButtonPosition = new UnityEngine.Rect((float)((UIComponent)characterButtonPos1Component ).rect.x + (float)(5 * deltaUVCharXPos) + (float)this.horizScrollOffset, (float)((UIComponent)ballButtonPos1Component ).rect.y, (float)((UIComponent)characterButtonPos1Component ).rect.width, (float)((UIComponent)characterButtonPos1Component ).rect.height);
-characterButtonUVPosition = new UnityEngine.Rect((float)((UIComponent)characterButtonUVPos1Component ).rect.x + (float)(5 * deltaUVCharXPos) + (float)this.horizScrollOffset, (float)((UIComponent)ballButtonUVPos1Component ).rect.y, (float)((UIComponent)characterButtonUVPos1Component ).rect.width, (float)((UIComponent)characterButtonUVPos1Component ).rect.height);
+characterButtonPosition = new UnityEngine.Rect(characterButtonPos1Component.rect.x + (float)(5 * deltaUVCharXPos) + this.horizScrollOffset, ballButtonPos1Component.rect.y, characterButtonPos1Component.rect.width, characterButtonPos1Component.rect.height);
+characterButtonUVPosition = new UnityEngine.Rect(characterButtonUVPos1Component.rect.x + (float)(5 * deltaUVCharXPos) + this.horizScrollOffset, ballButtonUVPos1Component.rect.y, characterButtonUVPos1Component.rect.width, characterButtonUVPos1Component.rect.height);
 }
 else
 {
 // Positions use column i % 7 and page i / 7. For example, i = 8 is column 1 of page 1.
-characterButtonPosition = new UnityEngine.Rect((float)((UIComponent)characterButtonPos1Component ).rect.x + (float)(i % 7 * deltaUVCharXPos) + (float)(i / 7 * deltaCharXPos) + (float)this.horizScrollOffset, (float)((UIComponent)characterButtonPos1Component ).rect.y, (float)((UIComponent)characterButtonPos1Component ).rect.width, (float)((UIComponent)characterButtonPos1Component ).rect.height);
-characterButtonUVPosition = new UnityEngine.Rect((float)((UIComponent)characterButtonUVPos1Component ).rect.x + (float)(i % 7 * deltaUVCharXPos) + (float)(i / 7 * deltaCharXPos) + (float)this.horizScrollOffset, (float)((UIComponent)characterButtonUVPos1Component ).rect.y, (float)((UIComponent)characterButtonUVPos1Component ).rect.width, (float)((UIComponent)characterButtonUVPos1Component ).rect.height);
+characterButtonPosition = new UnityEngine.Rect(characterButtonPos1Component.rect.x + (float)(i % 7 * deltaUVCharXPos) + (float)(i / 7 * deltaCharXPos) + this.horizScrollOffset, characterButtonPos1Component.rect.y, characterButtonPos1Component.rect.width, characterButtonPos1Component.rect.height);
+characterButtonUVPosition = new UnityEngine.Rect(characterButtonUVPos1Component.rect.x + (float)(i % 7 * deltaUVCharXPos) + (float)(i / 7 * deltaCharXPos) + this.horizScrollOffset, characterButtonUVPos1Component.rect.y, characterButtonUVPos1Component.rect.width, characterButtonUVPos1Component.rect.height);
 }
 
 
@@ -1726,8 +1726,8 @@ this.horizScrollOffsetLower = (int) System.Math.Min((int) (this.horizScrollOffse
 
 for (i = (int) 0; i < VeldaTro.info.ballInfoArray.Length; i++)
 {
-characterButtonPosition = new UnityEngine.Rect((float)((UIComponent)ballButtonPos1Component ).rect.x + (float)(i % 7 * deltaUVBallXPos) + (float)(i / 7 * deltaBallXPos) + (float)this.horizScrollOffsetLower, (float)((UIComponent)ballButtonPos1Component ).rect.y, (float)((UIComponent)ballButtonPos1Component ).rect.width, (float)((UIComponent)ballButtonPos1Component ).rect.height);
-characterButtonUVPosition = new UnityEngine.Rect((float)((UIComponent)ballButtonUVPos1Component ).rect.x + (float)(i % 7 * deltaUVBallXPos) + (float)(i / 7 * deltaBallXPos) + (float)this.horizScrollOffsetLower, (float)((UIComponent)ballButtonUVPos1Component ).rect.y, (float)((UIComponent)ballButtonUVPos1Component ).rect.width, (float)((UIComponent)ballButtonUVPos1Component ).rect.height);
+characterButtonPosition = new UnityEngine.Rect(ballButtonPos1Component.rect.x + (float)(i % 7 * deltaUVBallXPos) + (float)(i / 7 * deltaBallXPos) + this.horizScrollOffsetLower, ballButtonPos1Component.rect.y, ballButtonPos1Component.rect.width, ballButtonPos1Component.rect.height);
+characterButtonUVPosition = new UnityEngine.Rect(ballButtonUVPos1Component.rect.x + (float)(i % 7 * deltaUVBallXPos) + (float)(i / 7 * deltaBallXPos) + this.horizScrollOffsetLower, ballButtonUVPos1Component.rect.y, ballButtonUVPos1Component.rect.width, ballButtonUVPos1Component.rect.height);
 if(this.ballType == i)
 {
 UnityEngine.GUI.DrawTexture(characterButtonUVPosition, (UnityEngine.Texture)this.ballAndCharacterSelectTexture);
@@ -1796,7 +1796,7 @@ this.desiredHorizScrollOffsetLower = (int) (0 - (float)this.ballTypePage * delta
 
 
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
-UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, id => this.DoBackToolbarWindow(), (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
+UnityEngine.GUI.Window(0, uic1.rect, id => this.DoBackToolbarWindow(), "", this.toolbarWindowGUIStyle);
 break;
 case FrontEndStateEnum.InGameSinglePlayerPlaying:
 // A pending perfect-ball notice is shown on entry to play. The playing state is pushed so closing
@@ -1814,8 +1814,8 @@ this.SetPerfectBallState(PerfectBallStateEnum.PostNotification);
 if(!ScoreKeeper.shotStarted || ScoreKeeper.shotInProgress)
 {
 fullScreenButtonComponent = uiComponentHash[(object)"PauseButton"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)fullScreenButtonComponent ).rect, (UnityEngine.Texture)this.pauseButtonTexture);
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle) || this.IsBackDown() || this.IsMenuDown())
+UnityEngine.GUI.DrawTexture(fullScreenButtonComponent.rect, this.pauseButtonTexture);
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle) || this.IsBackDown() || this.IsMenuDown())
 {
 ScoreKeeper.SetInputEnabled((bool)false);
 this.PlayAudioClip(this.buttonPressClip);
@@ -2057,12 +2057,12 @@ this.bIsShotOverDelay = (bool) false;
 break;
 case FrontEndStateEnum.InGamePaused:
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
-UnityEngine.GUI.Window((int) 2, ((UIComponent)uic1 ).rect, id => this.DoPauseWindow(), (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
+UnityEngine.GUI.Window(2, uic1.rect, id => this.DoPauseWindow(), "", this.toolbarWindowGUIStyle);
 fullScreenButtonComponent = uiComponentHash[(object)"PauseWindowPlayButton"] as UIComponent;
 UIComponent retryButtonComponent = uiComponentHash[(object)"RetryButton"] as UIComponent;
 // Resume is a transparent area from the right edge of Retry to the screen edge, above the toolbar.
 // Menu also resumes.
-if(UnityEngine.GUI.Button(new UnityEngine.Rect((float)((UIComponent)retryButtonComponent ).rect.x + (float)((UIComponent)retryButtonComponent ).rect.width, 0, (float)this.screenSize.x - (float)((UIComponent)retryButtonComponent ).rect.x - (float)((UIComponent)retryButtonComponent ).rect.width, (float)((UIComponent)uic1 ).rect.y), (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle) || this.IsMenuDown())
+if(UnityEngine.GUI.Button(new UnityEngine.Rect(retryButtonComponent.rect.x + retryButtonComponent.rect.width, 0, this.screenSize.x - retryButtonComponent.rect.x - retryButtonComponent.rect.width, uic1.rect.y), "", this.transparentGUIStyle) || this.IsMenuDown())
 {
 this.PlayAudioClip(this.buttonPressClip);
 UnityEngine.Time.timeScale = (float)1;
@@ -2075,7 +2075,7 @@ this.SetFrontEndState(this.PopFrontEndState());
 if(ScoreKeeper.gameMode == GameModeEnum.SinglePlayer && ScoreKeeper.shotsRemaining > 0)
 {
 fullScreenButtonComponent = uiComponentHash[(object)"RetryButton"] as UIComponent;
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle))
 {
 ScoreKeeper.SetInputEnabled((bool)true);
 ScoreKeeper.OnShotEnded();
@@ -2108,7 +2108,7 @@ this.ResetShot();
 if(ScoreKeeper.gameMode == GameModeEnum.MultiplayerHorse && ScoreKeeper.shotsRemaining > 0)
 {
 fullScreenButtonComponent = uiComponentHash[(object)"RetryButton"] as UIComponent;
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle))
 {
 ScoreKeeper.SetInputEnabled((bool)true);
 ScoreKeeper.OnShotEnded();
@@ -2130,7 +2130,7 @@ if(ScoreKeeper.gameMode == GameModeEnum.SinglePlayer)
 fullScreenButtonComponent = uiComponentHash[(object)"ResetButton"] as UIComponent;
 // Reset restarts the level. Shots are zeroed and input is turned off, and the relaunch state
 // handles the rest.
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle))
 {
 this.PlayAudioClip(this.buttonPressClip);
 ScoreKeeper.OnShotEnded();
@@ -2166,7 +2166,7 @@ switch (ScoreKeeper.gameMode)
 case GameModeEnum.Test:
 case GameModeEnum.SinglePlayer:
 fullScreenButtonComponent = uiComponentHash[(object)"SinglePlayerEndTurnButton"] as UIComponent;
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle) || this.IsBackDown())
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle) || this.IsBackDown())
 {
 ScoreKeeper.SetInputEnabled((bool)true);
 ScoreKeeper.OnShotEnded();
@@ -2196,8 +2196,8 @@ break;
 case GameModeEnum.Multiplayer:
 case GameModeEnum.OnlineMultiplayer:
 fullScreenButtonComponent = uiComponentHash[(object)"MultiplayerEndTurnButton"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)fullScreenButtonComponent ).rect, (UnityEngine.Texture)this.endTurnButtonTexture);
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle) || this.IsBackDown())
+UnityEngine.GUI.DrawTexture(fullScreenButtonComponent.rect, this.endTurnButtonTexture);
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle) || this.IsBackDown())
 {
 this.hud.StorePlayerTrajectoryArrow();
 ScoreKeeper.SetInputEnabled((bool)true);
@@ -2225,8 +2225,8 @@ break;
 case GameModeEnum.MultiplayerHorse:
 case GameModeEnum.OnlineHorse:
 fullScreenButtonComponent = uiComponentHash[(object)"SinglePlayerEndTurnButton"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)fullScreenButtonComponent ).rect, (UnityEngine.Texture)this.endTurnButtonTexture);
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle) || this.IsBackDown())
+UnityEngine.GUI.DrawTexture(fullScreenButtonComponent.rect, this.endTurnButtonTexture);
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle) || this.IsBackDown())
 {
 this.PlayAudioClip(this.buttonPressClip);
 ScoreKeeper.SetInputEnabled((bool)true);
@@ -2243,34 +2243,34 @@ ScoreKeeper.shotInProgress = (bool) false;
 break;
 }
 // A full-width button over the game area, drawn last. Its result is ignored.
-UnityEngine.GUI.Button(new UnityEngine.Rect((float)-4, (float)-4, (float)(this.screenSize.x + 8), (float)((UIComponent)uic1 ).rect.y + 4), (string)"");
+UnityEngine.GUI.Button(new UnityEngine.Rect(-4, -4, (float)(this.screenSize.x + 8), uic1.rect.y + 4), "");
 if(ScoreKeeper.gameMode == GameModeEnum.SinglePlayer && ScoreKeeper.shotsRemaining > 0)
 {
 fullScreenButtonComponent = uiComponentHash[(object)"RetryButton"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)fullScreenButtonComponent ).rect, (UnityEngine.Texture)this.retryButtonTexture);
+UnityEngine.GUI.DrawTexture(fullScreenButtonComponent.rect, this.retryButtonTexture);
 }
 
 
 if(ScoreKeeper.gameMode == GameModeEnum.MultiplayerHorse && ScoreKeeper.shotsRemaining > 0)
 {
 fullScreenButtonComponent = uiComponentHash[(object)"RetryButton"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)fullScreenButtonComponent ).rect, (UnityEngine.Texture)this.retryButtonTexture);
+UnityEngine.GUI.DrawTexture(fullScreenButtonComponent.rect, this.retryButtonTexture);
 }
 
 
 if(ScoreKeeper.gameMode == GameModeEnum.Multiplayer || ScoreKeeper.gameMode == GameModeEnum.OnlineMultiplayer)
 {
 fullScreenButtonComponent = uiComponentHash[(object)"MultiplayerEndTurnButton"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)fullScreenButtonComponent ).rect, (UnityEngine.Texture)this.endTurnButtonTexture);
+UnityEngine.GUI.DrawTexture(fullScreenButtonComponent.rect, this.endTurnButtonTexture);
 }
 
 
 if(ScoreKeeper.gameMode == GameModeEnum.SinglePlayer)
 {
 fullScreenButtonComponent = uiComponentHash[(object)"SinglePlayerEndTurnButton"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)fullScreenButtonComponent ).rect, (UnityEngine.Texture)this.endTurnButtonTexture);
+UnityEngine.GUI.DrawTexture(fullScreenButtonComponent.rect, this.endTurnButtonTexture);
 fullScreenButtonComponent = uiComponentHash[(object)"ResetButton"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)fullScreenButtonComponent ).rect, (UnityEngine.Texture)this.restartButtonTexture);
+UnityEngine.GUI.DrawTexture(fullScreenButtonComponent.rect, this.restartButtonTexture);
 }
 
 
@@ -2341,7 +2341,7 @@ break;
 if(!ReferenceEquals( achievementInfoMatch, null ))
 {
 fullScreenButtonComponent = uiComponentHash[(object)"SinglePlayerResultsScreenTwitterButton"] as UIComponent;
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle))
 {
 UnityEngine.Debug.Log((object)"Twitter");
 currAchievementNotification = (AchievementNotification) (((object)VeldaTro.achievementNotificationQueue[(int) 0])as AchievementNotification  ) ;
@@ -2375,7 +2375,7 @@ VeldaTro.SetTwitterState(TwitterStateEnum.AskingForAchievementPost);
 
 
 fullScreenButtonComponent = uiComponentHash[(object)"SinglePlayerResultsScreenFacebookButton"] as UIComponent;
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle))
 {
 // The 3 s cooldown blocks repeated taps from starting several posts.
 if(!(this.facebookCooldown > 0))
@@ -2429,7 +2429,7 @@ else
 if(!this.firstAttemptSinceLoad)
 {
 fullScreenButtonComponent = uiComponentHash[(object)"SinglePlayerResultsScreenTwitterButton"] as UIComponent;
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle))
 {
 UnityEngine.Debug.Log((object)"Twitter");
 // The level is shown 1-based in the post.
@@ -2444,7 +2444,7 @@ VeldaTro.SetTwitterState(TwitterStateEnum.AskingForHighScorePost);
 
 
 fullScreenButtonComponent = uiComponentHash[(object)"SinglePlayerResultsScreenFacebookButton"] as UIComponent;
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle) && !(this.facebookCooldown > 0))
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle) && !(this.facebookCooldown > 0))
 {
 UnityEngine.Debug.Log((object)"Facebook");
 this.facebookCooldown = (int) 3;
@@ -2477,36 +2477,36 @@ VeldaTro.SetFacebookState(FacebookStateEnum.SendingMessage);
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
 // A full-width button with an empty body over the game area, so a tap there does nothing on the
 // start screen.
-if(UnityEngine.GUI.Button(new UnityEngine.Rect((float)-4, (float)-4, (float)(this.screenSize.x + 8), (float)((UIComponent)uic1 ).rect.y + 4), (string)""))
+if(UnityEngine.GUI.Button(new UnityEngine.Rect(-4, -4, (float)(this.screenSize.x + 8), uic1.rect.y + 4), ""))
 {
 }
 
 
 uic1 = uiComponentHash[(object)"SinglePlayerStartWindow"] as UIComponent;
 uic = uiComponentHash[(object)"SinglePlayerStartWindow"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic1 ).rect, (UnityEngine.Texture)this.backgroundPanelTexture);
+UnityEngine.GUI.DrawTexture(uic1.rect, this.backgroundPanelTexture);
 if(VeldaTro.achievementNotificationQueue.length > 0)
 {
 if(!ReferenceEquals( achievementInfoMatch, null ))
 {
 uic = uiComponentHash[(object)"AchievementHeader"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.achievementHeaderTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.achievementHeaderTexture);
 // The smallest resolution uses small text styles and shows up to three description lines. Other
 // resolutions show up to two.
 if(VeldaTro.GetCurrentResolution() == ResolutionsEnum.e480x320)
 {
 uic = uiComponentHash[(object)"AchievementName"] as UIComponent;
-UnityEngine.GUI.Label(((UIComponent)uic ).rect, (string)achievementInfoMatch .name , (UnityEngine.GUIStyle)this.headerTextGUIStyleSmall);
+UnityEngine.GUI.Label(uic.rect, achievementInfoMatch.name, this.headerTextGUIStyleSmall);
 uic = uiComponentHash[(object)"AchievementDescriptionLine1"] as UIComponent;
-UnityEngine.GUI.Label(((UIComponent)uic ).rect, (string)((DescriptionLine)achievementInfoMatch .descriptionLineArray [(int)0]).line , (UnityEngine.GUIStyle)this.textGUIStyleSmall);
+UnityEngine.GUI.Label(uic.rect, achievementInfoMatch.descriptionLineArray[0].line, this.textGUIStyleSmall);
 if(achievementInfoMatch .descriptionLineArray.Length > 1)
 {
 uic = uiComponentHash[(object)"AchievementDescriptionLine2"] as UIComponent;
-UnityEngine.GUI.Label(((UIComponent)uic ).rect, (string)((DescriptionLine)achievementInfoMatch .descriptionLineArray [(int)1]).line , (UnityEngine.GUIStyle)this.textGUIStyleSmall);
+UnityEngine.GUI.Label(uic.rect, achievementInfoMatch.descriptionLineArray[1].line, this.textGUIStyleSmall);
 if(achievementInfoMatch .descriptionLineArray.Length > 2)
 {
 uic = uiComponentHash[(object)"AchievementDescriptionLine3"] as UIComponent;
-UnityEngine.GUI.Label(((UIComponent)uic ).rect, (string)((DescriptionLine)achievementInfoMatch .descriptionLineArray [(int)2]).line , (UnityEngine.GUIStyle)this.textGUIStyleSmall);
+UnityEngine.GUI.Label(uic.rect, achievementInfoMatch.descriptionLineArray[2].line, this.textGUIStyleSmall);
 }
 
 
@@ -2517,13 +2517,13 @@ UnityEngine.GUI.Label(((UIComponent)uic ).rect, (string)((DescriptionLine)achiev
 else
 {
 uic = uiComponentHash[(object)"AchievementName"] as UIComponent;
-UnityEngine.GUI.Label(((UIComponent)uic ).rect, (string)achievementInfoMatch .name , (UnityEngine.GUIStyle)this.headerTextGUIStyle);
+UnityEngine.GUI.Label(uic.rect, achievementInfoMatch.name, this.headerTextGUIStyle);
 uic = uiComponentHash[(object)"AchievementDescriptionLine1"] as UIComponent;
-UnityEngine.GUI.Label(((UIComponent)uic ).rect, (string)((DescriptionLine)achievementInfoMatch .descriptionLineArray [(int)0]).line , (UnityEngine.GUIStyle)this.textGUIStyle);
+UnityEngine.GUI.Label(uic.rect, achievementInfoMatch.descriptionLineArray[0].line, this.textGUIStyle);
 if(achievementInfoMatch .descriptionLineArray.Length > 1)
 {
 uic = uiComponentHash[(object)"AchievementDescriptionLine2"] as UIComponent;
-UnityEngine.GUI.Label(((UIComponent)uic ).rect, (string)((DescriptionLine)achievementInfoMatch .descriptionLineArray [(int)1]).line , (UnityEngine.GUIStyle)this.textGUIStyle);
+UnityEngine.GUI.Label(uic.rect, achievementInfoMatch.descriptionLineArray[1].line, this.textGUIStyle);
 }
 
 
@@ -2531,9 +2531,9 @@ UnityEngine.GUI.Label(((UIComponent)uic ).rect, (string)((DescriptionLine)achiev
 
 
 uic = uiComponentHash[(object)"SinglePlayerResultsScreenTwitterButton"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.twitterButtonTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.twitterButtonTexture);
 uic = uiComponentHash[(object)"SinglePlayerResultsScreenFacebookButton"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.facebookButtonTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.facebookButtonTexture);
 }
 
 
@@ -2543,36 +2543,36 @@ else
 if(!this.firstAttemptSinceLoad)
 {
 uic = uiComponentHash[(object)"ResultsHeaderLabel"] as UIComponent;
-UnityEngine.GUI.Label(((UIComponent)uic ).rect, (string)"", (UnityEngine.GUIStyle)this.resultsLabelGUIStyle);
+UnityEngine.GUI.Label(uic.rect, "", this.resultsLabelGUIStyle);
 }
 
 
 startScreenScoreFontComponent = uiComponentHash[(object)"FontDigit"] as UIComponent;
-startScreenScoreFontSize = new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.width, (float)((UIComponent)startScreenScoreFontComponent ).rect.height);
+startScreenScoreFontSize = new UnityEngine.Vector2(startScreenScoreFontComponent.rect.width, startScreenScoreFontComponent.rect.height);
 yourScoreFontComponent = uiComponentHash[(object)"FontDigitText"] as UIComponent;
-startScreenScoreFontTextSize = new UnityEngine.Vector2((float)((UIComponent)yourScoreFontComponent ).rect.width, (float)((UIComponent)yourScoreFontComponent ).rect.height);
+startScreenScoreFontTextSize = new UnityEngine.Vector2(yourScoreFontComponent.rect.width, yourScoreFontComponent.rect.height);
 startScreenScoreFontComponent = uiComponentHash[(object)"StartScreenScore"] as UIComponent;
 // Before any attempt, or after a score below the old best, the plain high-score label is shown.
 // Otherwise the new-record label and the alternate font are used.
 if(this.firstAttemptSinceLoad || this.oldHighScore > ScoreKeeper.shotTotal)
 {
 uic = uiComponentHash[(object)"HighScoreLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.startScreenOldHighScoreTexture);
-Hud.DrawHudString((string)("" + VeldaTro.status.worldStatusArray[(int) this.world].levelStatusArray[(int) this.level].highScore), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)false, (bool)true);
+UnityEngine.GUI.DrawTexture(uic.rect, this.startScreenOldHighScoreTexture);
+Hud.DrawHudString("" + VeldaTro.status.worldStatusArray[this.world].levelStatusArray[this.level].highScore, new UnityEngine.Vector2(startScreenScoreFontComponent.rect.x, uic.rect.y), startScreenScoreFontSize, startScreenScoreFontTextSize, this.hud.fontTextureArray, HudStringJustificationEnum.Right, false, true);
 }
 else
 {
 uic = uiComponentHash[(object)"NewHighScoreLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.startScreenNewHighScoreTexture);
-Hud.DrawHudString((string)("" + VeldaTro.status.worldStatusArray[(int) this.world].levelStatusArray[(int) this.level].highScore), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.hud.fontTextureArray2, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)false, (bool)true);
+UnityEngine.GUI.DrawTexture(uic.rect, this.startScreenNewHighScoreTexture);
+Hud.DrawHudString("" + VeldaTro.status.worldStatusArray[this.world].levelStatusArray[this.level].highScore, new UnityEngine.Vector2(startScreenScoreFontComponent.rect.x, uic.rect.y), startScreenScoreFontSize, startScreenScoreFontTextSize, this.hud.fontTextureArray2, HudStringJustificationEnum.Right, false, true);
 }
 
 
 if(!this.firstAttemptSinceLoad)
 {
 uic = uiComponentHash[(object)"YourScoreLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.startScreenScoreTexture);
-Hud.DrawHudString((string)("" + ScoreKeeper.shotTotal), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)false, (bool)true);
+UnityEngine.GUI.DrawTexture(uic.rect, this.startScreenScoreTexture);
+Hud.DrawHudString("" + ScoreKeeper.shotTotal, new UnityEngine.Vector2(startScreenScoreFontComponent.rect.x, uic.rect.y), startScreenScoreFontSize, startScreenScoreFontTextSize, this.hud.fontTextureArray, HudStringJustificationEnum.Right, false, true);
 }
 
 
@@ -2581,25 +2581,25 @@ Hud.DrawHudString((string)("" + ScoreKeeper.shotTotal), new UnityEngine.Vector2(
 if(!this.firstAttemptSinceLoad && !VeldaTro.currentLevelInfo.custom)
 {
 uic = uiComponentHash[(object)"StartScreenStar1"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, ScoreKeeper.shotTotal < VeldaTro.info.worldInfoArray[(int) this.world].levelInfoArray[(int) this.level].targetScore[(int) 2] ? this.startScreenUnlitStarTexture : this.startScreenLitStarTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, ScoreKeeper.shotTotal < VeldaTro.info.worldInfoArray[this.world].levelInfoArray[this.level].targetScore[2] ? this.startScreenUnlitStarTexture : this.startScreenLitStarTexture);
 uic = uiComponentHash[(object)"StartScreenStar2"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, ScoreKeeper.shotTotal < VeldaTro.info.worldInfoArray[(int) this.world].levelInfoArray[(int) this.level].targetScore[(int) 1] ? this.startScreenUnlitStarTexture : this.startScreenLitStarTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, ScoreKeeper.shotTotal < VeldaTro.info.worldInfoArray[this.world].levelInfoArray[this.level].targetScore[1] ? this.startScreenUnlitStarTexture : this.startScreenLitStarTexture);
 uic = uiComponentHash[(object)"StartScreenStar3"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, ScoreKeeper.shotTotal < VeldaTro.info.worldInfoArray[(int) this.world].levelInfoArray[(int) this.level].targetScore[(int) 0] ? this.startScreenUnlitStarTexture : this.startScreenLitStarTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, ScoreKeeper.shotTotal < VeldaTro.info.worldInfoArray[this.world].levelInfoArray[this.level].targetScore[0] ? this.startScreenUnlitStarTexture : this.startScreenLitStarTexture);
 }
 
 
 if(this.firstAttemptSinceLoad)
 {
 uic = uiComponentHash[(object)"SinglePlayerStartScreenGoodLuckMessage"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.goodLuckMessageTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.goodLuckMessageTexture);
 }
 else
 {
 if(!VeldaTro.currentLevelInfo.custom && ScoreKeeper.shotTotal < VeldaTro.info.worldInfoArray[(int) this.world].levelInfoArray[(int) this.level].targetScore[(int) 0])
 {
 uic = uiComponentHash[(object)"SinglePlayerResultsScreenTryAgainMessage"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.tryAgainMessageTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.tryAgainMessageTexture);
 }
 else
 {
@@ -2607,12 +2607,12 @@ else
 if(!VeldaTro.currentLevelInfo.custom && this.world == VeldaTro.info.worldInfoArray.Length - 1 && this.level == VeldaTro.info.worldInfoArray[(int) this.world].firstCustomLevel - 2)
 {
 uic = uiComponentHash[(object)"SinglePlayerResultsScreenCongratsMessage"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.congratsMessageTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.congratsMessageTexture);
 }
 else
 {
 uic = uiComponentHash[(object)"SinglePlayerResultsScreenGreatShotMessage"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.greatShotMessageTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.greatShotMessageTexture);
 }
 
 
@@ -2640,8 +2640,8 @@ startScreenScoreFontComponent = uiComponentHash[(object)"SinglePlayerResultsScre
 }
 
 
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.targetScoreTexture);
-Hud.DrawHudString((string)("" + VeldaTro.info.worldInfoArray[(int) this.world].levelInfoArray[(int) this.level].targetScore[(int) 0]), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)false, (bool)true);
+UnityEngine.GUI.DrawTexture(uic.rect, this.targetScoreTexture);
+Hud.DrawHudString("" + VeldaTro.info.worldInfoArray[this.world].levelInfoArray[this.level].targetScore[0], new UnityEngine.Vector2(startScreenScoreFontComponent.rect.x, uic.rect.y), startScreenScoreFontSize, startScreenScoreFontTextSize, this.hud.fontTextureArray, HudStringJustificationEnum.Right, false, true);
 }
 else
 {
@@ -2650,9 +2650,9 @@ else
 if(this.level < VeldaTro.info.worldInfoArray[(int) this.world].firstCustomLevel - 2 && (!VeldaTro.isLiteVersion || this.world == (int) 0))
 {
 uic = uiComponentHash[(object)"SinglePlayerResultsScreenNextTargetLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.nextTargetScoreTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.nextTargetScoreTexture);
 startScreenScoreFontComponent = uiComponentHash[(object)"SinglePlayerResultsScreenNextTargetScore"] as UIComponent;
-Hud.DrawHudString((string)("" + VeldaTro.info.worldInfoArray[(int) this.world].levelInfoArray[(int) this.level + 1].targetScore[(int) 0]), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)false, (bool)true);
+Hud.DrawHudString("" + VeldaTro.info.worldInfoArray[this.world].levelInfoArray[this.level + 1].targetScore[0], new UnityEngine.Vector2(startScreenScoreFontComponent.rect.x, uic.rect.y), startScreenScoreFontSize, startScreenScoreFontTextSize, this.hud.fontTextureArray, HudStringJustificationEnum.Right, false, true);
 }
 else
 {
@@ -2661,12 +2661,12 @@ if(!(VeldaTro.isLiteVersion && this.world == VeldaTro.info.worldInfoArray.Length
 if(this.world == VeldaTro.info.worldInfoArray.Length - 1 && this.level == VeldaTro.info.worldInfoArray[(int) this.world].firstCustomLevel - 2)
 {
 uic = uiComponentHash[(object)"SinglePlayerResultsScreenBeatYourHighScoreMessage"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.beatYourHighScoreMessageTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.beatYourHighScoreMessageTexture);
 }
 else
 {
 uic = uiComponentHash[(object)"SinglePlayerResultsScreenOnToTheNextMessage"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.onToTheNextWorldTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.onToTheNextWorldTexture);
 }
 
 
@@ -2685,9 +2685,9 @@ UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.
 if(!this.firstAttemptSinceLoad)
 {
 uic = uiComponentHash[(object)"SinglePlayerResultsScreenTwitterButton"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.twitterButtonTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.twitterButtonTexture);
 uic = uiComponentHash[(object)"SinglePlayerResultsScreenFacebookButton"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.facebookButtonTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.facebookButtonTexture);
 }
 
 
@@ -2696,13 +2696,13 @@ UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.
 
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
 // The start and results toolbar, window id 0.
-UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, id => this.DoSinglePlayerStartToolbarWindow(), (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
+UnityEngine.GUI.Window(0, uic1.rect, id => this.DoSinglePlayerStartToolbarWindow(), "", this.toolbarWindowGUIStyle);
 break;
 case FrontEndStateEnum.InGameMultiplayerStart:
 p = ((object)ScoreKeeper.playerScoreArray[(int) 0]) as Player;
 pOne = ((object)ScoreKeeper.playerScoreArray[(int) 1]) as Player;
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
-if(UnityEngine.GUI.Button(new UnityEngine.Rect((float)-4, (float)-4, (float)(this.screenSize.x + 8), (float)((UIComponent)uic1 ).rect.y + 4), (string)""))
+if(UnityEngine.GUI.Button(new UnityEngine.Rect(-4, -4, (float)(this.screenSize.x + 8), uic1.rect.y + 4), ""))
 {
 this.PlayAudioClip(this.buttonPressClip);
 // Shots left means the next player's turn. The level is relaunched to record, except on the very
@@ -2741,23 +2741,23 @@ this.firstAttemptSinceLoad = (bool) true;
 
 
 uic1 = uiComponentHash[(object)"MultiplayerStartWindow"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic1 ).rect, (UnityEngine.Texture)this.backgroundPanelTexture);
+UnityEngine.GUI.DrawTexture(uic1.rect, this.backgroundPanelTexture);
 if(ScoreKeeper.shotsRemaining == 0)
 {
 uic = uiComponentHash[(object)"ResultsHeaderLabel"] as UIComponent;
-UnityEngine.GUI.Label(((UIComponent)uic ).rect, (string)"", (UnityEngine.GUIStyle)this.resultsLabelGUIStyle);
+UnityEngine.GUI.Label(uic.rect, "", this.resultsLabelGUIStyle);
 }
 else
 {
 if(ScoreKeeper.currentPlayerIndex == 0)
 {
 uic = uiComponentHash[(object)"MultiplayerPlayer1HeaderLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player1HeaderTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.player1HeaderTexture);
 }
 else
 {
 uic = uiComponentHash[(object)"MultiplayerPlayer2HeaderLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player2HeaderTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.player2HeaderTexture);
 }
 
 
@@ -2765,15 +2765,15 @@ UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.
 
 
 startScreenScoreFontComponent = uiComponentHash[(object)"FontDigit"] as UIComponent;
-startScreenScoreFontSize = new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.width, (float)((UIComponent)startScreenScoreFontComponent ).rect.height);
+startScreenScoreFontSize = new UnityEngine.Vector2(startScreenScoreFontComponent.rect.width, startScreenScoreFontComponent.rect.height);
 yourScoreFontComponent = uiComponentHash[(object)"FontDigitText"] as UIComponent;
-startScreenScoreFontTextSize = new UnityEngine.Vector2((float)((UIComponent)yourScoreFontComponent ).rect.width, (float)((UIComponent)yourScoreFontComponent ).rect.height);
+startScreenScoreFontTextSize = new UnityEngine.Vector2(yourScoreFontComponent.rect.width, yourScoreFontComponent.rect.height);
 startScreenScoreFontComponent = uiComponentHash[(object)"MultiplayerStartScreenScore"] as UIComponent;
 uic = uiComponentHash[(object)"MultiplayerPlayer1ScoreLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player1Texture);
-Hud.DrawHudString((string)("" + p.totalScore), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)false, (bool)true);
+UnityEngine.GUI.DrawTexture(uic.rect, this.player1Texture);
+Hud.DrawHudString("" + p.totalScore, new UnityEngine.Vector2(startScreenScoreFontComponent.rect.x, uic.rect.y), startScreenScoreFontSize, startScreenScoreFontTextSize, this.hud.fontTextureArray, HudStringJustificationEnum.Right, false, true);
 uic = uiComponentHash[(object)"MultiplayerPlayer1ShotsLeftLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.shotsRemainingTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.shotsRemainingTexture);
 // Player 1's balls drawn. When player 2 is up, player 1 has already used this round's ball, so one
 // fewer is shown.
 int playerPing = (int) (ScoreKeeper.currentPlayerIndex != 0 ? ScoreKeeper.shotsRemaining - 1 : ScoreKeeper.shotsRemaining);
@@ -2782,11 +2782,11 @@ for (i = (int) 0; i < 3; i++)
 uic = uiComponentHash[(object)("MultiplayerPlayer1Ball" + (i + 1))] as UIComponent;
 if(i < playerPing)
 {
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.startScreenBallTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.startScreenBallTexture);
 }
 else
 {
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.startScreenGrayBallTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.startScreenGrayBallTexture);
 }
 
 
@@ -2794,20 +2794,20 @@ UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.
 
 
 uic = uiComponentHash[(object)"MultiplayerPlayer2ScoreLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player2Texture);
-Hud.DrawHudString((string)("" + pOne.totalScore), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)false, (bool)true);
+UnityEngine.GUI.DrawTexture(uic.rect, this.player2Texture);
+Hud.DrawHudString("" + pOne.totalScore, new UnityEngine.Vector2(startScreenScoreFontComponent.rect.x, uic.rect.y), startScreenScoreFontSize, startScreenScoreFontTextSize, this.hud.fontTextureArray, HudStringJustificationEnum.Right, false, true);
 uic = uiComponentHash[(object)"MultiplayerPlayer2ShotsLeftLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.shotsRemainingTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.shotsRemainingTexture);
 for (i = (int) 0; i < 3; i++)
 {
 uic = uiComponentHash[(object)("MultiplayerPlayer2Ball" + (i + 1))] as UIComponent;
 if(i < ScoreKeeper.shotsRemaining)
 {
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.startScreenBallTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.startScreenBallTexture);
 }
 else
 {
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.startScreenGrayBallTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.startScreenGrayBallTexture);
 }
 
 
@@ -2815,9 +2815,9 @@ UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.
 
 
 startScreenScoreFontComponent = uiComponentHash[(object)"FontDigit"] as UIComponent;
-startScreenScoreFontSize = new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.width, (float)((UIComponent)startScreenScoreFontComponent ).rect.height);
+startScreenScoreFontSize = new UnityEngine.Vector2(startScreenScoreFontComponent.rect.width, startScreenScoreFontComponent.rect.height);
 yourScoreFontComponent = uiComponentHash[(object)"FontDigitText"] as UIComponent;
-startScreenScoreFontTextSize = new UnityEngine.Vector2((float)((UIComponent)yourScoreFontComponent ).rect.width, (float)((UIComponent)yourScoreFontComponent ).rect.height);
+startScreenScoreFontTextSize = new UnityEngine.Vector2(yourScoreFontComponent.rect.width, yourScoreFontComponent.rect.height);
 startScreenScoreFontComponent = uiComponentHash[(object)"MultiplayerStartScreenScore"] as UIComponent;
 uic1 = uiComponentHash[(object)"MultiplayerStartWindow"] as UIComponent;
 if(ScoreKeeper.shotsRemaining == 0)
@@ -2826,19 +2826,19 @@ if(ScoreKeeper.shotsRemaining == 0)
 if(p.totalScore > pOne.totalScore)
 {
 uic = uiComponentHash[(object)"Player1WinsLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player1WinsTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.player1WinsTexture);
 }
 else
 {
 if(pOne.totalScore > p.totalScore)
 {
 uic = uiComponentHash[(object)"Player2WinsLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player2WinsTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.player2WinsTexture);
 }
 else
 {
 uic = uiComponentHash[(object)"TieLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.tieTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.tieTexture);
 }
 
 
@@ -2851,12 +2851,12 @@ else
 if(ScoreKeeper.currentPlayerIndex == 0)
 {
 uic = uiComponentHash[(object)"MultiplayerPlayer1Shot"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player1ShotTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.player1ShotTexture);
 }
 else
 {
 uic = uiComponentHash[(object)"MultiplayerPlayer2Shot"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player2ShotTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.player2ShotTexture);
 }
 
 
@@ -2864,14 +2864,14 @@ UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.
 
 
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
-UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, id => this.DoMultiplayerStartToolbarWindow(), (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
+UnityEngine.GUI.Window(0, uic1.rect, id => this.DoMultiplayerStartToolbarWindow(), "", this.toolbarWindowGUIStyle);
 break;
 case FrontEndStateEnum.InGameMultiplayerPlaying:
 if(!ScoreKeeper.shotStarted || ScoreKeeper.shotInProgress)
 {
 fullScreenButtonComponent = uiComponentHash[(object)"PauseButton"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)fullScreenButtonComponent ).rect, (UnityEngine.Texture)this.pauseButtonTexture);
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle) || this.IsBackDown() || this.IsMenuDown())
+UnityEngine.GUI.DrawTexture(fullScreenButtonComponent.rect, this.pauseButtonTexture);
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle) || this.IsBackDown() || this.IsMenuDown())
 {
 ScoreKeeper.SetInputEnabled((bool)false);
 this.PlayAudioClip(this.buttonPressClip);
@@ -2949,7 +2949,7 @@ case FrontEndStateEnum.InGameMultiplayerHorseStart:
 p = ((object)ScoreKeeper.playerScoreArray[(int) 0]) as Player;
 pOne = ((object)ScoreKeeper.playerScoreArray[(int) 1]) as Player;
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
-if(UnityEngine.GUI.Button(new UnityEngine.Rect((float)-4, (float)-4, (float)(this.screenSize.x + 8), (float)((UIComponent)uic1 ).rect.y + 4), (string)""))
+if(UnityEngine.GUI.Button(new UnityEngine.Rect(-4, -4, (float)(this.screenSize.x + 8), uic1.rect.y + 4), ""))
 {
 this.PlayAudioClip(this.buttonPressClip);
 // A pending replay of the opponent's shot is played before the copy attempt, and the start screen
@@ -3022,23 +3022,23 @@ this.SetFrontEndState(FrontEndStateEnum.InGameMultiplayerHorseStart);
 
 
 uic1 = uiComponentHash[(object)"MultiplayerHorseStartWindow"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic1 ).rect, (UnityEngine.Texture)this.backgroundPanelTexture);
+UnityEngine.GUI.DrawTexture(uic1.rect, this.backgroundPanelTexture);
 if(p.horseLetters >= 4 || pOne.horseLetters >= 4)
 {
 uic = uiComponentHash[(object)"ResultsHeaderLabel"] as UIComponent;
-UnityEngine.GUI.Label(((UIComponent)uic ).rect, (string)"", (UnityEngine.GUIStyle)this.resultsLabelGUIStyle);
+UnityEngine.GUI.Label(uic.rect, "", this.resultsLabelGUIStyle);
 }
 else
 {
 if(ScoreKeeper.currentPlayerIndex == 0)
 {
 uic = uiComponentHash[(object)"MultiplayerPlayer1HeaderLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player1HeaderTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.player1HeaderTexture);
 }
 else
 {
 uic = uiComponentHash[(object)"MultiplayerPlayer2HeaderLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player2HeaderTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.player2HeaderTexture);
 }
 
 
@@ -3051,32 +3051,32 @@ pOne = ((object)ScoreKeeper.playerScoreArray[(int) 1]) as Player;
 if(p.horseLetters >= 4)
 {
 uic = uiComponentHash[(object)"Player2WinsLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player2WinsTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.player2WinsTexture);
 }
 else
 {
 if(pOne.horseLetters >= 4)
 {
 uic = uiComponentHash[(object)"Player1WinsLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player1WinsTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.player1WinsTexture);
 }
 else
 {
 switch (ScoreKeeper.horseState) {
 case HorseStateEnum.Free:
 uic = uiComponentHash[(object)"MakeAnyShotLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.makeAnyShotTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.makeAnyShotTexture);
 break;
 case HorseStateEnum.Copy:
 if(ScoreKeeper.currentPlayerIndex == 0)
 {
 uic = uiComponentHash[(object)"CopyPlayer2ShotLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.copyPlayer2ShotTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.copyPlayer2ShotTexture);
 }
 else
 {
 uic = uiComponentHash[(object)"CopyPlayer1ShotLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.copyPlayer1ShotTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.copyPlayer1ShotTexture);
 }
 
 
@@ -3089,23 +3089,23 @@ break;
 
 
 startScreenScoreFontComponent = uiComponentHash[(object)"FontDigit"] as UIComponent;
-startScreenScoreFontSize = new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.width, (float)((UIComponent)startScreenScoreFontComponent ).rect.height);
+startScreenScoreFontSize = new UnityEngine.Vector2(startScreenScoreFontComponent.rect.width, startScreenScoreFontComponent.rect.height);
 yourScoreFontComponent = uiComponentHash[(object)"HorseFontDigitText"] as UIComponent;
-startScreenScoreFontTextSize = new UnityEngine.Vector2((float)((UIComponent)yourScoreFontComponent ).rect.width, (float)((UIComponent)yourScoreFontComponent ).rect.height);
+startScreenScoreFontTextSize = new UnityEngine.Vector2(yourScoreFontComponent.rect.width, yourScoreFontComponent.rect.height);
 startScreenScoreFontComponent = uiComponentHash[(object)"MultiplayerHorseStartScreenScore"] as UIComponent;
 uic = uiComponentHash[(object)"MultiplayerHorsePlayer1ScoreLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player1Texture);
-Hud.DrawHudString((string)this.CreateHorseLettersString((int) 0), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)true, (bool)true);
+UnityEngine.GUI.DrawTexture(uic.rect, this.player1Texture);
+Hud.DrawHudString(this.CreateHorseLettersString(0), new UnityEngine.Vector2(startScreenScoreFontComponent.rect.x, uic.rect.y), startScreenScoreFontSize, startScreenScoreFontTextSize, this.hud.fontTextureArray, HudStringJustificationEnum.Right, true, true);
 uic = uiComponentHash[(object)"MultiplayerHorsePlayer2ScoreLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player2Texture);
-Hud.DrawHudString((string)this.CreateHorseLettersString((int) 1), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)true, (bool)true);
+UnityEngine.GUI.DrawTexture(uic.rect, this.player2Texture);
+Hud.DrawHudString(this.CreateHorseLettersString(1), new UnityEngine.Vector2(startScreenScoreFontComponent.rect.x, uic.rect.y), startScreenScoreFontSize, startScreenScoreFontTextSize, this.hud.fontTextureArray, HudStringJustificationEnum.Right, true, true);
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
-UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, id => this.DoMultiplayerHorseStartToolbarWindow(), (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
+UnityEngine.GUI.Window(0, uic1.rect, id => this.DoMultiplayerHorseStartToolbarWindow(), "", this.toolbarWindowGUIStyle);
 break;
 case FrontEndStateEnum.InGameMultiplayerHorsePlaying:
 fullScreenButtonComponent = uiComponentHash[(object)"PauseButton"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)fullScreenButtonComponent ).rect, (UnityEngine.Texture)this.pauseButtonTexture);
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+UnityEngine.GUI.DrawTexture(fullScreenButtonComponent.rect, this.pauseButtonTexture);
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle))
 {
 this.PlayAudioClip(this.buttonPressClip);
 UnityEngine.Time.timeScale = (float)0;
@@ -3208,7 +3208,7 @@ shotPlayer_3 = (int) 1;
 // only shown.
 if(playerIndex_3 == shotPlayer_3)
 {
-if(UnityEngine.GUI.Button(new UnityEngine.Rect((float)-4, (float)-4, (float)(this.screenSize.x + 8), (float)((UIComponent)uic1 ).rect.y + 4), (string)""))
+if(UnityEngine.GUI.Button(new UnityEngine.Rect(-4, -4, (float)(this.screenSize.x + 8), uic1.rect.y + 4), ""))
 {
 this.PlayAudioClip(this.buttonPressClip);
 if(ScoreKeeper.horseReplayRequired)
@@ -3279,18 +3279,18 @@ this.SetFrontEndState(FrontEndStateEnum.OnlineHorseLocalPlayerStart);
 
 
 uic1 = uiComponentHash[(object)"MultiplayerHorseStartWindow"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic1 ).rect, (UnityEngine.Texture)this.backgroundPanelTexture);
+UnityEngine.GUI.DrawTexture(uic1.rect, this.backgroundPanelTexture);
 if(this.firstAttemptSinceLoad)
 {
 if(this.localPlayerIsPlayer1)
 {
 uic = uiComponentHash[(object)"YouArePlayer1Header"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.onlineYouArePlayer1Texture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.onlineYouArePlayer1Texture);
 }
 else
 {
 uic1 = uiComponentHash[(object)"YouArePlayer2Header"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic1 ).rect, (UnityEngine.Texture)this.onlineYouArePlayer2Texture);
+UnityEngine.GUI.DrawTexture(uic1.rect, this.onlineYouArePlayer2Texture);
 }
 
 
@@ -3300,19 +3300,19 @@ else
 if(p.horseLetters >= 4 || pOne.horseLetters >= 4)
 {
 uic = uiComponentHash[(object)"ResultsHeaderLabel"] as UIComponent;
-UnityEngine.GUI.Label(((UIComponent)uic ).rect, (string)"", (UnityEngine.GUIStyle)this.resultsLabelGUIStyle);
+UnityEngine.GUI.Label(uic.rect, "", this.resultsLabelGUIStyle);
 }
 else
 {
 if(ScoreKeeper.currentPlayerIndex == 0)
 {
 uic = uiComponentHash[(object)"MultiplayerPlayer1HeaderLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player1HeaderTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.player1HeaderTexture);
 }
 else
 {
 uic = uiComponentHash[(object)"MultiplayerPlayer2HeaderLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player2HeaderTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.player2HeaderTexture);
 }
 
 
@@ -3327,21 +3327,21 @@ pOne = ((object)ScoreKeeper.playerScoreArray[(int) 1]) as Player;
 if(this.confirmingQuit)
 {
 uic = uiComponentHash[(object)"OnlineQuitConfirmationLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.onlineQuitConfirmationTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.onlineQuitConfirmationTexture);
 }
 else
 {
 if(p.horseLetters >= 4)
 {
 uic = uiComponentHash[(object)"Player2WinsLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player2WinsTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.player2WinsTexture);
 }
 else
 {
 if(pOne.horseLetters >= 4)
 {
 uic = uiComponentHash[(object)"Player1WinsLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player1WinsTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.player1WinsTexture);
 }
 else
 {
@@ -3361,18 +3361,18 @@ if(playerIndex_3 == shotPlayer_3)
 switch (ScoreKeeper.horseState) {
 case HorseStateEnum.Free:
 uic = uiComponentHash[(object)"MakeAnyShotLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.makeAnyShotTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.makeAnyShotTexture);
 break;
 case HorseStateEnum.Copy:
 if(ScoreKeeper.currentPlayerIndex == 0)
 {
 uic = uiComponentHash[(object)"CopyPlayer2ShotLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.copyPlayer2ShotTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.copyPlayer2ShotTexture);
 }
 else
 {
 uic = uiComponentHash[(object)"CopyPlayer1ShotLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.copyPlayer1ShotTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.copyPlayer1ShotTexture);
 }
 
 
@@ -3385,23 +3385,23 @@ else
 switch (this.remotePlayerShotState) {
 case ShotStateEnum.Aiming:
 uic = uiComponentHash[(object)"OnlineMessageLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, !this.localPlayerIsPlayer1 ? (UnityEngine.Texture)this.onlineWaitingForPlayer1Texture : (UnityEngine.Texture)this.onlineWaitingForPlayer2Texture);
+UnityEngine.GUI.DrawTexture(uic.rect, !this.localPlayerIsPlayer1 ? this.onlineWaitingForPlayer1Texture : this.onlineWaitingForPlayer2Texture);
 break;
 case ShotStateEnum.Airborne:
 uic = uiComponentHash[(object)"OnlineMessageLabel"] as UIComponent;
-UnityEngine.GUI.Label(((UIComponent)uic ).rect, (UnityEngine.Texture)this.onlineBallInAirTexture);
+UnityEngine.GUI.Label(uic.rect, this.onlineBallInAirTexture);
 break;
 case ShotStateEnum.Missed:
 uic = uiComponentHash[(object)"OnlineMessageLabel"] as UIComponent;
-UnityEngine.GUI.Label(((UIComponent)uic ).rect, !this.localPlayerIsPlayer1 ? (UnityEngine.Texture)this.onlinePlayer1MissedShotTexture : (UnityEngine.Texture)this.onlinePlayer2MissedShotTexture);
+UnityEngine.GUI.Label(uic.rect, !this.localPlayerIsPlayer1 ? this.onlinePlayer1MissedShotTexture : this.onlinePlayer2MissedShotTexture);
 break;
 case ShotStateEnum.Made:
 uic = uiComponentHash[(object)"OnlineMessageLabel"] as UIComponent;
-UnityEngine.GUI.Label(((UIComponent)uic ).rect, !this.localPlayerIsPlayer1 ? (UnityEngine.Texture)this.onlinePlayer1MadeShotTexture : (UnityEngine.Texture)this.onlinePlayer2MadeShotTexture);
+UnityEngine.GUI.Label(uic.rect, !this.localPlayerIsPlayer1 ? this.onlinePlayer1MadeShotTexture : this.onlinePlayer2MadeShotTexture);
 break;
 case ShotStateEnum.Disconnected:
 uic = uiComponentHash[(object)"OnlineMessageLabel"] as UIComponent;
-UnityEngine.GUI.Label(((UIComponent)uic ).rect, !this.localPlayerIsPlayer1 ? (UnityEngine.Texture)this.onlinePlayer1DisconnectedTexture : (UnityEngine.Texture)this.onlinePlayer2DisconnectedTexture);
+UnityEngine.GUI.Label(uic.rect, !this.localPlayerIsPlayer1 ? this.onlinePlayer1DisconnectedTexture : this.onlinePlayer2DisconnectedTexture);
 break;
 }
 }
@@ -3417,23 +3417,23 @@ break;
 
 
 startScreenScoreFontComponent = uiComponentHash[(object)"FontDigit"] as UIComponent;
-startScreenScoreFontSize = new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.width, (float)((UIComponent)startScreenScoreFontComponent ).rect.height);
+startScreenScoreFontSize = new UnityEngine.Vector2(startScreenScoreFontComponent.rect.width, startScreenScoreFontComponent.rect.height);
 yourScoreFontComponent = uiComponentHash[(object)"HorseFontDigitText"] as UIComponent;
-startScreenScoreFontTextSize = new UnityEngine.Vector2((float)((UIComponent)yourScoreFontComponent ).rect.width, (float)((UIComponent)yourScoreFontComponent ).rect.height);
+startScreenScoreFontTextSize = new UnityEngine.Vector2(yourScoreFontComponent.rect.width, yourScoreFontComponent.rect.height);
 startScreenScoreFontComponent = uiComponentHash[(object)"MultiplayerHorseStartScreenScore"] as UIComponent;
 uic = uiComponentHash[(object)"MultiplayerHorsePlayer1ScoreLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player1Texture);
-Hud.DrawHudString((string)this.CreateHorseLettersString((int) 0), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)true, (bool)true);
+UnityEngine.GUI.DrawTexture(uic.rect, this.player1Texture);
+Hud.DrawHudString(this.CreateHorseLettersString(0), new UnityEngine.Vector2(startScreenScoreFontComponent.rect.x, uic.rect.y), startScreenScoreFontSize, startScreenScoreFontTextSize, this.hud.fontTextureArray, HudStringJustificationEnum.Right, true, true);
 uic = uiComponentHash[(object)"MultiplayerHorsePlayer2ScoreLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player2Texture);
-Hud.DrawHudString((string)this.CreateHorseLettersString((int) 1), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)true, (bool)true);
+UnityEngine.GUI.DrawTexture(uic.rect, this.player2Texture);
+Hud.DrawHudString(this.CreateHorseLettersString(1), new UnityEngine.Vector2(startScreenScoreFontComponent.rect.x, uic.rect.y), startScreenScoreFontSize, startScreenScoreFontTextSize, this.hud.fontTextureArray, HudStringJustificationEnum.Right, true, true);
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
-UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, id => this.DoOnlineHorseStartToolbarWindow(), (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
+UnityEngine.GUI.Window(0, uic1.rect, id => this.DoOnlineHorseStartToolbarWindow(), "", this.toolbarWindowGUIStyle);
 break;
 case FrontEndStateEnum.OnlineHorseLocalPlayerPlaying:
 fullScreenButtonComponent = uiComponentHash[(object)"PauseButton"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)fullScreenButtonComponent ).rect, (UnityEngine.Texture)this.pauseButtonTexture);
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+UnityEngine.GUI.DrawTexture(fullScreenButtonComponent.rect, this.pauseButtonTexture);
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle))
 {
 this.PlayAudioClip(this.buttonPressClip);
 UnityEngine.Time.timeScale = (float)0;
@@ -3611,7 +3611,7 @@ case FrontEndStateEnum.OnlineLocalPlayerStart:
 p = ((object)ScoreKeeper.playerScoreArray[(int) 0]) as Player;
 pOne = ((object)ScoreKeeper.playerScoreArray[(int) 1]) as Player;
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
-if(UnityEngine.GUI.Button(new UnityEngine.Rect((float)-4, (float)-4, (float)(this.screenSize.x + 8), (float)((UIComponent)uic1 ).rect.y + 4), (string)""))
+if(UnityEngine.GUI.Button(new UnityEngine.Rect(-4, -4, (float)(this.screenSize.x + 8), uic1.rect.y + 4), ""))
 {
 playerIndex_3 = (int) ScoreKeeper.currentPlayerIndex;
 if(this.localPlayerIsPlayer1)
@@ -3651,18 +3651,18 @@ this.SetFrontEndState(FrontEndStateEnum.OnlineLocalPlayerPlaying);
 
 
 uic1 = uiComponentHash[(object)"MultiplayerStartWindow"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic1 ).rect, (UnityEngine.Texture)this.backgroundPanelTexture);
+UnityEngine.GUI.DrawTexture(uic1.rect, this.backgroundPanelTexture);
 if(this.firstAttemptSinceLoad)
 {
 if(this.localPlayerIsPlayer1)
 {
 uic = uiComponentHash[(object)"YouArePlayer1Header"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.onlineYouArePlayer1Texture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.onlineYouArePlayer1Texture);
 }
 else
 {
 uic1 = uiComponentHash[(object)"YouArePlayer2Header"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic1 ).rect, (UnityEngine.Texture)this.onlineYouArePlayer2Texture);
+UnityEngine.GUI.DrawTexture(uic1.rect, this.onlineYouArePlayer2Texture);
 }
 
 
@@ -3672,19 +3672,19 @@ else
 if(ScoreKeeper.shotsRemaining == 0)
 {
 uic = uiComponentHash[(object)"ResultsHeaderLabel"] as UIComponent;
-UnityEngine.GUI.Label(((UIComponent)uic ).rect, (string)"", (UnityEngine.GUIStyle)this.resultsLabelGUIStyle);
+UnityEngine.GUI.Label(uic.rect, "", this.resultsLabelGUIStyle);
 }
 else
 {
 if(ScoreKeeper.currentPlayerIndex == 0)
 {
 uic = uiComponentHash[(object)"MultiplayerPlayer1HeaderLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player1HeaderTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.player1HeaderTexture);
 }
 else
 {
 uic = uiComponentHash[(object)"MultiplayerPlayer2HeaderLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player2HeaderTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.player2HeaderTexture);
 }
 
 
@@ -3695,46 +3695,46 @@ UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.
 
 
 startScreenScoreFontComponent = uiComponentHash[(object)"FontDigit"] as UIComponent;
-startScreenScoreFontSize = new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.width, (float)((UIComponent)startScreenScoreFontComponent ).rect.height);
+startScreenScoreFontSize = new UnityEngine.Vector2(startScreenScoreFontComponent.rect.width, startScreenScoreFontComponent.rect.height);
 yourScoreFontComponent = uiComponentHash[(object)"FontDigitText"] as UIComponent;
-startScreenScoreFontTextSize = new UnityEngine.Vector2((float)((UIComponent)yourScoreFontComponent ).rect.width, (float)((UIComponent)yourScoreFontComponent ).rect.height);
+startScreenScoreFontTextSize = new UnityEngine.Vector2(yourScoreFontComponent.rect.width, yourScoreFontComponent.rect.height);
 startScreenScoreFontComponent = uiComponentHash[(object)"MultiplayerStartScreenScore"] as UIComponent;
 uic = uiComponentHash[(object)"MultiplayerPlayer1ScoreLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player1Texture);
-Hud.DrawHudString((string)("" + p.totalScore), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)false, (bool)true);
+UnityEngine.GUI.DrawTexture(uic.rect, this.player1Texture);
+Hud.DrawHudString("" + p.totalScore, new UnityEngine.Vector2(startScreenScoreFontComponent.rect.x, uic.rect.y), startScreenScoreFontSize, startScreenScoreFontTextSize, this.hud.fontTextureArray, HudStringJustificationEnum.Right, false, true);
 uic = uiComponentHash[(object)"MultiplayerPlayer1ShotsLeftLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.shotsRemainingTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.shotsRemainingTexture);
 // Player 1 shows one ball fewer while player 2 is up. Only the balls left are drawn.
 playerPing = (int) (ScoreKeeper.currentPlayerIndex != 0 ? ScoreKeeper.shotsRemaining - 1 : ScoreKeeper.shotsRemaining);
 for (i = (int) 0; i < playerPing; i++)
 {
 uic = uiComponentHash[(object)("MultiplayerPlayer1Ball" + (i + 1))] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.startScreenBallTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.startScreenBallTexture);
 }
 
 
 uic = uiComponentHash[(object)"MultiplayerPlayer2ScoreLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player2Texture);
-Hud.DrawHudString((string)("" + pOne.totalScore), new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.x, (float)((UIComponent)uic ).rect.y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.hud.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Right, (bool)false, (bool)true);
+UnityEngine.GUI.DrawTexture(uic.rect, this.player2Texture);
+Hud.DrawHudString("" + pOne.totalScore, new UnityEngine.Vector2(startScreenScoreFontComponent.rect.x, uic.rect.y), startScreenScoreFontSize, startScreenScoreFontTextSize, this.hud.fontTextureArray, HudStringJustificationEnum.Right, false, true);
 uic = uiComponentHash[(object)"MultiplayerPlayer2ShotsLeftLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.shotsRemainingTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.shotsRemainingTexture);
 for (i = (int) 0; i < ScoreKeeper.shotsRemaining; i++)
 {
 uic = uiComponentHash[(object)("MultiplayerPlayer2Ball" + (i + 1))] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.startScreenBallTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.startScreenBallTexture);
 }
 
 
 startScreenScoreFontComponent = uiComponentHash[(object)"FontDigit"] as UIComponent;
-startScreenScoreFontSize = new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.width, (float)((UIComponent)startScreenScoreFontComponent ).rect.height);
+startScreenScoreFontSize = new UnityEngine.Vector2(startScreenScoreFontComponent.rect.width, startScreenScoreFontComponent.rect.height);
 yourScoreFontComponent = uiComponentHash[(object)"FontDigitText"] as UIComponent;
-startScreenScoreFontTextSize = new UnityEngine.Vector2((float)((UIComponent)yourScoreFontComponent ).rect.width, (float)((UIComponent)yourScoreFontComponent ).rect.height);
+startScreenScoreFontTextSize = new UnityEngine.Vector2(yourScoreFontComponent.rect.width, yourScoreFontComponent.rect.height);
 startScreenScoreFontComponent = uiComponentHash[(object)"MultiplayerStartScreenScore"] as UIComponent;
 uic1 = uiComponentHash[(object)"MultiplayerStartWindow"] as UIComponent;
 if(this.confirmingQuit)
 {
 uic = uiComponentHash[(object)"OnlineQuitConfirmationLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.onlineQuitConfirmationTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.onlineQuitConfirmationTexture);
 }
 else
 {
@@ -3743,19 +3743,19 @@ if(ScoreKeeper.shotsRemaining == 0)
 if(p.totalScore > pOne.totalScore)
 {
 uic = uiComponentHash[(object)"Player1WinsLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player1WinsTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.player1WinsTexture);
 }
 else
 {
 if(pOne.totalScore > p.totalScore)
 {
 uic = uiComponentHash[(object)"Player2WinsLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player2WinsTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.player2WinsTexture);
 }
 else
 {
 uic = uiComponentHash[(object)"TieLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.tieTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.tieTexture);
 }
 
 
@@ -3781,12 +3781,12 @@ if(playerIndex_3 == shotPlayer_3)
 if(ScoreKeeper.currentPlayerIndex == 0)
 {
 uic = uiComponentHash[(object)"MultiplayerPlayer1Shot"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player1ShotTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.player1ShotTexture);
 }
 else
 {
 uic = uiComponentHash[(object)"MultiplayerPlayer2Shot"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.player2ShotTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.player2ShotTexture);
 }
 
 
@@ -3796,23 +3796,23 @@ else
 switch (this.remotePlayerShotState) {
 case ShotStateEnum.Aiming:
 uic = uiComponentHash[(object)"OnlineMessageLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, !this.localPlayerIsPlayer1 ? (UnityEngine.Texture)this.onlineWaitingForPlayer1Texture : (UnityEngine.Texture)this.onlineWaitingForPlayer2Texture);
+UnityEngine.GUI.DrawTexture(uic.rect, !this.localPlayerIsPlayer1 ? this.onlineWaitingForPlayer1Texture : this.onlineWaitingForPlayer2Texture);
 break;
 case ShotStateEnum.Airborne:
 uic = uiComponentHash[(object)"OnlineMessageLabel"] as UIComponent;
-UnityEngine.GUI.Label(((UIComponent)uic ).rect, (UnityEngine.Texture)this.onlineBallInAirTexture);
+UnityEngine.GUI.Label(uic.rect, this.onlineBallInAirTexture);
 break;
 case ShotStateEnum.Missed:
 uic = uiComponentHash[(object)"OnlineMessageLabel"] as UIComponent;
-UnityEngine.GUI.Label(((UIComponent)uic ).rect, !this.localPlayerIsPlayer1 ? (UnityEngine.Texture)this.onlinePlayer1MissedShotTexture : (UnityEngine.Texture)this.onlinePlayer2MissedShotTexture);
+UnityEngine.GUI.Label(uic.rect, !this.localPlayerIsPlayer1 ? this.onlinePlayer1MissedShotTexture : this.onlinePlayer2MissedShotTexture);
 break;
 case ShotStateEnum.Made:
 uic = uiComponentHash[(object)"OnlineMessageLabel"] as UIComponent;
-UnityEngine.GUI.Label(((UIComponent)uic ).rect, !this.localPlayerIsPlayer1 ? (UnityEngine.Texture)this.onlinePlayer1MadeShotTexture : (UnityEngine.Texture)this.onlinePlayer2MadeShotTexture);
+UnityEngine.GUI.Label(uic.rect, !this.localPlayerIsPlayer1 ? this.onlinePlayer1MadeShotTexture : this.onlinePlayer2MadeShotTexture);
 break;
 case ShotStateEnum.Disconnected:
 uic = uiComponentHash[(object)"OnlineMessageLabel"] as UIComponent;
-UnityEngine.GUI.Label(((UIComponent)uic ).rect, !this.localPlayerIsPlayer1 ? (UnityEngine.Texture)this.onlinePlayer1DisconnectedTexture : (UnityEngine.Texture)this.onlinePlayer2DisconnectedTexture);
+UnityEngine.GUI.Label(uic.rect, !this.localPlayerIsPlayer1 ? this.onlinePlayer1DisconnectedTexture : this.onlinePlayer2DisconnectedTexture);
 break;
 }
 }
@@ -3825,7 +3825,7 @@ break;
 
 
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
-UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, id => this.DoOnlineMultiplayerStartToolbarWindow(), (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
+UnityEngine.GUI.Window(0, uic1.rect, id => this.DoOnlineMultiplayerStartToolbarWindow(), "", this.toolbarWindowGUIStyle);
 playerIndex_3 = (int) ScoreKeeper.currentPlayerIndex;
 if(this.localPlayerIsPlayer1)
 {
@@ -3854,8 +3854,8 @@ this.SetFrontEndState(FrontEndStateEnum.OnlineLocalPlayerPlaying);
 break;
 case FrontEndStateEnum.OnlineLocalPlayerPlaying:
 fullScreenButtonComponent = uiComponentHash[(object)"PauseButton"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)fullScreenButtonComponent ).rect, (UnityEngine.Texture)this.pauseButtonTexture);
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+UnityEngine.GUI.DrawTexture(fullScreenButtonComponent.rect, this.pauseButtonTexture);
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle))
 {
 this.PlayAudioClip(this.buttonPressClip);
 UnityEngine.Time.timeScale = (float)0;
@@ -4043,7 +4043,7 @@ break;
 case FrontEndStateEnum.InGameInstantReplay:
 fullScreenButtonComponent = uiComponentHash[(object)"FullScreenButton"] as UIComponent;
 // A tap, Back or Menu stops the replay and pops back.
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle) || this.IsBackDown() || this.IsMenuDown())
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle) || this.IsBackDown() || this.IsMenuDown())
 {
 this.PlayAudioClip(this.buttonPressClip);
 VCRManager.VCR_Stop();
@@ -4052,7 +4052,7 @@ this.SetFrontEndState(this.PopFrontEndState());
 
 
 uic = uiComponentHash[(object)"ReplayActiveIcon"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.replayActiveTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.replayActiveTexture);
 if(ScoreKeeper.gameMode == GameModeEnum.OnlineMultiplayer || ScoreKeeper.gameMode == GameModeEnum.OnlineHorse)
 {
 int playerIndex_5 = (int) ScoreKeeper.currentPlayerIndex;
@@ -4086,25 +4086,25 @@ this.SetFrontEndState(this.PopFrontEndState());
 break;
 case FrontEndStateEnum.ScoreMetricsView:
 uic = uiComponentHash[(object)"FrontEndBackground"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.frontEndBackgroundTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.frontEndBackgroundTexture);
 uic1 = uiComponentHash[(object)"ScoreMetricsWindow"] as UIComponent;
-UnityEngine.GUI.Window((int) 1, ((UIComponent)uic1 ).rect, id => this.DoScoreMetricsWindow(), (string)"");
+UnityEngine.GUI.Window(1, uic1.rect, id => this.DoScoreMetricsWindow(), "");
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
-UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, id => this.DoBackToolbarWindow(), (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
+UnityEngine.GUI.Window(0, uic1.rect, id => this.DoBackToolbarWindow(), "", this.toolbarWindowGUIStyle);
 break;
 case FrontEndStateEnum.OnlineHandShaking:
 uic = uiComponentHash[(object)"FrontEndBackground"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.frontEndBackgroundTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.frontEndBackgroundTexture);
 uic = uiComponentHash[(object)"OnlineHeader"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.onlineHeaderTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.onlineHeaderTexture);
 uic = uiComponentHash[(object)"OnlineConnectingMessage"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.onlineConnectingMessageTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.onlineConnectingMessageTexture);
 break;
 case FrontEndStateEnum.OnlineMatchmaking:
 uic = uiComponentHash[(object)"FrontEndBackground"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.frontEndBackgroundTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.frontEndBackgroundTexture);
 uic = uiComponentHash[(object)"OnlineHeader"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.onlineHeaderTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.onlineHeaderTexture);
 break;
 case FrontEndStateEnum.MainAd1:
 uic = uiComponentHash[(object)"AdScreen"] as UIComponent;
@@ -4112,7 +4112,7 @@ if(VeldaTro.GetCurrentResolution() == ResolutionsEnum.e1024x768)
 {
 if(this.adTexture2IPad)
 {
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.adTexture2IPad);
+UnityEngine.GUI.DrawTexture(uic.rect, this.adTexture2IPad);
 }
 
 
@@ -4121,7 +4121,7 @@ else
 {
 if(this.adTexture2IPhone)
 {
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.adTexture2IPhone);
+UnityEngine.GUI.DrawTexture(uic.rect, this.adTexture2IPhone);
 }
 
 
@@ -4168,7 +4168,7 @@ WebViewB.showCannotOpenWebPage();
 
 
 uic = uiComponentHash[(object)"AdContinueButton"] as UIComponent;
-if(UnityEngine.GUI.Button(((UIComponent)uic ).rect, "", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+if(UnityEngine.GUI.Button(uic.rect, "", this.transparentGUIStyle))
 {
 this.PlayAudioClip(this.buttonPressClip);
 this.SetFrontEndState(FrontEndStateEnum.TitleScreen);
@@ -4180,16 +4180,16 @@ case FrontEndStateEnum.MainAd2:
 uic = uiComponentHash[(object)"AdScreen"] as UIComponent;
 if(VeldaTro.GetCurrentResolution() == ResolutionsEnum.e1024x768)
 {
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.adTexture2IPad);
+UnityEngine.GUI.DrawTexture(uic.rect, this.adTexture2IPad);
 }
 else
 {
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.adTexture2IPhone);
+UnityEngine.GUI.DrawTexture(uic.rect, this.adTexture2IPhone);
 }
 
 
 uic = uiComponentHash[(object)"AdContinueButton"] as UIComponent;
-if(UnityEngine.GUI.Button(((UIComponent)uic ).rect, "", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+if(UnityEngine.GUI.Button(uic.rect, "", this.transparentGUIStyle))
 {
 this.PlayAudioClip(this.buttonPressClip);
 this.SetFrontEndState(FrontEndStateEnum.TitleScreen);
@@ -4201,45 +4201,45 @@ case FrontEndStateEnum.PostWorldSelectAd:
 uic = uiComponentHash[(object)"AdScreen"] as UIComponent;
 if(VeldaTro.GetCurrentResolution() == ResolutionsEnum.e1024x768)
 {
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.loadingScreenIPadTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.loadingScreenIPadTexture);
 }
 else
 {
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.loadingScreenIPhoneTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.loadingScreenIPhoneTexture);
 }
 
 
 break;
 case FrontEndStateEnum.PerfectBallNotification:
 uic1 = uiComponentHash[(object)"SinglePlayerStartWindow"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic1 ).rect, (UnityEngine.Texture)this.backgroundPanelTexture);
+UnityEngine.GUI.DrawTexture(uic1.rect, this.backgroundPanelTexture);
 uic = uiComponentHash[(object)"PerfectBallScreenReceivedMessage"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.perfectBallScreenReceivedTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.perfectBallScreenReceivedTexture);
 uic = uiComponentHash[(object)"PerfectBallScreenInstructionMessage"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.perfectBallScreenInstructionsTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.perfectBallScreenInstructionsTexture);
 uic = uiComponentHash[(object)"PerfectBallScreenAdBorder"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.perfectBallAdBorderTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.perfectBallAdBorderTexture);
 uic = uiComponentHash[(object)"PerfectBallScreenAd"] as UIComponent;
 if(VeldaTro.GetCurrentResolution() == ResolutionsEnum.e1024x768)
 {
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.perfectBallAdTextureIPad);
+UnityEngine.GUI.DrawTexture(uic.rect, this.perfectBallAdTextureIPad);
 }
 else
 {
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.perfectBallAdTextureIPhone);
+UnityEngine.GUI.DrawTexture(uic.rect, this.perfectBallAdTextureIPhone);
 }
 
 
 uic = uiComponentHash[(object)"PerfectBallScreenBall"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.perfectBallScreenBallTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.perfectBallScreenBallTexture);
 uic = uiComponentHash[(object)"PerfectBallScreenNextButton"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.continueButtonTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.continueButtonTexture);
 uic = uiComponentHash[(object)"PerfectBallScreenCongratsMessage"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.perfectBallScreenCongratsTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.perfectBallScreenCongratsTexture);
 uic = uiComponentHash[(object)"PerfectBallScreenHeader"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.perfectBallHeaderTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.perfectBallHeaderTexture);
 fullScreenButtonComponent = uiComponentHash[(object)"FullScreenButton"] as UIComponent;
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, "", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle))
 {
 this.SetFrontEndState(this.PopFrontEndState());
 }
@@ -4249,17 +4249,17 @@ break;
 case FrontEndStateEnum.PerfectBallSuccessful:
 uic1 = uiComponentHash[(object)"SinglePlayerStartWindow"] as UIComponent;
 uic = uiComponentHash[(object)"SinglePlayerStartWindow"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic1 ).rect, (UnityEngine.Texture)this.backgroundPanelTexture);
+UnityEngine.GUI.DrawTexture(uic1.rect, this.backgroundPanelTexture);
 uic = uiComponentHash[(object)"PerfectBallScreenLoginMessage"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.perfectBallLogInTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.perfectBallLogInTexture);
 uic = uiComponentHash[(object)"PerfectBallScreenOutstandingShotMessage"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.perfectBallOutstandingTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.perfectBallOutstandingTexture);
 uic = uiComponentHash[(object)"PerfectBallScreenHeader"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.perfectBallHeaderTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.perfectBallHeaderTexture);
 uic = uiComponentHash[(object)"PerfectBallLoginButton"] as UIComponent;
 uic1 = uiComponentHash[(object)"PerfectBallLoginButtonTexture"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic1 ).rect, (UnityEngine.Texture)this.perfectBallLoginButtonTexture);
-if(UnityEngine.GUI.Button(((UIComponent)uic ).rect, "", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+UnityEngine.GUI.DrawTexture(uic1.rect, this.perfectBallLoginButtonTexture);
+if(UnityEngine.GUI.Button(uic.rect, "", this.transparentGUIStyle))
 {
 string url_2 = (string)("https://www.rewards.example/register/profilecheck.ashx?vars=/uuid/" + VeldaTro.realRewardsUUID + "/udid/" + VeldaTro.uniqueDeviceID + "/hash/" + VeldaTro.realRewardsHashPassword + "/channel_id/CHANNEL_ID_PLACEHOLDER");
 // Only the part of the URL before "/hash/" goes into the error log.
@@ -4271,8 +4271,8 @@ this.SetFrontEndState(this.PopFrontEndState());
 
 uic = uiComponentHash[(object)"PerfectBallCancelButton"] as UIComponent;
 uic1 = uiComponentHash[(object)"PerfectBallCancelButtonTexture"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic1 ).rect, (UnityEngine.Texture)this.perfectBallCancelButtonTexture);
-if(UnityEngine.GUI.Button(((UIComponent)uic ).rect, "", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+UnityEngine.GUI.DrawTexture(uic1.rect, this.perfectBallCancelButtonTexture);
+if(UnityEngine.GUI.Button(uic.rect, "", this.transparentGUIStyle))
 {
 this.SetFrontEndState(this.PopFrontEndState());
 }
@@ -4282,17 +4282,17 @@ break;
 case FrontEndStateEnum.PerfectBallFailed:
 uic1 = uiComponentHash[(object)"SinglePlayerStartWindow"] as UIComponent;
 uic = uiComponentHash[(object)"SinglePlayerStartWindow"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic1 ).rect, (UnityEngine.Texture)this.backgroundPanelTexture);
+UnityEngine.GUI.DrawTexture(uic1.rect, this.backgroundPanelTexture);
 uic = uiComponentHash[(object)"PerfectBallScreenNiceTryMessage"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.perfectBallNiceTryTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.perfectBallNiceTryTexture);
 uic = uiComponentHash[(object)"PerfectBallScreenBetterLuckMessage"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.perfectBallBetterLuckTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.perfectBallBetterLuckTexture);
 uic = uiComponentHash[(object)"PerfectBallScreenNextButton"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.continueButtonTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.continueButtonTexture);
 uic = uiComponentHash[(object)"PerfectBallScreenHeader"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.perfectBallHeaderTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.perfectBallHeaderTexture);
 fullScreenButtonComponent = uiComponentHash[(object)"FullScreenButton"] as UIComponent;
-if(UnityEngine.GUI.Button(((UIComponent)fullScreenButtonComponent ).rect, "", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+if(UnityEngine.GUI.Button(fullScreenButtonComponent.rect, "", this.transparentGUIStyle))
 {
 // Closing the fail screen marks the perfect ball as finished before popping back.
 this.SetPerfectBallState(PerfectBallStateEnum.PostResults);
@@ -4359,28 +4359,28 @@ case FrontEndStateEnum.LiteVersionEndGameSellScreen:
 uic1 = uiComponentHash[(object)"FrontEndBackground"] as UIComponent;
 if(this.frontEndBackgroundTexture)
 {
-UnityEngine.GUI.DrawTexture(((UIComponent)uic1 ).rect, (UnityEngine.Texture)this.frontEndBackgroundTexture);
+UnityEngine.GUI.DrawTexture(uic1.rect, this.frontEndBackgroundTexture);
 }
 
 
 uic1 = uiComponentHash[(object)"SinglePlayerStartWindow"] as UIComponent;
 if(this.backgroundPanelTexture)
 {
-UnityEngine.GUI.DrawTexture(((UIComponent)uic1 ).rect, (UnityEngine.Texture)this.backgroundPanelTexture);
+UnityEngine.GUI.DrawTexture(uic1.rect, this.backgroundPanelTexture);
 }
 
 
 uic = uiComponentHash[(object)"SellScreenBuyButton"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.purchaseFullVersionButtonTexture);
-if(UnityEngine.GUI.Button(((UIComponent)uic ).rect, "", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+UnityEngine.GUI.DrawTexture(uic.rect, this.purchaseFullVersionButtonTexture);
+if(UnityEngine.GUI.Button(uic.rect, "", this.transparentGUIStyle))
 {
 UnityEngine.Application.OpenURL((string)VeldaTro.iTunesURL);
 }
 
 
 uic = uiComponentHash[(object)"SellScreenCancelButton"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.continueButtonTexture);
-if(UnityEngine.GUI.Button(((UIComponent)uic ).rect, "", (UnityEngine.GUIStyle)this.transparentGUIStyle))
+UnityEngine.GUI.DrawTexture(uic.rect, this.continueButtonTexture);
+if(UnityEngine.GUI.Button(uic.rect, "", this.transparentGUIStyle))
 {
 ((System.Collections.CollectionBase)frontEndStateStack ).Clear();
 this.SetFrontEndState(FrontEndStateEnum.MainMenu);
@@ -4388,19 +4388,19 @@ this.SetFrontEndState(FrontEndStateEnum.MainMenu);
 
 
 uic = uiComponentHash[(object)"SellScreenEndGameText"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.sellScreenEndGameText);
+UnityEngine.GUI.DrawTexture(uic.rect, this.sellScreenEndGameText);
 uic = uiComponentHash[(object)"SellScreenRanchTexture"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, this.worldButtonTextureArray[(int) 2]);
+UnityEngine.GUI.DrawTexture(uic.rect, this.worldButtonTextureArray[2]);
 uic = uiComponentHash[(object)"SellScreenBackyardTexture"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, this.worldButtonTextureArray[(int) 1]);
+UnityEngine.GUI.DrawTexture(uic.rect, this.worldButtonTextureArray[1]);
 uic = uiComponentHash[(object)"SellScreenCampTexture"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, this.worldButtonTextureArray[(int) 3]);
+UnityEngine.GUI.DrawTexture(uic.rect, this.worldButtonTextureArray[3]);
 break;
 case FrontEndStateEnum.CustomShot:
 uic = uiComponentHash[(object)"FrontEndBackground"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.frontEndBackgroundTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.frontEndBackgroundTexture);
 uic = uiComponentHash[(object)"CustomShotLabel"] as UIComponent;
-UnityEngine.GUI.DrawTexture(((UIComponent)uic ).rect, (UnityEngine.Texture)this.customShotHeaderTexture);
+UnityEngine.GUI.DrawTexture(uic.rect, this.customShotHeaderTexture);
 fifteenCounter = (int) 0;
 c = (int) 0;
 fiveCounter = (int) 0;
@@ -4409,11 +4409,11 @@ m = (int) 0;
 uic = uiComponentHash[(object)"LevelMenuLevelButtonTextureRow1Col1"] as UIComponent;
 levelButtonTextureName = (string)"LevelButtonNumber";
 levelButtonTextureComponent = uiComponentHash[(object)levelButtonTextureName] as UIComponent;
-levelButtonNumberOffset = new UnityEngine.Vector2((float)((UIComponent)levelButtonTextureComponent ).rect.x - (float)((UIComponent)uic ).rect.x, (float)((UIComponent)levelButtonTextureComponent ).rect.y - (float)((UIComponent)uic ).rect.y);
+levelButtonNumberOffset = new UnityEngine.Vector2(levelButtonTextureComponent.rect.x - uic.rect.x, levelButtonTextureComponent.rect.y - uic.rect.y);
 startScreenScoreFontComponent = uiComponentHash[(object)"FontDigit"] as UIComponent;
-startScreenScoreFontSize = new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontComponent ).rect.width, (float)((UIComponent)startScreenScoreFontComponent ).rect.height);
+startScreenScoreFontSize = new UnityEngine.Vector2(startScreenScoreFontComponent.rect.width, startScreenScoreFontComponent.rect.height);
 startScreenScoreFontTextComponent = uiComponentHash[(object)"FontDigitText"] as UIComponent;
-startScreenScoreFontTextSize = new UnityEngine.Vector2((float)((UIComponent)startScreenScoreFontTextComponent ).rect.width, (float)((UIComponent)startScreenScoreFontTextComponent ).rect.height);
+startScreenScoreFontTextSize = new UnityEngine.Vector2(startScreenScoreFontTextComponent.rect.width, startScreenScoreFontTextComponent.rect.height);
 levelButtonPos1Component = uiComponentHash[(object)"LevelMenuLevelButtonRow1Col1"] as UIComponent;
 levelButtonPos2Component = uiComponentHash[(object)"LevelMenuLevelButtonRow1Col2"] as UIComponent;
 levelButtonPos3Component = uiComponentHash[(object)"LevelMenuLevelButtonRow2Col1"] as UIComponent;
@@ -4421,18 +4421,18 @@ levelButtonPos4Component = uiComponentHash[(object)"LevelMenuLevelButtonRow1Col6
 levelButtonUVPos1Component = uiComponentHash[(object)"LevelMenuLevelButtonTextureRow1Col1"] as UIComponent;
 levelButtonUVPos2Component = uiComponentHash[(object)"LevelMenuLevelButtonTextureRow1Col2"] as UIComponent;
 levelButtonUVPos3Component = uiComponentHash[(object)"LevelMenuLevelButtonTextureRow2Col1"] as UIComponent;
-deltaXPos = (float)((UIComponent)levelButtonPos2Component ).rect.x - (float)((UIComponent)levelButtonPos1Component ).rect.x;
-deltaXPos2 = (float)((UIComponent)levelButtonPos4Component ).rect.x - (float)((UIComponent)levelButtonPos1Component ).rect.x;
-deltaYPos = (float)((UIComponent)levelButtonPos3Component ).rect.y - (float)((UIComponent)levelButtonPos1Component ).rect.y;
-deltaUVXPos = (float)((UIComponent)levelButtonUVPos2Component ).rect.x - (float)((UIComponent)levelButtonUVPos1Component ).rect.x;
-deltaUVYPos = (float)((UIComponent)levelButtonUVPos3Component ).rect.y - (float)((UIComponent)levelButtonUVPos1Component ).rect.y;
+deltaXPos = levelButtonPos2Component.rect.x - levelButtonPos1Component.rect.x;
+deltaXPos2 = levelButtonPos4Component.rect.x - levelButtonPos1Component.rect.x;
+deltaYPos = levelButtonPos3Component.rect.y - levelButtonPos1Component.rect.y;
+deltaUVXPos = levelButtonUVPos2Component.rect.x - levelButtonUVPos1Component.rect.x;
+deltaUVYPos = levelButtonUVPos3Component.rect.y - levelButtonUVPos1Component.rect.y;
 // Always 15 custom slots, one page, using the level grid layout.
 for (i = (int) 0; i < 15; i++)
 {
 h = (int) (i % 5);
 m = (int) (i / 5 % 3);
-levelButtonPosition = new UnityEngine.Rect((float)((UIComponent)levelButtonPos1Component ).rect.x + (float)(fifteenCounter * deltaXPos2) + (float)(h * deltaXPos) + (float)this.horizScrollOffset, (float)((UIComponent)levelButtonPos1Component ).rect.y + (float)(m * deltaYPos), (float)((UIComponent)levelButtonPos1Component ).rect.width, (float)((UIComponent)levelButtonPos1Component ).rect.height);
-levelButtonUVPos = new UnityEngine.Rect((float)((UIComponent)levelButtonUVPos1Component ).rect.x + (float)(fifteenCounter * deltaXPos2) + (float)(h * deltaUVXPos) + (float)this.horizScrollOffset, (float)((UIComponent)levelButtonUVPos1Component ).rect.y + (float)(m * deltaUVYPos), (float)((UIComponent)levelButtonUVPos1Component ).rect.width, (float)((UIComponent)levelButtonUVPos1Component ).rect.height);
+levelButtonPosition = new UnityEngine.Rect(levelButtonPos1Component.rect.x + (float)(fifteenCounter * deltaXPos2) + (float)(h * deltaXPos) + this.horizScrollOffset, levelButtonPos1Component.rect.y + (float)(m * deltaYPos), levelButtonPos1Component.rect.width, levelButtonPos1Component.rect.height);
+levelButtonUVPos = new UnityEngine.Rect(levelButtonUVPos1Component.rect.x + (float)(fifteenCounter * deltaXPos2) + (float)(h * deltaUVXPos) + this.horizScrollOffset, levelButtonUVPos1Component.rect.y + (float)(m * deltaUVYPos), levelButtonUVPos1Component.rect.width, levelButtonUVPos1Component.rect.height);
 UnityEngine.GUI.DrawTexture(levelButtonUVPos, (UnityEngine.Texture)this.levelButtonBackgroundTexture);
 Hud.DrawHudString((string)("" + (i + 1)), new UnityEngine.Vector2((float)((UnityEngine.Rect)levelButtonPosition ).x + (float)((UnityEngine.Vector2)levelButtonNumberOffset ).x, (float)((UnityEngine.Rect)levelButtonPosition ).y + (float)((UnityEngine.Vector2)levelButtonNumberOffset ).y), (UnityEngine.Vector2)startScreenScoreFontSize, (UnityEngine.Vector2)startScreenScoreFontTextSize, (UnityEngine.Texture[])this.fontTextureArray, (HudStringJustificationEnum)HudStringJustificationEnum.Centered, (bool)false, (bool)false);
 if(UnityEngine.GUI.Button(levelButtonPosition, (string)"", (UnityEngine.GUIStyle)this.transparentGUIStyle))
@@ -4465,7 +4465,7 @@ fifteenCounter++;
 
 
 uic1 = uiComponentHash[(object)"ToolbarWindow"] as UIComponent;
-UnityEngine.GUI.Window((int) 0, ((UIComponent)uic1 ).rect, id => this.DoBackToolbarWindow(), (string)"", (UnityEngine.GUIStyle)this.toolbarWindowGUIStyle);
+UnityEngine.GUI.Window(0, uic1.rect, id => this.DoBackToolbarWindow(), "", this.toolbarWindowGUIStyle);
 break;
 }
 }
