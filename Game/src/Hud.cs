@@ -125,7 +125,7 @@ public class Hud : MonoBehaviour
         {
             // The horse trail runs only in horse modes. Because it is called here, crumb spacing
             // follows the physics step.
-            UpdateHorseCollisionGui();
+            UpdateHorseBreadcrumbGui();
         }
     }
 
@@ -205,7 +205,7 @@ public class Hud : MonoBehaviour
     }
 
 
-    public virtual void UpdateHorseCollisionGui()
+    public virtual void UpdateHorseBreadcrumbGui()
     {
         if (ScoreKeeper.horseBreadcrumbArray != null)
         {

@@ -328,7 +328,7 @@ public class VeldaTro : MonoBehaviour
         LoadAllLevelsUnlockedState();
         LoadInGameEditorUnlockedState();
         // Starts the ticker download last, after all local state is loaded.
-        UpdateTickerCacheFromJSon();
+        UpdateTickerCacheFromRSS();
     }
 
     /// <summary>
@@ -1629,7 +1629,7 @@ public class VeldaTro : MonoBehaviour
     /// waitingForTickerResponse marks that a response is pending. Each call replaces tickerWWW, so
     /// an earlier request is no longer referenced here.
     /// </summary>
-    public static void UpdateTickerCacheFromJSon()
+    public static void UpdateTickerCacheFromRSS()
     {
         var url = "http://twitter.com/favorites/britetra.rss";
         tickerWWW = new WWW(url);

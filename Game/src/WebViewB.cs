@@ -4,7 +4,7 @@ using System.Xml;
 
 /// <summary>
 /// The game's bridge to the native web view, rating and purchase prompts (the native part is in
-/// stubs/Plugins). This part keeps the news ticker: VeldaTro.UpdateTickerCacheFromJSon downloads an
+/// stubs/Plugins). This part keeps the news ticker: VeldaTro.UpdateTickerCacheFromRSS downloads an
 /// RSS feed, FrontEnd.Update hands its text to ParseTickerXMLString, the main menu scrolls each
 /// item's title and a tap opens the item's link.
 /// </summary>
