@@ -104,7 +104,6 @@ public partial class InGameEditorUI : MonoBehaviour
 
 	public virtual void Start()
 	{
-		InGameEditorUI self = this;
 		UnityEngine.Object[] loadedPrefabs = Resources.LoadAll(BLEEDLevelSaveLoad._GamePrefabsPath, typeof(GameObject));
 		for (int i = 0; i < loadedPrefabs.Length; i++)
 		{
@@ -131,7 +130,7 @@ public partial class InGameEditorUI : MonoBehaviour
 		while (k.MoveNext())
 		{
 			GameObject placedObject = k.Current as GameObject;
-			self.VerifyEditorOverrideParams(placedObject);
+			VerifyEditorOverrideParams(placedObject);
 			var prefabIndex = FindPrefabIndexByName(placedObject.name);
 			if (prefabIndex > -1)
 			{
@@ -176,8 +175,8 @@ public partial class InGameEditorUI : MonoBehaviour
 		editorScrollbarBackgroundPosition = new Vector3(editorScrollbarBackgroundComponent.rect.x, editorScrollbarBackgroundComponent.rect.y, -2);
 		editorScrollbarBackground.transform.position = new Vector3(editorScrollbarBackgroundComponent.rect.x, editorScrollbarBackgroundComponent.rect.y, -2);
 		editorScrollbarBackground.transform.localScale = new Vector3(editorScrollbarBackgroundComponent.rect.width, editorScrollbarBackgroundComponent.rect.height, 1);
-		self.DetermineCorrectScrollbarMode();
-		self.RepopulateScrollbar();
+		DetermineCorrectScrollbarMode();
+		RepopulateScrollbar();
 	}
 
 
@@ -210,7 +209,6 @@ public partial class InGameEditorUI : MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		InGameEditorUI self = this;
 		if (VeldaTro.gFronEnd.GetFrontEndState() == FrontEndStateEnum.InGameEditor)
 		{
 			InGameEditorUIStateEnum uiState = inGameEditorUIState;
@@ -224,7 +222,7 @@ public partial class InGameEditorUI : MonoBehaviour
 			if (uiState == InGameEditorUIStateEnum.Edit)
 			{
 				uiComponent = VeldaTro.gFronEnd.uiComponentHash["ToolbarWindow"] as UIComponent;
-				GUI.Window(0, uiComponent.rect, delegate(int windowId) { self.DoToolbarWindow(); }, string.Empty, toolbarWindowGUIStyle);
+				GUI.Window(0, uiComponent.rect, delegate(int windowId) { DoToolbarWindow(); }, string.Empty, toolbarWindowGUIStyle);
 				uiComponent2 = VeldaTro.gFronEnd.uiComponentHash["ToolbarEditTrashButton"] as UIComponent;
 				// The trash rect is window-relative, as DoToolbarWindow uses it. It is shifted by
 				// the toolbar's y to draw it at the same spot outside the window.
@@ -339,7 +337,7 @@ public partial class InGameEditorUI : MonoBehaviour
 								// last icon, so no object is made then.
 								if (clickedScrollbarObjectIndex < scrollbarObjectPrefabIndexArray.Length)
 								{
-									self.CreateNewObject(scrollbarObjectPrefabIndexArray[clickedScrollbarObjectIndex]);
+									CreateNewObject(scrollbarObjectPrefabIndexArray[clickedScrollbarObjectIndex]);
 								// CreateNewObject clears the selection before checking numAllowed,
 								// so a refused spawn leaves this null and no drag starts.
 								if ((bool)selectedObject)
@@ -366,14 +364,14 @@ public partial class InGameEditorUI : MonoBehaviour
 									if (newObjectParams.editorScrollbarMode == InGameEditorScrollbarModeEnum.Baskets)
 									{
 										basketPlaced = true;
-										self.DetermineCorrectScrollbarMode();
-										self.RepopulateScrollbar();
+										DetermineCorrectScrollbarMode();
+										RepopulateScrollbar();
 									}
 									else if (newObjectParams.editorScrollbarMode == InGameEditorScrollbarModeEnum.Characters)
 									{
 										characterPlaced = true;
-										self.DetermineCorrectScrollbarMode();
-										self.RepopulateScrollbar();
+										DetermineCorrectScrollbarMode();
+										RepopulateScrollbar();
 									}
 									isDraggingObject = true;
 								}
@@ -477,7 +475,7 @@ public partial class InGameEditorUI : MonoBehaviour
 								selectedObject.transform.position = selectedPos;
 								// The int cast truncates toward zero, so a placed z of -3.001 is
 								// stored as -3.
-								self.GetStackableObject(selectedObject)._zValue = (int)selectedObject.transform.position.z;
+								GetStackableObject(selectedObject)._zValue = (int)selectedObject.transform.position.z;
 								Debug.Log((RuntimeServices.op_Addition((RuntimeServices.op_Addition((RuntimeServices.op_Addition("PlacingStackableObject:", selectedObject.name)), " z=")), selectedObject.transform.position.z)));
 								if ((bool)newObjectParams && newObjectParams.snapToGround)
 								{
@@ -555,10 +553,9 @@ public partial class InGameEditorUI : MonoBehaviour
 
 	public virtual void Update()
 	{
-		InGameEditorUI self = this;
 		if (collapsingInProgress)
 		{
-			self.CollapseObjectZValues();
+			CollapseObjectZValues();
 		}
 		// Item width is the spacing between the first two bar slots.
 		UIComponent editorScrollbarItem1Comp = VeldaTro.gFronEnd.uiComponentHash["EditorScrollbarItem1"] as UIComponent;
@@ -885,7 +882,6 @@ public partial class InGameEditorUI : MonoBehaviour
 
 	private GameObject CreateNewScrollbarObject(int prefabIndex)
 	{
-		InGameEditorUI self = this;
 		GameObject prefabObject = prefabsArray[prefabIndex] as GameObject;
 		InGameEditorObjectParams newObjectParams = (InGameEditorObjectParams)prefabObject.GetComponent(typeof(InGameEditorObjectParams));
 		float newObjectSpawnY = (float)(-11.5f);
@@ -898,7 +894,7 @@ public partial class InGameEditorUI : MonoBehaviour
 		
 		if ((bool)newObject)
 		{
-			self.VerifyEditorOverrideParams(newObject);
+			VerifyEditorOverrideParams(newObject);
 			// This strips the gameplay components so the bar icon does not run them.
 			BLEEDLevelSaveLoad.DeleteRuntimeComponents(newObject);
 			bool foundCollider = false;
@@ -916,7 +912,6 @@ public partial class InGameEditorUI : MonoBehaviour
 
 	private void CreateNewObject(int prefabIndex)
 	{
-		InGameEditorUI self = this;
 		// The selection is cleared before the limit check, so a refused spawn leaves nothing
 		// selected.
 		SetSelectedObject(null);
@@ -936,7 +931,7 @@ public partial class InGameEditorUI : MonoBehaviour
 		prefabsCountArray[prefabIndex] = prefabsCountArray[prefabIndex] + 1;
 		if ((bool)newObject)
 		{
-			self.VerifyEditorOverrideParams(newObject);
+			VerifyEditorOverrideParams(newObject);
 			BLEEDLevelSaveLoad.DeleteRuntimeComponents(newObject);
 			bool foundCollider = false;
 			foundCollider = SetScriptOnColliders(newObject.transform, foundCollider, newObject);
@@ -1127,7 +1122,6 @@ public partial class InGameEditorUI : MonoBehaviour
 
 	private void RepopulateScrollbar()
 	{
-		InGameEditorUI self = this;
 		int i;
 		// This is null on the first call from Start.
 		if (scrollbarObjectArray != null)
@@ -1144,12 +1138,12 @@ public partial class InGameEditorUI : MonoBehaviour
 		scrollbarScrollOffsetX = 0;
 		scrollbarDesiredScrollOffsetX = 0;
 		scrollbarMaxScrollOffsetX = 0;
-		int newPrefabIndex = self.FindNextValidPrefabIndex(0);
+		int newPrefabIndex = FindNextValidPrefabIndex(0);
 		// The first pass only counts matches, capped at 100, so the arrays can be sized.
 		while (newPrefabIndex >= 0 && numScrollbarObjects < 100)
 		{
 			numScrollbarObjects++;
-			newPrefabIndex = self.FindNextValidPrefabIndex(newPrefabIndex + 1);
+			newPrefabIndex = FindNextValidPrefabIndex(newPrefabIndex + 1);
 		}
 		UIComponent editorScrollbarItem1Comp = VeldaTro.gFronEnd.uiComponentHash["EditorScrollbarItem1"] as UIComponent;
 		UIComponent editorScrollbarItem2Comp = VeldaTro.gFronEnd.uiComponentHash["EditorScrollbarItem2"] as UIComponent;
@@ -1163,9 +1157,9 @@ public partial class InGameEditorUI : MonoBehaviour
 		{
 			// The second pass repeats the same search from -1, so slot i holds the i-th match from
 			// the count.
-			newPrefabIndex = self.FindNextValidPrefabIndex(newPrefabIndex + 1);
+			newPrefabIndex = FindNextValidPrefabIndex(newPrefabIndex + 1);
 			scrollbarObjectPrefabIndexArray[i] = newPrefabIndex;
-			scrollbarObjectArray[i] = self.CreateNewScrollbarObject(newPrefabIndex);
+			scrollbarObjectArray[i] = CreateNewScrollbarObject(newPrefabIndex);
 			// Slot i sits one item width further along from the first slot's position.
 			scrollbarObjectPositionArray[i] = new Vector3(editorScrollbarItem1Comp.rect.x + (float)itemWidth * i, editorScrollbarItem1Comp.rect.y, 90);
 			GameObject prefabObject1 = prefabsArray[newPrefabIndex] as GameObject;
@@ -1199,7 +1193,6 @@ public partial class InGameEditorUI : MonoBehaviour
 
 	public virtual void DeleteSelectedObject()
 	{
-		InGameEditorUI self = this;
 		var prefabIndex = FindPrefabIndexByName(selectedObject.name);
 		InGameEditorObjectParams prefabParams = null;
 		if (prefabIndex > -1)
@@ -1212,14 +1205,14 @@ public partial class InGameEditorUI : MonoBehaviour
 		if ((bool)prefabParams && prefabParams.editorScrollbarMode == InGameEditorScrollbarModeEnum.Baskets)
 		{
 			basketPlaced = false;
-			self.DetermineCorrectScrollbarMode();
-			self.RepopulateScrollbar();
+			DetermineCorrectScrollbarMode();
+			RepopulateScrollbar();
 		}
 		else if ((bool)prefabParams && prefabParams.editorScrollbarMode == InGameEditorScrollbarModeEnum.Characters)
 		{
 			characterPlaced = false;
-			self.DetermineCorrectScrollbarMode();
-			self.RepopulateScrollbar();
+			DetermineCorrectScrollbarMode();
+			RepopulateScrollbar();
 		}
 		else if ((bool)prefabParams && prefabParams.numAllowed > 0 && prefabsCountArray[prefabIndex] < prefabParams.numAllowed)
 		{
@@ -1229,7 +1222,7 @@ public partial class InGameEditorUI : MonoBehaviour
 				if (scrollbarObjectPrefabIndexArray[j] == prefabIndex)
 				{
 					BLEEDLevelSaveLoad.DeleteObject(scrollbarObjectArray[j]);
-					scrollbarObjectArray[j] = self.CreateNewScrollbarObject(prefabIndex);
+					scrollbarObjectArray[j] = CreateNewScrollbarObject(prefabIndex);
 				}
 			}
 		}
